@@ -1,0 +1,34 @@
+using DG.Tweening;
+using Obvious.Soap;
+using UnityEngine;
+
+public class BedDeliverZone : Zone
+{
+    private GameObject _arrow;
+    /// <summary>
+    /// This is a public field, so Unity serializes it and the Inspector value replaces the default
+    /// true.
+    /// </summary>
+    public bool CanCreateArrow = true;
+
+    private void Awake()
+    {
+    }
+
+    public override void EnableZone()
+    {
+    }
+
+    public override void DisableZone()
+    {
+    }
+
+    protected override void ProcessZone()
+    {
+        DeliverPatient();
+    }
+
+    private void DeliverPatient()
+    {
+    }
+}

@@ -1,0 +1,119 @@
+using DG.Tweening;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Events;
+using Random = UnityEngine.Random;
+
+public class BedER : Bed
+{
+    public PatientER CurrentPatientER;
+    
+    [SerializeField] private Transform _eRStop;
+    [SerializeField] private Transform _eRTurn;
+    [SerializeField] private Transform _eRBedPos;
+    [SerializeField] private GameObject _eRBedCollider;
+    
+    [SerializeField] private bool _hasCorpse;
+    
+    [SerializeField] private DeathTimer _deathTimer;
+
+    [SerializeField] private GameObject _crossIcon;
+    [SerializeField] private GameObject _cleanIcon;
+    
+    [SerializeField] private ParticleSystem _cleanFinishVFX;
+    [SerializeField] private UnityEvent _unlockActions;
+
+    public Transform ERStop => _eRStop;
+    public Transform ERTurn => _eRTurn;
+    public Transform ERBedPos => _eRBedPos;
+    public GameObject ERBedCollider => _eRBedCollider;
+    
+    public bool HasCorpse => _hasCorpse;
+
+    public DeathTimer DeadTimer => _deathTimer;
+    
+
+    private void Awake()
+    {
+    }
+
+    /// <summary>
+    /// Runs on every enable, not only the first, including when AttachBed reactivates the bed.
+    /// </summary>
+    private void OnEnable()
+    {
+        _unlockActions?.Invoke();
+    }
+
+
+    protected override void InitBed()
+    {
+        base.InitBed();
+        
+        _deathTimer.DeathInit(this);
+        _deathTimer.ObjectInit(transform);
+    }
+
+    public override void SetCurrentPatient(PatientControl patient)
+    {
+        base.SetCurrentPatient(patient);
+
+        // While a corpse lies here, the incoming patient is taken as the dead body: hidden, sent
+        // back to the dead-patient pool, and CurrentPatientER keeps its previous value. The cast
+        // throws if it isn't a DeadPatientER.
+        if (_hasCorpse)
+        {
+            _hasCorpse = false;
+            _crossIcon.SetActive(false);
+            _cleanIcon.SetActive(false);
+            CurrentPatient.gameObject.SetActive(false);
+            
+            DeadPatientPool.Instance.AddObj((DeadPatientER)CurrentPatient);
+            return;
+        }
+        
+        // Throws if a living patient isn't a PatientER.
+        CurrentPatientER = (PatientER)CurrentPatient;
+
+        CurrentPatientER.SetCrossIcon(_crossIcon);
+        CurrentPatientER.SetCleanIcon(_cleanIcon);
+    }
+
+    /// <summary>
+    /// Requires CurrentPatient to be a DeadPatientER.
+    /// </summary>
+    public void SetCorpse()
+    {
+        _hasCorpse = true;
+
+        ((DeadPatientER)CurrentPatient).BedWillBeSizeUp();
+        _crossIcon.SetActive(true);
+
+        _deathTimer.gameObject.SetActive(true);
+    }
+
+    public void SetBedClean()
+    {
+        _hasCorpse = false;
+
+        _crossIcon.SetActive(false);
+
+        // The timer is stopped only while it is active; an inactive timer is left alone.
+        if (_deathTimer.isActiveAndEnabled) _deathTimer.StopTimer();
+        _cleanIcon.SetActive(true);
+        
+        MyPool.Instance.ResetDeadPatient(gameObject.transform);
+    }
+
+    public void PlayBedCleanVFX()
+    {
+        _cleanFinishVFX.Play();
+    }
+
+    public void PatientFinishDying()
+    {
+        ((DeadPatientER)CurrentPatient).AnimationCross(true);
+
+        _deathTimer.SetDeathTimerToPower(2f, 7f);
+    }
+}

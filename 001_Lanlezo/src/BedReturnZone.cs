@@ -1,0 +1,82 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class BedReturnZone : Zone
+{
+    [SerializeField] private BedER _bedER;
+    [SerializeField] private Transform _bedReturnPos;
+    private Transform _bedTransform;
+    [SerializeField] private BedERZone _bedERZone;
+    private void Awake()
+    {
+        
+    }
+    private bool _canProcess;
+    
+    [SerializeField] private GameObject _erBedCollider;
+    
+    private GameObject _arrow;
+    
+    public void SetArrow(GameObject arrow)
+    {
+        _arrow = arrow;
+    }
+
+    /// <summary>
+    /// Any player presence triggers the return. There is no gauge and no preview check.
+    /// </summary>
+    protected override bool CheckZoneCondition()
+    {
+        return _player != null;
+    }
+
+    protected override void ProcessZone()
+    {
+        ReturnBed();
+    }
+
+    private void ReturnBed()
+    {
+        // The collider stays off while the bed moves. The completion callback turns it back on,
+        // frees the bed and hides the arrow, so SetArrow must be called first.
+        _erBedCollider.SetActive(false);
+        _bedTransform = _bedER.bedPos;
+        _bedTransform.rotation = _bedReturnPos.rotation;
+
+        var pathLine = BedMovement.CreatePath(_bedReturnPos, _bedTransform, evenRotation: false);
+        BedMovement.FollowPathLine(_bedTransform, pathLine, () =>
+        {
+            _erBedCollider.SetActive(true);
+            _bedER.canUseBed = true;
+            _arrow.SetActive(false);
+        });
+        StartCoroutine(AlignBedToPosition());
+    }
+
+    private IEnumerator AlignBedToPosition()
+    {
+        _erBedCollider.SetActive(false);
+        _bedTransform = _bedER.bedPos;
+        _bedTransform.rotation = _bedReturnPos.rotation;
+        yield return new WaitForFixedUpdate();
+    }
+    
+    public void NurseReturnBed(NurseERControl nurse)
+    {
+        _bedTransform = _bedER.bedPos;
+        var pathLine = BedMovement.CreatePath(_bedReturnPos, _bedTransform, evenRotation: false);
+        // This nurse path only re-enables the collider. It does not touch canUseBed or the arrow,
+        // unlike ReturnBed.
+        BedMovement.FollowPathLineByNurse(nurse, pathLine, () => { _erBedCollider.SetActive(true); });
+        StartCoroutine(NurseAlignBedToPosition());
+    }
+
+    private IEnumerator NurseAlignBedToPosition()
+    {
+        _erBedCollider.SetActive(false);
+        _bedTransform = _bedER.bedPos;
+        _bedTransform.rotation = _bedReturnPos.rotation;
+        yield return new WaitForFixedUpdate();
+    }
+}

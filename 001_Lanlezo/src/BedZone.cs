@@ -1,0 +1,201 @@
+using System.Collections;
+using DG.Tweening;
+using Obvious.Soap;
+using UnityEngine;
+
+/// <summary>
+/// The gauge rises while the zone condition holds and the bed can be repaired. Reaching max calls
+/// FinishTreatment.
+/// </summary>
+public class BedZone : GaugeZone
+{
+    [SerializeField] protected Canvas _zoneCanvas;
+    protected bool _canvasScaled;
+    [SerializeField] protected Bed _bed;
+    [SerializeField] private ParticleSystem _healStreamVFX;
+    [SerializeField] private Animator _gaugeAnimator;
+    protected float _gaugeAIMultiplier;
+    protected bool _isERBedZone;
+
+    [SerializeField] private UnityEngine.Events.UnityEvent OnFirstProcess;
+    private bool _firstProcessed = false;
+
+    protected override void Update()
+    {
+        // The player counts as in the zone only once the canvas is scaled and preview is off.
+        if (_playerInZone && _canvasScaled && !CanvasPreview.Instance.IsPreview)
+        {
+            OnPlayerInZone();
+        }
+
+        CheckAIEnterZone();
+        ProcessGauge();
+    }
+
+    protected override bool CheckZoneCondition()
+    {
+        // In preview mode only the canvas state matters, so the gauge can fill without a player.
+        return CanvasPreview.Instance.IsPreview ? _canvasScaled : _playerInZone && _canvasScaled;
+    }
+
+    protected override void ProcessGauge()
+    {
+        if (_character != null)
+        {
+            if (CheckZoneCondition())
+            {
+                if (CanProcessGauge())
+                {
+                    PerformGaugeAction();
+                    _gaugeControl.EnableGauge(null, false);
+                    // Here the rate is scaled by _gaugeAIMultiplier. For example, speed 20 × 0.5
+                    // at 60 fps adds about 0.17 per frame.
+                    _gaugeControl.GaugeValue += _gaugeControl.GaugeIncreaseSpeed * Time.deltaTime * _gaugeAIMultiplier;
+                    // Fill is a 0–1 fraction, so 45 of 60 gives 0.75.
+                    _gaugeFill.fillAmount = _gaugeControl.GaugeValue / _gaugeControl.GaugeMaxValue;
+
+                    if (_gaugeControl.GaugeValue >= _gaugeControl.GaugeMaxValue)
+                    {
+                        FinishTreatment();
+                    }
+                }
+            }
+            else
+            {
+                // A gauge already at max is left alone when the condition drops, so a finished
+                // treatment is not reset.
+                if (_gaugeControl.GaugeValue < _gaugeControl.GaugeMaxValue)
+                {
+                    ResetGauge();
+                }
+            }
+        }
+        else if (CheckZoneCondition())
+        {
+            if (CanProcessGauge())
+            {
+                PerformGaugeAction();
+                _gaugeControl.EnableGauge(null, false);
+                _gaugeControl.GaugeValue += _gaugeControl.GaugeIncreaseSpeed * Time.deltaTime;
+                _gaugeFill.fillAmount = _gaugeControl.GaugeValue / _gaugeControl.GaugeMaxValue;
+
+                if (_gaugeControl.GaugeValue >= _gaugeControl.GaugeMaxValue)
+                {
+                    FinishTreatment();
+                }
+            }
+        }
+        else
+        {
+            if (_gaugeControl.GaugeValue < _gaugeControl.GaugeMaxValue) ResetGauge();
+        }
+    }
+
+    protected override void PlayerLeavesZone()
+    {
+        _bed.SetMoving(true);
+        _animator.SetBool(Constants.InBedAnim, false);
+        _animator.SetBool(Constants.SittingBedAnim, false);
+        _player.SetMoving(true);
+        _player.localScale = GameEventConfig.DefaultPlayerScale;
+        _animator.transform.localRotation = GameEventConfig.DefaultPlayerRotation;
+        _gaugeControl.DisableGauge();
+        _gaugeFill.DOFillAmount(0, Constants.ResetGaugeDuration);
+
+        StartCoroutine(ScaleCanvas(0.3f));
+    }
+
+    protected override bool CanProcessGauge()
+    {
+        return _bed.CanRepair();
+    }
+
+    protected override void PerformGaugeAction()
+    {
+        // The stream starts only when it is stopped and the bed is not marked done, so it is not
+        // restarted every frame.
+        if (_healStreamVFX.isStopped && _gaugeAnimator.GetBool(Constants.DoneBedRepairAnim) == false)
+        {
+            _healStreamVFX.Play();
+        }
+
+        // The player is snapped onto the bed once. The InBedAnim flag both shows the pose and
+        // stops this from re-running.
+        if (!_player.GetAnimator().GetBool(Constants.InBedAnim))
+        {
+            var rotation = transform.eulerAngles;
+            _player.GetAnimator().transform.position = new Vector3(_bed.transform.position.x,
+                _player.GetAnimator().transform.position.y, _bed.transform.position.z);
+            _player.GetAnimator().transform.rotation =
+                Quaternion.Euler(new Vector3(rotation.x, rotation.y, rotation.z));
+            _player.SetMoving(false);
+            _player.GetAnimator().SetBool(Constants.InBedAnim, true);
+            _player.localScale = GameEventConfig.BedProcessScale;
+        }
+    }
+
+    protected override void ResetGauge()
+    {
+        _healStreamVFX.Stop();
+    }
+
+    protected IEnumerator ScaleCanvas(float target)
+    {
+        // A nonzero target shrinks from 1 down to the target. Zero grows from 0 up to 1. The step
+        // is 0.05 every 0.02 s, so a full 0→1 takes about 0.4 s.
+        float status = target != 0 ? -1 : 1;
+        float t = target != 0 ? 1 : 0;
+        while (status > 0 ? t < 1 : t > target)
+        {
+            t += status * 0.05f;
+            _zoneCanvas.transform.localScale = Vector3.one * t;
+            yield return new WaitForSeconds(0.02f);
+        }
+
+        // This ends true only for a nonzero target.
+        _canvasScaled = target != 0;
+    }
+
+    protected virtual void FinishTreatment()
+    {
+        _gaugeControl.DisableGauge();
+        _gaugeFill.DOFillAmount(0, Constants.ResetGaugeDuration);
+        _gaugeAnimator.SetBool(Constants.DoneBedRepairAnim, true);
+        if (_isERBedZone == true)
+        {
+            _gaugeAnimator.SetBool(Constants.IsERBed, true);
+        }
+        
+        _animator.SetBool(Constants.InBedAnim, false);
+        _animator.SetBool(Constants.SittingBedAnim, false);
+        _player.SetMoving(true);
+        _player.localScale = GameEventConfig.DefaultPlayerScale;
+        _animator.transform.localRotation = GameEventConfig.DefaultPlayerRotation;
+
+        // Scaling to 0 clears _canvasScaled, so CheckZoneCondition fails until the canvas is
+        // scaled again.
+        StartCoroutine(ScaleCanvas(0));
+        
+        // OnFirstProcess fires only once for the lifetime of this component.
+        if (_firstProcessed == false)
+        {
+            OnFirstProcess?.Invoke();
+            _firstProcessed = true;
+        }
+    }
+
+    public override void DisableZone()
+    {
+        // Clearing _canvasScaled together with the collider keeps the condition false afterwards.
+        _collider.enabled = false;
+        _canvasScaled = false;
+        _gaugeFill.fillAmount = 0;
+        _gaugeControl.DisableGauge();
+        _zoneCanvas.enabled = false;
+    }
+    
+    public void ForcePerformGaugeAction()
+    {
+        _gaugeAnimator.SetBool(Constants.ForceBedProcessing, true);
+    }
+}

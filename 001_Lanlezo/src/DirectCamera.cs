@@ -1,0 +1,25 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Camera-direction settings; setters are protected, so only this class or a subclass can assign
+/// them.
+/// </summary>
+public class DirectCamera
+{
+	public Transform Follow { get; protected set; }
+
+	public float OrthoSize { get; protected set; }
+
+	public float Delay { get; protected set; }
+
+	public float Duration { get; protected set; }
+
+	public Action AfterDelayActions { get; protected set; }
+
+	public Action AfterUnlockActions { get; protected set; }
+
+	public float BetweenDelay { get; protected set; }
+
+	public Action BetweenActions { get; protected set; }
+}

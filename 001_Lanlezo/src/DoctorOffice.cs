@@ -1,0 +1,86 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Obvious.Soap;
+
+public class DoctorOffice : MonoBehaviour
+{
+    [SerializeField]
+    [Header("Bindings")]
+    private List<Transform> spawnStaffPos;
+    [SerializeField]
+    private List<GameObject> listNurses;
+    
+    [SerializeField]
+    [Header("Data")]
+    private IntVariable curLvStaffAmount;
+
+    [SerializeField]
+    private ScriptableListInt staffAmountData;
+
+    private IEnumerator Start()
+    {
+        // The first spawn waits 0.1 s and uses the current staff level. Later level changes arrive
+        // through OnValueChanged.
+        yield return new WaitForSeconds(0.1f);
+        OnSpawnStaff(curLvStaffAmount.Value);
+    }
+
+    private void OnEnable()
+    {
+        curLvStaffAmount.OnValueChanged += OnSpawnStaff;
+    }
+    
+    private void OnDisable()
+    {
+        curLvStaffAmount.OnValueChanged -= OnSpawnStaff;
+    }
+
+    private void OnSpawnStaff(int amount)
+    {
+        // Each change starts a new coroutine, and earlier ones keep running, so runs can overlap.
+        StartCoroutine(SpawnRoutine(amount));
+    }
+    
+    private IEnumerator SpawnRoutine(int amount)
+    {
+        var amountExist = listNurses.FindAll(obj => obj.activeSelf);
+        var count = amountExist.Count;
+        
+        for (int i = 0; i < listNurses.Count; i++)
+        {
+            var nurse = listNurses[i];
+            // items[amount] is the target number of active nurses, so amount must be a valid index
+            // into items.
+            bool value = i < staffAmountData.items[amount];
+            
+            // count tracks active nurses during the loop. Activation happens only while below the
+            // target, and deactivation only while above it.
+            if ((value && count < staffAmountData.items[amount]) || (!value && count > staffAmountData.items[amount]))
+            {
+                if (value)
+                {
+                    // Each activation takes about 13 s (2 + 1 + 10), so nurses appear one at a
+                    // time.
+                    yield return new WaitForSeconds(2f);
+                    nurse.transform.position = spawnStaffPos[Enum.GetValues(typeof(Bed)).Length + (staffAmountData.items[amount] - 1) - i].position;
+                    nurse.transform.localEulerAngles = spawnStaffPos[Enum.GetValues(typeof(Bed)).Length + (staffAmountData.items[amount] - 1) - i].localEulerAngles;
+                    nurse.SetActive(true);
+                    yield return new WaitForSeconds(1f);
+                    count++;
+                    yield return new WaitForSeconds(10);
+                    continue;
+                }
+                else
+                {
+                    nurse.SetActive(false);
+                    count--;
+                }
+
+                continue;
+            }
+            nurse.SetActive(false);
+        }
+    }
+}

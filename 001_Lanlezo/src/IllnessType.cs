@@ -1,0 +1,10 @@
+/// <summary>
+/// Append only: assets hold the numeric value of each member.
+/// </summary>
+public enum IllnessType
+{
+	Pain,
+	ER,
+	Surgery,
+	Stuck
+}

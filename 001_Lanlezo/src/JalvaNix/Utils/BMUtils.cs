@@ -1,0 +1,135 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System;
+using System.Collections.Generic;
+using System.Collections;
+using UnityEngine.EventSystems;
+using UnityEngine.Events;
+
+namespace JalvaNix.Utils
+{
+	public static class BMUtils
+	{
+		private static HashSet<string> sfxName;
+
+		#region Game Methods
+
+		public static Vector3 CalculateVerticalCenter(Transform trans)
+		{
+			return new Vector3(0, 0.5f);
+		}
+
+		public static Vector3 CalculateVerticalTop(Transform trans)
+		{
+			return new Vector3(0, 1f);
+		}
+
+		public static Color ConvertGammaToLinear(Color color)
+		{
+			float a = (float)(1.0F - Math.Pow(1.0F - color.r, 0.45454545F));
+			float b = (float)(1.0F - Math.Pow(1.0F - color.g, 0.45454545F));
+			float c = (float)(1.0F - Math.Pow(1.0F - color.b, 0.45454545F));
+
+			return new Color(a, b, c);
+		}
+
+		public static bool HasParameter(int paramHash, Animator animator)
+		{
+			bool parameterFound = default(bool);
+			return parameterFound;
+		}
+
+		public static T GetDataPram<T>(Dictionary<string, object> data, string key, bool logNull = false)
+		{
+			return default(T);
+		}
+
+		public static void SetupButtonsEvents(params object[] buttonActionList)
+		{
+			int length = buttonActionList.Length;
+			int index = 0;
+			while (index < (length - 1))
+			{
+				Button btn = (Button) buttonActionList[index];
+				var action = (UnityAction)buttonActionList[index + 1];
+
+				SetupButton(btn, action);
+
+				index += 2;
+			}
+		}
+
+		public static void RemoveButtonsEvent(params object[] buttonActionList)
+		{
+			int length = buttonActionList.Length;
+			int index = 0;
+			while (index < (length - 1))
+			{
+				Button btn = (Button)buttonActionList[index];
+				var action = (UnityAction)buttonActionList[index + 1];
+
+				UIDialogButton uiButton = btn.GetComponent<UIDialogButton>();
+				if (uiButton != null)
+					uiButton.onClick.RemoveListener(action);
+				else 
+					btn.onClick.RemoveListener(action);
+
+				index += 2;
+			}
+		}
+
+		public static void SetupButton(Button btn, UnityAction action)
+		{
+			UIDialogButton uiButton = btn.GetComponent<UIDialogButton>();
+			if (uiButton != null)
+				uiButton.onClick.AddListener(action);
+			else
+				btn.onClick.AddListener(action);
+		}
+
+		public static void SetupButtons(params (Button, UnityAction) [] pairs)
+		{
+			foreach (var pair in pairs)
+			{
+				SetupButton(pair.Item1, pair.Item2);
+			}
+		}
+
+		public static void PlaySFX(string id, bool checkContains = false, float delay = 0f)
+		{
+			if (checkContains)
+			{
+				if ((sfxName != null) && (sfxName.Contains(id))) return;
+				if (sfxName == null) sfxName = new HashSet<string>();
+				sfxName.Add(id);
+			}
+		}
+
+		public static void ClearSfxIdCache()
+		{
+			sfxName = null;
+		}
+
+		static IEnumerator RemoveSfxIdRoutine(string id, float delay)
+		{
+			yield return new WaitForSeconds(delay);
+			sfxName.Remove(id);
+		}
+
+		#endregion
+
+		#region Logger Methods
+
+		public static void EditorLog(string message, LogType logType = LogType.Warning, UnityEngine.Object context = null)
+		{
+			#if UNITY_EDITOR
+				if(context)
+					Debug.unityLogger.Log(logType, "<color=cyan><b><i>Log : </i></b></color><color=yellow><b>[ " + context.name + " ]</b></color> <color=green>" + message + "</color>");
+				else 
+					Debug.unityLogger.Log(logType, "<color=cyan><b><i>Log : </i></b></color> <color=green>" + message + "</color>");
+			#endif
+		}
+
+		#endregion
+	}
+}

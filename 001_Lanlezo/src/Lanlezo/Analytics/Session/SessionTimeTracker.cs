@@ -1,0 +1,100 @@
+using System;
+using Lanlezo.Util;
+
+namespace Lanlezo.Analytics.Session
+{
+    /// <summary>
+    /// Static facade over one instance. Initialize must run before any getter, Pause, Resume or
+    /// Quit, otherwise _instance is null.
+    /// </summary>
+    public class SessionTimeTracker
+    {
+        private static SessionTimeTracker _instance;
+        private static readonly object LockObj = new object();
+        private SessionData _sessionData;
+        private TimeTracker _timeTracker;
+
+        public static void Initialize()
+        {
+            _instance = new SessionTimeTracker();
+            var loadedData = SessionFileManager.LoadSessionData();
+            var currentTime = DateTime.UtcNow;
+
+            // A new session gets a fresh id, a higher count and zero elapsed time. Today's and
+            // total play time carry over.
+            if (TimeTracker.ShouldStartNewSession(loadedData, currentTime))
+            {
+                loadedData.sessionId = Guid.NewGuid().ToString();
+                loadedData.sessionStartTime = currentTime.ToString("yyyy-MM-dd HH:mm:ss.fff");
+                loadedData.sessionCount++;
+                loadedData.elapsedTime = TimeSpan.Zero.ToString();
+                loadedData.currentDate = currentTime.ToString("yyyy-MM-dd");
+            }
+            else
+            {
+                // A continued session keeps its id, and its start is moved to the previous end
+                // time. This uses culture-sensitive DateTime.Parse, not the exact format.
+                var lastEnd = DateTime.Parse(loadedData.lastSessionEndTime);
+                loadedData.sessionStartTime = lastEnd.ToString("yyyy-MM-dd HH:mm:ss.fff");
+            }
+
+            _instance._sessionData = loadedData;
+            _instance._timeTracker = new TimeTracker(_instance._sessionData);
+
+            // Only when the count is 1, elapsed time is recomputed as the end time minus the start
+            // time.
+            if (loadedData.sessionCount == 1)
+            {
+                loadedData.elapsedTime =
+                    (loadedData.LastSessionEndTimeDateTime - loadedData.SessionStartTimeDateTime)
+                    .ToString();
+                _instance._timeTracker.Resume();
+            }
+
+            // Saving with TimeSpan.Zero stores today's play time as zero and stamps the end time
+            // with the current time.
+            SessionFileManager.SaveSessionData(_instance._sessionData, TimeSpan.Zero);
+            ObvLog.Log(nameof(SessionTimeTracker), $"Session Initialized: {_instance._sessionData.sessionId}");
+        }
+
+        public static int GetSessionCount()
+        {
+            return _instance._sessionData.sessionCount;
+        }
+
+        public static double GetTotalPlayTimeSeconds()
+        {
+            return _instance._sessionData.TotalPlayTimeSpan.TotalSeconds;
+        }
+
+        public static DateTime GetSessionStartTimeDateTime()
+        {
+            return _instance._sessionData.SessionStartTimeDateTime;
+        }
+
+        public static double GetElapsedTimeSeconds()
+        {
+            return _instance._sessionData.ElapsedTimeSpan.TotalSeconds;
+        }
+
+        public static double GetTodayPlayTimeSeconds()
+        {
+            return _instance._sessionData.TodayPlayTimeSpan.TotalSeconds;
+        }
+
+        public static void Pause()
+        {
+            _instance._timeTracker.Pause();
+        }
+
+        public static void Resume()
+        {
+            _instance._timeTracker.Resume();
+        }
+
+        public static void Quit()
+        {
+            _instance._timeTracker.Stop();
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Threading;
+using Obvious.Soap;
+using Lanlezo.Util;
+
+namespace Lanlezo.Analytics.Session
+{
+    public partial class TimeTracker
+    {
+        private readonly SessionData _sessionData;
+        private bool _isRunning;
+        private readonly Thread _trackingThread;
+        private DateTime _lastCheckedTime;
+        private bool _isPaused;
+
+        /// <summary>
+        /// The gap in minutes since the last saved end time. Above this, a new session starts. A
+        /// gap of exactly 5 minutes continues the old session.
+        /// </summary>
+        private const int SessionTimeoutMinutes = 5;
+
+        public void Pause()
+        {
+            ObvLog.Log(nameof(SessionTimeTracker), $"Pause Session: {_sessionData.sessionId}");
+            _isPaused = true;
+        }
+
+        public void Resume()
+        {
+            ObvLog.Log(nameof(SessionTimeTracker), $"Resume Session: {_sessionData.sessionId}");
+            _isPaused = false;
+        }
+
+        public void Stop()
+        {
+            _isRunning = false;
+            ObvLog.Log(nameof(SessionTimeTracker), $"Stop Session Time Tracker: {_sessionData.sessionId}");
+        }
+
+        private void TrackSessionTime()
+        {
+            while (_isRunning)
+            {
+                if (_isPaused)
+                {
+                    // The reference time keeps moving while paused, so paused time is never
+                    // counted after Resume.
+                    _lastCheckedTime = DateTime.UtcNow;
+                    Thread.Sleep(50);
+                    continue;
+                }
+
+                var currentTime = DateTime.UtcNow;
+                // The delta is the wall-clock time since the previous pass: about 1 s plus the
+                // save time. All three counters get the same delta.
+                var deltaTime = currentTime - _lastCheckedTime;
+                _lastCheckedTime = currentTime;
+
+                _sessionData.elapsedTime = (TimeSpan.Parse(_sessionData.elapsedTime) + deltaTime).ToString();
+                _sessionData.todayPlayTime = (TimeSpan.Parse(_sessionData.todayPlayTime) + deltaTime).ToString();
+                _sessionData.totalPlayTime = (TimeSpan.Parse(_sessionData.totalPlayTime) + deltaTime).ToString();
+                // Saving on every pass also moves lastSessionEndTime forward.
+                SessionFileManager.SaveSessionData(_sessionData, TimeSpan.Parse(_sessionData.todayPlayTime));
+
+                Thread.Sleep(1000);
+            }
+        }
+
+        public static bool ShouldStartNewSession(SessionData sessionData, DateTime currentTime)
+        {
+            var lastSessionEndTimeValue = sessionData.lastSessionEndTime;
+            // A missing end time always starts a new session.
+            if (string.IsNullOrEmpty(lastSessionEndTimeValue))
+            {
+                return true;
+            }
+
+            var lastSessionEndTime = DateTime.Parse(
+                DateTime.Parse(lastSessionEndTimeValue).ToString("yyyy-MM-dd HH:mm:ss.fff"));
+            bool isNewDay = sessionData.currentDate != currentTime.ToString("yyyy-MM-dd");
+            // Example: last end 10:00:00, now 10:05:01 gives 5.02 minutes, which is more than 5,
+            // so a new session starts.
+            bool sessionTimeout = (currentTime - lastSessionEndTime).TotalMinutes > SessionTimeoutMinutes;
+
+            return isNewDay || sessionTimeout;
+        }
+    }
+}

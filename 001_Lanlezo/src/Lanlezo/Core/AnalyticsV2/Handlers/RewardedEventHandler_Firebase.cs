@@ -1,0 +1,308 @@
+using Lanlezo.Core.Analytics;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Rendering;
+
+#if LANLEZO_CORE_AN_FIREBASE
+using Firebase.Analytics;
+#endif
+
+namespace Lanlezo.Core.AnalyticsV2.Handlers
+{
+    public class RewardedEventHandler_Firebase : IAdsEventHandler, IEventHandler
+    {
+        private bool IsFirst { get; set; } = true;
+
+        public void Click(string adUnitId)
+        {
+            try
+            {
+#if LANLEZO_CORE_AN_FIREBASE
+                FirebaseAnalyticsWrapper.LogEvent("ad_rewarded_clicked", new Dictionary<string, object>
+                {
+                    {
+                        "message",
+                        "user clicked the rewarded ad unit ID: " + adUnitId + "."
+                    }
+                });
+#endif
+            }
+            catch 
+            {
+            }
+        }
+
+        public void Complete(string placement)
+        {
+            try
+            {
+#if LANLEZO_CORE_AN_FIREBASE
+                FirebaseAnalyticsWrapper.LogEvent("ad_rewarded_watched", new Dictionary<string, object>
+                {
+                    {
+                        "message",
+                        "user watched the rewarded placement with placement '" + placement + "'."
+                    }
+                });
+#endif
+            }
+            catch
+            {
+            }
+        }
+
+        public void FailedToComplete(string placement, ErrorInfo errorInfo)
+        {
+            try
+            {
+#if LANLEZO_CORE_AN_FIREBASE
+                FirebaseAnalyticsWrapper.LogEvent("ad_rewarded_failed_to_complete", new Dictionary<string, object>
+                {
+                    {
+                        "errorcode",
+                        errorInfo.Code
+                    },
+                    {
+                        "adsource",
+                        errorInfo.MediatedNetwork
+                    },
+                    {
+                        "message",
+                        string.Concat(new string[]
+                        {
+                        "failed to complete the rewarded placement '",
+                        placement,
+                        "' with errors ",
+                        errorInfo.Message,
+                        "."
+                        })
+                    }
+                });
+#endif
+            }
+            catch 
+            {
+            }
+        }
+
+        public void FailedToLoad(string placement, ErrorInfo errorInfo)
+        {
+            try
+            {
+                int code = errorInfo.Code;
+                string mediatedNetwork = errorInfo.MediatedNetwork;
+#if LANLEZO_CORE_AN_FIREBASE
+                FirebaseAnalyticsWrapper.LogEvent("ad_rewarded_failed_to_load", new Dictionary<string, object>
+                {
+                    {
+                        "message",
+                        "rewarded ad unit failed to load with placement '" + placement + "'."
+                    },
+                    {
+                        "errorcode",
+                        code
+                    },
+                    {
+                        "adsource",
+                        mediatedNetwork
+                    }
+                });
+#endif
+            }
+            catch 
+            {
+            }
+        }
+
+        public void FailedToShow(string placement, ErrorInfo errorInfo)
+        {
+            try
+            {
+#if LANLEZO_CORE_AN_FIREBASE
+                FirebaseAnalyticsWrapper.LogEvent("ad_rewarded_failed_to_show", new Dictionary<string, object>
+                {
+                    {
+                        "errorcode",
+                        errorInfo.Code.ToString()
+                    },
+                    {
+                        "adsource",
+                        errorInfo.MediatedNetwork
+                    },
+                    {
+                        "message",
+                        "reward Ad Unit failed to show with placement '" + placement + "'. (" + errorInfo.Message + ")"
+                    }
+                });
+#endif
+            }
+            catch
+            {
+            }
+        }
+
+        public void FailedToStart(string placement, ErrorInfo errorInfo)
+        {
+            try
+            {
+#if LANLEZO_CORE_AN_FIREBASE
+                FirebaseAnalyticsWrapper.LogEvent("ad_rewarded_failed_to_start", new Dictionary<string, object>
+                {
+                    {
+                        "message",
+                        "failed to start the rewarded placement '" + placement + "'. (" + errorInfo.Message + ")"
+                    },
+                    {
+                        "errorcode",
+                        errorInfo.Code.ToString()
+                    },
+                    {
+                        "adsource",
+                        errorInfo.MediatedNetwork
+                    }
+                });
+#endif
+            }
+            catch 
+            {
+            }
+        }
+
+        public void Load(string placement)
+        {
+            try
+            {
+#if LANLEZO_CORE_AN_FIREBASE
+                FirebaseAnalyticsWrapper.LogEvent("ad_rewarded_loadstart", new Dictionary<string, object>
+                {
+                    {
+                        "message",
+                        "requests to load the rewarded ad unit with placement '" + placement + "'."
+                    }
+                });
+#endif
+            }
+            catch
+            {
+            }
+        }
+
+        public void Loaded(string placement)
+        {
+            try
+            {
+#if LANLEZO_CORE_AN_FIREBASE
+                FirebaseAnalyticsWrapper.LogEvent("ad_rewarded_loaded", new Dictionary<string, object>
+                {
+                    {
+                        "message",
+                        "rewarded ad unit successfully loaded with placement '" + placement + "'."
+                    }
+                });
+#endif
+            }
+            catch 
+            {
+            }
+        }
+
+        public void Prompt(string placement)
+        {
+            try
+            {
+#if LANLEZO_CORE_AN_FIREBASE
+                FirebaseAnalyticsWrapper.LogEvent("ad_rewarded_prompt", new Dictionary<string, object>
+                {
+                    {
+                        "message",
+                        "user prompted to watch rewarded placement with placement '" + placement + "'."
+                    }
+                });
+#endif
+            }
+            catch 
+            {
+            }
+        }
+
+        public void RevenuePaid(string adUnitId, RevenuePaidInfo info)
+        {
+            if (info.IsValid())
+            {
+#if LANLEZO_CORE_AN_FIREBASE
+                ParameterField[] array = new ParameterField[]
+                {
+                    new Param(FirebaseAnalytics.ParameterValue, info.FixedValue),
+                    new StringParam(FirebaseAnalytics.ParameterCurrency, info.Currency),
+                    new StringParam("ad_source", info.MediatedNetwork),
+                    new StringParam("ad_unit_name", info.AdUnitName)
+                };
+                FirebaseAnalyticsWrapper.LogEvent(FirebaseAnalytics.EventAdImpression, array);
+#endif
+            }
+            else
+            {
+                this.SendInvalidUnitIdEvent(info);
+            }
+        }
+
+        public void Show(string placement)
+        {
+            try
+            {
+#if LANLEZO_CORE_AN_FIREBASE
+                FirebaseAnalyticsWrapper.LogEvent("ad_rewarded_show", new Dictionary<string, object>
+				{
+					{
+						"message",
+						"rewarded placement with placement '" + placement + "' will call Unity Rewarded Ad Show."
+					}
+				});
+#endif
+            }
+            catch 
+            {
+            }
+        }
+
+        public void Start(string placement)
+        {
+            try
+            {
+#if LANLEZO_CORE_AN_FIREBASE
+                FirebaseAnalyticsWrapper.LogEvent("ad_rewarded_start", new Dictionary<string, object>
+                {
+                    {
+                        "message",
+                        "user started the rewarded placement with placement '" + placement + "'."
+                    }
+                });
+#endif
+            }
+            catch 
+            {
+            }
+        }
+
+        private void SendInvalidUnitIdEvent(RevenuePaidInfo info)
+        {
+            if (this.IsFirst)
+            {
+                this.IsFirst = false;
+#if DEBUG
+                Debug.LogError(string.Concat(new string[]
+                {
+                "[AnalyticsV2]",
+                "[SendInvalidUnitIdEvent][Fail]",
+                "[No firebase AdImpression event]",
+                "\nMediatedNetwork:",
+                info.MediatedNetwork,
+                "\nAdUnitIdentifier:",
+                info.AdUnitIdentifier
+                }));
+#endif
+            }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "LevelData", menuName = "Scriptables/LevelData")]
+public class LevelData : ScriptableObject
+{
+	public string LevelName;
+
+	/// <summary>
+	/// LevelIndex is set by hand and is not checked against LevelName or asset order.
+	/// </summary>
+	public int LevelIndex;
+
+	public Sprite LevelImage;
+}

@@ -1,0 +1,15 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MapZone : Zone
+{
+    /// <summary>
+    /// Unity runs this Start as a coroutine that waits one frame and then ends.
+    /// </summary>
+    IEnumerator Start()
+    {
+        yield return null;
+    }
+
+}

@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ObjectToPool
+{
+	public GameObject Object;
+
+	/// <summary>
+	/// A plain int; zero or negative amounts are not rejected here.
+	/// </summary>
+	public int Amount;
+}

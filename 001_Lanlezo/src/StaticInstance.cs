@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public abstract class StaticInstance<T> : MonoBehaviour where T : MonoBehaviour
+{
+	/// <summary>
+	/// Static per closed type, so each T has its own Instance, assigned only here.
+	/// </summary>
+	public static T Instance { get; private set; }
+
+	protected virtual void Awake()
+	{
+	}
+
+	protected virtual void OnApplicationQuit()
+	{
+	}
+}

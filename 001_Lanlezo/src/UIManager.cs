@@ -1,0 +1,46 @@
+using TMPro;
+using UnityEngine;
+
+public class UIManager : Singleton<UIManager>
+{
+    #region Gameplay UI
+        [SerializeField] private TMP_Text _moneyText;
+        [SerializeField] private TMP_Text _onboardingText;
+    #endregion
+
+
+    #region MonoBehavior Methods
+
+        
+        /// <summary>
+        /// Rewritten every frame, so a money change shows on the next frame without any event.
+        /// </summary>
+        private void Update()
+        {
+            _moneyText.text = ProcessMoney();
+        }
+
+
+    #endregion
+
+    #region Gameplay UI Methods
+
+        private string ProcessMoney()
+        {
+            return PlayerManager.Instance.Money.ToString();
+        }
+
+        public void DisplayOnboardingText(string text)
+        {
+            _onboardingText.text = text;
+        }
+
+        public void HideOnboardingText()
+        {
+            // Only empties the text; the label object stays active.
+            _onboardingText.text = "";
+        }
+
+
+    #endregion
+}

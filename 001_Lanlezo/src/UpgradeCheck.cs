@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class UpgradeCheck : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+    
+    private void Update()
+    {
+        
+    }
+}

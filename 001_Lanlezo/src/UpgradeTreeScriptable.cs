@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+[CreateAssetMenu(fileName = "UpgradeTreeValue")]
+public class UpgradeTreeScriptable : ScriptableObject
+{
+    public NodeData[] NodeData;
+}
