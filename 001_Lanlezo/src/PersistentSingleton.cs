@@ -7,5 +7,7 @@ public abstract class PersistentSingleton<T> : Singleton<T> where T : MonoBehavi
 	/// </summary>
 	protected override void Awake()
 	{
+		base.Awake();
+		DontDestroyOnLoad(gameObject);
 	}
 }

@@ -7,5 +7,6 @@ public abstract class Singleton<T> : StaticInstance<T> where T : MonoBehaviour
 	/// </summary>
 	protected override void Awake()
 	{
+		base.Awake();
 	}
 }

@@ -9,6 +9,7 @@ public abstract class StaticInstance<T> : MonoBehaviour where T : MonoBehaviour
 
 	protected virtual void Awake()
 	{
+		Instance = this as T;
 	}
 
 	protected virtual void OnApplicationQuit()
