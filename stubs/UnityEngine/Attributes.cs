@@ -63,3 +63,9 @@ namespace UnityEngine
         public RequireComponent(Type requiredComponent) => Types = new[] { requiredComponent };
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>Base of the inspector attributes the game declares.</summary>
+    public abstract class PropertyAttribute : System.Attribute { }
+}

@@ -9,10 +9,12 @@ namespace Lanlezo.Util
 	{
 		public static void LoadSceneCompletely(string name)
 		{
+			SceneManager.LoadScene(name);
 		}
 
 		public static void LoadSceneCompletely(int idx)
 		{
+			SceneManager.LoadScene(idx);
 		}
 
 		private static void CancelDontDestroyObject()
