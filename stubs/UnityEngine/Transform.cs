@@ -156,7 +156,7 @@ namespace UnityEngine
             foreach (Transform child in _children.ToList()) child.SetParent(null, true);
         }
 
-        internal void CopyLocal(Transform from)
+        internal virtual void CopyLocal(Transform from)
         {
             _localPosition = from._localPosition;
             _localRotation = from._localRotation;
