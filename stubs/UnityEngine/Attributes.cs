@@ -50,6 +50,11 @@ namespace UnityEngine
         public ContextMenu(string itemName) { }
     }
 
+    public sealed class AddComponentMenu : Attribute
+    {
+        public AddComponentMenu(string menuName) { }
+    }
+
     public sealed class DefaultExecutionOrder : Attribute
     {
         public DefaultExecutionOrder(int order) { }

@@ -77,6 +77,7 @@ namespace UnityEngine
         internal Component AddComponentUnsafe(Type type, bool replacesTransform)
         {
             var c = (Component)Activator.CreateInstance(type, true);
+            InitSerialized(c);
             if (replacesTransform)
             {
                 c.gameObjectField = this;

@@ -155,6 +155,28 @@ namespace UnityEngine
                     yield return f;
         }
 
+        /// <summary>As Unity's serializer leaves them: a serialized string, array, list or [Serializable] class field is
+        /// never null.</summary>
+        internal static void InitSerialized(object obj, int depth = 0)
+        {
+            if (depth > 7) return;
+            foreach (FieldInfo f in Fields(obj.GetType()))
+            {
+                if (!IsSerialized(f) || f.GetValue(obj) != null) continue;
+                Type t = f.FieldType;
+                if (t == typeof(string)) f.SetValue(obj, "");
+                else if (t.IsArray) f.SetValue(obj, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(obj, Activator.CreateInstance(t));
+                else if (t.IsClass && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute))
+                         && t.Namespace?.StartsWith("System") != true && t.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    object value = Activator.CreateInstance(t);
+                    InitSerialized(value, depth + 1);
+                    f.SetValue(obj, value);
+                }
+            }
+        }
+
         private static void CopySerialized(object from, object to, Dictionary<Object, Object> map)
         {
             if (from is Transform || from is GameObject) return;
