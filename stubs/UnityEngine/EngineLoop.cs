@@ -23,6 +23,7 @@ namespace UnityEngine
         internal static Action EndOfFrame;
         internal static event Action PhysicsStep;
         internal static event Action Updated;
+        internal static event Action Resetting;
 
         private class Timer
         {
@@ -102,6 +103,7 @@ namespace UnityEngine
             Time.Reset();
             PlayerPrefs.Reload();
             SceneManagement.SceneManager.Reset();
+            Resetting?.Invoke();
         }
 
         /// <summary>Stand-in for a prefab asset: a GameObject that lives outside every scene and gets no messages;
