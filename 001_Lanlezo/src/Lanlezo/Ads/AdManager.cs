@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Lanlezo.Ads.AppOpenAdapter;
 
 namespace Lanlezo.Ads
 {
@@ -22,6 +23,23 @@ namespace Lanlezo.Ads
 
         private static AdManager singleton;
         private Adapter.IAdapter _adapter;
+
+        public static AdManager Inst => singleton;
+
+        /// <summary>
+        /// Settings the adapter reads: which networks serve, test ads, how long a loaded interstitial lasts and the
+        /// least time between two full-screen ads (seconds).
+        /// </summary>
+        public bool useMax = true;
+        public bool useAmazon = false;
+        public bool isTestAd = false;
+        public float expirationTime = 3600f;
+        public float interstitialInterval = 30f;
+
+        /// <summary>
+        /// True from a full-screen ad's display until its result is handed back.
+        /// </summary>
+        public bool isAdDisplayed { get; private set; }
 
         static bool _init = false;
         static bool _canUI = false;
@@ -66,39 +84,106 @@ namespace Lanlezo.Ads
 
         public static DateTime PrevTime => _prvTime;
 
+        /// <summary>
+        /// Starts the ads once, and only when the user's consent allows requesting ads.
+        /// </summary>
         public static void Init(Action doneCallback = null)
         {
+            if (_init == false && UMPHelper.CanRequestAds)
+            {
+                _init = true;
+                new GameObject(nameof(AdManager)).AddComponent<AdManager>();
+                _Init();
+            }
+            doneCallback?.Invoke();
         }
 
         private static void _Init()
         {
+            singleton._adapter = new Adapter.ApplovinAdapter();
+            singleton._adapter.Init();
+            Enable = true;
         }
 
         void Awake()
         {
+            singleton = this;
+            DontDestroyOnLoad(gameObject);
         }
 
 
         private void OnApplicationPause(bool pauseStatus)
         {
+            _adapter.OnApplicationPause(pauseStatus);
+            if (pauseStatus == false && EnablePauseAd)
+            {
+                AppOpenAdManager.Instance.ShowAdIfAvailable();
+            }
         }
 
+        /// <summary>
+        /// Hands the adapter's results to the callers on the main thread.
+        /// </summary>
         private void Update()
         {
+            if (_isCallbackDone_RV)
+            {
+                _isCallbackDone_RV = false;
+                isAdDisplayed = false;
+                var callback = _callback_RV;
+                _callback_RV = null;
+                callback?.Invoke(_callbackResult_RV);
+            }
+
+            if (_isCallbackDone_IS)
+            {
+                _isCallbackDone_IS = false;
+                isAdDisplayed = false;
+                if (_callbackResult_IS)
+                {
+                    SetToNotFirstInterstitial();
+                }
+                var callback = _callback_IS;
+                _callback_IS = null;
+                callback?.Invoke(_callbackResult_IS);
+            }
         }
 
         public static bool IsRewardedAdReady()
         {
-            return false;
+            return Enable && singleton._adapter.IsRewardedVideoReady();
         }
 
+        /// <summary>
+        /// Calls back once with the result; at once with FAIL when ads aren't running or a rewarded video is already
+        /// under way.
+        /// </summary>
         public static void ShowRewardedVideo(Action<Code> callback, string placement = "", bool waitUntilLoaded = true, float timeOut = 5)
         {
+            if (Enable == false || _callback_RV != null)
+            {
+                callback?.Invoke(Code.FAIL);
+                return;
+            }
+            _callback_RV = callback ?? (_ => { });
+            singleton._adapter.ShowRewardedVideo(InvokeCallback_ShowRewardedVideo, placement, waitUntilLoaded, timeOut);
         }
 
 
         static void InvokeCallback_ShowRewardedVideo(Code code)
         {
+            _callbackResult_RV = code;
+            _isCallbackDone_RV = true;
+        }
+
+        /// <summary>
+        /// Called by the adapter whenever a full-screen ad is displayed.
+        /// </summary>
+        public static void SetAdDisplayed()
+        {
+            _prvTime = DateTime.Now;
+            _adCounter++;
+            singleton.isAdDisplayed = true;
         }
 
         public static bool IsFirstInterstitial => !_notFirstInterstitial;
@@ -108,51 +193,87 @@ namespace Lanlezo.Ads
             get
             {
                 bool result = false;
-
+                result = (DateTime.Now - _prvTime).TotalSeconds >= singleton.interstitialInterval;
                 return result;
             }
         }
 
         static void SetToNotFirstInterstitial()
         {
+            _notFirstInterstitial = true;
         }
 
         public static bool IsInterstitialReady()
         {
-            return false;
+            return Enable && singleton._adapter.IsInterstitialReady();
         }
 
         public static void LoadInterstitial()
         {
+            if (Enable)
+            {
+                singleton._adapter.LoadInterstitial();
+            }
         }
 
+        /// <summary>
+        /// Calls back once: true when the interstitial was displayed; at once false when ads aren't running or an
+        /// interstitial is already under way.
+        /// </summary>
         public static void ShowInterstitial(Action<bool> callback, string interstitialPlacement = "", bool waitUntilLoaded = true, float timeOut = 5)
         {
+            if (Enable == false || _callback_IS != null)
+            {
+                callback?.Invoke(false);
+                return;
+            }
+            _callback_IS = callback ?? (_ => { });
+            singleton._adapter.ShowInterstitial(InvokeCallback_Interstitial, interstitialPlacement, waitUntilLoaded, timeOut);
         }
 
         public static void CancelInterstitial()
         {
+            if (Enable)
+            {
+                singleton._adapter.CancelInterstitial();
+            }
         }
 
         public static void HideInterstitial()
         {
+            if (Enable)
+            {
+                singleton._adapter.HideInterstitial();
+            }
         }
 
         void Cancel_Interstitial()
         {
+            CancelInterstitial();
         }
 
+        /// <summary>
+        /// Shows an interstitial only when the interval since the last full-screen ad is over; calls back either way.
+        /// </summary>
         public static void ShowInterstitialByCondition(Action callback = null, string placement = "")
         {
+            if (Enable && IsIntervalOver)
+            {
+                ShowInterstitial(_ => callback?.Invoke(), placement);
+                return;
+            }
+            callback?.Invoke();
         }
 
         public static bool CheckInterstitial(int stage)
         {
-            return false;
+            return Enable && IsIntervalOver && IsInterstitialReady();
         }
 
         static void InvokeCallback_Interstitial(bool result)
         {
+            _callbackResult_IS = result;
+            _isCallbackDone_IS = true;
         }
 
 
@@ -160,27 +281,49 @@ namespace Lanlezo.Ads
 
         public static void LoadBanner(BannerPosiiton position)
         {
+            if (Enable)
+            {
+                singleton._adapter.LoadBanner(position);
+            }
         }
 
         public static void HideBanner()
         {
+            if (Enable)
+            {
+                singleton._adapter.HideBanner();
+                IsVisibleBanner = false;
+            }
         }
 
         public static void ShowBanner()
         {
+            if (Enable)
+            {
+                singleton._adapter.ShowBanner();
+                IsVisibleBanner = true;
+            }
         }
 
         public static bool IsMRECReady()
         {
-            return false;
+            return Enable && singleton._adapter.IsMRECReady();
         }
 
         public static void ShowMREC()
         {
+            if (Enable)
+            {
+                singleton._adapter.ShowMREC();
+            }
         }
 
         public static void HideMREC()
         {
+            if (Enable)
+            {
+                singleton._adapter.HideMREC();
+            }
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace Lanlezo.Ads
         {
             get 
             { 
-                return null; 
+                return Application.platform == RuntimePlatform.IPhonePlayer ? _iosPlatformInfo : _aosPlatformInfo; 
             }
         }
 
@@ -59,7 +59,7 @@ namespace Lanlezo.Ads
         {
             get 
             { 
-                return null; 
+                return CurPlatform.Id; 
             }
         }
 
@@ -67,7 +67,7 @@ namespace Lanlezo.Ads
         {
             get 
             { 
-                return null; 
+                return CurPlatform.SlotIds.Banner; 
             }
         }
 
@@ -75,7 +75,7 @@ namespace Lanlezo.Ads
         {
             get 
             { 
-                return null; 
+                return CurPlatform.SlotIds.Interstitial; 
             }
         }
 
@@ -83,7 +83,7 @@ namespace Lanlezo.Ads
         { 
             get 
             { 
-                return null; 
+                return CurPlatform.SlotIds.RewardedVideo; 
             }
         }
     }

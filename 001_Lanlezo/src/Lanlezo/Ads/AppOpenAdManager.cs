@@ -26,7 +26,12 @@ namespace Lanlezo.Ads
         {
             get
             {
-                return null;
+                if (_instance == null)
+                {
+                    _instance = new AppOpenAdManager();
+                    _instance.InitAdapter();
+                }
+                return _instance;
             }
         }
 
@@ -37,7 +42,7 @@ namespace Lanlezo.Ads
         {
             get
             {
-                bool value = false;
+                bool value = _adapter.IsShowingAd;
                 return value;
             }
         }
@@ -49,7 +54,7 @@ namespace Lanlezo.Ads
         {
             get 
             {
-                bool value = false;
+                bool value = _adapter.IsAdAvailable;
                 return value;
             }
         }
@@ -59,6 +64,7 @@ namespace Lanlezo.Ads
         /// </summary>
         private void InitAdapter()
         {
+            _adapter = new AdmobAdapter();
         }
 
         /// <summary>
@@ -66,6 +72,7 @@ namespace Lanlezo.Ads
         /// </summary>
         public void LoadAd()
         {
+            _adapter.LoadAd();
         }
 
         /// <summary>
@@ -73,6 +80,7 @@ namespace Lanlezo.Ads
         /// </summary>
         public void ShowAdIfAvailable()
         {
+            _adapter.ShowAdIfAvailable();
         }
     }
 }

@@ -118,7 +118,7 @@ namespace Lanlezo.Ads
                     }
                     else
                     {
-                        if (CanRequestAds == false)
+                        if (CanRequestAds == true)
                         {
                             SendFunnelEvent(EFunnelType.ump_0220_canrequestads);
 

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using Lanlezo.Util;
 using UnityEngine;
-using UnityEngine.Rendering;
 using Vector2 = UnityEngine.Vector2;
 namespace Lanlezo.Ads.Adapter
 {
@@ -22,28 +21,28 @@ namespace Lanlezo.Ads.Adapter
 #if UNITY_IOS
             AdManager.Inst.AppTrackingTransparency() ? AdManager.Inst.Setting.iosAdmobInterstitialAdIds.abTrue : AdManager.Inst.Setting.iosAdmobInterstitialAdIds.abFalse; //iOS
 #else
-            AdManager.Inst.Setting.aosAdmobInterstitialAdIds.abTrue; //AOS
+            ""; //AOS: BuildSetting.INTERSTITIAL_AD_ID ("" on this platform) once BuildSetting is in the build
 #endif
 
         private string RewardedAdUnitId =>
 #if UNITY_IOS
             AdManager.Inst.AppTrackingTransparency() ? AdManager.Inst.Setting.iosAdmobRewardedAdIds.abTrue : AdManager.Inst.Setting.iosAdmobRewardedAdIds.abFalse; //iOS
 #else
-            AdManager.Inst.Setting.aosAdmobRewardedAdIds.abTrue; //AOS
+            ""; //AOS: BuildSetting.REWARDED_AD_ID ("" on this platform) once BuildSetting is in the build
 #endif
 
         private string BannerAdUnitId =>
 #if UNITY_IOS
             AdManager.Inst.AppTrackingTransparency() ? AdManager.Inst.Setting.iosAdmobBannerAdIds.abTrue : AdManager.Inst.Setting.iosAdmobBannerAdIds.abFalse; //iOS
 #else
-            AdManager.Inst.Setting.aosAdmobBannerAdIds.abTrue; //AOS
+            ""; //AOS: BuildSetting.BANNER_AD_ID ("" on this platform) once BuildSetting is in the build
 #endif
 
         private string MRECAdUnitId =>
 #if UNITY_IOS
             AdManager.Inst.AppTrackingTransparency() ? AdManager.Inst.Setting.iosAdmobMrecAdIds.abTrue : AdManager.Inst.Setting.iosAdmobMrecAdIds.abFalse; //iOS
 #else
-            AdManager.Inst.Setting.aosAdmobMrecAdIds.abTrue; //AOS
+            ""; //AOS: BuildSetting.MREC_AD_ID ("" on this platform) once BuildSetting is in the build
 #endif
 
         #region Interstitial Ad
@@ -80,7 +79,7 @@ namespace Lanlezo.Ads.Adapter
         private bool _bannerShow = false;
         private bool _bannerReservedShow = false;
         private bool _bannerDisplayed = false;
-        private AdManager.BannerPosiiton _bannerPosition = AdManager.BannerPosiiton.LEFT;
+        private AdManager.BannerPosiiton _bannerPosition = AdManager.BannerPosiiton.BOTTOM;
 
         #endregion
 
@@ -109,7 +108,8 @@ namespace Lanlezo.Ads.Adapter
             InitializeMREC();
 
             MaxSdkCallbacks.OnSdkInitializedEvent += OnSdkInitialized;
-            MaxSdk.SetHasUserConsent(true);
+            MaxSdk.SetHasUserConsent(UMPHelper.CanRequestAds);
+            MaxSdk.InitializeSdk();
         }
 
         private void PrintWaterfallInfo(string AdType, MaxSdkBase.WaterfallInfo info, bool isFail, ref FuncLogPrinter printer)
@@ -156,6 +156,11 @@ namespace Lanlezo.Ads.Adapter
             _interstitialLoadedTime = Time.realtimeSinceStartup;
             _interstitialLoaded = true;
             _retryAttempt = 0;
+
+            if (_interstitialShow == true)
+            {
+                MaxSdk.ShowInterstitial(InterstitialAdUnitId);
+            }
         }
 
         private void InterstitialAdLoadFailedEvent(string adUnitId, MaxSdkBase.ErrorInfo errorInfo)
@@ -268,7 +273,7 @@ namespace Lanlezo.Ads.Adapter
                 return;
             }
 
-            if (_interstitialLoadedTime + AdManager.Inst.Setting.expirationTime < Time.realtimeSinceStartup)
+            if (_interstitialLoadedTime + AdManager.Inst.expirationTime < Time.realtimeSinceStartup)
             {
                 _interstitialLoaded = false;
             }
@@ -428,6 +433,7 @@ namespace Lanlezo.Ads.Adapter
             PrintWaterfallInfo("Rewards", adInfo.WaterfallInfo, true, ref logPrinter);
 #endif
             _rewardedVideoShow = false;
+            _rewardedVideoCallback?.Invoke(AdManager.Code.FAIL);
             DispatchRewardedVideo();
         }
 
@@ -447,7 +453,7 @@ namespace Lanlezo.Ads.Adapter
             {
                 _isRewarded = false;
 
-                _rewardedVideoCallback(AdManager.Code.WATCHED);
+                _rewardedVideoCallback(AdManager.Code.REWARED);
                 _rewardedVideoCallback = null;
                 _rewardedVideoShow = false;
 
@@ -456,6 +462,7 @@ namespace Lanlezo.Ads.Adapter
             else
             {
                 _rewardedVideoShow = false;
+                _rewardedVideoCallback?.Invoke(AdManager.Code.CANCEL);
                 DispatchRewardedVideo();
             }
         }
@@ -480,7 +487,7 @@ namespace Lanlezo.Ads.Adapter
         private void LoadMaxWithAmazonRewardedAd()
         {
             var request = AmazonAds.CreateAdRequest();
-            var adSlot = AdManager.Inst.Setting.amazonSlotIdRewards;
+            var adSlot = AmazonSetting.Instance.RewardedVideoSlotId;
             var adSize = AmazonAds.AdSize.CreateVideoSize(); //Amazon's AdSize to be displayed
 
             _isLoadedAmazonRewardedVideo = false;
@@ -493,6 +500,19 @@ namespace Lanlezo.Ads.Adapter
         private void LoadMaxRewardedAd()
         {
             MaxSdk.LoadRewardedAd(RewardedAdUnitId);
+        }
+
+        private void LoadMaxWithAmazonInterstitialAd()
+        {
+            var request = AmazonAds.CreateAdRequest();
+            var adSlot = AmazonSetting.Instance.InterstitialSlotId;
+            var adSize = AmazonAds.AdSize.CreateInterstitialSize();
+
+            _loadedAmazonInterstitial = false;
+
+            request.AddAdSlot(new AmazonAds.AdSlot(adSlot, adSize, AmazonAds.AdType.Interstitial));
+
+            AmazonAds.LoadAd(request, OnAmazonInterstitialLoaded, OnAmazonInterstitialFailed);
         }
 
         public bool IsRewardedVideoReady()
@@ -518,7 +538,7 @@ namespace Lanlezo.Ads.Adapter
 
             if (MaxSdk.IsRewardedAdReady(RewardedAdUnitId) == false)
             {
-                _rewardedVideoCallback(AdManager.Code.NO_READY);
+                _rewardedVideoCallback(AdManager.Code.LOAD_FAIL);
                 _rewardedVideoCallback = null;
                 _rewardedVideoShow = false;
                 DispatchRewardedVideo();
@@ -543,7 +563,7 @@ namespace Lanlezo.Ads.Adapter
 
             _isRewarded = false;
             _rewardedVideoShow = false;
-            _rewardedVideoCallback(AdManager.Code.CANT_SHOW);
+            _rewardedVideoCallback(AdManager.Code.FAIL);
             _rewardedVideoCallback = null;
         }
 
@@ -660,6 +680,11 @@ namespace Lanlezo.Ads.Adapter
             MaxSdk.StopBannerAutoRefresh(BannerAdUnitId);
         }
 
+        private void LoadMaxBanner()
+        {
+            MaxSdk.LoadBanner(BannerAdUnitId);
+        }
+
         public void HideBanner()
         {
             if (_bannerShow == false)
@@ -714,7 +739,7 @@ namespace Lanlezo.Ads.Adapter
 
         public bool IsMRECReady()
         {
-            return IsInterstitialReady();
+            return _isLoadedMREC;
         }
 
         public void ShowMREC()
@@ -729,7 +754,7 @@ namespace Lanlezo.Ads.Adapter
                 var logPrinter = new FuncLogPrinter(_logPrinter, "ApplovinAdapter");
                 logPrinter.Print("Load and ready for Show MREC");
 #endif
-                LoadInterstitial();
+                CreateMREC();
             }
             else
             {
@@ -751,7 +776,24 @@ namespace Lanlezo.Ads.Adapter
             var logPrinter = new FuncLogPrinter(_logPrinter, "ApplovinAdapter");
             logPrinter.Print("Hide MREC");
 #endif
+            MaxSdk.HideMRec(MRECAdUnitId);
+        }
+
+        /// <summary>
+        /// Creates the MREC view (which loads it) unless it is loaded, and shows it; it appears once loaded.
+        /// </summary>
+        private void CreateMREC()
+        {
+            if (_isLoadedMREC == false)
+            {
+                MaxSdk.CreateMRec(MRECAdUnitId, MaxSdkBase.AdViewPosition.Centered);
+            }
             ShowMaxMRec();
+        }
+
+        private void ShowMaxMRec()
+        {
+            MaxSdk.ShowMRec(MRECAdUnitId);
         }
 
         private void InitializeMREC()
@@ -845,6 +887,8 @@ namespace Lanlezo.Ads.Adapter
         private void OnSdkInitialized(MaxSdkBase.SdkConfiguration sdkConfiguration)
         {
             // AppLovin SDK is initialized, configure and start loading ads.
+            LoadInterstitial();
+            LoadRewardedAd();
 
 #if SC_LOG
             var logPrinter = new FuncLogPrinter(_logPrinter, "ApplovinAdapter");
@@ -924,6 +968,7 @@ namespace Lanlezo.Ads.Adapter
             var logPrinter1 = new FuncLogPrinter(_logPrinter, "ApplovinAdapter");
             logPrinter1.Print($"Amazon Load - slot id : {r_.GetAdSlot()}");
 #endif
+            _loadedAmazonInterstitial = true;
             MaxSdk.LoadInterstitial(InterstitialAdUnitId);
         }
 
@@ -1038,7 +1083,7 @@ namespace Lanlezo.Ads.Adapter
             MaxSdk.HideMRec(RewardedAdUnitId);
 
             _rewardedVideoShow = false;
-            _rewardedVideoCallback(AdManager.Code.TIMEOUT);
+            _rewardedVideoCallback(AdManager.Code.TIME_OUT);
             DispatchRewardedVideo();
 
             yield break;

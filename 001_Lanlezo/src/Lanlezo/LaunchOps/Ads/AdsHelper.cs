@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using Lanlezo.Ads;
+using Lanlezo.LaunchOps.Util;
 using Lanlezo.Util;
 using UnityEngine;
 
@@ -24,14 +25,21 @@ namespace Lanlezo.LaunchOps.Ads
 
 			public static void Load(EBannerPosition bannerPosition)
 			{
+				BannerPositionEnum = bannerPosition;
+				AdManager.LoadBanner(bannerPosition == EBannerPosition.Top ? AdManager.BannerPosiiton.TOP : AdManager.BannerPosiiton.BOTTOM);
+				IsLoaded = AdManager.Enable;
 			}
 
 			public static void Show()
             {
+				AdManager.ShowBanner();
+				IsVisibled = AdManager.IsVisibleBanner;
             }
 
 			public static void Hide()
             {
+				AdManager.HideBanner();
+				IsVisibled = AdManager.IsVisibleBanner;
             }
 		}
 
@@ -51,6 +59,7 @@ namespace Lanlezo.LaunchOps.Ads
 			private static Coroutine _coTimeOut;
 			private static LogClassPrinter _logPrinter;
 			private static bool _isShowing;
+			private const float TIME_OUT = 10f;
 
 			/// <summary>
 			/// Paused and HasNoAds have public setters, so any caller can change them.
@@ -60,10 +69,11 @@ namespace Lanlezo.LaunchOps.Ads
 			{
 				get
 				{
-					return false;
+					return PlayerPrefs.GetInt(KEY_IS_SKIPPED_CHEAT, 0) == 1;
 				}
 				set
 				{
+					PlayerPrefs.SetInt(KEY_IS_SKIPPED_CHEAT, value ? 1 : 0);
 				}
 			}
 
@@ -72,7 +82,7 @@ namespace Lanlezo.LaunchOps.Ads
 			{
 				get
 				{
-					return false;
+					return AdManager.IsInterstitialReady();
 				}
 			}
 
@@ -80,10 +90,11 @@ namespace Lanlezo.LaunchOps.Ads
 			{
 				get
 				{
-					return false;
+					return PlayerPrefs.GetInt(KEY_FIRST_WATCHING, 1) == 1;
 				}
 				set
 				{
+					PlayerPrefs.SetInt(KEY_FIRST_WATCHING, value ? 1 : 0);
 				}
 			}
 
@@ -93,23 +104,73 @@ namespace Lanlezo.LaunchOps.Ads
 			/// </summary>
 			public static void Show(EInterstitialPlacement placement, Action doneCallback)
 			{
+				_ShowInterstitial(placement.ToString(), doneCallback);
 			}
 
+			/// <summary>
+			/// Shows with the probability (0 to 1) that the remote config holds under probKey.
+			/// </summary>
 			public static void ShowWithProb(EInterstitialPlacement placement, string probKey, Action doneCallback)
 			{
+				if (UnityEngine.Random.Range(0f, 1f) < probKey.RemoteConfigToFloat())
+				{
+					Show(placement, doneCallback);
+					return;
+				}
+				doneCallback?.Invoke();
 			}
 
+			/// <summary>
+			/// Calls back once, when the interstitial is done, skipped, or its time-out passes first.
+			/// </summary>
 			private static void _ShowInterstitial(string placement, Action doneCallback)
 			{
+				if (_isShowing || Paused || HasNoAds || IsOnSkippedCheat || AdManager.Enable == false)
+				{
+					doneCallback?.Invoke();
+					return;
+				}
+				_isShowing = true;
+				_doneCallback = doneCallback;
+				_coTimeOut = UpdateScheduler.StartCoroutine(AdManager.Inst.gameObject, Co_TimeOut());
+				AdManager.ShowInterstitialByCondition(ProcFirstWatching, placement);
 			}
 
+			/// <summary>
+			/// Gives up on an interstitial that has neither been displayed nor answered within the time-out.
+			/// </summary>
 			private static IEnumerator Co_TimeOut()
 			{
-				return default(IEnumerator);
+				yield return new WaitForSecondsRealtime(TIME_OUT);
+				if (_isShowing && AdManager.Inst.isAdDisplayed == false)
+				{
+					_coTimeOut = null;
+					ProcFirstWatching();
+				}
 			}
 
+			/// <summary>
+			/// Ends the show: counts the first watching, then hands the result on.
+			/// </summary>
 			private static void ProcFirstWatching()
             {
+				if (_isShowing == false)
+				{
+					return;
+				}
+				_isShowing = false;
+				if (_coTimeOut != null)
+				{
+					UpdateScheduler.CancelCoroutine(_coTimeOut);
+					_coTimeOut = null;
+				}
+				if (AdManager.IsFirstInterstitial == false)
+				{
+					IsFirstWatching = false;
+				}
+				var callback = _doneCallback;
+				_doneCallback = null;
+				callback?.Invoke();
             }
 		}
 
@@ -122,10 +183,11 @@ namespace Lanlezo.LaunchOps.Ads
 			{
 				get
 				{
-					return false;
+					return PlayerPrefs.GetInt(KEY_IS_SKIPPED_CHEAT, 0) == 1;
 				}
 				set
 				{
+					PlayerPrefs.SetInt(KEY_IS_SKIPPED_CHEAT, value ? 1 : 0);
 				}
 			}
 
@@ -133,7 +195,7 @@ namespace Lanlezo.LaunchOps.Ads
 			{
 				get
 				{
-					return false;
+					return AdManager.IsRewardedAdReady();
 				}
 			}
 
@@ -142,6 +204,7 @@ namespace Lanlezo.LaunchOps.Ads
 			/// </summary>
 			public static void Show(ERewardedPlacement placement, Action<bool> doneCallback)
             {
+				_ShowRewardedVideo(placement.ToString(), doneCallback);
             }
 
 			/// <summary>
@@ -149,10 +212,20 @@ namespace Lanlezo.LaunchOps.Ads
 			/// </summary>
 			public static void ShowWithExt(ERewardedPlacement placement, string extInfo, Action<bool> doneCallback)
             {
+				_ShowRewardedVideo($"{placement}_{extInfo}", doneCallback);
             }
 
+			/// <summary>
+			/// Calls back true only when the reward was received; the skip cheat counts as watched.
+			/// </summary>
 			private static void _ShowRewardedVideo(string placement, Action<bool> doneCallback)
             {
+				if (IsOnSkippedCheat)
+				{
+					doneCallback?.Invoke(true);
+					return;
+				}
+				AdManager.ShowRewardedVideo(code => doneCallback?.Invoke(code == AdManager.Code.REWARED), placement);
             }
 		}
 	}

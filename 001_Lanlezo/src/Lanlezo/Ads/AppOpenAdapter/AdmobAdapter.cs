@@ -1,0 +1,59 @@
+using GoogleMobileAds.Api;
+using UnityEngine;
+
+namespace Lanlezo.Ads.AppOpenAdapter
+{
+    /// <summary>
+    /// App-open ads from Google Mobile Ads: one ad is kept loaded, shown once, and the next is loaded when it closes.
+    /// </summary>
+    public class AdmobAdapter : IAppOpenAdapter
+    {
+        /// <summary>
+        /// BuildSetting.APPOPEN_AD_ID ("" on this platform) once BuildSetting is in the build.
+        /// </summary>
+        private const string AD_UNIT_ID = "";
+
+        private AppOpenAd _appOpenAd;
+        private bool _isLoading;
+
+        public bool IsAdAvailable => _appOpenAd != null;
+        public bool IsShowingAd { get; private set; }
+
+        public void LoadAd()
+        {
+            if (_isLoading || IsAdAvailable)
+            {
+                return;
+            }
+
+            _isLoading = true;
+            AppOpenAd.Load(AD_UNIT_ID, new AdRequest(), (ad, error) =>
+            {
+                _isLoading = false;
+                if (error != null)
+                {
+                    Debug.Log("AppOpenAd failed to load");
+                    return;
+                }
+                _appOpenAd = ad;
+            });
+        }
+
+        public void ShowAdIfAvailable()
+        {
+            if (IsShowingAd || IsAdAvailable == false)
+            {
+                return;
+            }
+
+            IsShowingAd = true;
+            _appOpenAd.OnAdFullScreenContentClosed += () =>
+            {
+                IsShowingAd = false;
+                _appOpenAd = null;
+                LoadAd();
+            };
+            _appOpenAd.Show();
+        }
+    }
+}
