@@ -1,0 +1,135 @@
+using System.Collections.Generic;
+using System.Linq;
+using GoogleMobileAds.Api;
+using GoogleMobileAds.Ump.Api;
+using Lanlezo.Ads;
+using Lanlezo.LaunchOps.Ads;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class AdsTests : EngineTest
+{
+    /// <summary>Starts as the app does: consent first, then the ads, and waits until the first ads are loaded.</summary>
+    private static int StartAds()
+    {
+        int done = 0;
+        SceneManager.LoadScene(0);
+        UMPHelper.RunUMPProc(() => { done++; AdManager.Init(); });
+        EngineLoop.Run(3f);
+        return done;
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ConsentFormShowsWhenRequiredAndAdsAreRequestedOnlyWithConsent(bool userConsents)
+    {
+        ConsentInformation.Required = true;
+        ConsentForm.UserConsents = userConsents;
+
+        Assert.Equal(1, StartAds());
+        Assert.Equal(1, ConsentForm.Shown);
+        Assert.Equal(userConsents, UMPHelper.CanRequestAds);
+        Assert.Equal(userConsents, MaxSdk.Calls.Contains("LoadRewardedAd"));
+        Assert.Equal(userConsents, MaxSdk.HasUserConsent);
+        Assert.Equal(userConsents, AdsHelper.RewardedVideo.IsAdReady);
+    }
+
+    [Fact]
+    public void RewardedVideoPaysOnlyWhenTheRewardWasReceived()
+    {
+        StartAds();
+        var results = new List<bool>();
+        AdsHelper.RewardedVideo.Show(ERewardedPlacement.Reception, results.Add);
+        AdsHelper.RewardedVideo.Show(ERewardedPlacement.ER, results.Add); // asked while one shows
+        EngineLoop.Run(7f);
+        Assert.Equal(new[] { false, true }, results);
+        Assert.True(AdsHelper.RewardedVideo.IsAdReady); // the next one is loaded
+
+        MaxSdk.CloseNextEarly = true;
+        AdsHelper.RewardedVideo.Show(ERewardedPlacement.Room1, results.Add);
+        MaxSdk.FailNextLoad = true; // the reload after it fails
+        EngineLoop.Run(4f);
+        AdsHelper.RewardedVideo.Show(ERewardedPlacement.Room2, results.Add); // not loaded
+        EngineLoop.Run(2f);
+        MaxSdk.FailNextShow = true;
+        AdsHelper.RewardedVideo.Show(ERewardedPlacement.Room3, results.Add);
+        EngineLoop.Run(2f);
+
+        Assert.Equal(new[] { false, true, false, false, false }, results);
+        Assert.Equal(3, MaxSdk.Calls.Count(c => c == "ShowRewardedAd"));
+        Assert.True(AdsHelper.RewardedVideo.IsAdReady);
+    }
+
+    [Fact]
+    public void InterstitialShowsNoSoonerThanTheIntervalAndTimesOutWhenNotLoaded()
+    {
+        StartAds();
+        int done = 0;
+        Assert.True(AdManager.IsFirstInterstitial);
+        AdsHelper.Interstitial.Show(EInterstitialPlacement.Reception, () => done++);
+        MaxSdk.FailNextLoad = true; // the reload after it fails
+        EngineLoop.Run(1f);
+        Assert.Contains("Interstitial", MaxSdk.OnScreen);
+        Assert.False(AdManager.IsIntervalOver);
+        EngineLoop.Run(6f);
+        Assert.Equal(1, done);
+        Assert.False(AdManager.IsFirstInterstitial);
+
+        AdsHelper.Interstitial.Show(EInterstitialPlacement.ER, () => done++);
+        Assert.Equal(2, done);
+
+        AdManager.Inst.interstitialInterval = 0f;
+        AdsHelper.Interstitial.Show(EInterstitialPlacement.Room1, () => done++);
+        EngineLoop.Run(4f);
+        Assert.Equal(2, done);
+        EngineLoop.Run(2f);
+        Assert.Equal(3, done);
+        Assert.Equal(1, MaxSdk.Calls.Count(c => c == "ShowInterstitial"));
+    }
+
+    [Fact]
+    public void BannerAndMrecLoadShowAndHide()
+    {
+        StartAds();
+        AdsHelper.Banner.Load(EBannerPosition.Bottom);
+        EngineLoop.Run(2f);
+        AdsHelper.Banner.Show();
+        Assert.True(AdsHelper.Banner.IsVisibled);
+        Assert.Contains("Banner", MaxSdk.OnScreen);
+        AdsHelper.Banner.Hide();
+        Assert.False(AdsHelper.Banner.IsVisibled);
+        Assert.DoesNotContain("Banner", MaxSdk.OnScreen);
+
+        Assert.False(AdManager.IsMRECReady());
+        AdManager.ShowMREC();
+        EngineLoop.Run(2f);
+        Assert.True(AdManager.IsMRECReady());
+        Assert.Contains("MRec", MaxSdk.OnScreen);
+        AdManager.HideMREC();
+        Assert.DoesNotContain("MRec", MaxSdk.OnScreen);
+    }
+
+    [Fact]
+    public void AppOpenAdShowsOnResumeOnceAndLoadsTheNext()
+    {
+        StartAds();
+        AppOpenAdManager.Instance.LoadAd();
+        EngineLoop.Run(2f);
+        Assert.True(AppOpenAdManager.Instance.IsAdAvailable);
+
+        AdManager.EnablePauseAd = true;
+        for (int i = 0; i < 2; i++)
+        {
+            EngineLoop.SendApplicationMessage("OnApplicationPause", true);
+            EngineLoop.SendApplicationMessage("OnApplicationPause", false);
+        }
+        Assert.True(AppOpenAdManager.Instance.IsShowingAd);
+        Assert.Equal(1, AppOpenAd.Shown);
+
+        EngineLoop.Run(7f);
+        Assert.False(AppOpenAdManager.Instance.IsShowingAd);
+        Assert.True(AppOpenAdManager.Instance.IsAdAvailable);
+    }
+}
