@@ -193,7 +193,7 @@ namespace Lanlezo.Ads
             get
             {
                 bool result = false;
-                result = (DateTime.Now - _prvTime).TotalSeconds >= singleton.interstitialInterval;
+                result = Enable && (DateTime.Now - _prvTime).TotalSeconds >= singleton.interstitialInterval;
                 return result;
             }
         }

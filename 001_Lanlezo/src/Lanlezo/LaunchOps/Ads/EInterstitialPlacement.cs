@@ -24,5 +24,6 @@ namespace Lanlezo.LaunchOps.Ads {
 		Chairs,
 		OR,
 		ORHallway,
+		FirstDeploy,
 	}
 }

@@ -54,8 +54,9 @@ namespace Lanlezo.LaunchOps.Ads
         NextLevelUnlock = 42,
         RoomUpgradePremium = 43,
         StarLevelRewardBonus = 44,
+        SpeedBoost = 45,
         /// <summary>
-        /// Jumps to 99, which leaves 45 to 98 free for later placements.
+        /// Jumps to 99, which leaves 46 to 98 free for later placements.
         /// </summary>
         Office = 99,
     }

@@ -22,7 +22,7 @@ namespace Lanlezo.LaunchOps.Util
 
 		public static float RemoteConfigToFloat(this string key)
 		{
-			return default(float);
+			return float.TryParse(key.RemoteConfigToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float value) ? value : default(float);
 		}
 
 		public static double RemoteConfigToDouble(this string key)
