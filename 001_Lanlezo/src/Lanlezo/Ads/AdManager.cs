@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Lanlezo.Ads.AppOpenAdapter;
 
 namespace Lanlezo.Ads
 {
@@ -27,7 +26,7 @@ namespace Lanlezo.Ads
         public static AdManager Inst => singleton;
 
         /// <summary>
-        /// Settings the adapter reads: which networks serve, test ads, how long a loaded interstitial lasts and the
+        /// Settings: which networks serve, test ads, how long a loaded interstitial lasts and the
         /// least time between two full-screen ads (seconds).
         /// </summary>
         public bool useMax = true;
