@@ -102,6 +102,8 @@ namespace UnityEngine
             Time.Reset();
             PlayerPrefs.Reload();
             SceneManagement.SceneManager.Reset();
+            Input.Reset();
+            Physics.Reset();
         }
 
         /// <summary>Stand-in for a prefab asset: a GameObject that lives outside every scene and gets no messages;
