@@ -62,4 +62,11 @@ namespace UnityEngine
 
         public RequireComponent(Type requiredComponent) => Types = new[] { requiredComponent };
     }
+
+    public abstract class PropertyAttribute : Attribute { }
+
+    public sealed class AddComponentMenu : Attribute
+    {
+        public AddComponentMenu(string menuName) { }
+    }
 }

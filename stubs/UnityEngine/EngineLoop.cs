@@ -104,6 +104,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.Reset();
             Input.Reset();
             Physics.Reset();
+            Resources.Reset();
         }
 
         /// <summary>Stand-in for a prefab asset: a GameObject that lives outside every scene and gets no messages;
