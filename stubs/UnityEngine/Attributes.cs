@@ -67,10 +67,7 @@ namespace UnityEngine
 
         public RequireComponent(Type requiredComponent) => Types = new[] { requiredComponent };
     }
-}
 
-namespace UnityEngine
-{
     /// <summary>Base of the inspector attributes the game declares.</summary>
-    public abstract class PropertyAttribute : System.Attribute { }
+    public abstract class PropertyAttribute : Attribute { }
 }

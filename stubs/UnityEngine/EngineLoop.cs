@@ -103,6 +103,9 @@ namespace UnityEngine
             Time.Reset();
             PlayerPrefs.Reload();
             SceneManagement.SceneManager.Reset();
+            Input.Reset();
+            Physics.Reset();
+            Resources.Reset();
             Cleared?.Invoke();
         }
 
