@@ -61,9 +61,9 @@ namespace Lanlezo.Core
     public interface IUpdateNotifyPopupView
     {
         /// <summary>
-        /// The popup's outcome reaches onCloseCallback as an UpdateNotifyHelper.EResult.
+        /// The popup's outcome reaches onCloseCallback as an AppUpdateNotifyManager.EResult.
         /// </summary>
-        void Show(System.Action<UpdateNotifyHelper.EResult> onCloseCallback);
+        void Show(System.Action<AppUpdateNotify.AppUpdateNotifyManager.EResult> onCloseCallback);
         void Hide();
     }
 }

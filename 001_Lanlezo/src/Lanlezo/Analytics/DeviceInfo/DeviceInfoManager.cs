@@ -16,6 +16,12 @@ namespace Lanlezo.Analytics.DeviceInfo
         private const string InfoFileName = "device_info.json";
         private static readonly string FilePath = SoapUtils.SaveFolderPath + "/" + InfoFileName;
 
+        /// <summary>
+        /// The country lookup service, answering {"countryCode": "KR", ...}. A setting: runs and
+        /// tests point it at a stand-in on this machine.
+        /// </summary>
+        public static string CountryApiUrl { get; set; } = "http://127.0.0.1:8790/json/";
+
         private static Action _onInitialized;
         private static string _buildVersion;
         private static string _deviceId;
@@ -57,9 +63,9 @@ namespace Lanlezo.Analytics.DeviceInfo
         {
             _onInitialized = onInitialized;
             LoadInfo();
-            // If a country code is already stored, the OS, build and device id are refreshed and
-            // the callback runs right away. On the fetch path those three keep their loaded
-            // values.
+            InitializeValues();
+            // If a country code is already stored, the callback runs right away; otherwise after
+            // the fetch. The OS, build and device id are refreshed on both paths.
             if (string.IsNullOrEmpty(CountryCode))
             {
                 // Here onInitialized runs on a background thread, not on Unity's main thread. It
@@ -68,7 +74,6 @@ namespace Lanlezo.Analytics.DeviceInfo
             }
             else
             {
-                InitializeValues();
                 SaveInfo();
                 CheckInitializationCompletion();
             }
@@ -127,8 +132,7 @@ namespace Lanlezo.Analytics.DeviceInfo
 
         private static void InitializeValues()
         {
-            // Unity APIs, read during Initialize on the caller's thread, and only when a country
-            // code was already stored.
+            // Unity APIs, read during Initialize on the caller's thread.
             _operatingSystem = SystemInfo.operatingSystem;
             _buildVersion = Application.version;
             _deviceId = SystemInfo.deviceUniqueIdentifier;
@@ -188,7 +192,7 @@ namespace Lanlezo.Analytics.DeviceInfo
                         onCountryCodeFetched();
                     }
                 };
-                client.DownloadStringAsync(new Uri("http://ip-api.com/json/"));
+                client.DownloadStringAsync(new Uri(CountryApiUrl));
             }
             catch (Exception ex)
             {

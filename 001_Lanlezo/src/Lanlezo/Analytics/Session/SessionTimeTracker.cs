@@ -20,10 +20,15 @@ namespace Lanlezo.Analytics.Session
             var loadedData = SessionFileManager.LoadSessionData();
             var currentTime = DateTime.UtcNow;
 
-            // A new session gets a fresh id, a higher count and zero elapsed time. Today's and
-            // total play time carry over.
+            // A new session gets a fresh id, a higher count and zero elapsed time. Total play time
+            // carries over, and today's too unless the day has changed.
             if (TimeTracker.ShouldStartNewSession(loadedData, currentTime))
             {
+                if (loadedData.currentDate != currentTime.ToString("yyyy-MM-dd"))
+                {
+                    loadedData.todayPlayTime = TimeSpan.Zero.ToString();
+                }
+
                 loadedData.sessionId = Guid.NewGuid().ToString();
                 loadedData.sessionStartTime = currentTime.ToString("yyyy-MM-dd HH:mm:ss.fff");
                 loadedData.sessionCount++;
@@ -51,9 +56,9 @@ namespace Lanlezo.Analytics.Session
                 _instance._timeTracker.Resume();
             }
 
-            // Saving with TimeSpan.Zero stores today's play time as zero and stamps the end time
-            // with the current time.
-            SessionFileManager.SaveSessionData(_instance._sessionData, TimeSpan.Zero);
+            // Saving stores today's play time as it stands and stamps the end time with the
+            // current time.
+            SessionFileManager.SaveSessionData(_instance._sessionData, _instance._sessionData.TodayPlayTimeSpan);
             ObvLog.Log(nameof(SessionTimeTracker), $"Session Initialized: {_instance._sessionData.sessionId}");
         }
 

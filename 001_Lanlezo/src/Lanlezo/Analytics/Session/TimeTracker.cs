@@ -19,6 +19,19 @@ namespace Lanlezo.Analytics.Session
         /// </summary>
         private const int SessionTimeoutMinutes = 5;
 
+        /// <summary>
+        /// Starts counting at once, on a background thread that adds the time played to the
+        /// session data and saves it every second until Stop.
+        /// </summary>
+        public TimeTracker(SessionData sessionData)
+        {
+            _sessionData = sessionData;
+            _lastCheckedTime = DateTime.UtcNow;
+            _isRunning = true;
+            _trackingThread = new Thread(TrackSessionTime) { IsBackground = true };
+            _trackingThread.Start();
+        }
+
         public void Pause()
         {
             ObvLog.Log(nameof(SessionTimeTracker), $"Pause Session: {_sessionData.sessionId}");

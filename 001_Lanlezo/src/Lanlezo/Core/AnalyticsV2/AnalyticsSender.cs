@@ -160,8 +160,9 @@ namespace Lanlezo.Core.AnalyticsV2
             where T : IEventDelegator, new()
         {
             // 기존 Delegator에 등록된 Delegate 정리
-            delegator?.Dispose();
+            delegator?.Release();
             delegator = new T();
+            delegator.Init();
         }
         #endregion
 

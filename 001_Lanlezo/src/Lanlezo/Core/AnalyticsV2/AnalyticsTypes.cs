@@ -42,7 +42,16 @@ namespace Lanlezo.Core.AnalyticsV2
 
     public class CustomEventParam<T>
     {
-        public string Name;
-        public T Value;
+        public string name;
+        public T value;
+        /// <summary>
+        /// A user property stays set across events until it is removed.
+        /// </summary>
+        public bool isPermanent;
+
+        public string Param => name;
+        public string StrValue => value?.ToString();
+
+        public override string ToString() => StrValue;
     }
 }

@@ -8,10 +8,12 @@ namespace Lanlezo.Core.AnalyticsV2
     public class AnalyticsV2Settings : ScriptableObject
     {
         /// <summary>
-        /// DebugLogger checks AnalyticsV2.Instance.useLog, not this field.
+        /// DebugLogger checks this through UseLog once the settings are loaded.
         /// </summary>
         [SerializeField]
         private bool _useLog;
+        [SerializeField]
+        private string _adjustAppToken;
 
         [SerializeField, Header("FUNNEL")]
         private bool _useStageAutoFunnel;
@@ -23,6 +25,8 @@ namespace Lanlezo.Core.AnalyticsV2
 
         [SerializeField, Space, Header("STAGE")]
         private _StageSettings _stageSetting;
+        public bool UseLog => _useLog;
+        public string AdjustAppToken => _adjustAppToken;
         public bool UseStageAutoFunnel => _useStageAutoFunnel;
         public int AutoFunnelLastStage => _autoFunnelLastStage;
         public _StageSettings StageSettings => _stageSetting;

@@ -4,9 +4,9 @@ namespace Lanlezo.Core.AnalyticsV2
     {
         public static void Log(string className, string funcName, string log)
         {
-            // HasInstance is checked first, so calls made before an instance exists are dropped.
+            // The settings are checked first, so calls made before they are loaded are dropped.
             // Output goes out at warning level.
-            if (AnalyticsV2.HasInstance && AnalyticsV2.Instance.useLog)
+            if (AnalyticsSender.Settings != null && AnalyticsSender.Settings.UseLog)
             {
                 UnityEngine.Debug.LogWarning($"[{className}:{funcName}] {log}");
             }

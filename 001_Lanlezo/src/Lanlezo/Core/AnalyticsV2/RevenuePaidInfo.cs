@@ -31,5 +31,13 @@ namespace Lanlezo.Core.AnalyticsV2
             NetworkPlacement = networkPlacement;
             Revenue = revenue;
         }
+
+        /// <summary>
+        /// Valid when it names its ad unit and carries no negative revenue.
+        /// </summary>
+        public bool IsValid()
+        {
+            return !string.IsNullOrEmpty(AdUnitId) && Revenue >= 0;
+        }
     }
 }

@@ -32,13 +32,13 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 		}
 
 		/// <summary>
-		/// errorStr defaults to empty, so callers with only an error code still reach the handlers'
-		/// four-argument overload.
+		/// errorStr defaults to empty, so callers with only an error code still reach the handlers
+		/// with an ErrorInfo.
 		/// </summary>
 		virtual public void FailedToLoad(string placement, EErrorFromType fromType,  int errorCode, string errorStr = "")
 		{
 			foreach (var item in _handlerList) {
-				item.FailedToLoad(placement, fromType, errorCode, errorStr);
+				item.FailedToLoad(placement, new ErrorInfo(fromType, errorCode, errorStr));
 			}
 		}
 
@@ -65,12 +65,13 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 		}
 
 		/// <summary>
-		/// Unlike the load, show and complete variants, this overload carries no error string.
+		/// Unlike the load, show and complete variants, this overload carries no error string; the
+		/// handlers get an empty one.
 		/// </summary>
 		virtual public void FailedToStart(string placement, EErrorFromType fromType, int errorCode)
 		{
 			foreach (var item in _handlerList) {
-				item.FailedToStart(placement, fromType, errorCode);
+				item.FailedToStart(placement, new ErrorInfo(fromType, errorCode, ""));
 			}
 		}
 
@@ -92,7 +93,7 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 		virtual public void FailedToShow(string placement, EErrorFromType fromType, int errorCode, string errorStr = "")
 		{
 			foreach (var item in _handlerList) {
-				item.FailedToShow(placement, fromType, errorCode, errorStr);
+				item.FailedToShow(placement, new ErrorInfo(fromType, errorCode, errorStr));
 			}
 		}
 
@@ -114,7 +115,7 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 		virtual public void FailedToComplete(string placement, EErrorFromType fromType, int errorCode, string errorStr = "")
 		{
 			foreach (var item in _handlerList) {
-				item.FailedToComplete(placement, fromType, errorCode, errorStr);
+				item.FailedToComplete(placement, new ErrorInfo(fromType, errorCode, errorStr));
 			}
 		}
 

@@ -5,8 +5,7 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 {
 	/// <summary>
 	/// Banner events reuse every forwarding method of AdsEventDelegator unchanged. This class only
-	/// replaces the five TryAdd hooks with empty bodies, so whatever those hooks do in the base
-	/// class does not happen for banners.
+	/// fills the TryAdd hooks: every backend's banner handler is added except the dummy.
 	/// </summary>
 	public class BannerEventDelegator : AdsEventDelegator
 	{
@@ -23,6 +22,7 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 		/// </summary>
 		protected override void TryAddGameAnalyticsHandler()
 		{
+			_handlerList.Add(new BannerEventHandler_GameAnalytics());
 		}
 
 		/// <summary>
@@ -31,6 +31,7 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 		/// </summary>
 		protected override void TryAddFirebaseHandler()
 		{
+			_handlerList.Add(new BannerEventHandler_Firebase());
 		}
 
 		/// <summary>
@@ -40,6 +41,7 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 		/// </summary>
 		protected override void TryAddAdjust()
 		{
+			_handlerList.Add(new BannerEventHandler_Adjust());
 		}
 
 		/// <summary>
@@ -48,6 +50,7 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 		/// </summary>
 		protected override void TryAddByteBrew()
 		{
+			_handlerList.Add(new BannerEventHandler_ByteBrew());
 		}
 	}
 }

@@ -7,8 +7,8 @@ using System.Runtime.InteropServices;
 namespace Lanlezo.Core.AnalyticsV2.Delegator
 {
 	/// <summary>
-	/// Forwards custom events to every handler in _handlerList order. The empty overrides below
-	/// replace the base hooks for dummy, Firebase and ByteBrew handlers.
+	/// Forwards custom events to every handler in _handlerList order. The overrides below add the
+	/// Firebase and ByteBrew handlers and leave the dummy out.
 	/// </summary>
 	public class CustomEventDelegator : EventDelegator<ICustomEventHandler>
 	{
@@ -21,8 +21,23 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 				// Each handler gets its own copy of eventName but shares the same list instances,
 				// so a change one handler makes to a list is seen by the next. string.Copy throws
 				// on a null eventName.
-				item.Send(string.Copy(eventName), stringParams, longParams, doubleParams);
+				item.SendCustomEvent(string.Copy(eventName), stringParams, longParams, doubleParams);
 			}
+		}
+
+		public CustomEventStringParam CreateUserPropertyString(string key, string value)
+		{
+			return new CustomEventStringParam { name = key, value = value };
+		}
+
+		public CustomEventLongParam CreateUserPropertyLong(string key, long value)
+		{
+			return new CustomEventLongParam { name = key, value = value };
+		}
+
+		public CustomEventDoubleParam CreateUserPropertyDouble(string key, double value)
+		{
+			return new CustomEventDoubleParam { name = key, value = value };
 		}
 
 		/// <summary>
@@ -39,20 +54,22 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 		/// IFirebaseEventHandler 는 Firebase 핸들러를 상속한 핸들러이다.
 		///
 		/// 기본적으로 애널리틱스 이벤트 핸들러는 모두 본 함수를 호출하지만,
-		/// 본 함수는 TryAddFirebaseHandler 에 구현을 비워두어 Firebase 이벤트 핸들러는 애널리틱스 호출에서 제외된다.
+		/// 본 함수는 Firebase 커스텀 이벤트 핸들러를 추가한다.
 		/// </summary>
 		protected override void TryAddFirebaseHandler()
 		{
+			_handlerList.Add(new CustomEventHandler_Firebase());
 		}
 
 		/// <summary>
 		/// IByteBrewEventHandler 는 IByteBrewEventHandler 를 상속한 핸들러이다.
 		///
 		/// 기본적으로 애널리틱스 이벤트 핸들러는 모두 본 함수를 호출하지만,
-		/// 본 함수는 TryAddByteBrew 에 구현을 비워두어 ByteBrew 이벤트 핸들러는 애널리틱스 호출에서 제외된다.
+		/// 본 함수는 ByteBrew 커스텀 이벤트 핸들러를 추가한다.
 		/// </summary>
 		protected override void TryAddByteBrew()
 		{
+			_handlerList.Add(new CustomEventHandler_ByteBrew());
 		}
 	}
 }

@@ -26,13 +26,13 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
             // The failure category is passed as an int. Complete, load and start failures make the
             // same call, so it alone cannot tell them apart.
             SC_Bytebrew.OnAdFailed(AnalyticsSender.ADS_SDK_NAME, "banner", placement,
-                (int) errorInfo.Category);
+                (int) errorInfo.ErrorFromType);
         }
 
         public void FailedToLoad(string placement, ErrorInfo errorInfo)
         {
             SC_Bytebrew.OnAdFailed(AnalyticsSender.ADS_SDK_NAME, "banner", placement,
-                (int) errorInfo.Category);
+                (int) errorInfo.ErrorFromType);
         }
 
         public void FailedToShow(string placement, ErrorInfo errorInfo)
@@ -42,7 +42,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         public void FailedToStart(string placement, ErrorInfo errorInfo)
         {
             SC_Bytebrew.OnAdFailed(AnalyticsSender.ADS_SDK_NAME, "banner", placement,
-                (int) errorInfo.Category);
+                (int) errorInfo.ErrorFromType);
         }
 
         public void Load(string placement)

@@ -16,55 +16,55 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
             // Click receives an ad unit id rather than a placement, so the event is tagged with
             // the banner prefix and the id itself is not sent.
             FirebaseHelper.SendEvent(
-                EFirebaseEvent.BANNER, EFirebaseAction.CLICK, AdPlatformHelper.PrefixBanner, IsFirst);
+                EFirebaseEvent.ad_banner, EFirebaseAction.click, AdPlatformHelper.PrefixBanner, IsFirst);
         }
 
         public void Complete(string placement)
         {
             FirebaseHelper.SendEvent(
-                EFirebaseEvent.BANNER, EFirebaseAction.COMPLETE, placement, IsFirst);
+                EFirebaseEvent.ad_banner, EFirebaseAction.complete, placement, IsFirst);
         }
 
         public void FailedToComplete(string placement, ErrorInfo errorInfo)
         {
             FirebaseHelper.SendFailEvent(
-                EFirebaseEvent.BANNER, EFirebaseAction.NOT_COMPLETED, placement, errorInfo);
+                EFirebaseEvent.ad_banner, EFirebaseAction.fail_complete, placement, errorInfo);
         }
 
         public void FailedToLoad(string placement, ErrorInfo errorInfo)
         {
             FirebaseHelper.SendFailEvent(
-                EFirebaseEvent.BANNER, EFirebaseAction.NOT_LOADED, placement, errorInfo);
+                EFirebaseEvent.ad_banner, EFirebaseAction.fail_load, placement, errorInfo);
         }
 
         public void FailedToShow(string placement, ErrorInfo errorInfo)
         {
             FirebaseHelper.SendFailEvent(
-                EFirebaseEvent.BANNER, EFirebaseAction.NOT_SHOWED, placement, errorInfo);
+                EFirebaseEvent.ad_banner, EFirebaseAction.fail_show, placement, errorInfo);
         }
 
         public void FailedToStart(string placement, ErrorInfo errorInfo)
         {
             FirebaseHelper.SendFailEvent(
-                EFirebaseEvent.BANNER, EFirebaseAction.NOT_STARTED, placement, errorInfo);
+                EFirebaseEvent.ad_banner, EFirebaseAction.fail_start, placement, errorInfo);
         }
 
         public void Load(string placement)
         {
             FirebaseHelper.SendEvent(
-                EFirebaseEvent.BANNER, EFirebaseAction.LOAD, placement, IsFirst);
+                EFirebaseEvent.ad_banner, EFirebaseAction.load, placement, IsFirst);
         }
 
         public void Loaded(string placement)
         {
             FirebaseHelper.SendEvent(
-                EFirebaseEvent.BANNER, EFirebaseAction.LOADED, placement, IsFirst);
+                EFirebaseEvent.ad_banner, EFirebaseAction.loaded, placement, IsFirst);
         }
 
         public void Prompt(string placement)
         {
             FirebaseHelper.SendEvent(
-                EFirebaseEvent.BANNER, EFirebaseAction.PROMPT, placement, IsFirst);
+                EFirebaseEvent.ad_banner, EFirebaseAction.prompt, placement, IsFirst);
         }
 
         public void RevenuePaid(string adUnitId, RevenuePaidInfo info)
@@ -76,13 +76,13 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         public void Show(string placement)
         {
             FirebaseHelper.SendEvent(
-                EFirebaseEvent.BANNER, EFirebaseAction.SHOW, placement, IsFirst);
+                EFirebaseEvent.ad_banner, EFirebaseAction.show, placement, IsFirst);
         }
 
         public void Start(string placement)
         {
             FirebaseHelper.SendEvent(
-                EFirebaseEvent.BANNER, EFirebaseAction.START, placement, IsFirst);
+                EFirebaseEvent.ad_banner, EFirebaseAction.start, placement, IsFirst);
         }
     }
 }

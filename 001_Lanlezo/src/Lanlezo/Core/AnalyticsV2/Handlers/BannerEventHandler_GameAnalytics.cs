@@ -11,7 +11,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
     /// </summary>
     public class BannerEventHandler_GameAnalytics : IAdsEventHandler
     {
-        private HashSet<string> _adIdSet;
+        private HashSet<string> _adIdSet = new HashSet<string>();
 
         public void Click(string adUnitId)
         {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using VirtualBTone.ByteBrew;
+using ByteBrewSDK;
 
 namespace Lanlezo.Core.AnalyticsV2.Handlers
 {
@@ -21,7 +21,8 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
             TryAppend<CustomEventLongParam, long>(longParams, dic);
             TryAppend<CustomEventDoubleParam, double>(doubleParams, dic);
 
-            ByteBrewSDK.NewCustomEvent(eventName, dic);
+            AnalyticsSender.TryAppendUserPropertiesTo(dic);
+            ByteBrew.NewCustomEvent(eventName, dic);
         }
 
         private void TryAppend<T, U>(List<T> paramList, Dictionary<string, string> dest)

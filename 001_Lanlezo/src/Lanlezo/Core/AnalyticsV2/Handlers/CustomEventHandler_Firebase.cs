@@ -36,6 +36,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
                 p => fbParams.Add(new Parameter(p.Param, p.DoubleValue.Value))
             );
 
+            AnalyticsSender.TryAppendUserPropertiesToFBParam(fbParams);
             // With no valid params the event is logged with an empty parameter array.
             FirebaseAnalytics.LogEvent(eventName, fbParams.ToArray());
         }

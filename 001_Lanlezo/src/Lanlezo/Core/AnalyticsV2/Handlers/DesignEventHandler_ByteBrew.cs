@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using VirtualBTone.ByteBrew;
+using ByteBrewSDK;
 
 namespace Lanlezo.Core.AnalyticsV2.Handlers
 {
@@ -35,7 +35,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
                 { KEY_CALL_COUNT, callCount.ToString() },
             };
 
-            ByteBrewSDK.NewCustomEvent(eventName, dic);
+            ByteBrew.NewCustomEvent(eventName, dic);
         }
 
         public void SendEvent(string eventName, float eventValue)
@@ -46,7 +46,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
                 { KEY_EVENT_VALUE, eventValue.ToString() },
             };
             
-            ByteBrewSDK.NewCustomEvent(eventName, dic);
+            ByteBrew.NewCustomEvent(eventName, dic);
         }
 
         public void SendEvent(string category, string eventName)
@@ -62,7 +62,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
                 { KEY_CALL_COUNT, callCount.ToString() },
             };
 
-            ByteBrewSDK.NewCustomEvent(eventName, dic);
+            ByteBrew.NewCustomEvent(eventName, dic);
         }
 
         public void SendEvent(string category, string eventName, float eventValue)
@@ -74,7 +74,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
                 { KEY_EVENT_VALUE, eventValue.ToString() },
             };
 
-            ByteBrewSDK.NewCustomEvent(eventName, dic);
+            ByteBrew.NewCustomEvent(eventName, dic);
         }
 
         public void SendEvent(string mainCategory, string subCategory, string eventName)
@@ -89,7 +89,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
                 { KEY_CALL_COUNT, callCount.ToString() },
             };
 
-            ByteBrewSDK.NewCustomEvent(eventName, dic);
+            ByteBrew.NewCustomEvent(eventName, dic);
         }
 
         public void SendEvent(string mainCategory, string subCategory, string eventName, float eventValue)
@@ -102,7 +102,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
                 { KEY_EVENT_VALUE, eventValue.ToString() },
             };
             
-            ByteBrewSDK.NewCustomEvent(eventName, dic);
+            ByteBrew.NewCustomEvent(eventName, dic);
         }
 
         public void SendEvent(
@@ -122,7 +122,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
                 { KEY_CALL_COUNT, callCount.ToString() },
             };
 
-            ByteBrewSDK.NewCustomEvent(eventName, dic);
+            ByteBrew.NewCustomEvent(eventName, dic);
         }
 
         public void SendEvent(
@@ -141,12 +141,19 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
                 { KEY_EVENT_VALUE, eventValue.ToString() },
             };
 
-            ByteBrewSDK.NewCustomEvent(eventName, dic);
+            ByteBrew.NewCustomEvent(eventName, dic);
         }
 
+        private readonly Dictionary<string, int> _callCountSet = new();
+
+        /// <summary>
+        /// Counts the calls per event name in this run: the first call gives 1.
+        /// </summary>
         private int AddCallCount(string eventName)
         {
-            return -1;
+            _callCountSet.TryGetValue(eventName, out int callCount);
+            _callCountSet[eventName] = ++callCount;
+            return callCount;
         }
     }
 }

@@ -1,4 +1,4 @@
-using VirtualBTone.ByteBrew;
+using ByteBrewSDK;
 
 namespace Lanlezo.Core.AnalyticsV2.Handlers
 {
@@ -8,7 +8,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             // The category is cast by its numeric value, so EFunnelCategory members must keep the
             // same numbers as FunnelEventMethod.
-            ByteBrewSDK.NewFunnelEvent(
+            ByteBrew.NewFunnelEvent(
                 (FunnelEventMethod)((int)category),
                 action.ToString(),
                 eventLog,

@@ -1,5 +1,4 @@
 using GameAnalyticsSDK;
-using Lanlezo.Core.Logger;
 
 namespace Lanlezo.Core.AnalyticsV2.Handlers
 {
@@ -19,7 +18,17 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         /// </summary>
         private static GAAdError _GetAdError_FromMax(ErrorInfo info)
         {
-            return GAAdError.Unknown;
+            if (info.ErrorFromType != EErrorFromType.MaxSdk)
+                return GAAdError.Unknown;
+
+            switch (info.ErrorCode)
+            {
+                case 204: return GAAdError.NoFill;          // NO_FILL
+                case -1000: return GAAdError.Offline;       // NO_NETWORK
+                case -5201: return GAAdError.InvalidRequest; // INVALID_AD_UNIT_ID
+                case -5001: return GAAdError.InternalError; // AD_LOAD_FAILED
+                default: return GAAdError.Unknown;
+            }
         }
     }
 }

@@ -1,8 +1,8 @@
 namespace Lanlezo.Core.AnalyticsV2.Handlers
 {
     /// <summary>
-    /// Every lifecycle callback is empty, so interstitial events routed to this handler send
-    /// nothing to Adjust.
+    /// Every lifecycle callback but RevenuePaid is empty. Each paid impression is counted, and the
+    /// count is sent to Adjust when AdjustEventSettings holds a token for it.
     /// </summary>
     public class InterstitialEventHandler_Adjust : IAdsEventHandler
     {
@@ -16,9 +16,13 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         public void Loaded(string placement) { }
         public void Prompt(string placement) { }
 
+        private const string KEY_IMPRESSION_COUNT = "adjust_inter_impression_count";
+
         public void RevenuePaid(string adUnitId, RevenuePaidInfo info)
         {
-
+            int count = UnityEngine.PlayerPrefs.GetInt(KEY_IMPRESSION_COUNT, 0) + 1;
+            UnityEngine.PlayerPrefs.SetInt(KEY_IMPRESSION_COUNT, count);
+            TrySendImpressionEvent(AdjustEventSettings.ESpecificValueStyle.AdImpression_Interstitial, count);
         }
 
         public void Show(string placement) { }
@@ -28,7 +32,11 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
             AdjustEventSettings.ESpecificValueStyle valueStyle,
             int value)
         {
-
+            if (AdjustEventSettings.Instance != null
+                && AdjustEventSettings.Instance.TryGetSpecificEventToken(valueStyle, AdjustEventSettings.ESpecificActionStyle.Allways, value, out string token))
+            {
+                com.adjust.sdk.Adjust.trackEvent(new com.adjust.sdk.AdjustEvent(token));
+            }
         }
     }
 }

@@ -1,8 +1,6 @@
-using Lanlezo.Core.Analytics;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 #if LANLEZO_CORE_AN_FIREBASE
 using Firebase.Analytics;
@@ -90,8 +88,8 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                int code = errorInfo.Code;
-                string mediatedNetwork = errorInfo.MediatedNetwork;
+                int code = errorInfo.ErrorCode;
+                string mediatedNetwork = errorInfo.ErrorFromType.ToString();
 #if LANLEZO_CORE_AN_FIREBASE
                 FirebaseAnalyticsWrapper.LogEvent("ad_rewarded_failed_to_load", new Dictionary<string, object>
                 {
@@ -297,9 +295,9 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
                 "[SendInvalidUnitIdEvent][Fail]",
                 "[No firebase AdImpression event]",
                 "\nMediatedNetwork:",
-                info.MediatedNetwork,
+                info.NetworkName,
                 "\nAdUnitIdentifier:",
-                info.AdUnitIdentifier
+                info.AdUnitId
                 }));
 #endif
             }

@@ -1,7 +1,5 @@
-using Lanlezo.Core.Analytics;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 #if UNITY_INCLUDE_GAMEANALYTICS
 using GameAnalyticsSDK;
@@ -102,7 +100,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
             }
             else
             {
-                this._adIdSet.Add(info.MediatedNetwork + ": " + info.AdUnitIdentifier);
+                this._adIdSet.Add(info.NetworkName + ": " + info.AdUnitId);
             }
         }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 using com.adjust.sdk;
 
@@ -107,10 +106,10 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                // The stage record is looked up by stageId as its key, so an id with no entry
-                // throws, the catch below swallows it, and no start event is sent.
-                StageV2 stageV = BalanceV2.Instance.Stage.StageList[stageId];
-                com.adjust.sdk.AdjustEvent adjustEvent = new com.adjust.sdk.AdjustEvent(stageV.AdjTag);
+                // The token is looked up in AdjustEventSettings as Level/Start/stageId. A stage
+                // with no token gets an event without one, which Adjust reports as missing.
+                AdjustEventSettings.Instance.TryGetSpecificEventToken(AdjustEventSettings.ESpecificValueStyle.Level, AdjustEventSettings.ESpecificActionStyle.Start, stageId, out string adjTag);
+                com.adjust.sdk.AdjustEvent adjustEvent = new com.adjust.sdk.AdjustEvent(adjTag);
                 // The id is sent as its decimal text, so stage 12 arrives as "12".
                 adjustEvent.setCallbackParameters(new Dictionary<string, string>
                 {
@@ -130,9 +129,9 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                // Completion is sent only when this stage has a non-empty success tag; stages
+                // Completion is sent only when this stage has a non-empty Level/End token; stages
                 // without one report nothing to Adjust.
-                string adjustStageSuccessTag = BalanceV2.Instance.Stage.StageList[stageId].AdjustStageSuccessTag;
+                AdjustEventSettings.Instance.TryGetSpecificEventToken(AdjustEventSettings.ESpecificValueStyle.Level, AdjustEventSettings.ESpecificActionStyle.End, stageId, out string adjustStageSuccessTag);
                 if (!string.IsNullOrEmpty(adjustStageSuccessTag))
                 {
                     com.adjust.sdk.AdjustEvent adjustEvent = new com.adjust.sdk.AdjustEvent(adjustStageSuccessTag);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Rendering;
 
 namespace Lanlezo.Core.AnalyticsV2.Handlers
 {

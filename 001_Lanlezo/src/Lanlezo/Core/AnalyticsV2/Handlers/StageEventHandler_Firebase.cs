@@ -150,7 +150,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
 
 				// A state goes out as its own StageProgress_Event, logged before StageEnd. That
 				// event carries no world or stage.
-				if (false == StrUtility.IsNullOrEmpty(stateName)) {
+				if (false == string.IsNullOrEmpty(stateName)) {
 					Parameter[] arrParam = { new Parameter("state", Uri.EscapeDataString(stateName)) };
 					FirebaseAnalytics.LogEvent("StageProgress_Event", arrParam);
 				}
@@ -173,7 +173,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
 				new Parameter("world", Uri.EscapeDataString(world)),
 				new Parameter("stage", Uri.EscapeDataString(stage))
 			};
-			if (false == StrUtility.IsNullOrEmpty(stateName)) {
+			if (false == string.IsNullOrEmpty(stateName)) {
 				Parameter[] arrParam = { new Parameter("state", Uri.EscapeDataString(stateName)) };
 				FirebaseAnalytics.LogEvent("StageProgress_Event", arrParam);
 			}

@@ -1,0 +1,46 @@
+namespace Lanlezo.Core.AnalyticsV2.Delegator
+{
+	/// <summary>
+	/// Knows whether an app-open ad is loaded from the events it forwards, and which placement the
+	/// app-open tracking runs for between a resume and the next pause. No backend has an app-open
+	/// handler yet, so no hook adds one.
+	/// </summary>
+	public class OpenAdEventDelegator : AdsEventDelegator
+	{
+		private bool _isLoaded;
+		private string _trackingPlacement;
+
+		public bool IsLoaded()
+		{
+			return _isLoaded;
+		}
+
+		public void StartEventTracking(string placement)
+		{
+			_trackingPlacement = placement;
+		}
+
+		public void StopEventTracking()
+		{
+			_trackingPlacement = null;
+		}
+
+		public override void Loaded(string placement)
+		{
+			_isLoaded = true;
+			base.Loaded(placement);
+		}
+
+		public override void FailedToLoad(string placement, ErrorInfo errorInfo)
+		{
+			_isLoaded = false;
+			base.FailedToLoad(placement, errorInfo);
+		}
+
+		public override void Show(string placement)
+		{
+			_isLoaded = false;
+			base.Show(placement);
+		}
+	}
+}

@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using ByteBrewSDK;
+using com.adjust.sdk;
+using Firebase.Analytics;
+using GameAnalyticsSDK;
+using Lanlezo.Analytics.DeviceInfo;
+using Lanlezo.Analytics.Session;
+using Lanlezo.Core.AnalyticsV2;
+using Lanlezo.LaunchOps.Analytics;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using static Lanlezo.Core.AnalyticsV2.AdjustEventSettings;
+
+public class AnalyticsTests : EngineTest
+{
+    private readonly List<string> _log = new List<string>();
+
+    public AnalyticsTests()
+    {
+        FirebaseAnalytics.Events.Clear();
+        GameAnalytics.Events.Clear();
+        ByteBrew.Events.Clear();
+        Adjust.Events.Clear();
+        Application.logMessageReceived += (text, _, _) => _log.Add(text);
+        SceneManager.LoadScene(0);
+    }
+
+    private static string[] Sent(List<string> events, string prefix) => events.Where(e => e.StartsWith(prefix)).ToArray();
+
+    [Fact]
+    public void InitBuildsTheBackendsAndSendsFirstOpenOncePerInstall()
+    {
+        AnalyticsSender.Init();
+        Assert.True(AnalyticsSender.IsInited);
+        Assert.Equal(new[] { "first_open_event" }, FirebaseAnalytics.Events);
+        Assert.Equal(new[] { "first_open_event BB_custom_event_name=first_open_event" }, ByteBrew.Events);
+        Assert.Equal(new[] { "fo_app" }, Adjust.Events);
+
+        Restart();
+        AnalyticsSender.Init();
+        Assert.Single(FirebaseAnalytics.Events);
+    }
+
+    [Fact]
+    public void StageEventsReachEveryBackendWithTheStage()
+    {
+        AnalyticsSender.Init();
+        AnalyticsHelper.SendStage_Start(1);
+        AnalyticsHelper.SendStage_Complete(1, 30);
+        AnalyticsHelper.SendStage_Fail(2);
+
+        Assert.Equal(new[] { "progression:Start:1", "progression:Complete:1:30", "progression:Fail:2" }, GameAnalytics.Events);
+        string[] firebase = Sent(FirebaseAnalytics.Events, "Stage");
+        Assert.Equal(2, firebase.Length); // an end with no matching start is dropped
+        Assert.Equal("StageStart world=World_1 stage=Stage_1", firebase[0]);
+        Assert.StartsWith("StageEnd world=World_1 stage=Stage_1 is_complete=Y duration=", firebase[1]);
+        Assert.Equal(new[] { "fo_app", "lv1_start stage_id=1", "lv1_end stage_id=1" }, Adjust.Events);
+    }
+
+    [Fact]
+    public void FunnelDesignAndCustomEventsReachTheirBackendsWithUserProperties()
+    {
+        AnalyticsSender.Init();
+        AnalyticsHelper.SendFunnel_Start("tutorial");
+        AnalyticsHelper.SendFunnel_End("tutorial");
+        AnalyticsSender.DesignEvent.SendEvent("Shop", "Buy");
+        AnalyticsSender.DesignEvent.SendEvent("Shop", "Buy");
+        Assert.Equal(new[] { "progression:Start:tutorial", "progression:Complete:tutorial", "design:Shop_Buy", "design:Shop_Buy" }, GameAnalytics.Events);
+        Assert.Equal(new[] { "funnel:Tutorial:Start:tutorial", "funnel:Tutorial:End:tutorial" }, Sent(ByteBrew.Events, "funnel"));
+        Assert.Equal("Buy category_main=Shop event_name=Buy call_cnt=2", Sent(ByteBrew.Events, "Buy").Last());
+
+        AnalyticsSender.AddUserProperty("tier", "gold");
+        AnalyticsSender.AddUserProperty("tier", "platinum");
+        var coins = new CustomEventParamGroup<CustomEventLongParam, long>();
+        coins.Add("coins", 5);
+        AnalyticsSender.CustomEvent.Send("shop_open", longParams: coins.ToList());
+        Assert.Equal("shop_open coins=5 tier=platinum", FirebaseAnalytics.Events.Last());
+        Assert.Equal("shop_open BB_custom_event_name=shop_open BB_custom_event_coins=5 tier=platinum", ByteBrew.Events.Last());
+    }
+
+    [Fact]
+    public void AdEventsReachTheAdDelegatorsAndTheirBackends()
+    {
+        AnalyticsSender.Init();
+        var banner = AnalyticsSender.AdsBannerEvent;
+        banner.Load("home");
+        banner.FailedToLoad("home", EErrorFromType.MaxSdk, 204, "no fill");
+        banner.RevenuePaid("unit", new RevenuePaidInfo("AppLovin", "unit", "home", "np", 0.5));
+        Assert.Equal(new[]
+        {
+            "ad_banner action=load placement=home is_first=0",
+            "ad_banner action=fail_load placement=home fail_platform=MaxSdk fail_code=204",
+            "ad_impression ad_platform=applovin ad_source=AppLovin ad_unit_name=unit placement=home value=0.5 currency=USD",
+        }, Sent(FirebaseAnalytics.Events, "ad_"));
+        Assert.Equal(new[] { "resource:Undefined:Ad_Failed:2:home:RERUN" }, GameAnalytics.Events);
+        Assert.Equal(new[] { "ad_start sdk=applovin ad_type=banner placement=home", "ad_failed sdk=applovin ad_type=banner placement=home category=1" },
+            Sent(ByteBrew.Events, "ad_"));
+
+        var inter = AnalyticsSender.AdsInterstitialEvent;
+        inter.Loaded("level_end");
+        Assert.True(inter.IsLoaded(out string placement));
+        Assert.Equal("level_end", placement);
+        inter.Show("level_end");
+        Assert.False(inter.IsLoaded(out _));
+        for (int i = 0; i < 11; i++)
+            inter.RevenuePaid("unit", new RevenuePaidInfo("AppLovin", "unit", "level_end", "np", 0.1));
+        Assert.Equal(new[] { "fo_app", "inter_imp_10" }, Adjust.Events);
+
+        // Rewarded ads' Firebase and GameAnalytics handlers are compiled out without their defines.
+        AnalyticsSender.AdsRewardedVideoEvent.Show("revive");
+        Assert.Empty(Sent(FirebaseAnalytics.Events, "ad_rewarded"));
+    }
+
+    [Fact]
+    public void SessionsAreCountedAndPlayTimeIsKeptAcrossRestarts()
+    {
+        string path = Path.Combine(Application.persistentDataPath, "session_data.json");
+        void Seed(DateTime date, DateTime lastEnd) => File.WriteAllText(path, JsonUtility.ToJson(new SessionData
+        {
+            sessionId = Guid.NewGuid().ToString(), sessionCount = 3, elapsedTime = "00:30:00",
+            sessionStartTime = lastEnd.AddMinutes(-30).ToString("yyyy-MM-dd HH:mm:ss.fff"),
+            todayPlayTime = "00:04:00", totalPlayTime = "00:10:00", currentDate = date.ToString("yyyy-MM-dd"),
+            lastSessionEndTime = lastEnd.ToString("yyyy-MM-dd HH:mm:ss.fff"),
+        }));
+        DateTime now = DateTime.UtcNow;
+        try
+        {
+            Seed(now, now.AddMinutes(-6));
+            SessionTimeTracker.Initialize();
+            Assert.Equal(4, SessionTimeTracker.GetSessionCount());
+            Assert.InRange(SessionTimeTracker.GetTodayPlayTimeSeconds(), 240, 245);
+            Assert.InRange(SessionTimeTracker.GetTotalPlayTimeSeconds(), 600, 605);
+            SessionTimeTracker.Quit();
+
+            Restart(); // within the 5 minute gap: the same session goes on
+            SessionTimeTracker.Initialize();
+            Assert.Equal(4, SessionTimeTracker.GetSessionCount());
+            Assert.InRange(SessionTimeTracker.GetTodayPlayTimeSeconds(), 240, 245);
+            SessionTimeTracker.Quit();
+
+            Seed(now.AddDays(-1), now.AddMinutes(-1)); // a new day starts a session and today's time anew
+            SessionTimeTracker.Initialize();
+            Assert.Equal(4, SessionTimeTracker.GetSessionCount());
+            Assert.InRange(SessionTimeTracker.GetTodayPlayTimeSeconds(), 0, 5);
+            Assert.InRange(SessionTimeTracker.GetTotalPlayTimeSeconds(), 600, 605);
+        }
+        finally
+        {
+            SessionTimeTracker.Quit();
+        }
+    }
+
+    [Fact]
+    public void DeviceInfoTakesTheCountryFromTheServiceAndInstallInfoCountsActiveDays()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        using var service = new HttpListener();
+        service.Prefixes.Add($"http://127.0.0.1:{port}/");
+        service.Start();
+        service.BeginGetContext(ar =>
+        {
+            HttpListenerContext context = service.EndGetContext(ar);
+            byte[] body = Encoding.UTF8.GetBytes("{\"status\":\"success\",\"country\":\"South Korea\",\"countryCode\":\"KR\"}");
+            context.Response.OutputStream.Write(body, 0, body.Length);
+            context.Response.Close();
+        }, null);
+        DeviceInfoManager.CountryApiUrl = $"http://127.0.0.1:{port}/json/";
+        using var done = new ManualResetEventSlim();
+        DeviceInfoManager.Initialize(done.Set);
+        Assert.True(done.Wait(5000));
+        Assert.Equal("KR", DeviceInfoManager.CountryCode);
+        Assert.Equal(SystemInfo.deviceUniqueIdentifier, DeviceInfoManager.DeviceId);
+        Assert.Equal(SystemInfo.operatingSystem, DeviceInfoManager.OperatingSystem);
+        Assert.Contains("\"KR\"", File.ReadAllText(Path.Combine(Application.persistentDataPath, "device_info.json")));
+
+        Restart(); // the install file now lives in this run's folder
+        DeviceInstallationInfo.RecordAccessDate();
+        DeviceInstallationInfo.RecordAccessDate();
+        Assert.Equal(1, DeviceInstallationInfo.GetActiveDaysCount());
+        string file = Path.Combine(Application.persistentDataPath, "device_installation_info.json");
+        File.WriteAllText(file, "{\"installationDate\":\"" + DateTime.Now.AddDays(-3).ToString("s") + "\",\"accessedDates\":[\"2020-01-01\"]}");
+        Restart();
+        DeviceInstallationInfo.RecordAccessDate();
+        Assert.Equal(3, DeviceInstallationInfo.GetDaysSinceInstallation());
+        Assert.Equal(2, DeviceInstallationInfo.GetActiveDaysCount());
+    }
+
+    [Fact]
+    public void AdjustTokensAreFoundInTheSettingsAndAMissingOneIsReported()
+    {
+        Assert.True(Instance.TryGetFirstOpenEventToken(EFirstOpenStyle.App, out string token));
+        Assert.Equal("fo_app", token);
+        Assert.True(Instance.TryGetSpecificEventToken(ESpecificValueStyle.Level, ESpecificActionStyle.Start, 2, out token));
+        Assert.Equal("lv2_start", token);
+        Assert.True(Instance.TryGetIapEventToken(EIapActionStyle.NoAds, out token));
+        Assert.Equal("iap_noads", token);
+        Assert.False(Instance.TryGetSpecificEventToken(ESpecificValueStyle.Level, ESpecificActionStyle.Start, 9, out token));
+
+        AnalyticsSender.Init();
+        AnalyticsHelper.SendStage_Start(9);
+        Assert.Equal(new[] { "fo_app" }, Adjust.Events);
+        Assert.Contains("[Adjust] Missing event token", _log);
+    }
+
+    [Fact]
+    public void InitWithoutAnAdjustAppTokenFailsAndNothingIsSent()
+    {
+        var empty = ScriptableObject.CreateInstance<AnalyticsV2Settings>();
+        Resources.Register("AnalyticsV2Settings", empty);
+        try
+        {
+            Assert.Throws<Exception>(AnalyticsSender.Init);
+            Assert.False(AnalyticsSender.IsInited);
+            AnalyticsHelper.SendStage_Start(1);
+            Assert.Empty(FirebaseAnalytics.Events);
+            Assert.Empty(GameAnalytics.Events);
+        }
+        finally
+        {
+            UnityEngine.Object.DestroyImmediate(empty);
+        }
+    }
+}
