@@ -1,6 +1,11 @@
 using CandyCoded.HapticFeedback;
+using Lanlezo.Core;
+using Lanlezo.Core.AppUpdateNotify;
+using Lanlezo.UIv2;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using static SceneTools;
 
 /// <summary>The host's part: builds the scenes as the Unity project would hold them and registers them in build order.</summary>
 public static class Scenes
@@ -12,11 +17,28 @@ public static class Scenes
         if (_registered) return;
         _registered = true;
         SceneManager.Register("Boot", BuildBoot);
+        SceneManager.Register("Game", GameScene.Build);
     }
 
-    /// <summary>Scene 0: what starts the program.</summary>
+    /// <summary>Scene 0: what starts the program, and the update pop-up it may show.</summary>
     private static void BuildBoot()
     {
-        new GameObject("HapticFeedbackController").AddComponent<HapticFeedbackController>();
+        Add<HapticFeedbackController>("HapticFeedbackController");
+        Add<UIHandler>("UIHandler");
+        Add<App>("App");
+        var logo = Add<CanvasGroup>("LogoLanlezoOnly");
+        var logoInfo = new Loader.LogoInfo { _animator = Add<Animator>("Logo", logo), _mainLogo = Add<Image>("MainLogo", logo) };
+        Add<Loader>("Loader").Set("_logoLanlezoOnly", new Loader.LogoLanlezoOnly { _canvasGroup = logo, _lanlezo = logoInfo });
+
+        var view = EngineLoop.Prefab("AppUpdateNotifyPopupView").AddComponent<AppUpdateNotifyPopupView>();
+        view.Set("BTN_Update", Add<Button>("BTN_Update", view)).Set("BTN_NotNow", Add<Button>("BTN_NotNow", view));
+        foreach (string text in new[] { "TXT_Title", "TXT_Message", "TXT_UpdateCaption", "TXT_NotNowCaption" })
+            view.Set(text, Add<Text>(text, view));
+        Resources.Register("AppUpdateNotify/AppUpdateNotifyPopupView", view.gameObject);
+
+        var info = EngineLoop.Prefab("CanvasMixedAppUpdate").AddComponent<IMXAppUpdateInfoCanvas>();
+        foreach (string button in new[] { "_skipButton", "_updateButton", "_closeButton" })
+            info.Set(button, Add<Button>(button, info));
+        Resources.Register("AppUpdateNotify/CanvasMixedAppUpdate", info.gameObject);
     }
 }

@@ -18,6 +18,7 @@ namespace UnityEngine
 
         [SerializeField] private List<PlaceholderClip> _clips = new List<PlaceholderClip>();
         private readonly Dictionary<int, object> _parameters = new Dictionary<int, object>();
+        private float _clipStart, _clipLength;
         public float speed = 1f;
         public bool applyRootMotion;
         public RuntimeAnimatorController runtimeAnimatorController;
@@ -59,6 +60,13 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default;
 
+        /// <summary>The placeholder clip last played; with none, the state has run to its end.</summary>
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo
+        {
+            length = _clipLength,
+            normalizedTime = _clipLength <= 0f ? 1f : (Time.time - _clipStart) / _clipLength
+        };
+
         /// <summary>Stand-in API: setting the trigger, or the bool to true, plays a clip of the given seconds (divided by
         /// speed) whose end sends the message to this GameObject, if it is still active.</summary>
         public void AddPlaceholderClip(string parameter, float seconds, string message)
@@ -70,6 +78,8 @@ namespace UnityEngine
             {
                 if (StringToHash(clip.parameter) != id || speed <= 0f) continue;
                 if (trigger) _parameters[id] = false;
+                _clipStart = Time.time;
+                _clipLength = clip.seconds / speed;
                 EngineLoop.After(clip.seconds / speed, () =>
                 {
                     if (this && isActiveAndEnabled) gameObject.SendMessage(clip.message, SendMessageOptions.DontRequireReceiver);
@@ -81,6 +91,7 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         public float length { get; internal set; }
+        public float normalizedTime { get; internal set; }
     }
 
     public class RuntimeAnimatorController : Object { }

@@ -42,6 +42,8 @@ namespace UnityEngine
                 Time.Advance(dt);
                 RunStarts();
                 _fixedAccumulator += Time.deltaTime;
+                float frameDelta = Time.deltaTime;
+                Time.deltaTime = Time.fixedDeltaTime;
                 while (_fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
                 {
                     _fixedAccumulator -= Time.fixedDeltaTime;
@@ -49,6 +51,7 @@ namespace UnityEngine
                     PhysicsStep?.Invoke();
                     Resume(c => c.Waiting is WaitForFixedUpdate);
                 }
+                Time.deltaTime = frameDelta;
                 Broadcast("Update", true);
                 RunTimers();
                 Resume(c => !(c.Waiting is WaitForEndOfFrame || c.Waiting is WaitForFixedUpdate) && c.Ready());

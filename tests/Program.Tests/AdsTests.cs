@@ -3,6 +3,7 @@ using System.Linq;
 using GoogleMobileAds.Api;
 using GoogleMobileAds.Ump.Api;
 using Lanlezo.Ads;
+using Lanlezo.Core;
 using Lanlezo.LaunchOps.Ads;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -10,14 +11,11 @@ using Xunit;
 
 public class AdsTests : EngineTest
 {
-    /// <summary>Starts as the app does: consent first, then the ads, and waits until the first ads are loaded.</summary>
-    private static int StartAds()
+    /// <summary>Starts the app: App runs consent first, then the ads; waits until the first ads are loaded.</summary>
+    private static void StartAds()
     {
-        int done = 0;
         SceneManager.LoadScene(0);
-        UMPHelper.RunUMPProc(() => { done++; AdManager.Init(); });
         EngineLoop.Run(3f);
-        return done;
     }
 
     [Theory]
@@ -28,7 +26,8 @@ public class AdsTests : EngineTest
         ConsentInformation.Required = true;
         ConsentForm.UserConsents = userConsents;
 
-        Assert.Equal(1, StartAds());
+        StartAds();
+        Assert.False(App.IsWaitingUMPProc);
         Assert.Equal(1, ConsentForm.Shown);
         Assert.Equal(userConsents, UMPHelper.CanRequestAds);
         Assert.Equal(userConsents, MaxSdk.Calls.Contains("LoadRewardedAd"));

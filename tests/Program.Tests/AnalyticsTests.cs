@@ -145,6 +145,7 @@ public class AnalyticsTests : EngineTest
             Assert.Equal(4, SessionTimeTracker.GetSessionCount());
             Assert.InRange(SessionTimeTracker.GetTodayPlayTimeSeconds(), 240, 245);
             SessionTimeTracker.Quit();
+            Thread.Sleep(100); // the tracker thread's last save lands before the file is seeded
 
             Seed(now.AddDays(-1), now.AddMinutes(-1)); // a new day starts a session and today's time anew
             SessionTimeTracker.Initialize();
@@ -176,13 +177,12 @@ public class AnalyticsTests : EngineTest
             context.Response.Close();
         }, null);
         DeviceInfoManager.CountryApiUrl = $"http://127.0.0.1:{port}/json/";
-        using var done = new ManualResetEventSlim();
-        DeviceInfoManager.Initialize(done.Set);
-        Assert.True(done.Wait(5000));
+        DeviceInfoManager.Initialize(null);
+        string info = Path.Combine(Application.persistentDataPath, "device_info.json");
+        Assert.True(SpinWait.SpinUntil(() => File.Exists(info) && File.ReadAllText(info).Contains("\"KR\""), 5000));
         Assert.Equal("KR", DeviceInfoManager.CountryCode);
         Assert.Equal(SystemInfo.deviceUniqueIdentifier, DeviceInfoManager.DeviceId);
         Assert.Equal(SystemInfo.operatingSystem, DeviceInfoManager.OperatingSystem);
-        Assert.Contains("\"KR\"", File.ReadAllText(Path.Combine(Application.persistentDataPath, "device_info.json")));
 
         Restart(); // the install file now lives in this run's folder
         DeviceInstallationInfo.RecordAccessDate();

@@ -15,8 +15,8 @@ public abstract class EngineTest : IDisposable
 {
     protected EngineTest()
     {
-        ResetProcess();
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid().ToString("N"));
+        ResetProcess();
         AndroidDevice.HapticFeedback.Clear();
         Scenes.Register();
     }
@@ -47,5 +47,9 @@ public abstract class EngineTest : IDisposable
             }
     }
 
-    public void Dispose() => EngineLoop.Reset();
+    public void Dispose()
+    {
+        EngineLoop.SendApplicationMessage("OnApplicationQuit");
+        EngineLoop.Reset();
+    }
 }

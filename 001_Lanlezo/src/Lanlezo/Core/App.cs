@@ -11,9 +11,11 @@ using Random = UnityEngine.Random;
 using com.adjust.sdk;
 using Facebook.Unity;
 using GoogleMobileAds.Ump.Api;
-using GoogleMobileAds.Ump.Scripts;
 using UnityEngine.SceneManagement;
-using Lanlezo.Ad;
+using SimpleJSON;
+using Lanlezo.Ads;
+using Lanlezo.Analytics.Session;
+using Lanlezo.Core.AnalyticsV2;
 namespace Lanlezo.Core
 {
   public class App : MonoBehaviour
@@ -134,6 +136,11 @@ namespace Lanlezo.Core
     #region Common
     private void OnApplicationPause(bool pauseStatus)
     {
+      if (AnalyticsSender.IsInited)
+      {
+        if (pauseStatus) SessionTimeTracker.Pause();
+        else SessionTimeTracker.Resume();
+      }
       if (_hasResumed) return;
       _hasResumed = !pauseStatus;
       
@@ -149,16 +156,19 @@ namespace Lanlezo.Core
         FireBaseAnalytic.LogEvent_SessionStart();
       }
       
-      ApplovinManager.GetSingleton().MarkAppOpenAdAsShown(); 
+      AdManager.EnablePauseAd = true;
     }
 
     private void OnApplicationQuit()
     {
+      SessionTimeTracker.Quit();
     }
     
     private IEnumerator Start()
     {
-      GoogleMobileAds.Ump.Scripts.ConsentManager.Verify();
+      IsWaitingUMPProc = true;
+      UMPHelper.RunUMPProc(() => IsWaitingUMPProc = false);
+      StartCoroutine(Co_InitStatics());
       
       _isStartReady = true;
 
@@ -252,7 +262,7 @@ namespace Lanlezo.Core
     {
       while (this)
       {
-        if (false == MatManager.StageManager.Status.HasStartStage)
+        if (!GameManager.Instance || GameManager.Instance.CurrentState != GameManager.GameState.Game)
         {
           yield return null ;
           continue;
@@ -292,16 +302,13 @@ namespace Lanlezo.Core
     
     private static IEnumerator Co_InitAdManager()
     {
-      yield break;
+      yield return new WaitWhile(() => IsWaitingUMPProc);
+      AdManager.Init();
     }
     
     private static void LoadAppOpenAd()
     {
-      AdContentSettings adSettings = new AdContentSettings();
-      adSettings.IsTest = Settings.LanlezoHorizontal().Applovin_Test_Mode;
-      adSettings.AdaptiveBannerSize = AdaptiveBannersControl.Instance ? AdaptiveBannersControl.Instance.width:"320";
-      adSettings.AddTestDevices(new List<SensitiveString> { "YOUR_TEST_DEVICE_ID" });
-      AdManager.Instance.LoadAppOpenAd(adSettings);
+      AppOpenAdManager.Instance.LoadAd();
     }
 
     private static void SetAdvertiserTrackingEnabled(bool enabled)

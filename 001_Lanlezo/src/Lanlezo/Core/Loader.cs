@@ -13,7 +13,7 @@ namespace Lanlezo.Core
         private static UnityEvent _onLoadComplete = new UnityEvent();
         public static UnityEvent OnLoadComplete { get => _onLoadComplete; private set => _onLoadComplete = value; }
 
-        public static int NextSceneIdx;
+        public static int NextSceneIdx = 1;
         private static bool _isDone;
         public static bool IsDone => _isDone;
 
@@ -69,10 +69,9 @@ namespace Lanlezo.Core
             var result = AppUpdateNotifyManager.EResult.Close;
 
 #if !GRM_BUSINESS_VERSION
-            yield return AppUpdateNotifyManager.OpenAppUpdateCanvas(_c => result = _c) ;
+            AppUpdateNotifyManager.ShowPopup(_c => result = _c) ;
 
-            while (_ISerializableComponent.AppUpdateNotifyManager == null
-                   || _ISerializableComponent.AppUpdateNotifyManager.IsRunningNotification())
+            while (AppUpdateNotifyManager.IsVisiblePopup)
             {
                 yield return null;
             }
@@ -84,7 +83,7 @@ namespace Lanlezo.Core
 
             if (AppDataManager.IsBusinessProcessCompleted == false)
             {
-                Lanlezo.Util.Log.DebugCIScreen("OnClose CI Screen");
+                Debug.Log("OnClose CI Screen");
                 yield return AppDataManager.BusinessProcess();
             }
 
@@ -93,6 +92,7 @@ namespace Lanlezo.Core
             OnLoadComplete?.Invoke();
 
             _isDone = true;
+            SceneUtil.LoadSceneCompletely(NextSceneIdx);
         }
 
         private void AfterProc()
@@ -117,7 +117,7 @@ namespace Lanlezo.Core
                 }
             };
 
-            if (_ISerializableComponent.AppUpdateNotifyManager?.SkippedCount() > 0)
+            if (AppUpdateNotifyManager.SkippedCount() > 0)
             {
                 Instantiate(Resources.Load<GameObject>("AppUpdateNotify/CanvasMixedAppUpdate"))
                     .GetComponent<IMXAppUpdateInfoCanvas>()

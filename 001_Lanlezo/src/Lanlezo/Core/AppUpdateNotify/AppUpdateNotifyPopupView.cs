@@ -16,11 +16,21 @@ namespace Lanlezo.Core.AppUpdateNotify
     {
         [Token(Token = "0x6001440")]
         [Address(RVA = "0x1C55B90", Offset = "0x1C54B90", VA = "0x1C55B90")]
-        public void Show(Action<AppUpdateNotifyManager.EResult> onHideCallback) { }
+        public void Show(Action<AppUpdateNotifyManager.EResult> onHideCallback)
+        {
+            this._onHideCallback = onHideCallback;
+            this._lockedButtons = false;
+            this.RefreshView();
+            this.gameObject.SetActive(true);
+        }
 
         [Token(Token = "0x6001441")]
         [Address(RVA = "0x1C55E74", Offset = "0x1C54E74", VA = "0x1C55E74")]
-        public void Hide() { }
+        public void Hide()
+        {
+            this._lockedButtons = true;
+            UIHandler.Instance.Hide(this, null);
+        }
 
         [Token(Token = "0x6001442")]
         [Address(RVA = "0x1C55EDC", Offset = "0x1C54EDC", VA = "0x1C55EDC", Slot = "6")]
@@ -48,7 +58,13 @@ namespace Lanlezo.Core.AppUpdateNotify
         [Address(RVA = "0x1C55CD8", Offset = "0x1C54CD8", VA = "0x1C55CD8")]
         private bool RefreshView()
         {
-            return default(bool);
+            if (!_textSet.TryGetValue(App.Language, out var text))
+                return false;
+            this.TXT_Title.text = text.Title;
+            this.TXT_Message.text = text.Message;
+            this.TXT_UpdateCaption.text = text.Update;
+            this.TXT_NotNowCaption.text = text.NotNow;
+            return true;
         }
 
         [Token(Token = "0x6001444")]
@@ -78,7 +94,10 @@ namespace Lanlezo.Core.AppUpdateNotify
 
         [Token(Token = "0x6001446")]
         [Address(RVA = "0x1C55FB4", Offset = "0x1C54FB4", VA = "0x1C55FB4")]
-        static AppUpdateNotifyPopupView() { }
+        static AppUpdateNotifyPopupView()
+        {
+            _textSet = new Dictionary<SystemLanguage, AppUpdateNotifyPopupView.LocalizeText>();
+        }
 
         /// <summary>
         /// One language's strings for the title, the message and the two button captions. The
@@ -90,33 +109,37 @@ namespace Lanlezo.Core.AppUpdateNotify
             [Token(Token = "0x17000327")]
             public string Title { [Token(Token = "0x6001447")] [Address(RVA = "0x1C56884", Offset = "0x1C55884", VA = "0x1C56884")] get
             {
-                return null;
+                return _title;
             } [Token(Token = "0x6001448")] [Address(RVA = "0x1C5688C", Offset = "0x1C5588C", VA = "0x1C5688C")] private set
             {
+                _title = value;
             } }
 
             [Token(Token = "0x17000328")]
             public string Message { [Token(Token = "0x6001449")] [Address(RVA = "0x1C56894", Offset = "0x1C55894", VA = "0x1C56894")] get
             {
-                return null;
+                return _message;
             } [Token(Token = "0x600144A")] [Address(RVA = "0x1C5689C", Offset = "0x1C5589C", VA = "0x1C5689C")] private set
             {
+                _message = value;
             } }
 
             [Token(Token = "0x17000329")]
             public string Update { [Token(Token = "0x600144B")] [Address(RVA = "0x1C568A4", Offset = "0x1C558A4", VA = "0x1C568A4")] get
             {
-                return null;
+                return _update;
             } [Token(Token = "0x600144C")] [Address(RVA = "0x1C568AC", Offset = "0x1C558AC", VA = "0x1C568AC")] private set
             {
+                _update = value;
             } }
 
             [Token(Token = "0x1700032A")]
             public string NotNow { [Token(Token = "0x600144D")] [Address(RVA = "0x1C568B4", Offset = "0x1C558B4", VA = "0x1C568B4")] get
             {
-                return null;
+                return _notNow;
             } [Token(Token = "0x600144E")] [Address(RVA = "0x1C568BC", Offset = "0x1C558BC", VA = "0x1C568BC")] private set
             {
+                _notNow = value;
             } }
 
             [Token(Token = "0x4000EA5")]
