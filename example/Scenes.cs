@@ -18,18 +18,12 @@ public static class Scenes
         _registered = true;
         SceneManager.Register("Boot", BuildBoot);
         SceneManager.Register("Game", GameScene.Build);
+        using (EngineLoop.DeferAwake()) BuildAssets();
     }
 
-    /// <summary>Scene 0: what starts the program, and the update pop-up it may show.</summary>
-    private static void BuildBoot()
+    /// <summary>The prefabs the code loads from Resources.</summary>
+    private static void BuildAssets()
     {
-        Add<HapticFeedbackController>("HapticFeedbackController");
-        Add<UIHandler>("UIHandler");
-        Add<App>("App");
-        var logo = Add<CanvasGroup>("LogoLanlezoOnly");
-        var logoInfo = new Loader.LogoInfo { _animator = Add<Animator>("Logo", logo), _mainLogo = Add<Image>("MainLogo", logo) };
-        Add<Loader>("Loader").Set("_logoLanlezoOnly", new Loader.LogoLanlezoOnly { _canvasGroup = logo, _lanlezo = logoInfo });
-
         var view = EngineLoop.Prefab("AppUpdateNotifyPopupView").AddComponent<AppUpdateNotifyPopupView>();
         view.Set("BTN_Update", Add<Button>("BTN_Update", view)).Set("BTN_NotNow", Add<Button>("BTN_NotNow", view));
         foreach (string text in new[] { "TXT_Title", "TXT_Message", "TXT_UpdateCaption", "TXT_NotNowCaption" })
@@ -40,5 +34,16 @@ public static class Scenes
         foreach (string button in new[] { "_skipButton", "_updateButton", "_closeButton" })
             info.Set(button, Add<Button>(button, info));
         Resources.Register("AppUpdateNotify/CanvasMixedAppUpdate", info.gameObject);
+    }
+
+    /// <summary>Scene 0: what starts the program.</summary>
+    private static void BuildBoot()
+    {
+        Add<HapticFeedbackController>("HapticFeedbackController");
+        Add<UIHandler>("UIHandler");
+        Add<App>("App");
+        var logo = Add<CanvasGroup>("LogoLanlezoOnly");
+        var logoInfo = new Loader.LogoInfo { _animator = Add<Animator>("Logo", logo), _mainLogo = Add<Image>("MainLogo", logo) };
+        Add<Loader>("Loader").Set("_logoLanlezoOnly", new Loader.LogoLanlezoOnly { _canvasGroup = logo, _lanlezo = logoInfo });
     }
 }

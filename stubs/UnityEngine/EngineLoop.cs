@@ -92,10 +92,14 @@ namespace UnityEngine
         /// <summary>Ends the program as a restart would: every object is gone, engine state is cleared, PlayerPrefs are read back.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in GameObject.All.ToList()) go.destroyed = true;
-            foreach (MonoBehaviour mb in Behaviours) mb.destroyed = true;
-            GameObject.All.Clear();
-            Behaviours.Clear();
+            foreach (GameObject go in GameObject.All.ToList())
+            {
+                if (go.IsAsset) continue;
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
+            GameObject.All.RemoveAll(go => go.destroyed);
+            Behaviours.RemoveAll(mb => mb.destroyed);
             Pending.Clear();
             Coroutines.Clear();
             Timers.Clear();

@@ -88,6 +88,7 @@ namespace Lanlezo.Core
     private void Awake()
     {
       singleton = this;
+      RegistDontDestroy();
 
       StartCoroutine(InitFirebase());
 
