@@ -1,6 +1,8 @@
 using System;
 using System.Globalization;
 using System.IO;
+using IpApi;
+using Lanlezo.Analytics.DeviceInfo;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -18,6 +20,7 @@ public static class Program
     public static int Main(string[] args)
     {
         string script = args.Length > 0 ? File.ReadAllText(args[0]) : DefaultScript;
+        DeviceInfoManager.CountryApiUrl = CountryService.Start();
         Scenes.Register();
         SceneManager.LoadScene(0);
         Debug.Log("Scene loaded: " + SceneManager.GetActiveScene().name);

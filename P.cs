@@ -1,0 +1,2 @@
+using System; using System.Net.Http;
+class P { static void Main(){ var url = IpApi.CountryService.Start(); Console.WriteLine(url); Console.WriteLine(new HttpClient().GetStringAsync(url).Result); } }
