@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Firebase.Analytics;
 using Lanlezo.Core;
 using Lanlezo.Core.AppUpdateNotify;
@@ -23,7 +24,7 @@ public class StartTests : EngineTest
         var logo = GameObject.Find("LogoLanlezoOnly").GetComponent<CanvasGroup>();
         EngineLoop.Run(1f);
         Assert.True(App.IsInitialized);
-        Assert.True(App.IsInitedFirebase);
+        Assert.True(SpinWait.SpinUntil(() => { EngineLoop.Step(0.02f); return App.IsInitedFirebase; }, 2000)); // a thread answers
         Assert.Equal(60, Application.targetFrameRate);
         Assert.True(AppUpdateNotifyManager.IsVisiblePopup);
         Assert.False(Loader.IsDone);
