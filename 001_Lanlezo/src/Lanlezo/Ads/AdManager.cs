@@ -26,6 +26,11 @@ namespace Lanlezo.Ads
         public static AdManager Inst => singleton;
 
         /// <summary>
+        /// The ad-unit ids, from the build settings.
+        /// </summary>
+        public AdSetting Setting { get; } = new AdSetting();
+
+        /// <summary>
         /// Settings: which networks serve, test ads, how long a loaded interstitial lasts and the
         /// least time between two full-screen ads (seconds).
         /// </summary>

@@ -42,7 +42,9 @@ namespace Lanlezo.Ads
         {
             get 
             { 
-                return null;
+                if (_instance == null)
+                    _instance = Resources.Load<AmazonSetting>(nameof(AmazonSetting));
+                return _instance;
             }
         }
 

@@ -21,28 +21,28 @@ namespace Lanlezo.Ads.Adapter
 #if UNITY_IOS
             AdManager.Inst.AppTrackingTransparency() ? AdManager.Inst.Setting.iosAdmobInterstitialAdIds.abTrue : AdManager.Inst.Setting.iosAdmobInterstitialAdIds.abFalse; //iOS
 #else
-            ""; //AOS: BuildSetting.INTERSTITIAL_AD_ID ("" on this platform) once BuildSetting is in the build
+            AdManager.Inst.Setting.aosAdmobInterstitialAdIds.abTrue; //AOS
 #endif
 
         private string RewardedAdUnitId =>
 #if UNITY_IOS
             AdManager.Inst.AppTrackingTransparency() ? AdManager.Inst.Setting.iosAdmobRewardedAdIds.abTrue : AdManager.Inst.Setting.iosAdmobRewardedAdIds.abFalse; //iOS
 #else
-            ""; //AOS: BuildSetting.REWARDED_AD_ID ("" on this platform) once BuildSetting is in the build
+            AdManager.Inst.Setting.aosAdmobRewardedAdIds.abTrue; //AOS
 #endif
 
         private string BannerAdUnitId =>
 #if UNITY_IOS
             AdManager.Inst.AppTrackingTransparency() ? AdManager.Inst.Setting.iosAdmobBannerAdIds.abTrue : AdManager.Inst.Setting.iosAdmobBannerAdIds.abFalse; //iOS
 #else
-            ""; //AOS: BuildSetting.BANNER_AD_ID ("" on this platform) once BuildSetting is in the build
+            AdManager.Inst.Setting.aosAdmobBannerAdIds.abTrue; //AOS
 #endif
 
         private string MRECAdUnitId =>
 #if UNITY_IOS
             AdManager.Inst.AppTrackingTransparency() ? AdManager.Inst.Setting.iosAdmobMrecAdIds.abTrue : AdManager.Inst.Setting.iosAdmobMrecAdIds.abFalse; //iOS
 #else
-            ""; //AOS: BuildSetting.MREC_AD_ID ("" on this platform) once BuildSetting is in the build
+            AdManager.Inst.Setting.aosAdmobMrecAdIds.abTrue; //AOS
 #endif
 
         #region Interstitial Ad

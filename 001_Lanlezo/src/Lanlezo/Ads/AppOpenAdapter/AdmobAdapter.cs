@@ -1,4 +1,5 @@
 using GoogleMobileAds.Api;
+using Lanlezo.BuildTools;
 using UnityEngine;
 
 namespace Lanlezo.Ads.AppOpenAdapter
@@ -8,10 +9,7 @@ namespace Lanlezo.Ads.AppOpenAdapter
     /// </summary>
     public class AdmobAdapter : IAppOpenAdapter
     {
-        /// <summary>
-        /// BuildSetting.APPOPEN_AD_ID ("" on this platform) once BuildSetting is in the build.
-        /// </summary>
-        private const string AD_UNIT_ID = "";
+        private static string AD_UNIT_ID => BuildSetting.APPOPEN_AD_ID;
 
         private AppOpenAd _appOpenAd;
         private bool _isLoading;
