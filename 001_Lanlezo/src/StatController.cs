@@ -1,8 +1,8 @@
 using System;
 using UnityEngine;
-using Firebase.Extensions;
 using Firebase;
 using Firebase.Analytics;
+using Lanlezo.LaunchOps.Util;
 
 /// <summary>
 /// Runs before default-order (0) scripts. OnboardingManager.Instance must already exist with at
@@ -209,27 +209,27 @@ public class StatController : Singleton<StatController>
 
     public int GetPlayerSpeedRemoteConfig()
     {
-        return RemoteConfigManager.Instance.GetPlayerSpeedRemoteConfig();
+        return "SPEED_PL".RemoteConfigToInt();
     }
     
     public int GetNurseSpeedRemoteConfig()
     {
-        return RemoteConfigManager.Instance.GetNurseSpeedRemoteConfig();
+        return "SPEED_ST".RemoteConfigToInt();
     }
 
 
     public int GetRvSpeedIntervalRemoteConfig()
     {
-        return RemoteConfigManager.Instance.GetRvSpeedIntervalRemoteConfig();
+        return "RV_SPEED_INTERVAL".RemoteConfigToInt();
     }
     public int GetRvMoneyIntervalRemoteConfig()
     {
-        return RemoteConfigManager.Instance.GetRvMoneyIntervalRemoteConfig();
+        return "RV_MONEY_INTERVAL".RemoteConfigToInt();
     }
     
     public bool GetUpgradeEnabledRemoteConfig()
     {
-        return RemoteConfigManager.Instance.GetUpgradeEnabled();
+        return "UPGRADE_ENABLED".RemoteConfigToInt() != 0;
     }
 
     #endregion

@@ -214,6 +214,35 @@ public class AnalyticsTests : EngineTest
     }
 
     [Fact]
+    public void StatControllersOnboardingUpgradeAndLevelEventsReachFirebase()
+    {
+        AnalyticsSender.Init();
+        var onboarding = SceneTools.Add<OnboardingManager>("OnboardingManager");
+        for (int id = 1; id <= 8; id++)
+            onboarding.Steps.Add(new OnboardingStep { id = id, name = "Step" + id });
+        SceneTools.Add<TutorialFirstTimes>("TutorialFirstTimes");
+        var stats = SceneTools.Add<StatController>("StatController"); // after OnboardingManager, as its execution order has it
+        FirebaseAnalytics.Events.Clear();
+
+        stats.SendStageStart(2);
+        stats.UpgradeCustomEvent("speed", 2, 150);
+        stats.TutorialReceptionDesk();
+        stats.TutorialReceptionDesk(); // once only
+        stats.PatientTreatedCustomEvent("flu");
+        Assert.Equal(new[]
+        {
+            "tutorial_funnel Name=game_tutorial_start",
+            "upgrade upgrade_type=speed step_id=2",
+            "in_game_purchase Name=speed Rank=2 Cost=150",
+            "level_start_0_5 StageId=0_5 Type=onboarding ProgressIndicator=0.5",
+            "tutorial_funnel Name=start_step StepId=1 StepName=Step5",
+            "level_start_0_1 StageId=0_1 Type=onboarding ProgressIndicator=0",
+            "patient_treated step_id=2 onboarding_step=Step1 tutorial_completed=1 total_tutorial_completion=0",
+        }, FirebaseAnalytics.Events);
+        Assert.Equal(new[] { "progression:Start:Step5" }, GameAnalytics.Events);
+    }
+
+    [Fact]
     public void InitWithoutAnAdjustAppTokenFailsAndNothingIsSent()
     {
         var empty = ScriptableObject.CreateInstance<AnalyticsV2Settings>();
