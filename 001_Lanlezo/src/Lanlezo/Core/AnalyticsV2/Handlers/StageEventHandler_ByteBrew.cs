@@ -1,6 +1,5 @@
 using Lanlezo.Core.Analytics;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 using ByteBrewSDK;
 
@@ -12,7 +11,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                this.Send(ByteBrewProgressionTypes.CompletedWithScore, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), ByteBrewStageType.ATH.ToString(), BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId), score);
+                this.Send(ByteBrewProgressionTypes.Completed, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), ByteBrewStageType.ATH.ToString(), BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId), score);
             }
             catch 
             {
@@ -23,7 +22,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                this.Send(ByteBrewProgressionTypes.CompletedWithScore, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), ByteBrewStageType.ATH.ToString(), BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId), score);
+                this.Send(ByteBrewProgressionTypes.Completed, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), ByteBrewStageType.ATH.ToString(), BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId), score);
             }
             catch 
             {
@@ -34,7 +33,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                this.Send(ByteBrewProgressionTypes.CompletedWithScore, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), ByteBrewStageType.ATH.ToString(), BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId), score);
+                this.Send(ByteBrewProgressionTypes.Completed, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), ByteBrewStageType.ATH.ToString(), BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId), score);
             }
             catch 
             {
@@ -45,7 +44,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                this.Send(ByteBrewProgressionTypes.CompletedWithScore, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), stageType, BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId), score);
+                this.Send(ByteBrewProgressionTypes.Completed, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), stageType, BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId), score);
             }
             catch 
             {
@@ -56,7 +55,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                this.Send(ByteBrewProgressionTypes.CompletedWithScore, worldType, worldId, stageType, stageId, score);
+                this.Send(ByteBrewProgressionTypes.Completed, worldType, worldId, stageType, stageId, score);
             }
             catch 
             {
@@ -67,7 +66,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                this.Send(ByteBrewProgressionTypes.CompletedWithScore, worldType, worldId, stageType, stageId, score);
+                this.Send(ByteBrewProgressionTypes.Completed, worldType, worldId, stageType, stageId, score);
             }
             catch 
             {
@@ -78,7 +77,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                this.Send(ByteBrewProgressionTypes.CompletedFail, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), ByteBrewStageType.ATH.ToString(), BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId));
+                this.Send(ByteBrewProgressionTypes.Failed, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), ByteBrewStageType.ATH.ToString(), BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId));
             }
             catch 
             {
@@ -89,7 +88,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                this.Send(ByteBrewProgressionTypes.CompletedFail, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), ByteBrewStageType.ATH.ToString(), BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId));
+                this.Send(ByteBrewProgressionTypes.Failed, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), ByteBrewStageType.ATH.ToString(), BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId));
             }
             catch 
             {
@@ -100,7 +99,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                this.Send(ByteBrewProgressionTypes.CompletedFail, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), ByteBrewStageType.ATH.ToString(), BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId));
+                this.Send(ByteBrewProgressionTypes.Failed, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), ByteBrewStageType.ATH.ToString(), BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId));
             }
             catch 
             {
@@ -111,7 +110,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                this.Send(ByteBrewProgressionTypes.CompletedFail, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), stageType, BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId));
+                this.Send(ByteBrewProgressionTypes.Failed, BalanceV2.Instance.Stage.GetWorldType(stageId), BalanceV2.Instance.Stage.GetWorldId(stageId), stageType, BalanceV2.Instance.Stage.GetPlayWorldStageId(stageId));
             }
             catch 
             {
@@ -122,7 +121,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                this.Send(ByteBrewProgressionTypes.CompletedFail, worldType, worldId, stageType, stageId);
+                this.Send(ByteBrewProgressionTypes.Failed, worldType, worldId, stageType, stageId);
             }
             catch 
             {
@@ -133,7 +132,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                this.Send(ByteBrewProgressionTypes.CompletedFail, worldType, worldId, stageType, stageId);
+                this.Send(ByteBrewProgressionTypes.Failed, worldType, worldId, stageType, stageId);
             }
             catch 
             {
