@@ -1,3 +1,4 @@
+using Lanlezo.Core.AnalyticsV2.Delegator;
 using Lanlezo.Core.AnalyticsV2.Handlers;
 using Lanlezo.Util;
 
@@ -10,6 +11,8 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
 	/// </summary>
 	public class StageEventHandler_Funnel : IStageEventHandler
 	{
+		private static FunnelEventDelegator Instance => AnalyticsSender.FunnelEvent;
+
 		public void CompleteStage(int stageId, int score)
 		{
 			if (Instance.IsSendable(FunnelData.Ending.STAGE_COMPLETE)) {
