@@ -12,6 +12,7 @@ public static class Scenes
         if (_registered) return;
         _registered = true;
         SceneManager.Register("Boot", BuildBoot);
+        SceneManager.Register("Game", GameScene.Build);
     }
 
     /// <summary>Scene 0: what starts the program.</summary>

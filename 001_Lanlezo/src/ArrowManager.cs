@@ -42,11 +42,11 @@ public class ArrowManager : Singleton<ArrowManager>
 
     public void TurnOnArrowOnObject()
     {
-        _currentArrow.TurnOn();
+        _currentArrow.GetComponent<ObjectArrowControl>().TurnOnArrow();
     }
 
     public void TurnOffArrowOnObject()
     {
-        _currentArrow.TurnOff();
+        _currentArrow.GetComponent<ObjectArrowControl>().TurnOffArrow();
     }
 }

@@ -32,6 +32,7 @@ public class CameraManager : Singleton<CameraManager>
     [SerializeField] private int _freeCamIndex;
     private bool _isFreeCamActive;
     [SerializeField] private List<DirectCamera> _camQueue;
+    [SerializeField] private CinemachineVirtualCamera _zoneCam;
     public List<UnlockCameraDirect> _nextUnlocks;
 
     public Camera Cam { get => _cam; }
@@ -74,9 +75,9 @@ public class CameraManager : Singleton<CameraManager>
         _openGameCams[_openCamIndex].enabled = true;
         yield return new WaitForSeconds(delay);
         // Follow must be assigned on every open-game camera.
-        if (_openGameCams[_openCamIndex].Follow.GetComponent<UnlockObject>())
+        if (_openGameCams[_openCamIndex].Follow.GetComponent<UnlockZoneAnimControl>())
         {
-            _openGameCams[_openCamIndex].Follow.GetComponent<UnlockObject>().TurnOnAfterUnlock();
+            _openGameCams[_openCamIndex].Follow.GetComponent<UnlockZoneAnimControl>().Appear();
         }
         yield return new WaitForSeconds(interval);
         _openGameCams[_openCamIndex].enabled = false;
@@ -108,9 +109,9 @@ public class CameraManager : Singleton<CameraManager>
         _firstNurseCam.Follow = follow;
         _firstNurseCam.enabled = false;
 
-        if (follow.GetComponent<UnlockObject>())
+        if (follow.GetComponent<UnlockZoneAnimControl>())
         {
-            follow.GetComponent<UnlockObject>().TurnOnAfterUnlock();
+            follow.GetComponent<UnlockZoneAnimControl>().Appear();
         }
 
         yield return new WaitForSeconds(duration);
@@ -193,7 +194,7 @@ public class CameraManager : Singleton<CameraManager>
     public void TriggerFreeCamQueue()
     {
         if (_camQueue.Count <= 0) return;
-        _freeCams[_freeCamIndex].Follow = _camQueue[0].FollowingObj;
+        _freeCams[_freeCamIndex].Follow = _camQueue[0].Follow;
         UIManager.Instance.SetMoneyIndicatorVisibility(false);
         UIManager.Instance.ShowIndicators(false);
         StartCoroutine(ActivateFreeCam(_camQueue[0]));
@@ -229,9 +230,9 @@ public class CameraManager : Singleton<CameraManager>
 
         if (!_camQueue[0].GetComponent<UnlockCameraDirect>())
         {
-            if (_camQueue[0].FollowingObj.GetComponent<UnlockObject>())
+            if (_camQueue[0].Follow.GetComponent<UnlockZoneAnimControl>())
             {
-                _camQueue[0].FollowingObj.GetComponent<UnlockObject>().TurnOnAfterUnlock();
+                _camQueue[0].Follow.GetComponent<UnlockZoneAnimControl>().Appear();
             }
         }
 
@@ -247,6 +248,21 @@ public class CameraManager : Singleton<CameraManager>
         UIManager.Instance.SetMoneyIndicatorVisibility(true);
         UIManager.Instance.ShowIndicators(true);
         _controlLocked = false;
+    }
+
+    /// <summary>
+    /// The zone camera takes over from the main camera while the player works between zones.
+    /// </summary>
+    public void ChangeCameraBetweenZone()
+    {
+        _mainCam.enabled = false;
+        _zoneCam.enabled = true;
+    }
+
+    public void ResetCameraPriority()
+    {
+        _zoneCam.enabled = false;
+        _mainCam.enabled = true;
     }
 
     public void PlayerUnlockResetPos(Action resetPos)

@@ -7,13 +7,16 @@ using UnityEngine.UI;
 /// </summary>
 public abstract class GaugeZone : Zone {
 	[SerializeField]
+	protected Canvas _zoneCanvas;
+	protected bool _isActive;
+	[SerializeField]
 	protected Canvas _gaugeCanvas;
 	[SerializeField]
 	private Image _gauge;
 	protected float _gaugeTimer;
 	[SerializeField]
 	protected float GAUGE_MAX_TIME;
-	protected float _gaugeTimerMultiplier;
+	protected float _gaugeTimerMultiplier = 1f;
 
 	protected abstract void PerformGaugeAction();
 	
@@ -24,25 +27,40 @@ public abstract class GaugeZone : Zone {
 	}
 
 	protected override void ProcessZone(){
-		if(_playerIsInZone && CanProcessGauge()){
+		if(_isPlayerHere && CanProcessGauge()){
 			if(!_gaugeCanvas.gameObject.activeSelf){
-				UnityAction(EnableGauge);
+				EnableGauge();
 			}
 			ProcessGauge();
 		}else{
 			if(_gaugeCanvas.gameObject.activeSelf){ // If not disable gauge.
-				UnityAction(DisableGauge);
+				DisableGauge();
 			}
 			// The player is still inside but the gauge is blocked, so it drops back to zero and a
 			// later fill starts over.
-			if(_playerIsInZone && !CanProcessGauge())
+			if(_isPlayerHere && !CanProcessGauge())
 				ResetGauge();
 		}
 	}
 
 	// Please override this method. (MUST ADD : base.ProcessGauge() in override function)
+	// The gauge fills over GAUGE_MAX_TIME times the multiplier; when full the action runs, once.
 	protected virtual void ProcessGauge(){
-		// Call in your zone.
+		if(_isGaugeFilled)
+			return;
+		_gaugeTimer += Time.deltaTime;
+		_gauge.fillAmount = _gaugeTimer / (GAUGE_MAX_TIME * _gaugeTimerMultiplier);
+		if(_gauge.fillAmount >= 1){
+			_isGaugeFilled = true;
+			PerformGaugeAction();
+		}
+	}
+
+	/// <summary>
+	/// The player walked out: the gauge starts over on the next visit.
+	/// </summary>
+	public void PlayerLeft(){
+		ResetGauge();
 	}
 
 	// Override this too when use processgauge. In case.
@@ -88,6 +106,7 @@ public abstract class GaugeZone : Zone {
 		if(_gaugeCanvas.gameObject.activeSelf)
 			_gaugeCanvas.gameObject.SetActive(false);
 		_gaugeTimer = 0;
+		_isGaugeFilled = false;
 		if(_gauge.fillAmount != 0)
 			_gauge.fillAmount = 0;
 	}

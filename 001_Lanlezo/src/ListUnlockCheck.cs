@@ -8,4 +8,8 @@ using System.Collections.Generic;
 public class ListUnlockCheck
 {
 	public List<UnlockCheck> list;
+
+	public int Count => list.Count;
+
+	public UnlockCheck this[int index] => list[index];
 }

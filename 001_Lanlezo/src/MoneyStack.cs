@@ -84,7 +84,7 @@ public class MoneyStack : Stack {
 			_moneyMovingToStack = true;
 			StartCoroutine(MoveToStack(producer, 0.5f));
 			if(_playMoneySFX)
-				AudioController.Instance.PlayEffect(AudioAddressable.PLAY_MONEY_SFX,false, 0.2f);
+				AudioManager.Instance.PlayMoneySFX(SFX.MONEY_FLY);
 		}
 	}
 
@@ -107,18 +107,16 @@ public class MoneyStack : Stack {
 		}
 
 		// Spawn money
-		var spawner = LootManager.Instance.GetPool<Money>();
-		var newMoneyBill = spawner.GetResource("Money_HOY");
+		var newMoneyBill = PoolManager.Instance.GetObject(PoolID.Money);
 		newMoneyBill.transform.position = producer.transform.position;
-		newMoneyBill.SetDataBeforeAdd(120, transform.position); // Set value before it reach pounty stack.
+		MoveBillToStack(newMoneyBill);
 
 		// Travel to stack
 		while(_billLeft > 0){
 			// Spawn Money
-			spawner = LootManager.Instance.GetPool<Money>();
-			newMoneyBill = spawner.GetResource("Money_HOY");
+			newMoneyBill = PoolManager.Instance.GetObject(PoolID.Money);
 			newMoneyBill.transform.position = producer.position;
-			newMoneyBill.SetDataBeforeAdd(120, transform.position); // Set value before it reach pounty stack.
+			MoveBillToStack(newMoneyBill);
 
 			// Travel to stack
 			if(_billLeft >= 120){
@@ -142,19 +140,34 @@ public class MoneyStack : Stack {
 		}
 	}
 
+	/// <summary>
+	/// The bill jumps onto this stack, is counted there and goes back to its pool.
+	/// </summary>
+	private void MoveBillToStack(GameObject bill){
+		bill.transform.DOJump(transform.position, 1f, 1, 0.3f).OnComplete(() => {
+			AddToStack(bill);
+			PoolManager.Instance.ReturnObject(bill);
+		});
+	}
+
 	public void PlayerTakesMoney(){
 		StartCoroutine(MoveToPlayerRecursive(0.5f));
 	}
 
 	/// <summary>
-	/// Reschedules itself every 0.1 s. The chain stops once _moneyAmount is 0 or money is moving to
-	/// the stack.
+	/// Each 0.1 s one bill goes from the stack to the player. The chain stops once _moneyAmount is 0
+	/// or money is moving to the stack.
 	/// </summary>
 	private IEnumerator MoveToPlayerRecursive(float duration){
 		yield return new WaitForSeconds(duration);
 
 		if(_moneyAmount > 0){
 			if(!_moneyMovingToStack){
+				_moneyAmount -= _moneyPerBill;
+				_stash -= _moneyPerBill;
+				_stackCount--;
+				_stashText.text = _stash.TreatDecimal();
+				PlayerManager.Instance.IncreaseMoney(_moneyPerBill);
 				StartCoroutine(MoveToPlayerRecursive(0.1f));
 			}
 		}

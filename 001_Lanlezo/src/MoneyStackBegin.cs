@@ -14,7 +14,8 @@ public class MoneyStackBegin : MoneyStack {
 	// override methods
 	//
 	protected override void Start(){
-		base.Start();
+		// This stack makes its own money, so it begins at once instead of waiting for money to arrive.
+		BeginStackAction();
 	}
 
 	private void ProduceMoneyBegin(int billAmount){

@@ -9,16 +9,24 @@ public class MoneyZone : Zone {
 	//
 	// overides function
 	//
+	protected override bool CheckZoneCondition(){
+		return _isPlayerHere;
+	}
+
 	protected override void ProcessZone(){
-		// _moneyTaken is never cleared, so each zone triggers the take only once.
+		// The take starts once per visit; leaving the zone allows the next one.
 		if(!_moneyTaken){
 			_moneyTaken = true;
 			_moneyStack.PlayerTakesMoney();
 		}
 	}
 
+	protected override void PlayerLeavesZone(){
+		_moneyTaken = false;
+	}
+
 	/// <summary>
-	/// Skips the once-only flag.
+	/// Skips the once-per-visit flag.
 	/// </summary>
 	public void ProcessZoneTestOnly() {
 		_moneyStack.PlayerTakesMoney();

@@ -6,6 +6,8 @@ public class ObjectToPool
 {
 	public GameObject Object;
 
+	public string PoolID;
+
 	/// <summary>
 	/// A plain int; zero or negative amounts are not rejected here.
 	/// </summary>

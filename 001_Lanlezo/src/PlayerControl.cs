@@ -16,8 +16,9 @@ public class PlayerControl : MonoBehaviour
     // Animator component for controlling player animations
     private Animator _anim;
 
-    // Access the PlayerAnimControl script to play animations
-    private PlayerAnimControl _playerAnimControl;
+    // Access the PlayerAnimControl script to play animations (it comes into the build with the
+    // patients issue, whose treatment it plays):
+    // private PlayerAnimControl _playerAnimControl;
 
     // Direction vectors for movement
     private Vector3 _forward, _right;
@@ -66,6 +67,10 @@ public class PlayerControl : MonoBehaviour
     // Reference to the object that plays the boost sound
     [SerializeField] private GameObject _boostObject;
 
+    // Walk speed multipliers: the current one, and the one used while carrying
+    [SerializeField] private float _carrySpeedMultiplier = 1f;
+    private float _speedMultiplier = 1f;
+
     // Getter for the Animator component
     public Animator Anim { get { return _anim; } }
     // Getter for IsMoving boolean
@@ -84,6 +89,10 @@ public class PlayerControl : MonoBehaviour
     public Illness IllnessToTreat { get { return _illnessToTreat; } }
     // Getter for IsTreatmentAnimPlaying
     public bool IsTreatmentAnimPlaying { get { return _isTreatmentAnimPlaying; } }
+    // Whether the player is boosting
+    public bool _boosting { get; private set; }
+    // Walk speed multiplier while carrying
+    public float CarrySpeedMultiplier { get { return _carrySpeedMultiplier; } }
 
     // Called when the object is initialized
     private void Awake()
@@ -92,7 +101,7 @@ public class PlayerControl : MonoBehaviour
         _rgbd = GetComponent<Rigidbody>();
         _anim = GetComponent<Animator>();
         // Takes the first PlayerAnimControl on this object or its children.
-        _playerAnimControl = GetComponentInChildren<PlayerAnimControl>();
+        // _playerAnimControl = GetComponentInChildren<PlayerAnimControl>();
 
         // Call InitDirection to set initial movement directions
         InitDirection();
@@ -159,6 +168,30 @@ public class PlayerControl : MonoBehaviour
     }
 
 
+    // Multiplies the walk speed, e.g. by CarrySpeedMultiplier while carrying and by 1 after
+    public void SpeedMultiplier(float multiplier)
+    {
+        _speedMultiplier = multiplier;
+    }
+
+    // Stops the player where it stands
+    public void StopMove()
+    {
+        _rgbd.linearVelocity = Vector3.zero;
+    }
+
+    // Walks the player straight to the zone at walk speed, then calls onArrive
+    public IEnumerator AutoMoveToZone(Transform zone, System.Action onArrive)
+    {
+        while (transform.position != zone.position)
+        {
+            transform.position = Vector3.MoveTowards(transform.position, zone.position, PlayerManager.Instance.PlayerMoveSpeed * Time.deltaTime);
+            yield return null;
+        }
+        StopMove();
+        onArrive?.Invoke();
+    }
+
     /// Resets the stand timer
     public void ResetStandTimer()
     {
@@ -209,8 +242,8 @@ public class PlayerControl : MonoBehaviour
     {
         float inputMagnitude = 0.0f;
 
-        // _isMoving follows the Input axes, not the on-screen joystick that sets the velocity.
-        inputMagnitude = Mathf.Abs(Input.GetAxis("Horizontal")) + Mathf.Abs(Input.GetAxis("Vertical"));
+        // _isMoving follows the on-screen joystick that sets the velocity.
+        inputMagnitude = Mathf.Abs(_joystick.Horizontal) + Mathf.Abs(_joystick.Vertical);
 
         // _forward is the negated camera forward, so pushing the stick up moves against the
         // camera's look direction. Right follows the camera's right.
@@ -219,9 +252,9 @@ public class PlayerControl : MonoBehaviour
         // Calculate the movement direction
         Vector3 _direction = (_right * hor + _forward * ver).normalized;
         
-        // The direction is normalized, so any tilt gives full WalkSpeed: Horizontal 0.2 moves as
+        // The direction is normalized, so any tilt gives full walk speed: Horizontal 0.2 moves as
         // fast as 1. Zero input sets zero velocity, so the body stops at once.
-        _rgbd.linearVelocity = _direction * MainManager.Instance.PlayerLocomotion.WalkSpeed;
+        _rgbd.linearVelocity = _direction * PlayerManager.Instance.PlayerMoveSpeed * _speedMultiplier;
 
         if (_direction != Vector3.zero)
         {
@@ -234,6 +267,7 @@ public class PlayerControl : MonoBehaviour
         
         if (inputMagnitude != 0) _isMoving = true;
         else _isMoving = false;
+        _anim.SetBool("isRunning", _isMoving);
     }
 
     // Sets the speed for treatment actions
@@ -253,6 +287,7 @@ public class PlayerControl : MonoBehaviour
     public void PlayerBoostSwitch(bool isBoostOn)
     {
         // Set boost state based on current pill count
+        _boosting = isBoostOn;
         int pillCount = MainManager.Instance.PillCounter.GetPillCount();
         // Each call spends one pill, so 3 becomes 2, whatever isBoostOn is.
         MainManager.Instance.PillCounter.SetPillCount(pillCount - 1); // Decrease pill count
@@ -268,7 +303,7 @@ public class PlayerControl : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         //If it's a Refutil switch to player
-        if (other.tag == "Zone" && MainManager.Instance.CarrierManager.CarriablesOnStack.Count <= 0 && other.GetComponent<RefutilZone>() != null)
+        if (other.tag == "Zone" && !PlayerManager.Instance.IsCarryingStack && other.GetComponent<RefutilZone>() != null)
         {
             // Only a RefutilZone entered with empty hands counts here. _isTreatingPatient then
             // freezes Move until a Bed exit clears it.
@@ -286,7 +321,7 @@ public class PlayerControl : MonoBehaviour
     {
         // With items on the stack and none of them attached, the stand timer stays at zero, so no
         // zone can activate.
-        if (!MainManager.Instance.CarrierManager.CarriablesOnStack.Any((i) => i.IsAttached) && MainManager.Instance.CarrierManager.CarriablesOnStack.Count > 0)
+        if (!PlayerManager.Instance.HasAttachBed && PlayerManager.Instance.IsCarryingStack)
         {
             ResetStandTimer(); // Reset timer if no attached item
             return;
@@ -315,46 +350,47 @@ public class PlayerControl : MonoBehaviour
 
                     _bedTransform = other.transform; // Set the bed transform
                     
-                    Illness illness = _bedTransform.gameObject.GetComponent<Illness>();
-                    if (illness._isUnlocked)
-                    {
-                        if (!illness.IsTreated)
-                        {
-                            // Refreshes IsTreatable before it is read.
-                            illness.TreatableCheck();
-                            //If treatable
-                            if (illness.IsTreatable)
-                            {
-                                _illnessToTreat = illness; // Get the illness
+                    // The treatment by Illness on the bed comes into the build with the patients issue:
+                    // Illness illness = _bedTransform.gameObject.GetComponent<Illness>();
+                    // if (illness._isUnlocked)
+                    // {
+                    //     if (!illness.IsTreated)
+                    //     {
+                    //         // Refreshes IsTreatable before it is read.
+                    //         illness.TreatableCheck();
+                    //         //If treatable
+                    //         if (illness.IsTreatable)
+                    //         {
+                    //             _illnessToTreat = illness; // Get the illness
 
-                                // Keeps to one turn coroutine at a time.
-                                if (!_isTurningToBed)
-                                {
-                                    _bedPositionToLookAt = _bedTransform.position; // Set position to look at
-                                    _bedPositionToLookAt.y = transform.position.y; // Keep y-axis level with player
-                                    StartCoroutine(TurnToBed()); // Target bed
-                                }
-                            }
-                            else
-                            {
-                                _bedTransform = null; // Clear bed transform
+                    //             // Keeps to one turn coroutine at a time.
+                    //             if (!_isTurningToBed)
+                    //             {
+                    //                 _bedPositionToLookAt = _bedTransform.position; // Set position to look at
+                    //                 _bedPositionToLookAt.y = transform.position.y; // Keep y-axis level with player
+                    //                 StartCoroutine(TurnToBed()); // Target bed
+                    //             }
+                    //         }
+                    //         else
+                    //         {
+                    //             _bedTransform = null; // Clear bed transform
 
-                                StopTurningToBed(); // Allow normal bed selection
-                            }
-                        }
-                        else
-                        {
-                            _bedTransform = null; // Clear bed transform
+                    //             StopTurningToBed(); // Allow normal bed selection
+                    //         }
+                    //     }
+                    //     else
+                    //     {
+                    //         _bedTransform = null; // Clear bed transform
 
-                            StopTurningToBed(); // Allow normal bed selection
-                        }
-                    }
-                    else
-                    {
-                        // The first stay on a locked bed only unlocks it; treatment needs a fresh
-                        // entry.
-                        illness.IsUnlocked = true;
-                    }
+                    //         StopTurningToBed(); // Allow normal bed selection
+                    //     }
+                    // }
+                    // else
+                    // {
+                    //     // The first stay on a locked bed only unlocks it; treatment needs a fresh
+                    //     // entry.
+                    //     illness.IsUnlocked = true;
+                    // }
                     
 
 
@@ -389,17 +425,18 @@ public class PlayerControl : MonoBehaviour
                 // Stops every coroutine on that zone, including the gauge fill, before PlayerLeft
                 // runs.
                 gaugeZone.StopAllCoroutines();
-                if (gaugeZone is PopUpZone)
-                {
-                    if ((gaugeZone as PopUpZone)._gauge != null)
-                    {
-                        GameObject go = (gaugeZone as PopUpZone)._gauge.gameObject;
-                        // The PopUpZone gauge is shrunk to zero and hidden so it does not stay on
-                        // screen.
-                        go.transform.localScale = Vector3.zero;
-                        go.SetActive(false);
-                    }
-                }
+                // A PopUpZone is a Zone, not a GaugeZone, so this never holds (PopUpZone comes in with the ads issue):
+                // if (gaugeZone is PopUpZone)
+                // {
+                //     if ((gaugeZone as PopUpZone)._gauge != null)
+                //     {
+                //         GameObject go = (gaugeZone as PopUpZone)._gauge.gameObject;
+                //         // The PopUpZone gauge is shrunk to zero and hidden so it does not stay on
+                //         // screen.
+                //         go.transform.localScale = Vector3.zero;
+                //         go.SetActive(false);
+                //     }
+                // }
                 //For if we leave to cancel the zone
                 gaugeZone.PlayerLeft();
             }

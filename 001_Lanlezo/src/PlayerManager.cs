@@ -17,8 +17,8 @@ public class PlayerManager : Singleton<PlayerManager>
     /// Zones react only while control is on and the player is not boosting.
     /// </summary>
     public bool PlayerCanActivateZone => _canControl && !_player._boosting;
-    public bool IsPlayerMoving => _canControl && _player.MoveVectorValue != Vector2.zero;
-    public bool IsPlayerTreating => _canControl && _player.IsTreating;
+    public bool IsPlayerMoving => _canControl && _player.IsMoving;
+    public bool IsPlayerTreating => _canControl && _player.IsTreatmentAnimPlaying;
     public bool CanControl => _canControl;
     public bool IsControlling => PlayerCanActivateZone || IsPlayerMoving || IsPlayerTreating;
 
@@ -31,8 +31,9 @@ public class PlayerManager : Singleton<PlayerManager>
     private GameObject _attachment;
     public GameObject AttachBed { get; private set; }
     public bool HasAttachBed { get; private set; }
-    private PatientControl _patientOnAttachBed;
-    public PatientControl PatientOnAttachBed => _patientOnAttachBed;
+    // PatientControl comes into the build with the patients issue:
+    // private PatientControl _patientOnAttachBed;
+    // public PatientControl PatientOnAttachBed => _patientOnAttachBed;
     public bool IsInBedZone;
 
     private List<GameObject> _stackList;
@@ -78,7 +79,7 @@ public class PlayerManager : Singleton<PlayerManager>
 
     private void Update()
     {
-        if (InputManager.Instance.SpawnCurrencyDown)
+        if (Input.GetKeyDown(KeyCode.M))
             MoneyCheat();
     }
 
@@ -120,13 +121,14 @@ public class PlayerManager : Singleton<PlayerManager>
         _attachment = attachment;
         AttachBed = attachment;
         HasAttachBed = true;
-        _patientOnAttachBed = attachment.GetComponent<PatientControl>();
+        // PatientControl comes into the build with the patients issue:
+        // _patientOnAttachBed = attachment.GetComponent<PatientControl>();
 
         // remove from zone
-        ZoneControl currentZone = _patientOnAttachBed.CurrentZone;
+        // ZoneControl currentZone = _patientOnAttachBed.CurrentZone;
         // Take the patient out of its deliver zone so that zone stops counting it.
-        if (_patientOnAttachBed.IsInAnyDeliverZone && currentZone != null)
-            currentZone.RemovePatient(_patientOnAttachBed);
+        // if (_patientOnAttachBed.IsInAnyDeliverZone && currentZone != null)
+        //     currentZone.RemovePatient(_patientOnAttachBed);
 
         _player.transform.SetParent(null);
 
@@ -137,10 +139,11 @@ public class PlayerManager : Singleton<PlayerManager>
         StartCoroutine(AlignAttachmentToPlayer(attachment));
     }
 
-    public void SetPatientOnAttachment(PatientControl patient)
-    {
-        _patientOnAttachBed = patient;
-    }
+    // PatientControl comes into the build with the patients issue:
+    // public void SetPatientOnAttachment(PatientControl patient)
+    // {
+    //     _patientOnAttachBed = patient;
+    // }
 
     public void TriggerAlignPlayerToDeliverZone(GameObject zone, bool isFirstPatient = false)
     {
@@ -165,24 +168,24 @@ public class PlayerManager : Singleton<PlayerManager>
         // the 0.5 s wait.
         if (!_isFirstDelivery)
         {
-            SoapMusicControl.Instance.FadeOut();
+            SettingsManager.Instance.FadeOut();
             yield return new WaitForSeconds(.5f);
         }
 
-        SoapMusicControl.Instance.FadeIn();
+        SettingsManager.Instance.FadeIn();
 
-        VirtualCameras.Instance.ChangeCameraBetweenZone();
+        CameraManager.Instance.ChangeCameraBetweenZone();
 
         // may delay if there are more than 1 patient
         yield return new WaitForSeconds(.2f);
 
         StartCoroutine(
-            PlayerJoystick.Instance.AutoMoveToZone(zone.transform, () =>
+            _player.AutoMoveToZone(zone.transform, () =>
             {
                 ReturnBed();
 
                 _canControl = true;
-                VirtualCameras.Instance.ResetCameraPriority();
+                CameraManager.Instance.ResetCameraPriority();
             })
         );
     }
@@ -200,7 +203,7 @@ public class PlayerManager : Singleton<PlayerManager>
     private IEnumerator AlignAttachmentToPlayer(GameObject obj)
     {
         float elapsedTime = 0f;
-        Transform moveParent1 = _player.MoveParent1;
+        Transform moveParent1 = _player.AttachSlot;
 
         while (elapsedTime < 0.2f)
         {
@@ -238,7 +241,7 @@ public class PlayerManager : Singleton<PlayerManager>
         HasAttachBed = false;
         AttachBed = null;
 
-        _patientOnAttachBed = null;
+        // _patientOnAttachBed = null;
         _player.SpeedMultiplier(1f);
         StackSfxManager.Instance.GiveBackBedSfx();
     }
@@ -260,8 +263,8 @@ public class PlayerManager : Singleton<PlayerManager>
     /// </summary>
     public void GetStack(GameObject stackObj)
     {
-        // using OrderSlotManager.GetSlotInOrder() to get the next available slot
-        Transform slot = _player._orderList.GetSlotInOrder();
+        // the player's stack slot
+        Transform slot = _player.StackSlot;
 
         // set parent as slot
         stackObj.transform.SetParent(slot);
@@ -402,7 +405,7 @@ public class PlayerManager : Singleton<PlayerManager>
         _canTakeStack = true;
 
         // zoom in
-        VirtualCameras.Instance.ChangeCameraBetweenZone();
+        CameraManager.Instance.ChangeCameraBetweenZone();
 
         // try detection
         StartCoroutine(DetectionDelay());
@@ -411,7 +414,7 @@ public class PlayerManager : Singleton<PlayerManager>
         IEnumerator DetectionDelay()
         {
             yield return new WaitForSeconds(.6f);
-            PlayerJoystick.Instance.StopMove();
+            _player.StopMove();
             _controlDetection.SetActive(true);
         }
     }
@@ -544,7 +547,7 @@ public class PlayerManager : Singleton<PlayerManager>
 
     public void PlayerResetStandTimer()
     {
-        PlayerJoystick.Instance.ResetStandTimer();
+        _player.ResetStandTimer();
     }
 
     /// <summary>
@@ -558,6 +561,6 @@ public class PlayerManager : Singleton<PlayerManager>
 
     public void PlayerBoostSwitch(bool isBoostOn)
     {
-        _player.Boost(isBoostOn);
+        _player.PlayerBoostSwitch(isBoostOn);
     }
 }

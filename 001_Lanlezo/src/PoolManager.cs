@@ -11,7 +11,8 @@ public class PoolManager : Singleton<PoolManager>
     [SerializeField] private Transform _poolParent;
     private List<Pool> _pools;
 
-    [SerializeField] private LevelPatientData _levelPatientData;
+    // LevelPatientData comes into the build with the patients issue:
+    // [SerializeField] private LevelPatientData _levelPatientData;
 
     protected override void Awake()
     {
@@ -22,6 +23,12 @@ public class PoolManager : Singleton<PoolManager>
     private void InitPools()
     {
         _pools = new List<Pool>();
+        foreach (ObjectToPool toPool in _poolsToCreate)
+        {
+            var pool = new Pool { PoolID = toPool.PoolID, Objects = new List<GameObject>() };
+            for (int i = 0; i < toPool.Amount; i++) pool.AddToPool(Instantiate(toPool.Object));
+            _pools.Add(pool);
+        }
         CreatePools();
     }
 
@@ -54,7 +61,7 @@ public class PoolManager : Singleton<PoolManager>
         {
             var objToCreate = System.Array.Find(_poolsToCreate, x => x.PoolID == poolID);
 
-            var objCreated = Instantiate(objToCreate.Prefab, Vector3.zero, Quaternion.identity);
+            var objCreated = Instantiate(objToCreate.Object, Vector3.zero, Quaternion.identity);
             objCreated.GetComponent<PoolObject>().Init();
 
             return objCreated;

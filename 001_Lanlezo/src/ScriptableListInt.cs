@@ -24,31 +24,31 @@ public class ScriptableListInt : ScriptableVariable<ListInt>
         string saveData = mit.ToString();
         // The key joins the asset name and _persistentId, so renaming the asset loses its saved
         // data.
-        StaticMethods.SaveString($"{name}{_persistentId}", saveData);
+        PlayerPrefs.SetString($"{name}{_persistentId}", saveData);
     }
 
     public override void Load()
     {
         ListInt listInt = new ListInt();
 
-        string loadedData = StaticMethods.LoadString($"{name}{_persistentId}");
+        string loadedData = PlayerPrefs.GetString($"{name}{_persistentId}");
 
-        // A missing or empty save gives an empty list.
+        // A missing or empty save keeps the asset's own list.
         if (!string.IsNullOrEmpty(loadedData))
         {
             listInt.Clear();
             // Brackets around the list are also accepted.
             var data = loadedData.Trim('[').Trim(']');
-            ObrarixDebug.LogWarning($"data : {data}");
+            Debug.LogWarning($"data : {data}");
             foreach (string d in data.Split(','))
             {
                 // A part that is not an integer, such as a blank left by two commas in a row,
                 // makes int.Parse throw.
                 listInt.Add(int.Parse(d));
             }
-        }
 
-        Value = listInt;
+            Value = listInt;
+        }
     }
 
     /// <summary>

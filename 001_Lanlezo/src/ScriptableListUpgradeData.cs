@@ -10,6 +10,6 @@ public class ScriptableListUpgradeData : ScriptableVariable<RoomUpgradeData>
     /// </summary>
     public UpgradeLevelData GetUpgradeLevelData(int level)
     {
-        return Value.upgradeLevelDatas[level];
+        return Value.listLevels[level];
     }
 }

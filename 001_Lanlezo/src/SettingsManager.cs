@@ -45,6 +45,19 @@ public class SettingsManager : Singleton<SettingsManager>
          
    }
 
+   /// <summary>
+   /// The music falls silent while the player is busy, and comes back at the chosen volume.
+   /// </summary>
+   public void FadeOut()
+   {
+      _bgm.volume = 0;
+   }
+
+   public void FadeIn()
+   {
+      _bgm.volume = _isBGMOn ? 1 : 0;
+   }
+
    public void ToggleBGMVolume()
    {
       _isBGMOn = !_isBGMOn;

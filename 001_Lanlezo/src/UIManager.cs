@@ -6,6 +6,7 @@ public class UIManager : Singleton<UIManager>
     #region Gameplay UI
         [SerializeField] private TMP_Text _moneyText;
         [SerializeField] private TMP_Text _onboardingText;
+        [SerializeField] private GameObject _indicators;
     #endregion
 
 
@@ -27,7 +28,20 @@ public class UIManager : Singleton<UIManager>
 
         private string ProcessMoney()
         {
-            return PlayerManager.Instance.Money.ToString();
+            return PlayerManager.Instance.TotalMoney.ToString();
+        }
+
+        /// <summary>
+        /// Camera moves hide the money display and the indicators while they show something else.
+        /// </summary>
+        public void SetMoneyIndicatorVisibility(bool isVisible)
+        {
+            _moneyText.gameObject.SetActive(isVisible);
+        }
+
+        public void ShowIndicators(bool isShown)
+        {
+            _indicators.SetActive(isShown);
         }
 
         public void DisplayOnboardingText(string text)

@@ -40,6 +40,14 @@ public partial class UnlockCameraDirect : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// An unlock before this one is done: the guide arrow now points here.
+    /// </summary>
+    public void UnlockArrow()
+    {
+        ArrowManager.Instance.CreateImportantArrow(transform);
+    }
+
     public void DirectCamUpgrade(ParticleSystem upgradeVFX)
     {
     }
@@ -50,7 +58,7 @@ public partial class UnlockCameraDirect : MonoBehaviour
     /// </summary>
     private void ActionAfterDelay()
     {
-        SetActions(_unlockAfterDelayActions);
+        _unlockAfterDelayActions.Invoke();
         _unlockAfterDelayActions.RemoveAllListeners();
     }
 
@@ -59,7 +67,7 @@ public partial class UnlockCameraDirect : MonoBehaviour
     /// </summary>
     private void ActionAfter()
     {
-        SetActions(_unlockAfterActions);
+        _unlockAfterActions.Invoke();
         _unlockAfterActions.RemoveAllListeners();
     }
 }

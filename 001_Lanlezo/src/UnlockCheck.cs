@@ -39,6 +39,14 @@ public class UnlockCheck : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// An unlock zone that fulfils this requirement turns it off.
+    /// </summary>
+    public void Diactivate()
+    {
+        gameObject.SetActive(false);
+    }
+
     public void FullUnlock()
     {
     }

@@ -30,7 +30,7 @@ public class UnlockManager : Singleton<UnlockManager>
         // throws out of range. Zone i uses data[i].
         for (int i = 0; i < _eRUnlocksZones.Length; i++)
         {
-            if (_eRUnlockData[i] == 0)
+            if (_eRUnlockData.Value[i] == 0)
             {
                 _eRUnlocksZones[i].Locked();
             }
@@ -38,7 +38,7 @@ public class UnlockManager : Singleton<UnlockManager>
 
         for (int i = 0; i < _mainUnlockZones.Length; i++)
         {
-            if (_mainUnlockData[i] == 0)
+            if (_mainUnlockData.Value[i] == 0)
             {
                 _mainUnlockZones[i].Locked();
             }
@@ -46,7 +46,7 @@ public class UnlockManager : Singleton<UnlockManager>
 
         for (int i = 0; i < _nurseUnlockZones.Length; i++)
         {
-            if (_nurseUnlockData[i] == 0)
+            if (_nurseUnlockData.Value[i] == 0)
             {
                 _nurseUnlockZones[i].Locked();
             }
@@ -54,7 +54,7 @@ public class UnlockManager : Singleton<UnlockManager>
 
         for (int i = 0; i < _pharmacyUnlockZones.Length; i++)
         {
-            if (_pharmacyUnlockData[i] == 0)
+            if (_pharmacyUnlockData.Value[i] == 0)
             {
                 _pharmacyUnlockZones[i].Locked();
             }
@@ -62,7 +62,7 @@ public class UnlockManager : Singleton<UnlockManager>
 
         for (int i = 0; i < _receptionZones.Length; i++)
         {
-            if (_receptionUnlockData[i] == 0)
+            if (_receptionUnlockData.Value[i] == 0)
             {
                 _receptionZones[i].Locked();
             }
@@ -70,12 +70,32 @@ public class UnlockManager : Singleton<UnlockManager>
         
         for (int i = 0; i < _nurseAIZones.Length; i++)
         {
-            if (_nurseAIUnlockData[i] == 0)
+            if (_nurseAIUnlockData.Value[i] == 0)
             {
                 _nurseAIZones[i].Locked();
             }
         }
         
         
+    }
+
+    /// <summary>
+    /// Sets the zone's stored flag to 1 and saves its list, so the next start leaves it unlocked.
+    /// A zone's unlock actions call it.
+    /// </summary>
+    public void SaveUnlock(UnlockZone zone)
+    {
+        var pairs = new[]
+        {
+            (_eRUnlocksZones, _eRUnlockData), (_mainUnlockZones, _mainUnlockData), (_nurseUnlockZones, _nurseUnlockData),
+            (_pharmacyUnlockZones, _pharmacyUnlockData), (_receptionZones, _receptionUnlockData), (_nurseAIZones, _nurseAIUnlockData)
+        };
+        foreach (var (zones, data) in pairs)
+        {
+            int i = System.Array.IndexOf(zones, zone);
+            if (i < 0) continue;
+            data.Value[i] = 1;
+            data.Save();
+        }
     }
 }

@@ -17,8 +17,8 @@ public class UnlockTester : MonoBehaviour
                 return;
             // Cost is zeroed first so the unlock needs no money. Presses after the last zone do
             // nothing.
-            _unlocks[_index].cost = 0;
-            _unlocks[_index].Unlock();
+            _unlocks[_index].SetCost(0);
+            _unlocks[_index].UnlockObjects();
             _index++;
         }
         

@@ -133,6 +133,7 @@ public class UnlockZone : Zone
     /// </summary>
     public int CurrentCost => Cost - _neededLeft;
     public int Cost => _cost;
+    public GameObject PointNavi => _normal;
     
     #endregion
 
@@ -181,6 +182,8 @@ public class UnlockZone : Zone
         // 5. 보상받기 버튼을 숨김
         _adReward.transform.parent.gameObject.SetActive(false);
         _adReward.transform.GetChild(1).gameObject.SetActive(false);
+
+        StartCoroutine(ScaleCanvas(1f));
     }
 
     /// <summary>
@@ -190,6 +193,13 @@ public class UnlockZone : Zone
     protected override void Update()
     {
         base.Update();
+        // A player who walks in starts paying; leaving stops it (PlayerLeavesZone).
+        if (_isPlayerHere && !_canMakeMoney && _neededLeft > 0 && !_isAdActive && !_isFree)
+        {
+            _canMakeMoney = true;
+            neededLeftBasedOnTime = _neededLeft;
+            StartCoroutine(MoveMoneyToUnlock());
+        }
         if (_isAdActive)
         {
             neededLeftBasedOnTime = Mathf.RoundToInt(_neededLeft - 1.42f * (_timeNeeded - _timeLeft)) + 1;
@@ -279,12 +289,11 @@ public class UnlockZone : Zone
 
                 _normal.SetActive(true);
             }
-            SoundManager.Instance.StopSound(ESoundType.UnlockZone);
+            AudioManager.Instance.StopMoneySFX();
             if (_playMoneySFX)
             {
                 _playMoneySFX = false;
-                SoundManager.Instance.Stop(ESoundType.BuyItem);
-                SoundManager.Instance.StopSound(ESoundType.BuyItem);
+                AudioManager.Instance.StopMoneySFX();
             }
         }
 
@@ -296,9 +305,9 @@ public class UnlockZone : Zone
             _playOnce = true;
         }
 
-        // SpendGems is given the gap between the time-based target and the cost left. _neededLeft
-        // moves to the target only when it returns true.
-        if (WalletManager.Instance.SpendGems(neededLeftBasedOnTime - _neededLeft))
+        // The gap between the time-based target and the cost left is spent from the player's money.
+        // _neededLeft moves to the target only when it was taken; while paying they are equal.
+        if (PlayerManager.Instance.DecreaseMoney(neededLeftBasedOnTime - _neededLeft) > 0)
         {
             _playMoneySFX = true;
             _neededLeft = neededLeftBasedOnTime;
@@ -309,18 +318,16 @@ public class UnlockZone : Zone
         // unlocked.
         if (_neededLeft <= 0)
         {
-            WalletManager.Instance.TransactionJsonData(_transactionType, 1);
-
             switch (PlayerPrefs.GetInt("Stage"))
             {
                 case 1:
-                    WalletManager.Instance.RewardAmount(ERewardType.Material, 7);
+                    PlayerManager.Instance.IncreaseMoney(7);
                     // The sound is delayed 0.15 s when the SoundEffect pref is 1, otherwise it
                     // plays at once.
                     DG.Tweening.DOVirtual.DelayedCall((PlayerPrefs.GetInt("SoundEffect") == 1) ? 0.15f : 0,
                         () =>
                         {
-                            SoundManager.Instance.mergeDownSound.Play();
+                            AudioManager.Instance.PlayOneShotSFX(SFX.LEVEL_UP);
                         });
                     break;
             }
@@ -330,9 +337,8 @@ public class UnlockZone : Zone
 
 
             _playMoneySFX = false;
-            SoundManager.Instance.StopSound(ESoundType.BuyItem);
+            AudioManager.Instance.StopMoneySFX();
             _moneyText.text = $"<sprite=0>{0}<size=8>\n" + LocalizationManager.Instance.GetLocalizedValue(_nameKey);
-            WalletManager.Instance.ProcessWalletTransactions();
             _isMoneyInserted = false;
             UnlockObjects();
 
@@ -348,21 +354,20 @@ public class UnlockZone : Zone
 
         if (_canMakeMoney || _isAdActive)
         {
-            SoundManager.Instance.PlaySound(ESoundType.UnlockZone, 1f);
+            AudioManager.Instance.PlayMoneyFlySFX();
         }
 
         // The purchase loop sound keeps playing only after a successful spend, and stops once the
-        // wallet reaches zero gems.
+        // player's money reaches zero.
         if (!_playMoneySFX)
             return;
-        if (WalletManager.Instance.CurrentGems > 0)
+        if (PlayerManager.Instance.TotalMoney > 0)
         {
-            SoundManager.Instance.PlaySound(ESoundType.BuyItem, 1f);
+            AudioManager.Instance.PlayMoneySFX(SFX.MONEY_FLY);
         }
         else if (_playMoneySFX)
         {
-            SoundManager.Instance.StopSound(ESoundType.BuyItem);
-            SoundManager.Instance.Stop(ESoundType.BuyItem);
+            AudioManager.Instance.StopMoneySFX();
         }
     }
 
@@ -421,7 +426,7 @@ public class UnlockZone : Zone
         _flyAmount = Mathf.Max(_flyAmount, 1);
 
         // Runs until the player leaves, the target drops below _lowestLeft, an ad starts, or the
-        // cost reaches 0. The wallet is processed once more on exit.
+        // cost reaches 0. Each step takes 1 of the player's money.
         while (_isPlayerHere && (neededLeftBasedOnTime >= _lowestLeft && !_isAdActive))
         {
             // The step interval shrinks by a quarter of the frame time each pass and is capped at
@@ -437,11 +442,12 @@ public class UnlockZone : Zone
             }
 
             // 인터벌마다 비용 1 감소
-            if (WalletManager.Instance.CurrentGems > 0)
+            if (PlayerManager.Instance.DecreaseMoney(1) > 0)
             {
                 _timeLeft -= (_interval + Time.deltaTime);
                 _neededLeft--;
-                WalletManager.Instance.ProcessWalletTransactions();
+                neededLeftBasedOnTime = _neededLeft;
+                _playMoneySFX = true;
             }
             else
             {
@@ -450,8 +456,6 @@ public class UnlockZone : Zone
 
             yield return new WaitForSeconds(_interval);
         }
-
-        WalletManager.Instance.ProcessWalletTransactions();
     }
     #endregion
 
@@ -492,19 +496,19 @@ public class UnlockZone : Zone
         if (_isBedSFX)
         {
             MobileHapticM.Haptic(EHapticType.Medium);
-            SoundManager.Instance.bedSound.Play();
+            AudioManager.Instance.PlayOneShotSFX(SFX.UNLOCK_BED);
             _isBedSFX = false;
         }
         else if (_isUpgradeSFX)
         {
             MobileHapticM.Haptic(EHapticType.Medium);
-            SoundManager.Instance.upgradeSound.Play();
+            AudioManager.Instance.PlayOneShotSFX(SFX.LEVEL_UP);
             _isUpgradeSFX = false;
         }
         else
         {
             MobileHapticM.Haptic(EHapticType.Medium);
-            SoundManager.Instance.unlockSound.Play();
+            AudioManager.Instance.PlayOneShotSFX(SFX.UNLOCK);
         }
 
         for (int i = 0; i < _nextUnlocks.Length; i++)
@@ -567,6 +571,23 @@ public class UnlockZone : Zone
     /// <summary>
     /// Resetting both leaves the fill bar empty and CurrentCost at 0.
     /// </summary>
+    /// <summary>
+    /// Puts the zone in its locked state, the reverse of UnlockObjects: its unlocks are hidden and the
+    /// objects an unlock hides are shown. UnlockManager calls it for each zone not yet bought.
+    /// </summary>
+    public void Locked()
+    {
+        foreach (var obj in _toBeUnlocked)
+        {
+            obj.SetActive(false);
+        }
+
+        foreach (var obj in _toBeDisabled)
+        {
+            obj.SetActive(true);
+        }
+    }
+
     public void SetCost(int cost)
     {
         _neededLeft = cost;

@@ -22,12 +22,22 @@ public partial class ZoneManager : Singleton<ZoneManager>
     }
 
     /// <summary>
+    /// The camera tours to the next unlock and back; a touch during the tour starts none.
+    /// </summary>
+    private void NaviCam()
+    {
+        if (_isNaviActive) return;
+        _isNaviActive = true;
+        CameraManager.Instance.TriggerNaviCam(NAVI_DELAY, NAVI_INTERVAL, () => StartCoroutine(DelayNaviDeactivate()));
+    }
+
+    /// <summary>
     /// Returns null for an empty list. On equal prices the earlier zone wins, because
     /// OrderByDescending is stable.
     /// </summary>
     public UnlockZone GetMostExpensive()
     {
-        return UnlockZones.OrderByDescending(g => g._totalPrice).FirstOrDefault();
+        return UnlockZones.OrderByDescending(g => g.Cost).FirstOrDefault();
     }
 
     /// <summary>
@@ -45,7 +55,7 @@ public partial class ZoneManager : Singleton<ZoneManager>
 
     private void MoveZonesToFront()
     {
-        if (UnlockZones.Count == 0 || UnlockZones == null) return;
+        if (UnlockZones == null || UnlockZones.Count == 0) return;
 
         foreach (UnlockZone uZone in UnlockZones)
         {

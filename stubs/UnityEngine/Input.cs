@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { P = 112 }
+    public enum KeyCode { M = 109, P = 112 }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 

@@ -11,4 +11,8 @@ namespace UnityEngine.Serialization
 
 namespace UnityEngine.Rendering { }
 
-namespace UnityEngine.Audio { }
+namespace UnityEngine.Audio
+{
+    // A namespace needs a type to be named in a using; the game calls none of its types.
+    internal static class AudioNamespace { }
+}

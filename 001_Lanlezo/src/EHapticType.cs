@@ -1,0 +1,9 @@
+/// <summary>
+/// Strengths of a vibration.
+/// </summary>
+public enum EHapticType
+{
+    Light,
+    Medium,
+    Heavy
+}

@@ -1,0 +1,57 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>Plays a person's input from a script file, one command a line: <c>load &lt;scene&gt;</c>,
+/// <c>joystick &lt;h&gt; &lt;v&gt; &lt;seconds&gt;</c> (holds the stick, then lets go), <c>tap &lt;seconds&gt;</c> (one finger on
+/// the screen), <c>wait &lt;seconds&gt;</c>; <c>#</c> starts a comment. After each command it logs the money and the unlock
+/// zones' payment.</summary>
+public static class InputScript
+{
+    /// <summary>Runs the script named by the first argument, if it is a file, or else the frames for the seconds.</summary>
+    public static void RunOr(string[] args, float seconds)
+    {
+        if (args.Length == 0 || !File.Exists(args[0]))
+        {
+            EngineLoop.Run(seconds);
+            return;
+        }
+        foreach (string line in File.ReadAllLines(args[0]).Select(l => l.Split('#')[0].Trim()).Where(l => l != ""))
+        {
+            string[] p = line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
+            float F(int i) => float.Parse(p[i], CultureInfo.InvariantCulture);
+            switch (p[0])
+            {
+                case "load":
+                    UnityEngine.SceneManagement.SceneManager.LoadScene(p[1]);
+                    break;
+                case "joystick":
+                    Joystick stick = Object.FindObjectOfType<Joystick>();
+                    stick.SetInput(F(1), F(2));
+                    EngineLoop.Run(F(3));
+                    stick.SetInput(0f, 0f);
+                    break;
+                case "tap":
+                    Input.SetTouches(new Touch { phase = TouchPhase.Began });
+                    EngineLoop.Run(F(1));
+                    Input.SetTouches(new Touch { phase = TouchPhase.Ended });
+                    break;
+                case "wait":
+                    EngineLoop.Run(F(1));
+                    break;
+                default:
+                    throw new InvalidDataException("Unknown script command: " + line);
+            }
+            Debug.Log($"[{line}] {Status()}");
+        }
+    }
+
+    private static string Status()
+    {
+        if (!PlayerManager.Instance) return "t=" + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + " s";
+        var zones = Object.FindObjectsOfType<UnlockZone>(true).Where(z => z.Cost > 0)
+            .Select(z => $"{z.name} paid {z.CurrentCost}/{z.Cost}" + (z.IsZoneUnlocked ? " (unlocked)" : ""));
+        return $"t={Time.time.ToString("0.0", CultureInfo.InvariantCulture)} s, money {PlayerManager.Instance.TotalMoney}; " + string.Join("; ", zones);
+    }
+}
