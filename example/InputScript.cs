@@ -1,0 +1,60 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>Plays a person's input from a script, one command a line: <c>joystick &lt;h&gt; &lt;v&gt; &lt;seconds&gt;</c>
+/// (holds the stick, then lets go), <c>tap &lt;seconds&gt;</c> (one finger on the screen), <c>click &lt;path&gt;</c> (taps
+/// the button at that object path), <c>wait &lt;seconds&gt;</c>, <c>pause</c>/<c>resume</c>/<c>quit</c> (the application
+/// goes to the background, comes back, ends); <c>#</c> starts a comment. After each command it logs the money and the
+/// unlock zones' payment.</summary>
+public static class InputScript
+{
+    public static void Run(string[] lines)
+    {
+        foreach (string line in lines.Select(l => l.Split('#')[0].Trim()).Where(l => l != ""))
+        {
+            string[] p = line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
+            float F(int i) => float.Parse(p[i], CultureInfo.InvariantCulture);
+            switch (p[0])
+            {
+                case "click":
+                    GameObject.Find(p[1]).GetComponent<Button>().Click();
+                    break;
+                case "pause":
+                case "resume":
+                    EngineLoop.SendApplicationMessage("OnApplicationPause", p[0] == "pause");
+                    break;
+                case "quit":
+                    EngineLoop.SendApplicationMessage("OnApplicationQuit");
+                    break;
+                case "joystick":
+                    Joystick stick = Object.FindObjectOfType<Joystick>();
+                    stick.SetInput(F(1), F(2));
+                    EngineLoop.Run(F(3));
+                    stick.SetInput(0f, 0f);
+                    break;
+                case "tap":
+                    Input.SetTouches(new Touch { phase = TouchPhase.Began });
+                    EngineLoop.Run(F(1));
+                    Input.SetTouches(new Touch { phase = TouchPhase.Ended });
+                    break;
+                case "wait":
+                    EngineLoop.Run(F(1));
+                    break;
+                default:
+                    throw new InvalidDataException("Unknown script command: " + line);
+            }
+            Debug.Log($"[{line}] {Status()}");
+        }
+    }
+
+    private static string Status()
+    {
+        if (!PlayerManager.Instance) return "t=" + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + " s";
+        var zones = Object.FindObjectsOfType<UnlockZone>(true).Where(z => z.Cost > 0)
+            .Select(z => $"{z.name} paid {z.CurrentCost}/{z.Cost}" + (z.IsZoneUnlocked ? " (unlocked)" : ""));
+        return $"t={Time.time.ToString("0.0", CultureInfo.InvariantCulture)} s, money {PlayerManager.Instance.TotalMoney}; " + string.Join("; ", zones);
+    }
+}
