@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using TMPro;
+using EpicToonFX;
 
 namespace ETFXPEL
 {
@@ -33,7 +34,12 @@ namespace ETFXPEL
         {
             switch (ButtonType)
             {
-                case ButtonTypes.Back:
+                case ButtonTypes.Previous:
+                    FindObjectOfType<ETFXEffectController>().PreviousEffect();
+                    break;
+
+                case ButtonTypes.Next:
+                    FindObjectOfType<ETFXEffectController>().NextEffect();
                     break;
 
                 default:

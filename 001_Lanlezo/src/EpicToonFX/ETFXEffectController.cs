@@ -91,11 +91,13 @@ namespace EpicToonFX
 
         public void NextEffect () {
 			CleanCurrentEffect();
+			effectIndex = (effectIndex + 1) % effects.Length;
 			StartCoroutine("EffectLoop");
 		}
 		public void PreviousEffect () {
 			CleanCurrentEffect();
-			StartCoroutine("PreviousEffectLoop");
+			effectIndex = (effectIndex + effects.Length - 1) % effects.Length;
+			StartCoroutine("EffectLoop");
 		}
 
 		/// <summary>
@@ -107,7 +109,6 @@ namespace EpicToonFX
 				Destroy(currentEffect);
 			}
 			StopCoroutine("EffectLoop");
-            StopCoroutine("PreviousEffectLoop");
         }
 
 	private IEnumerator EffectLoop () {

@@ -5,7 +5,7 @@ namespace JalvaNix.Utils
 {
 	public class BMSoundFX : MonoBehaviour
 	{
-		private static BMSoundFX _api = null;
+		internal static BMSoundFX _api = null;
         
 		public List<AudioClip> clips;
         

@@ -41,6 +41,10 @@ namespace JalvaNix.Utils
 
 		public static T GetDataPram<T>(Dictionary<string, object> data, string key, bool logNull = false)
 		{
+			if (data != null && data.TryGetValue(key, out object value) && value != null)
+				return (T)value;
+			if (logNull)
+				EditorLog("GetDataPram : no value for " + key);
 			return default(T);
 		}
 
@@ -102,7 +106,9 @@ namespace JalvaNix.Utils
 				if ((sfxName != null) && (sfxName.Contains(id))) return;
 				if (sfxName == null) sfxName = new HashSet<string>();
 				sfxName.Add(id);
+				BMSoundFX._api.StartCoroutine(RemoveSfxIdRoutine(id, delay));
 			}
+			BMSoundFX.Play(id, Vector3.zero);
 		}
 
 		public static void ClearSfxIdCache()
