@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.IO;
+using BigInteger = System.Numerics.BigInteger;
 using EpicToonFX;
 using ETFXPEL;
 using JalvaNix.Utils;
+using Lanlezo.Core;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -75,5 +77,56 @@ public class ServicesTests : EngineTest
         demo.PreviousEffect();
         EngineLoop.Run(0.15f);
         Assert.Equal("Effect number: 1/2", GameObject.Find("Demo/Effect Index Text").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void UserDataChangesAreSavedAndLoadBackAfterARestart()
+    {
+        Assert.True(User.IsInitialize);
+        int coins = -1;
+        User.OnChangedCoinEvent.AddListener(c => coins = c);
+        User.Coin = 120;
+        User.BigCoin = BigInteger.Parse("123456789012345678901234567890");
+        User.Key = 3;
+        User.Stage = 7;
+        User.IncreaseSkinCnt(5, 2);
+        User.SetSkinUnlocked(5);
+        User.NoAds = true;
+        User.RvImpressionCount++;
+        User.IncreaseBannerCount(1);
+        User.IncreaseBannerCount(1);
+        Assert.Equal(120, coins);
+
+        Restart();
+        EngineLoop.Run(0.1f);
+        Assert.Equal((120, 3, 7, 2, true, true, 1, 2), (User.Coin, User.Key, User.Stage, User.GetSkinCnt(5), User.IsSkinUnlocked(5), User.NoAds, User.RvImpressionCount, User.GetDailyBannerCount(1)));
+        Assert.False(User.IsSkinUnlocked(4));
+        Assert.Equal("123456789012345678901234567890", FileSaveUtil.Load("UserData_BigCoin"));
+    }
+
+    [Fact]
+    public void ACorruptSaveFileStartsAFreshProfileAndAMissingFileLoadsAsNull()
+    {
+        User.Coin = 5;
+        User.Save();
+        FileSaveUtil.Save("UserData", "not base64 at all", true, false);
+        Restart();
+        EngineLoop.Run(0.1f);
+        Assert.True(User.IsInitialize);
+        Assert.Equal(0, User.Coin);
+    }
+
+    [Fact]
+    public void FilesSaveAndLoadStringsAndBytesWithAndWithoutBase64()
+    {
+        string dir = Application.persistentDataPath;
+        FileSaveUtil.Save("plain", "text", false, false);
+        Assert.Equal("text", File.ReadAllText(Path.Combine(dir, "plain")));
+        FileSaveUtil.Save("hidden", "text");
+        Assert.Equal("dGV4dA==", File.ReadAllText(Path.Combine(dir, "aGlkZGVu")));
+        Assert.Equal("text", FileSaveUtil.Load("hidden"));
+        FileSaveUtil.SaveBytes("bytes", new byte[] { 1, 2 }, false);
+        Assert.Equal(new byte[] { 1, 2 }, FileSaveUtil.LoadBytes("bytes", false));
+        Assert.Null(FileSaveUtil.Load("none"));
     }
 }

@@ -142,6 +142,7 @@ namespace Lanlezo.Core
         if (pauseStatus) SessionTimeTracker.Pause();
         else SessionTimeTracker.Resume();
       }
+      if (pauseStatus) User.Save();
       if (_hasResumed) return;
       _hasResumed = !pauseStatus;
       
@@ -163,6 +164,7 @@ namespace Lanlezo.Core
     private void OnApplicationQuit()
     {
       SessionTimeTracker.Quit();
+      User.Save();
     }
     
     private IEnumerator Start()
@@ -245,6 +247,7 @@ namespace Lanlezo.Core
       SchedulerManager.Manager = new GameObject(nameof(SchedulerManager)).AddComponent<SchedulerManager>();
 
       FireBaseAnalytic.Initialize();
+      User.Init();
 
     #if UNITY_EDITOR
       yield break;

@@ -74,15 +74,30 @@ namespace Lanlezo.Core
             
             public static UserData LoadFromLocal()
             {
-                return null;
+                try
+                {
+                    var json = FileSaveUtil.Load(FILENAME_DATA);
+                    return json == null ? null : JsonUtility.FromJson<UserData>(json);
+                }
+                catch (Exception e)
+                {
+                    // A corrupt file is dropped: the profile starts afresh and the next save replaces it.
+                    DebugEx.Error(e);
+                    return null;
+                }
             }
 
             public void SaveToLocal()
             {
+                updateTime = DateTime.UtcNow.ToString("o");
+                FileSaveUtil.Save(FILENAME_DATA, JsonUtility.ToJson(this));
             }
             
             public void InitCPBannerInfo()
             {
+                banner_total_cnt  = new int[BANNER_ID_MAX];
+                banner_daily_cnt  = new int[BANNER_ID_MAX];
+                banner_daily_time = new int[BANNER_ID_MAX];
             }
         }
         
@@ -100,11 +115,13 @@ namespace Lanlezo.Core
         
         private const bool   USE_ENCODE_BIGCOIN  = true;
         private const string FILENAME_BIGCOIN    = "UserData_BigCoin";
+        private const string FILENAME_DATA       = "UserData";
 
         /// <summary>
         /// The field is static, so every subscriber across all scenes shares this one instance.
         /// </summary>
         private static ChangedCoinEvent    _changedCoinEvent          = null;
+        private static ChangeBigCoinEvent  _changeBigCoinEvent        = null;
 
         /// <summary>
         /// This starts as null, so callers must null-check before invoking it (for example
@@ -120,28 +137,50 @@ namespace Lanlezo.Core
 
         public static void Init()
         {
+            _data = UserData.LoadFromLocal() ?? new UserData { createTime = DateTime.UtcNow.ToString("o") };
+            if (_data.banner_total_cnt == null)
+                _data.InitCPBannerInfo();
+            _data.skin_piece_cnt ??= new int[SKIN_ID_MAX];
+            _data.skin_unlock ??= new bool[SKIN_ID_MAX];
+            _data.skin_find ??= new bool[SKIN_ID_MAX];
+            _changedCoinEvent ??= new ChangedCoinEvent();
+            _changeBigCoinEvent ??= new ChangeBigCoinEvent();
         }
 
         public static bool IsInitialize
         {
             get
             {
-                return default(bool);
+                return _data != null;
             }
         }
         
         public static void Save()
         {
+            if (!_dirty)
+                return;
+            _data.SaveToLocal();
+            _dirty = false;
         }
+
+        private static void Set<T>(ref T field, T value)
+        {
+            field = value;
+            _dirty = true;
+        }
+
+        private static int Today => DateOnly.FromDateTime(DateTime.Now).DayNumber;
         
         public static int Coin
         {
             get
             {
-                return default(int);
+                return _data.coin;
             }
             set
             {
+                Set(ref _data.coin, value);
+                _changedCoinEvent?.Invoke(value);
             }
         }
         
@@ -149,10 +188,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return default(int);
+                return _data.roundCoin;
             }
             set
             {
+                Set(ref _data.roundCoin, value);
             }
         }
         
@@ -160,10 +200,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return default(int);
+                return _lastLoseCoin;
             }
             set
             {
+                _lastLoseCoin = value;
             }
         }
         
@@ -175,6 +216,8 @@ namespace Lanlezo.Core
         {
             set
             {
+                FileSaveUtil.Save(FILENAME_BIGCOIN, value.ToString(), USE_ENCODE_BIGCOIN, USE_ENCODE_BIGCOIN);
+                _changeBigCoinEvent?.Invoke(value);
             }
         }
         
@@ -185,10 +228,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return null;
+                return _changedCoinEvent;
             }
             private set
             {
+                _changedCoinEvent = value;
             }
         }
         
@@ -199,10 +243,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return null;
+                return _changeBigCoinEvent;
             }
             private set
             {
+                _changeBigCoinEvent = value;
             }
         }
         
@@ -210,10 +255,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return default(int);
+                return _data.key;
             }
             set
             {
+                Set(ref _data.key, value);
             }
         }
 
@@ -221,10 +267,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return default(int);
+                return _data.stage;
             }
             set
             {
+                Set(ref _data.stage, value);
             }
         }
         
@@ -235,10 +282,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return null;
+                return _data.nick_name;
             }
             set
             {
+                Set(ref _data.nick_name, value);
             }
         }
 
@@ -249,10 +297,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return null;
+                return _data.country;
             }
             set
             {
+                Set(ref _data.country, value);
             }
         }
 
@@ -260,10 +309,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return default(int);
+                return _data.skin;
             }
             set
             {
+                Set(ref _data.skin, value);
             }
         }
         
@@ -271,10 +321,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return default(int);
+                return _data.item;
             }
             set
             {
+                Set(ref _data.item, value);
             }
         }
         
@@ -282,10 +333,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return default(bool);
+                return _data.is_country_unlocked;
             }
             set
             {
+                Set(ref _data.is_country_unlocked, value);
             }
         }
 
@@ -293,10 +345,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return default(int);
+                return _data.color;
             }
             set
             {
+                Set(ref _data.color, value);
             }
         }
         
@@ -304,10 +357,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return default(int);
+                return _data.adimpressionCount;
             }
             set
             {
+                Set(ref _data.adimpressionCount, value);
             }
         }
 
@@ -315,10 +369,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return default(int);
+                return _data.isimpressionCount;
             }
             set
             {
+                Set(ref _data.isimpressionCount, value);
             }
         }
 
@@ -326,10 +381,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return default(int);
+                return _data.rvimpressionCount;
             }
             set
             {
+                Set(ref _data.rvimpressionCount, value);
             }
         }
         
@@ -337,10 +393,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return default(int);
+                return _data.score;
             }
             set
             {
+                Set(ref _data.score, value);
             }
         }
         
@@ -348,10 +405,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return default(int);
+                return _data.last_ranking;
             }
             set
             {
+                Set(ref _data.last_ranking, value);
             }
         }
         
@@ -359,54 +417,61 @@ namespace Lanlezo.Core
         {
             get
             {
-                return null;
+                return _data.fb_id;
             }
             set
             {
+                Set(ref _data.fb_id, value);
             }
         }
         
 
         public static int GetSkinCnt(int skinID)
         {
-            return default(int);
+            return _data.skin_piece_cnt[skinID];
         }
         
         public static bool IsSkinFound(int skinID)
         {
-            return default(bool);
+            return _data.skin_find[skinID];
         }
         
         public static bool IsSkinUnlocked(int skinID)
         {
-            return default(bool);
+            return _data.skin_unlock[skinID];
         }
         
         
         public static void IncreaseSkinCnt(int skinID, int val)
         {
+            Set(ref _data.skin_piece_cnt[skinID], _data.skin_piece_cnt[skinID] + val);
         }
         
         public static void SetSkinFound(int skinID)
         {
+            Set(ref _data.skin_find[skinID], true);
         }
         
         public static void SetSkinUnlocked(int skinID)
         {
+            Set(ref _data.skin_unlock[skinID], true);
         }
 
         public static void SetSkinUnlockedAll()
         {
+            Array.Fill(_data.skin_unlock, true);
+            _dirty = true;
         }
         
         public static bool IsRewardShown
         {
             get
             {
-                return default(bool);
+                return _data.is_reward_shown;
             }
             set
             {
+                Set(ref _data.is_reward_shown, value);
             }
         }
         
@@ -414,10 +479,12 @@ namespace Lanlezo.Core
         {
             get
             {
-                return default(bool);
+                return _data.no_ads;
             }
             set
             {
+                Set(ref _data.no_ads, value);
+                RefreshNoAds?.Invoke();
             }
         }
         
@@ -425,10 +492,11 @@ namespace Lanlezo.Core
         {
             get
             {
-                return default(bool);
+                return _data.isOnOpenAppAds;
             }
             set
             {
+                Set(ref _data.isOnOpenAppAds, value);
             }
         }
 
@@ -436,16 +504,19 @@ namespace Lanlezo.Core
 
         public static int GetDailyBannerCount(int bannerID)
         {
-            return default(int);
+            return _data.banner_daily_time[bannerID] == Today ? _data.banner_daily_cnt[bannerID] : 0;
         }
 
         public static int GetBannerCount(int bannerID)
         {
-            return default(int);
+            return _data.banner_total_cnt[bannerID];
         }
 
         public static void IncreaseBannerCount(int bannerID)
         {
+            Set(ref _data.banner_daily_cnt[bannerID], GetDailyBannerCount(bannerID) + 1);
+            _data.banner_daily_time[bannerID] = Today;
+            _data.banner_total_cnt[bannerID]++;
         }
     }
 }
