@@ -21,7 +21,7 @@ public static class Scenes
         using (EngineLoop.DeferAwake()) BuildAssets();
     }
 
-    /// <summary>The prefabs the code loads from Resources.</summary>
+    /// <summary>The prefabs and materials the code loads from Resources.</summary>
     private static void BuildAssets()
     {
         var view = EngineLoop.Prefab("AppUpdateNotifyPopupView").AddComponent<AppUpdateNotifyPopupView>();
@@ -34,6 +34,9 @@ public static class Scenes
         foreach (string button in new[] { "_skipButton", "_updateButton", "_closeButton" })
             info.Set(button, Add<Button>(button, info));
         Resources.Register("AppUpdateNotify/CanvasMixedAppUpdate", info.gameObject);
+
+        foreach (string material in new[] { "NotoSans", "NotoSansKR", "NotoSansKR_Outline" })
+            Resources.Register("Localize/Materials/" + material, new Material { name = material });
     }
 
     /// <summary>Scene 0: what starts the program.</summary>

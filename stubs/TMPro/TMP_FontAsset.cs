@@ -1,4 +1,5 @@
-// Stand-in for TextMesh Pro's font asset and its project settings (the default and fallback fonts); no glyphs.
+// Stand-in for TextMesh Pro's font asset (its material) and its project settings (the default and fallback fonts); no
+// glyphs.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,6 +10,7 @@ namespace TMPro
     public class TMP_FontAsset : ScriptableObject
     {
         [field: SerializeField] public AtlasPopulationMode atlasPopulationMode { get; set; }
+        public Material material;
     }
 
     public class TMP_Settings : ScriptableObject

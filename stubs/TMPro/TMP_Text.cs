@@ -8,6 +8,7 @@ namespace TMPro
     {
         [field: SerializeField] public string text { get; set; } = "";
         [field: SerializeField] public TMP_FontAsset font { get; set; }
+        [field: SerializeField] public Material fontSharedMaterial { get; set; }
 
         public void SetText(string sourceText) => text = sourceText;
     }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Resources: a ScriptableObject asset is <game dir>/Resources/<path>.json, read into a new
-// instance by serialized field name (a "$type" property may give its class's full name; LoadAll needs it); other
-// assets (prefabs, clips, sprites) are what the host registered under a path (stand-in API: Resources.Register).
+// instance by serialized field name (a "$type" property may give its class's full name; LoadAll needs it), or loaded as
+// a TextAsset, its text; other assets (prefabs, clips, sprites) are what the host registered under a path (stand-in API: Resources.Register).
 // A loaded asset is the same object on every load until the program restarts.
 using System;
 using System.Collections;
@@ -38,6 +38,7 @@ namespace UnityEngine
             if (Loaded.TryGetValue(path, out asset)) return type.IsInstanceOfType(asset) ? asset : null;
             string file = Path.Combine(Root, path + ".json");
             if (!File.Exists(file)) return null;
+            if (type == typeof(TextAsset)) return Loaded[path] = new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
             using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));
             Type asType = TypeOf(doc.RootElement) ?? type;
             if (!typeof(ScriptableObject).IsAssignableFrom(asType) || asType.IsAbstract || !type.IsAssignableFrom(asType)) return null;

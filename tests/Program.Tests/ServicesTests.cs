@@ -5,6 +5,12 @@ using EpicToonFX;
 using ETFXPEL;
 using JalvaNix.Utils;
 using Lanlezo.Core;
+using Lanlezo.LaunchOps.Util;
+using Lanlezo.Localize;
+using Lanlezo.Statics;
+using SimpleJSON;
+using RemoteConfig = Lanlezo.Statics.RemoteConfig;
+using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -128,5 +134,50 @@ public class ServicesTests : EngineTest
         FileSaveUtil.SaveBytes("bytes", new byte[] { 1, 2 }, false);
         Assert.Equal(new byte[] { 1, 2 }, FileSaveUtil.LoadBytes("bytes", false));
         Assert.Null(FileSaveUtil.Load("none"));
+    }
+
+    [Fact]
+    public void StaticDataParsesIntoRowsAndRemoteConfigReadsEachTypeWithItsDefault()
+    {
+        Assert.Equal(4, DataBase.GetCount<RemoteConfig>());
+        Assert.Equal(4, DataBase.Get<RemoteConfig>(RemoteConfig.IS_INTERVAL).id);
+        Assert.Equal(30, RemoteConfig.IS_INTERVAL.RemoteConfigToInt());
+
+        Sd_RemoteConfig.Instance.UpdateWithEditor(JSON.Parse("{\"IS_INTERVAL\":\"45\",\"Prob\":\"0.25\",\"Big\":\"12345678901\"}"));
+        Assert.Equal(45, RemoteConfig.IS_INTERVAL.RemoteConfigToInt());
+        Assert.Equal("1", RemoteConfig.IS_ON.RemoteConfigToString());
+        Assert.Equal((0.25f, 0.25, 12345678901L), ("Prob".RemoteConfigToFloat(), "Prob".RemoteConfigToDouble(), "Big".RemoteConfigToLong()));
+    }
+
+    [Fact]
+    public void UnknownKeysReadAsDefaultsAndShowTheKey()
+    {
+        Assert.Null(DataBase.Get<RemoteConfig>("NONE"));
+        Assert.Null("NONE".RemoteConfigToString());
+        Assert.Equal((0, 0L, 0f, 0.0), ("NONE".RemoteConfigToInt(), "NONE".RemoteConfigToLong(), "NONE".RemoteConfigToFloat(), "NONE".RemoteConfigToDouble()));
+        Assert.Equal(0, RemoteConfig.SPEED_PL.RemoteConfigToInt());
+        Assert.Equal("no_such_text", "no_such_text".Locale());
+    }
+
+    [Fact]
+    public void ChoosingALanguageSwapsTheFontsOfEveryLabelAndLocalisesThem()
+    {
+        TextMeshProUGUI title, level;
+        using (EngineLoop.DeferAwake())
+        {
+            title = SceneTools.Add<TextMeshProUGUI>("Title");
+            title.gameObject.AddComponent<FontChangeListener>().Set("_tmp", title).Set("_materialKey", "Outline");
+            title.gameObject.AddComponent<LocaleInfo>().Set("_tmp", title).Set("_localeKey", "settings");
+            level = SceneTools.Add<TextMeshProUGUI>("Level");
+            level.gameObject.AddComponent<FontChangeListener>().Set("_tmp", level);
+        }
+        EngineLoop.Run(0.1f);
+        LocaleHelper.Localize(level, "level", 3);
+        Assert.Equal(("Settings", "Level 3", "NotoSans", "NotoSans"), (title.text, level.text, title.font.name, title.fontSharedMaterial.name));
+
+        App.Language = SystemLanguage.Korean;
+        Assert.Equal(("설정", "레벨 3"), (title.text, level.text));
+        Assert.Equal(("NotoSansKR", "NotoSansKR_Outline", "NotoSansKR"), (level.font.name, title.fontSharedMaterial.name, level.fontSharedMaterial.name));
+        Assert.Contains(title.font, TMP_Settings.fallbackFontAssets);
     }
 }

@@ -22,7 +22,7 @@ namespace Lanlezo.Core
   {
     #region Fields, Properties
 
-    private const SystemLanguage DEFAULT_LAN = SystemLanguage.English;
+    public const SystemLanguage DEFAULT_LAN = SystemLanguage.English;
 
     private static SystemLanguage _language;
     private static App singleton;
@@ -44,6 +44,7 @@ namespace Lanlezo.Core
       set
       {
         PlayerPrefs.SetString(ConstV.KeyLanguage, value.ToString());
+        Localize.FontManager.Instance.ChangeLanguage(value);
 
         IsChangedLanguage = true;
       }
@@ -248,6 +249,9 @@ namespace Lanlezo.Core
 
       FireBaseAnalytic.Initialize();
       User.Init();
+      Statics.Helper.Init(new Statics.Parser());
+      Statics.Helper.Load(null);
+      Localize.FontManager.Instance.Init();
 
     #if UNITY_EDITOR
       yield break;

@@ -4,7 +4,7 @@ using UnityEngine.Events;
 using UnityEngine;
 using System.Linq;
 using TMPro;
-using UnityEngine.TextCore.LowLevel;
+using Lanlezo.Core;
 
 namespace Lanlezo.Localize
 {
@@ -53,8 +53,8 @@ namespace Lanlezo.Localize
 			if (IsInited)
 				return;
 
-			_resourceFolder = "Localize/Fonts";
-			_fontDataPrefix = "FontData_";
+			_resourceFolder = FontManagerSettings.Instance.ResourceFolderName;
+			_fontDataPrefix = FontManagerSettings.Instance.FontDataPrefix;
 
 			_listenerSet = new HashSet<FontChangeListener>();
 			_materialSet = new Dictionary<string, Material>();
@@ -84,8 +84,8 @@ namespace Lanlezo.Localize
 				}
 			}
 
-			InitFirstLanguage();
 			IsInited = true;
+			InitFirstLanguage();
 		}
 
 		private void InitFirstLanguage()
@@ -95,9 +95,9 @@ namespace Lanlezo.Localize
 			if (systemlanguage == default(SystemLanguage))
 				systemlanguage = Localize.Instance.GetPreferredLanguage();
 #else
-		SystemLanguage systemlanguage = Localize.Instance.GetPreferredLanguage();
+		SystemLanguage systemlanguage = App.Language;
 
-		BBLog.LogWarning("InitFirstLanguage : " + systemlanguage);
+		DebugEx.Log("InitFirstLanguage : " + systemlanguage);
 
 #endif
 			if (_supportedLanguageSet.Contains(systemlanguage) == false)
@@ -105,7 +105,7 @@ namespace Lanlezo.Localize
 #if UNITY_EDITOR
                 systemlanguage = LocalizeSettings.Instance.DefaultLanguage;
 #else
-			systemlanguage = Localize.Instance.DefaultLanguage;
+			systemlanguage = App.DEFAULT_LAN;
 #endif
 			}
 			ChangeLanguage(systemlanguage);

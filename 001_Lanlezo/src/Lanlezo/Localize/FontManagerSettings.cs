@@ -15,7 +15,9 @@ namespace Lanlezo.Localize
 		{
 			get
 			{
-				return null;
+				if (_instance == null)
+					_instance = Resources.Load<FontManagerSettings>(nameof(FontManagerSettings));
+				return _instance;
 			}
 		}
 
@@ -25,7 +27,7 @@ namespace Lanlezo.Localize
 		{
 			get
 			{
-				return null;
+				return _resourceFolderName;
 			}
 		}
 
@@ -35,7 +37,7 @@ namespace Lanlezo.Localize
 		{
 			get
 			{
-				return null;
+				return _fontDataPrefix;
 			}
 		}
 
@@ -49,7 +51,7 @@ namespace Lanlezo.Localize
 		{
 			get
 			{
-				return null;
+				return _supportedLanguageInfos;
 			}
 		}
 

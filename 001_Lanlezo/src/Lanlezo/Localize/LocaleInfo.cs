@@ -17,6 +17,7 @@ namespace Lanlezo.Localize
 
 		private void Start()
 		{
+			LocaleHelper.Localize(_tmp, _localeKey);
 		}
 	}
 }

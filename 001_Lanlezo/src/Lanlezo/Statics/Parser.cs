@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Lanlezo.Core;
+using UnityEngine;
 
 namespace Lanlezo.Statics
 {
@@ -12,6 +14,7 @@ namespace Lanlezo.Statics
 			switch (key)
 			{
 				case "statics": DataBase.Parse<RemoteConfig>(jsonString); break;
+				case "locale": DataBase.Parse<Locale>(jsonString); break;
 			}
 		}
 	}
@@ -56,7 +59,7 @@ namespace Lanlezo.Statics
 			int count = data.elementCount;
 			for (int n = 0; n < count; n++)
 			{
-				var e = new T() as Data;
+				var e = JsonUtility.FromJson<T>(data[n]) as Data;
 				e.ParseJson();
 
 				// A repeated id or key overwrites the earlier entry.
@@ -146,6 +149,20 @@ namespace Lanlezo.Statics
 	{
 		public delegate void LoadingListener(bool isSuccess);
 
+		/// <summary>
+		/// A table file's rows: the elements of its "data" array, each as JSON text.
+		/// </summary>
+		public class JsonData
+		{
+			private readonly SimpleJSON.JSONNode _rows;
+
+			public JsonData(string json) { _rows = SimpleJSON.JSONNode.Parse(json)[DATA]; }
+
+			public int elementCount => _rows.Count;
+
+			public string this[int n] => _rows[n].ToString();
+		}
+
 		public static Helper singleton;
 
 		private const string POST_FIX = ".json";
@@ -174,11 +191,16 @@ namespace Lanlezo.Statics
 
 			if (!helper.LoadFromResources())
 			{
-				BBLog.LogError("Static/Resources ... failed");
+				DebugEx.LogError("Static/Resources ... failed");
 				return;
 			}
 
-			helper._parser.ParseStatic("statics", staticVersions);
+			foreach (var file in staticVersionSet?.ToDictionary(true) ?? new Dictionary<string, int>())
+			{
+				string json = null;
+				if (helper.LoadData(ResourcesManager.STATICS_FOLDER + SEP + file.Key, file.Value, ref json))
+					helper._parser.ParseStatic(file.Key, json);
+			}
 
 			// The server refresh runs deferred, so Load returns before the callback fires.
 			ServerConnector.THREAD_ACTION_DEFERRED(helper.Co_LoadFromServer(callback));
@@ -191,7 +213,7 @@ namespace Lanlezo.Statics
 			// A missing bundled index still counts as success, but staticVersionSet stays null.
 			if (null==json)
 			{
-				BBLog.Log("Static/Resources ... no empty");
+				DebugEx.Log("Static/Resources ... no empty");
 				return true;
 			}
 
@@ -203,8 +225,8 @@ namespace Lanlezo.Statics
 		{
 			bool isSuccess = false;
 			string resultString = null;
-			yield return ServerConnector.C_POST(URL.Combine(POST_FIX), null, (success, result) => { isSuccess = success; resultString = result; });
-			BBLog.Log($"Static/Server ... {" ".Combine(isSuccess, resultString)}");
+			yield return ServerConnector.C_POST(URL + POST_FIX, null, (success, result) => { isSuccess = success; resultString = result; });
+			DebugEx.Log($"Static/Server ... {isSuccess} {resultString}");
 
 			// The callback reports only the request outcome and runs before any file is parsed or
 			// saved.
@@ -274,9 +296,9 @@ namespace Lanlezo.Statics
 			if (version != 0)
 			{
 				string json;
-				if (FileIO.singleton.Load(fileName, out json))
+				if ((json = FileSaveUtil.Load(fileName)) != null)
 				{
-					BBLog.LogCyan("From LocalPrefs - " + fileName, blackMagic: true);
+					DebugEx.Log("From LocalPrefs - " + fileName);
 					loadedString = json;
 					return true;
 				}
@@ -285,7 +307,7 @@ namespace Lanlezo.Statics
 			var json2 = ResourcesManager.GetStaticJson(fileName);
 			if (!json2.IsNull)
 			{
-				BBLog.LogCyan($"From Resources({fileName}) - {json2.GetHashCode()}", blackMagic: true);
+				DebugEx.Log($"From Resources({fileName}) - {json2.GetHashCode()}");
 				loadedString = json2.ToString();
 				return true;
 			}
@@ -295,13 +317,13 @@ namespace Lanlezo.Statics
 
 		public void SaveToLocal(string fileName, int version, string loadedString)
 		{
-			BBLog.LogCyan($"Save To ({fileName}), {loadedString.GetHashCode()}", blackMagic: true);
-			FileIO.singleton.Save(fileName, loadedString);
+			DebugEx.Log($"Save To ({fileName}), {loadedString.GetHashCode()}");
+			FileSaveUtil.Save(fileName, loadedString);
 			// The index is keyed by the last path segment, so "Folder/item" records its version
 			// under "item".
-			staticVersionSet[fileName.Split(new[] { "/" }, StringSplitOptions.RemoveEmptyEntries).GetLastValue()] = version;
+			staticVersionSet[fileName.Split(new[] { "/" }, StringSplitOptions.RemoveEmptyEntries).Last()] = version;
 			// The full index is rewritten after every saved file.
-			FileIO.singleton.Save(ResourcesManager.STATICS_FOLDER + "/" + "staticVersions".AsFileName(), staticVersionSet.ToString(true));
+			FileSaveUtil.Save(ResourcesManager.STATICS_FOLDER + "/" + "staticVersions", staticVersionSet.ToString(true));
 		}
 	}
 

@@ -1,23 +1,27 @@
+using System.Globalization;
+using Lanlezo.Core;
+
 namespace Lanlezo.LaunchOps.Util
 {
 	/// <summary>
-	/// Extension methods on a remote config key, one reader per value type.
+	/// Extension methods on a remote config key, one reader per value type; a missing or unreadable value reads as the
+	/// type's default.
 	/// </summary>
 	public static class StringExtension
 	{
 		public static string RemoteConfigToString(this string key)
 		{
-			return null;
+			return Sd_RemoteConfig.Instance.GetValue(key);
 		}
 
 		public static int RemoteConfigToInt(this string key)
 		{
-			return default(int);
+			return int.TryParse(key.RemoteConfigToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out int value) ? value : default(int);
 		}
 
 		public static long RemoteConfigToLong(this string key)
 		{
-			return default(long);
+			return long.TryParse(key.RemoteConfigToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out long value) ? value : default(long);
 		}
 
 		public static float RemoteConfigToFloat(this string key)
@@ -27,7 +31,7 @@ namespace Lanlezo.LaunchOps.Util
 
 		public static double RemoteConfigToDouble(this string key)
 		{
-			return default(double);
+			return double.TryParse(key.RemoteConfigToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out double value) ? value : default(double);
 		}
 	}
 }
