@@ -4,6 +4,8 @@ using BigInteger = System.Numerics.BigInteger;
 using EpicToonFX;
 using ETFXPEL;
 using JalvaNix.Utils;
+using com.adjust.sdk;
+using Firebase.Analytics;
 using Lanlezo.Core;
 using Lanlezo.LaunchOps.Util;
 using Lanlezo.Localize;
@@ -13,6 +15,7 @@ using RemoteConfig = Lanlezo.Statics.RemoteConfig;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -179,5 +182,47 @@ public class ServicesTests : EngineTest
         Assert.Equal(("설정", "레벨 3"), (title.text, level.text));
         Assert.Equal(("NotoSansKR", "NotoSansKR_Outline", "NotoSansKR"), (level.font.name, title.fontSharedMaterial.name, level.fontSharedMaterial.name));
         Assert.Contains(title.font, TMP_Settings.fallbackFontAssets);
+    }
+
+    [Fact]
+    public void PurchasesAreDeclinedUnlessPaidThenOwnershipRestorePricesAndAnalyticsComeFromTheStore()
+    {
+        FirebaseAnalytics.Events.Clear();
+        Adjust.Events.Clear();
+        TestStore.Prices["gems"] = (0.99m, "USD");
+        TestStore.Prices["noads"] = (4.99m, "EUR");
+        PaymentManager.RegistConsumable(new[] { "gems" });
+        PaymentManager.RegistNonConsumable(new[] { "noads" });
+        PaymentManager.RegistSubscription(new[] { "vip" });
+        PaymentManager.RegistAdjustIds(new[] { "tok_gems" }, new[] { "tok_noads" });
+        PaymentManager.RegistAdjustSubscription(new[] { "tok_vip" });
+        PaymentManager.Initialize();
+        Assert.True(IapManager.IsInitialized);
+
+        var results = new List<bool>();
+        void BuyAll()
+        {
+            PaymentManager.PurchaseConsumable(results.Add, "gems");
+            PaymentManager.PurchaseNonConsumable(results.Add, "noads");
+            PaymentManager.PurchaseSubscription((paid, _) => results.Add(paid), "vip");
+        }
+        BuyAll();
+        Assert.Equal(new[] { false, false, false }, results);
+        Assert.DoesNotContain(FirebaseAnalytics.Events, e => e.StartsWith("ecommerce_purchase"));
+        Assert.False(PaymentManager.HasProductID("noads"));
+
+        TestStore.WillPay.UnionWith(new[] { "gems", "noads", "vip" });
+        BuyAll();
+        Assert.Equal(new[] { false, false, false, true, true, true }, results);
+        Assert.Equal(new[] { "tok_gems", "tok_noads", "tok_vip" }, Adjust.Events);
+        Assert.Contains("ecommerce_purchase item_id=noads iap_type=non-consumable theme=SC_CS_O3 profile_concept_group= profile_concept_name=theme_cs item_name=noads item_price=4.99 EUR value=4.99 currency=EUR", FirebaseAnalytics.Events);
+        Assert.True(PaymentManager.HasProductID("noads") && !PaymentManager.HasProductID("gems"));
+        Assert.True(PaymentManager.TryGetSubscriptionInfo("vip", out _));
+
+        var restored = new List<string>();
+        LanlezoIAPManager.Instance.ProductPurchased += (string id, bool paid, bool valid, ref string receipt) => restored.Add(id);
+        IapManager.RestorePurchases(results.Add);
+        Assert.Equal(new[] { "noads", "vip" }, restored);
+        Assert.Equal(("0.99 USD", "USD", "9.98 EUR"), (IapManager.GetProductPrice("gems"), IapManager.GetProductCurrencyCode("gems"), IapManager.GetProductPriceWithFakeDiscount("noads", 2f)));
     }
 }

@@ -9,6 +9,11 @@ namespace Lanlezo.Core
     {
         public static bool IsBusinessProcessCompleted { get; private set; }
 
+        /// <summary>
+        /// The A/B test group this user is in, sent with purchase analytics; empty until one is given.
+        /// </summary>
+        public static string AB_Test_Group { get; set; } = "";
+
         public static IEnumerator BusinessProcess()
         {
             yield return null;

@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
+using com.adjust.sdk;
 using Firebase.Analytics;
 using Lanlezo.Util;
+using UnityEngine.Purchasing;
 
 namespace Lanlezo.Core
 {
@@ -23,7 +25,7 @@ namespace Lanlezo.Core
         private static string[] _adjust_consumable;
         private static string[] _adjust_subscription;
 
-        public static bool InitializedIAP => CredentialsManager.IsInitialized;
+        public static bool InitializedIAP => PaymentConstants.InitializationComplete;
 
         /// <summary>
         /// True while a restore is deferred until Loader.OnLoadComplete fires.
@@ -111,7 +113,7 @@ namespace Lanlezo.Core
             }
             else
             {
-                DebugX.Trace(DebugChannel._IAP_CHANNEL_NAME, "iapManager Call Restore");
+                DebugEx.Log("iapManager Call Restore");
                 IsReservedRestoreAtAppOpen = false;
                 // Dropping the listener stops a deferred restore from running a second time when
                 // loading completes later.
@@ -204,11 +206,12 @@ namespace Lanlezo.Core
                             , bool validReceipt
                             , ref string receipt)
             {
-                // A non-purchased event leaves this handler subscribed and the callback uninvoked.
-                // purchasedId is not compared with product_id, so the first successful event for
-                // any product completes this request.
+                // purchasedId is not compared with product_id, so the first event for any product
+                // completes this request; a non-purchased one reports false.
                 if(isPurchased == false)
                 {
+                    LanlezoIAPManager.Instance.ProductPurchased -= OnPurchased;
+                    callback?.Invoke(false);
                     return;
                 }
                 // Unsubscribe before completing so a later purchase does not invoke this callback
@@ -245,6 +248,8 @@ namespace Lanlezo.Core
             {
                 if(isPurchased == false)
                 {
+                    LanlezoIAPManager.Instance.ProductPurchased -= OnPurchased;
+                    callback?.Invoke(false);
                     return;
                 }
                 LanlezoIAPManager.Instance.ProductPurchased -= OnPurchased;
@@ -276,19 +281,17 @@ namespace Lanlezo.Core
                                         , bool validReceipt
                                         , ref string receipt)
             {
-                // Unlike the consumable path, a failed event reports false here but leaves the
-                // handler subscribed.
                 receipt ??= "";
+
+                // Unsubscribed before any check, so a failed event or an invalid receipt also ends
+                // this request.
+                LanlezoIAPManager.Instance.ProductPurchased -= OnComplete_Subscription;
 
                 if (isPurchased == false)
                 {
                     doneCallback?.Invoke(false, null);
                     return;
                 }
-
-                // Unsubscribed before the receipt check, so an invalid receipt also ends this
-                // request.
-                LanlezoIAPManager.Instance.ProductPurchased -= OnComplete_Subscription;
 
                 if (validReceipt == false)
                 {
@@ -322,7 +325,7 @@ namespace Lanlezo.Core
         {
             var funcPrinter = new FuncLogPrinter(ref _logPrinter, "IAP Initialize");
 
-            funcPrinter.Print += (s) => DebugX.Log(DebugChannel._IAP_CHANNEL_NAME, s);
+            funcPrinter.Print += (s) => DebugEx.Log(s);
 
             // Already initialized: report success at once without calling Init again.
             if (InitializedIAP)
@@ -334,10 +337,9 @@ namespace Lanlezo.Core
                 return;
             }
 
-            LanlezoIAPManager.Init(_nonConsumable
-                                   , _adjust_consumable
-                                   , _adjust_nonConsumable
-                                   , _adjust_nonConsumable
+            LanlezoIAPManager.Init(_consumable
+                                   , _nonConsumable
+                                   , _subscription
                                    , doneCallback);
             
             // Any array still unregistered here throws on .Length, and this happens after Init has
@@ -418,6 +420,8 @@ namespace Lanlezo.Core
 
         static void SendPurchaseAnalytics(string productId, string adjustToken, string purchaseType, ref string receipt)
         {
+            Adjust.trackEvent(new AdjustEvent(adjustToken));
+
             // Nothing is logged unless LogEvent_FB_SDK is set.
             if (CustomFirebase.LogEvent_FB_SDK)
             {
@@ -448,8 +452,8 @@ namespace Lanlezo.Core
 
         public static string GetProductPrice(string product_id)
         {
-            // Returns null for every id, so callers must handle null.
-            return null;
+            // Null until IAP is initialized and for an id the store does not have.
+            return InitializedIAP ? LanlezoIAPManager.Instance.getIAPController().storeController?.products.WithID(product_id)?.metadata.localizedPriceString : null;
         }
 
         public static string GetProductPriceWithFakeDiscount(string productId, float fakeWeight)
@@ -460,7 +464,7 @@ namespace Lanlezo.Core
 
         public static string GetProductCurrencyCode(string productId)
         {
-            return null;
+            return InitializedIAP ? LanlezoIAPManager.Instance.getIAPController().storeController?.products.WithID(productId)?.metadata.isoCurrencyCode : null;
         }
     }
 }
