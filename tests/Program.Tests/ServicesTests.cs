@@ -1,5 +1,10 @@
 using System.Collections.Generic;
+using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using BigInteger = System.Numerics.BigInteger;
 using EpicToonFX;
 using ETFXPEL;
@@ -7,6 +12,7 @@ using JalvaNix.Utils;
 using com.adjust.sdk;
 using Firebase.Analytics;
 using Lanlezo.Core;
+using Lanlezo.Core.ServerVerifier;
 using Lanlezo.LaunchOps.Util;
 using Lanlezo.Localize;
 using Lanlezo.Statics;
@@ -43,7 +49,7 @@ public class ServicesTests : EngineTest
             sound = new GameObject("Sound").AddComponent<BMSoundFX>().Set("clips", new List<AudioClip> { AudioClip.Create("hit", 44100, 1, 44100, false) });
         BMUtils.PlaySFX("hit", true, 0.5f);
         BMUtils.PlaySFX("hit", true, 0.5f); // within the window: not played again
-        Assert.Single(Object.FindObjectsOfType<AudioSource>());
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<AudioSource>());
         Assert.True(GameObject.Find("hit-SFX").GetComponent<AudioSource>().isPlaying);
         EngineLoop.Run(1.1f);
         Assert.Null(GameObject.Find("hit-SFX"));
@@ -224,5 +230,47 @@ public class ServicesTests : EngineTest
         IapManager.RestorePurchases(results.Add);
         Assert.Equal(new[] { "noads", "vip" }, restored);
         Assert.Equal(("0.99 USD", "USD", "9.98 EUR"), (IapManager.GetProductPrice("gems"), IapManager.GetProductCurrencyCode("gems"), IapManager.GetProductPriceWithFakeDiscount("noads", 2f)));
+    }
+
+    [Fact]
+    public void ReceiptsGoToTheEndpointWhichRefusesThemAndASilentOneTimesOut()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        using var server = new HttpListener();
+        server.Prefixes.Add($"http://127.0.0.1:{port}/");
+        server.Start();
+        string seen = null;
+        server.BeginGetContext(ar =>
+        {
+            HttpListenerContext context = server.EndGetContext(ar);
+            seen = context.Request.HttpMethod + " " + context.Request.Headers["X-ST-APPKEY"] + " " + new StreamReader(context.Request.InputStream).ReadToEnd();
+            byte[] refusal = Encoding.UTF8.GetBytes("{\"code\":901,\"msg\":\"unknown app\"}");
+            context.Response.OutputStream.Write(refusal, 0, refusal.Length);
+            context.Response.Close();
+        }, null);
+        Common.EndpointVerifier = Convert.ToBase64String(Encoding.UTF8.GetBytes($"http://127.0.0.1:{port}/verify"));
+        string payload = Convert.ToBase64String(Encoding.UTF8.GetBytes("{\"signature\":\"sig\",\"json\":\"{\\\"orderId\\\":\\\"GPA.1\\\"}\"}"));
+        var results = new List<ReceiptVerifier.ECode>();
+
+        new ReceiptVerifier().Verify(results.Add, "com.example.program", "noads", "", payload, "receipt");
+        new ReceiptVerifier().Verify(results.Add, "com.example.program", "noads", "T1", payload, "receipt");
+        for (int i = 0; i < 300 && results.Count < 2; i++)
+        {
+            Thread.Sleep(10);
+            EngineLoop.Step(1f / 60f);
+        }
+        Assert.Equal(new[] { ReceiptVerifier.ECode.ERROR_TRANSACTION_ID, ReceiptVerifier.ECode.ERROR_SERVER_BUNDLE_ID }, results);
+        string request = Encoding.UTF8.GetString(Convert.FromBase64String(seen.Split(' ')[2]));
+        Assert.StartsWith("PUT  ", seen);
+        Assert.Contains("\"product_id\":\"noads\",\"order_id\":\"GPA.1\",\"t_id\":\"T1\"", request);
+
+        new ReceiptVerifier().Verify(results.Add, "com.example.program", "noads", "T2", payload, "receipt"); // nobody answers now
+        EngineLoop.Run(9.9f);
+        Assert.Equal(2, results.Count);
+        EngineLoop.Run(0.2f);
+        Assert.Equal(ReceiptVerifier.ECode.ERROR_SERVER_INTERNAL, results[2]);
     }
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using UnityEngine.Networking;
+using Lanlezo.LaunchOps.Util;
 
 namespace Lanlezo.Core.ServerVerifier
 {
@@ -130,12 +131,17 @@ namespace Lanlezo.Core.ServerVerifier
                 webReq.Dispose();
             };
 
-            Utility.CoroutineRunner.StartCoroutine(Co_WaitForResponse());
+            App.Coroutine(Co_WaitForResponse());
         }
 
         private static string Decode(string v)
         {
             return Encoding.UTF8.GetString(Convert.FromBase64String(v));
+        }
+
+        private static string Encode(string v)
+        {
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(v));
         }
 
         private IEnumerator Co_WaitForResponse()
@@ -164,7 +170,7 @@ namespace Lanlezo.Core.ServerVerifier
         {
             if (null == _whilet_list)
             {
-                var list = Extension.GetRemoteConfigValue(Common.WhiteListForValidation, string.Empty).Trim();
+                var list = (Common.WhiteListForValidation.RemoteConfigToString() ?? string.Empty).Trim();
                 if (string.IsNullOrEmpty(list))
                 {
                     list = Decode(Common.WhiteListForValidation_Default).Trim();
