@@ -1,29 +1,29 @@
-using System.Collections.Generic;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using BigInteger = System.Numerics.BigInteger;
+using com.adjust.sdk;
 using EpicToonFX;
 using ETFXPEL;
-using JalvaNix.Utils;
-using com.adjust.sdk;
 using Firebase.Analytics;
+using JalvaNix.Utils;
 using Lanlezo.Core;
 using Lanlezo.Core.ServerVerifier;
 using Lanlezo.LaunchOps.Util;
 using Lanlezo.Localize;
 using Lanlezo.Statics;
 using SimpleJSON;
-using RemoteConfig = Lanlezo.Statics.RemoteConfig;
 using TMPro;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using BigInteger = System.Numerics.BigInteger;
+using RemoteConfig = Lanlezo.Statics.RemoteConfig;
 
 public class ServicesTests : EngineTest
 {
