@@ -22,7 +22,7 @@ namespace Lanlezo.Core
   {
     #region Fields, Properties
 
-    private const SystemLanguage DEFAULT_LAN = SystemLanguage.English;
+    public const SystemLanguage DEFAULT_LAN = SystemLanguage.English;
 
     private static SystemLanguage _language;
     private static App singleton;
@@ -44,6 +44,7 @@ namespace Lanlezo.Core
       set
       {
         PlayerPrefs.SetString(ConstV.KeyLanguage, value.ToString());
+        Localize.FontManager.Instance.ChangeLanguage(value);
 
         IsChangedLanguage = true;
       }
@@ -142,6 +143,7 @@ namespace Lanlezo.Core
         if (pauseStatus) SessionTimeTracker.Pause();
         else SessionTimeTracker.Resume();
       }
+      if (pauseStatus) User.Save();
       if (_hasResumed) return;
       _hasResumed = !pauseStatus;
       
@@ -163,6 +165,7 @@ namespace Lanlezo.Core
     private void OnApplicationQuit()
     {
       SessionTimeTracker.Quit();
+      User.Save();
     }
     
     private IEnumerator Start()
@@ -245,6 +248,10 @@ namespace Lanlezo.Core
       SchedulerManager.Manager = new GameObject(nameof(SchedulerManager)).AddComponent<SchedulerManager>();
 
       FireBaseAnalytic.Initialize();
+      User.Init();
+      Statics.Helper.Init(new Statics.Parser());
+      Statics.Helper.Load(null);
+      Localize.FontManager.Instance.Init();
 
     #if UNITY_EDITOR
       yield break;
