@@ -1,5 +1,5 @@
 // Stand-in for AppLovin MAX's MaxSdk: a load answers after LoadSeconds with loaded (or load failed); a full-screen show
-// answers with displayed, then after AdSeconds with received reward (rewarded ads) and closed, or with display failed
+// answers with displayed and revenue paid, then after AdSeconds with received reward (rewarded ads) and closed, or with display failed
 // when the ad isn't loaded. Banner and MREC views are created (which loads them), shown and hidden.
 // Stand-in API: LoadSeconds, AdSeconds, FailNextLoad, FailNextShow, CloseNextEarly (the user closes the next full-screen
 // ad before its reward), Calls (every call by name), OnScreen ("Banner", "MRec", "Interstitial", "Rewarded"), HasUserConsent.
@@ -71,7 +71,7 @@ public class MaxSdk : MaxSdkBase
         {
             if (fail)
             {
-                events.OnAdLoadFailedEvent?.Invoke(adUnitId, new ErrorInfo());
+                events.OnAdLoadFailedEvent?.Invoke(adUnitId, new ErrorInfo { Code = ErrorCode.NoFill, Message = "No Fill" });
                 return;
             }
             Ready.Add(format + adUnitId);
@@ -91,7 +91,11 @@ public class MaxSdk : MaxSdkBase
         bool early = CloseNextEarly;
         CloseNextEarly = false;
         OnScreen.Add(format);
-        EngineLoop.After(0f, () => events.OnAdDisplayedEvent?.Invoke(adUnitId, new AdInfo()));
+        EngineLoop.After(0f, () =>
+        {
+            events.OnAdDisplayedEvent?.Invoke(adUnitId, new AdInfo());
+            events.OnAdRevenuePaidEvent?.Invoke(adUnitId, new AdInfo());
+        });
         EngineLoop.After(early ? AdSeconds / 2f : AdSeconds, () =>
         {
             OnScreen.Remove(format);

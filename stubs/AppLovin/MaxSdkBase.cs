@@ -21,7 +21,13 @@ public class MaxSdkBase
         public string RevenuePrecision { get; internal set; } = "estimated";
     }
 
-    public class ErrorInfo { }
+    public enum ErrorCode { Unspecified = -1, NoFill = 204 }
+
+    public class ErrorInfo
+    {
+        public ErrorCode Code { get; internal set; } = ErrorCode.Unspecified;
+        public string Message { get; internal set; } = "";
+    }
 
     public class WaterfallInfo { }
 

@@ -4,6 +4,9 @@ using GoogleMobileAds.Api;
 using GoogleMobileAds.Ump.Api;
 using Lanlezo.Ads;
 using Lanlezo.Core;
+using Lanlezo.Core.AnalyticsV2;
+using com.adjust.sdk;
+using Firebase.Analytics;
 using Lanlezo.LaunchOps.Ads;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -42,7 +45,9 @@ public class AdsTests : EngineTest
         var results = new List<bool>();
         AdsHelper.RewardedVideo.Show(ERewardedPlacement.Reception, results.Add);
         AdsHelper.RewardedVideo.Show(ERewardedPlacement.ER, results.Add); // asked while one shows
-        EngineLoop.Run(7f);
+        EngineLoop.Run(1f);
+        Assert.False(AnalyticsSender.AdsRewardedVideoEvent.IsLoaded(out _)); // the show reached the analytics
+        EngineLoop.Run(6f);
         Assert.Equal(new[] { false, true }, results);
         Assert.True(AdsHelper.RewardedVideo.IsAdReady); // the next one is loaded
 
@@ -57,6 +62,7 @@ public class AdsTests : EngineTest
         EngineLoop.Run(2f);
 
         Assert.Equal(new[] { false, true, false, false, false }, results);
+        Assert.True(AnalyticsSender.AdsRewardedVideoEvent.IsLoaded(out _));
         Assert.Equal(3, MaxSdk.Calls.Count(c => c == "ShowRewardedAd"));
         Assert.True(AdsHelper.RewardedVideo.IsAdReady);
     }
@@ -66,6 +72,8 @@ public class AdsTests : EngineTest
     {
         StartAds();
         int done = 0;
+        Adjust.Events.Clear();
+        PlayerPrefs.SetInt("adjust_inter_impression_count", 9); // the next impression is the 10th, which Adjust counts
         Assert.True(AdManager.IsFirstInterstitial);
         AdsHelper.Interstitial.Show(EInterstitialPlacement.Reception, () => done++);
         MaxSdk.FailNextLoad = true; // the reload after it fails
@@ -75,6 +83,7 @@ public class AdsTests : EngineTest
         EngineLoop.Run(6f);
         Assert.Equal(1, done);
         Assert.False(AdManager.IsFirstInterstitial);
+        Assert.Contains("inter_imp_10", Adjust.Events);
 
         AdsHelper.Interstitial.Show(EInterstitialPlacement.ER, () => done++);
         Assert.Equal(2, done);
@@ -92,8 +101,10 @@ public class AdsTests : EngineTest
     public void BannerAndMrecLoadShowAndHide()
     {
         StartAds();
+        FirebaseAnalytics.Events.Clear();
         AdsHelper.Banner.Load(EBannerPosition.Bottom);
         EngineLoop.Run(2f);
+        Assert.Contains(FirebaseAnalytics.Events, e => e.StartsWith("ad_banner action=loaded"));
         AdsHelper.Banner.Show();
         Assert.True(AdsHelper.Banner.IsVisibled);
         Assert.Contains("Banner", MaxSdk.OnScreen);
@@ -117,6 +128,7 @@ public class AdsTests : EngineTest
         AppOpenAdManager.Instance.LoadAd();
         EngineLoop.Run(2f);
         Assert.True(AppOpenAdManager.Instance.IsAdAvailable);
+        Assert.True(AnalyticsSender.AdsAppOpen.IsLoaded());
 
         AdManager.EnablePauseAd = true;
         for (int i = 0; i < 2; i++)

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Numerics;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
+using Lanlezo.Core.AnalyticsV2;
 using Lanlezo.Util;
 using UnityEngine;
 using Vector2 = UnityEngine.Vector2;
@@ -139,6 +140,7 @@ namespace Lanlezo.Ads.Adapter
             MaxSdkCallbacks.Interstitial.OnAdDisplayedEvent += InterstitialAdOpenedEvent; // Ad displayed, Close callback cannot be guaranteed, So this event allows us to catch events other than Close.
             MaxSdkCallbacks.Interstitial.OnAdLoadFailedEvent += InterstitialAdLoadFailedEvent; // Ad failed to load. Reload it after a delay.
             MaxSdkCallbacks.Interstitial.OnAdLoadedEvent += InterstitialAdReadyEvent; // Interstitial ad is ready to be shown. MaxInterstitialAd.IsReady(interstitialAdUnitId) will now return 'true'
+            MaxSdkCallbacks.Interstitial.OnAdRevenuePaidEvent += HandleAdRevenuePaidEvent_Interstitial; // Ad impression: track revenue
         }
 
         private void InterstitialAdReadyEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
@@ -153,6 +155,7 @@ namespace Lanlezo.Ads.Adapter
             logPrinter.Print("Load Interstitial");
 
 #endif
+            AnalyticsSender.AdsInterstitialEvent?.Loaded(adUnitId);
             _interstitialLoadedTime = Time.realtimeSinceStartup;
             _interstitialLoaded = true;
             _retryAttempt = 0;
@@ -175,6 +178,7 @@ namespace Lanlezo.Ads.Adapter
 
             PrintWaterfallInfo("Interstitial", errorInfo.WaterfallInfo, true, ref logPrinter);
 #endif
+            AnalyticsSender.AdsInterstitialEvent?.FailedToLoad(adUnitId, EErrorFromType.MaxSdk, (int)errorInfo.Code, errorInfo.Message);
             _retryAttempt++;
             _interstitialTryLoad = false;
 
@@ -197,6 +201,7 @@ namespace Lanlezo.Ads.Adapter
             PrintWaterfallInfo("Interstitial", adInfo.WaterfallInfo, true, ref logPrinter);
 #endif
 
+            AnalyticsSender.AdsInterstitialEvent?.FailedToShow(_interstitialPlacement, EErrorFromType.MaxSdk, (int)errorInfo.Code, errorInfo.Message);
             DispatchInterstitial(false);
         }
 
@@ -207,17 +212,20 @@ namespace Lanlezo.Ads.Adapter
             var logPrinter = new FuncLogPrinter(_logPrinter, "ApplovinAdapter");
             PrintWaterfallInfo("Interstitial", adInfo.WaterfallInfo, false, ref logPrinter);
 #endif
+            AnalyticsSender.AdsInterstitialEvent?.Click(adUnitId);
         }
 
         // This method is called when the ad is opened.
         private void InterstitialAdOpenedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
         {
+            AnalyticsSender.AdsInterstitialEvent?.Show(_interstitialPlacement);
             AdManager.SetAdDisplayed();
         }
 
         // This method is called when the ad is closed.
         private void InterstitialAdClosedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
         {
+            AnalyticsSender.AdsInterstitialEvent?.Complete(_interstitialPlacement);
             DispatchInterstitial(true);
         }
 
@@ -393,6 +401,7 @@ namespace Lanlezo.Ads.Adapter
             MaxSdkCallbacks.Rewarded.OnAdLoadedEvent += OnRewardedAdLoadedEvent; // Rewarded ad is ready to be shown. MaxRewardedAd.IsReady(rewardedAdUnitId) will now return 'true'
 
             MaxSdkCallbacks.Rewarded.OnAdReceivedRewardEvent += RewardedVideoAdRewardedEvent; // Rewarded ad was displayed and user should receive the reward
+            MaxSdkCallbacks.Rewarded.OnAdRevenuePaidEvent += HandleAdRevenuePaidEvent_Reward; // Ad impression: track revenue
         }
 
         private void OnRewardedAdLoadedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
@@ -401,6 +410,7 @@ namespace Lanlezo.Ads.Adapter
             var logPrinter = new FuncLogPrinter(_logPrinter, "ApplovinAdapter");
             PrintWaterfallInfo("Rewards", adInfo.WaterfallInfo, false, ref logPrinter);
 #endif
+            AnalyticsSender.AdsRewardedVideoEvent?.Loaded(adUnitId);
         }
 
         private void OnRewardedAdFailedEvent(string adUnitId, MaxSdkBase.ErrorInfo errorInfo)
@@ -414,6 +424,7 @@ namespace Lanlezo.Ads.Adapter
             logPrinter.Print($"Error Message :  {errorInfo.Message}");
             PrintWaterfallInfo("Rewards", errorInfo.WaterfallInfo, true, ref logPrinter);
 #endif
+            AnalyticsSender.AdsRewardedVideoEvent?.FailedToLoad(adUnitId, EErrorFromType.MaxSdk, (int)errorInfo.Code, errorInfo.Message);
             _retryAttempt++;
 
             var delayTime = (float)(Math.Clamp(_retryAttempt, 0, 4) * 10.0);
@@ -432,6 +443,7 @@ namespace Lanlezo.Ads.Adapter
             logPrinter.Print($"Error Message : {errorInfo.Message}");
             PrintWaterfallInfo("Rewards", adInfo.WaterfallInfo, true, ref logPrinter);
 #endif
+            AnalyticsSender.AdsRewardedVideoEvent?.FailedToShow(_rewardedPlacement, EErrorFromType.MaxSdk, (int)errorInfo.Code, errorInfo.Message);
             _rewardedVideoShow = false;
             _rewardedVideoCallback?.Invoke(AdManager.Code.FAIL);
             DispatchRewardedVideo();
@@ -439,12 +451,13 @@ namespace Lanlezo.Ads.Adapter
 
         private void OnRewardedAdDisplayedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
         {
+            AnalyticsSender.AdsRewardedVideoEvent?.Show(_rewardedPlacement);
             AdManager.SetAdDisplayed();
         }
 
         private void RewardedVideoAdClickedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
         {
-
+            AnalyticsSender.AdsRewardedVideoEvent?.Click(adUnitId);
         }
 
         private void RewardedVideoAdClosedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
@@ -461,6 +474,7 @@ namespace Lanlezo.Ads.Adapter
             }
             else
             {
+                AnalyticsSender.AdsRewardedVideoEvent?.FailedToComplete(_rewardedPlacement, default(ErrorInfo));
                 _rewardedVideoShow = false;
                 _rewardedVideoCallback?.Invoke(AdManager.Code.CANCEL);
                 DispatchRewardedVideo();
@@ -469,6 +483,7 @@ namespace Lanlezo.Ads.Adapter
 
         private void RewardedVideoAdRewardedEvent(string adUnitId, MaxSdkBase.Reward reward, MaxSdkBase.AdInfo adInfo)
         {
+            AnalyticsSender.AdsRewardedVideoEvent?.Complete(_rewardedPlacement);
             _isRewarded = true;
         }
 
@@ -595,6 +610,7 @@ namespace Lanlezo.Ads.Adapter
             var logPrinter = new FuncLogPrinter(_logPrinter, "ApplovinAdapter");
             PrintWaterfallInfo("Banner", adInfo.WaterfallInfo, false, ref logPrinter);
 #endif
+            AnalyticsSender.AdsBannerEvent?.Loaded(adUnitId);
             _bannerProcLoading = false;
             _bannerLoaded = true;
             _bannerReservedShow = false;
@@ -615,6 +631,7 @@ namespace Lanlezo.Ads.Adapter
 
             logPrinter.Print("Banner Load Failed");
 #endif
+            AnalyticsSender.AdsBannerEvent?.FailedToLoad(adUnitId, EErrorFromType.MaxSdk, (int)errorInfo.Code, errorInfo.Message);
             _bannerProcLoading = false;
         }
 
@@ -625,6 +642,7 @@ namespace Lanlezo.Ads.Adapter
             var logPrinter = new FuncLogPrinter(_logPrinter, "ApplovinAdapter");
             PrintWaterfallInfo("Banner", adInfo.WaterfallInfo, false, ref logPrinter);
 #endif
+            AnalyticsSender.AdsBannerEvent?.Click(adUnitId);
         }
 
         public void LoadBanner(AdManager.BannerPosiiton position)
@@ -850,6 +868,7 @@ namespace Lanlezo.Ads.Adapter
             var logPrinter = new FuncLogPrinter(_logPrinter, "ApplovinAdapter");
             logPrinter.Print(string.Format("[P][O] HandleAdRevenuePaidEvent_Banner, money[{0}], oid[{1}], net[{2}], status[{3}]", revenue.ToString(), revenuePrecision, creativeIdentifier, NetworkPlacement));
 #endif
+            AnalyticsSender.AdsBannerEvent?.RevenuePaid(adUnitId, new RevenuePaidInfo(networkName, adUnitId, adUnitId, NetworkPlacement, revenue));
         }
 
         private void HandleAdRevenuePaidEvent_Reward(string adUnitId, MaxSdkBase.AdInfo adInfo)
@@ -865,6 +884,7 @@ namespace Lanlezo.Ads.Adapter
             var logPrinter = new FuncLogPrinter(_logPrinter, "ApplovinAdapter");
             logPrinter.Print(string.Format("[P][O] HandleAdRevenuePaidEvent_Reward, money[{0}], oid[{1}], net[{2}], status[{3}]", revenue.ToString(), revenuePrecision, creativeIdentifier, NetworkPlacement));
 #endif
+            AnalyticsSender.AdsRewardedVideoEvent?.RevenuePaid(adUnitId, new RevenuePaidInfo(networkName, adUnitId, _rewardedPlacement, NetworkPlacement, revenue));
         }
 
         private void HandleAdRevenuePaidEvent_Interstitial(string adUnitId, MaxSdkBase.AdInfo adInfo)
@@ -880,6 +900,7 @@ namespace Lanlezo.Ads.Adapter
             var logPrinter = new FuncLogPrinter(_logPrinter, "ApplovinAdapter");
             logPrinter.Print(string.Format("[P][O] HandleAdRevenuePaidEvent_Interstitial, money[{0}], oid[{1}], net[{2}], status[{3}]", revenue.ToString(), revenuePrecision, creativeIdentifier, NetworkPlacement));
 #endif
+            AnalyticsSender.AdsInterstitialEvent?.RevenuePaid(adUnitId, new RevenuePaidInfo(networkName, adUnitId, _interstitialPlacement, NetworkPlacement, revenue));
         }
 
         #endregion

@@ -1,5 +1,6 @@
 using GoogleMobileAds.Api;
 using Lanlezo.BuildTools;
+using Lanlezo.Core.AnalyticsV2;
 using UnityEngine;
 
 namespace Lanlezo.Ads.AppOpenAdapter
@@ -31,9 +32,11 @@ namespace Lanlezo.Ads.AppOpenAdapter
                 if (error != null)
                 {
                     Debug.Log("AppOpenAd failed to load");
+                    AnalyticsSender.AdsAppOpen?.FailedToLoad(AD_UNIT_ID, EErrorFromType.Admob, 0);
                     return;
                 }
                 _appOpenAd = ad;
+                AnalyticsSender.AdsAppOpen?.Loaded(AD_UNIT_ID);
             });
         }
 
@@ -47,11 +50,13 @@ namespace Lanlezo.Ads.AppOpenAdapter
             IsShowingAd = true;
             _appOpenAd.OnAdFullScreenContentClosed += () =>
             {
+                AnalyticsSender.AdsAppOpen?.Complete(AD_UNIT_ID);
                 IsShowingAd = false;
                 _appOpenAd = null;
                 LoadAd();
             };
             _appOpenAd.Show();
+            AnalyticsSender.AdsAppOpen?.Show(AD_UNIT_ID);
         }
     }
 }
