@@ -29,7 +29,7 @@ public partial class AdController : Singleton<AdController>
     public bool IsBoostTimerActive;
     [SerializeField] GameObject _boostPopUp;
     [SerializeField] GameObject _boostUnavailable;
-    [SerializeField] private float _speedBoost;
+    [SerializeField] private float _speedBoost = 1f;
     private const float SPEED_BOOST_MULT = 2;
     public float SpeedBoost => _speedBoost;
     private float _speedBoostDuration;
@@ -85,7 +85,7 @@ public partial class AdController : Singleton<AdController>
     #region Pop Up
     private void PopUpTimer()
     {
-        if (!Managers.Ad.ShouldShowAd)
+        if (AdsHelper.Interstitial.HasNoAds)
             return;
         
         if (_isAdActive)
@@ -104,7 +104,18 @@ public partial class AdController : Singleton<AdController>
             if (_moneySpawnTimer >= _moneySpawnInterval)
             {
                 _moneySpawnTimer = 0f;
-                SpawnZoneAdReward();
+                SpawnPopUp(PopUpType.Money);
+            }
+        }
+
+        // popup speed boost
+        if (IsBoostTimerActive)
+        {
+            _boostSpawnTimer += Time.deltaTime;
+            if (_boostSpawnTimer >= _boostSpawnInterval)
+            {
+                _boostSpawnTimer = 0f;
+                SpawnPopUp(PopUpType.Boost);
             }
         }
         
@@ -116,6 +127,17 @@ public partial class AdController : Singleton<AdController>
             {
                 _zoneSpawnTimer = 0f;
                 AdPopUpZone.SetAdPopUpZone();
+            }
+        }
+
+        // interstitial, again when the last one is done
+        if (IsInterTimerActive && CanShowInter)
+        {
+            _interSpawnTimer += Time.deltaTime;
+            if (_interSpawnTimer >= _interSpawnInterval)
+            {
+                _interSpawnTimer = 0f;
+                ToggleAd();
             }
         }
     }
@@ -166,7 +188,10 @@ public partial class AdController : Singleton<AdController>
     public void ActivatePopUp()
     {
         RemoteConfig config = Managers.RemoteConfig;
-        _moneySpawnInterval = config.MoneyPopUpTimeout;
+        // The pop-up timeouts are minutes.
+        _moneySpawnInterval = config.MoneyPopUpTimeout * 60f;
+        _boostSpawnInterval = config.BoostPopUpTimeout * 60f;
+        IsBoostTimerActive = config.BoostPopUpAvailable;
         if (config.MoneyPopUpAvailable)
         {
             StartCoroutine(FirstZoneReward());
@@ -177,17 +202,24 @@ public partial class AdController : Singleton<AdController>
     {
         yield return new WaitForSeconds(60f);
         SpawnZoneAdReward();
-        yield return new WaitForSeconds(_moneySpawnInterval*60f - 60f);
+        yield return new WaitForSeconds(_moneySpawnInterval - 60f);
         IsMoneyTimerActive = true;
+    }
+
+    // The ad zone comes back on the money pop-up's interval, as its first one comes with it (FirstZoneReward).
+    public void ActivateZone()
+    {
+        _zoneSpawnInterval = _moneySpawnInterval;
+        IsZoneTimerActive = Managers.RemoteConfig.MoneyPopUpAvailable;
     }
 
     private IEnumerator MostExpensive()
     {
         int amount;
         int mostExpensiveAmount = 0;
-        foreach (var item in Managers.Data.UnlockZoneData.Values)
+        foreach (var item in ZoneManager.Instance.UnlockZones)
         {
-            amount = item.UnlockData.Amount;
+            amount = item.Cost;
             if (amount > mostExpensiveAmount)
             {
                 mostExpensiveAmount = amount;
@@ -232,6 +264,7 @@ public partial class AdController : Singleton<AdController>
     public void OpenPopUp(PopUpReward popup)
     {
         _isAdActive = true;
+        _currentPopUp = popup;
         popup.OpenPopUp();
     }
     /// <summary>
@@ -240,7 +273,7 @@ public partial class AdController : Singleton<AdController>
     public void ClosePopUp()
     {
         _isAdActive = false;
-        StopCoroutine(nameof(_currentPopUp.RemovePopUp));
+        _currentPopUp.StopCoroutine(nameof(_currentPopUp.RemovePopUp));
         _currentPopUp.ClosePopUp();
         _currentPopUp = null;
     }
@@ -261,28 +294,29 @@ public partial class AdController : Singleton<AdController>
         {
             case PopUpType.Money:
                 var placement = Lanlezo.LaunchOps.Ads.RewardedAd.GetRandomAdPlacement();
-                Managers.Ad.ShowRewardedAd(placement, () =>
+                AdsHelper.RewardedVideo.Show(placement, watched =>
                 {
-                    AddMoney(_currentPopUp.Amount);
+                    if (watched) PlayerManager.Instance.IncreaseMoney(_currentPopUp.Amount);
                 });
                 break;
             case PopUpType.Boost:
-                Managers.Billing.GetRewardedSpecialShop(false, new (Lanlezo.LaunchOps.Ads.ERewardedPlacement.SpeedBoost, () =>
+                AdsHelper.RewardedVideo.Show(Lanlezo.LaunchOps.Ads.ERewardedPlacement.SpeedBoost, watched =>
                 {
-                    //empty callback for deciding to have ad
-                }, SpeedBoostCountDown(_currentPopUp.AfterEffectDuration)));
+                    if (watched) StartCoroutine(SpeedBoostCountDown(_currentPopUp.AfterEffectDuration));
+                });
                 break;
         }
     }
     
     public void GetZoneReward(ERewardedPlacement placement, Action unlockCallback)
     {
-        Managers.Ad.ShowRewardedAd(placement, unlockCallback);
+        AdsHelper.RewardedVideo.Show(placement, watched => { if (watched) unlockCallback?.Invoke(); });
     }
 
     private IEnumerator SpeedBoostCountDown(float duration)
     {
         _speedBoostTimerUI.SetActive(true);
+        _speedBoost = SPEED_BOOST_MULT;
         _speedBoostDuration = duration;
         while (_speedBoostTimer < _speedBoostDuration)
         {
@@ -305,6 +339,7 @@ public partial class AdController : Singleton<AdController>
         }
 
         _speedBoostTimer = 0;
+        _speedBoost = 1f;
         _speedBoostTimerUI.SetActive(false);
         yield return null;
     }
@@ -359,7 +394,7 @@ public partial class AdController : Singleton<AdController>
             yield return null;
         }
         InterPlacement = Lanlezo.LaunchOps.Ads.EInterstitialPlacement.FirstDeploy;
-        Managers.Ad.ShowInterstitialAd(InterPlacement);
+        AdsHelper.Interstitial.Show(InterPlacement, () => IsInterTimerActive = true);
     }
 
     public void CallInterstitial()
@@ -387,7 +422,7 @@ public partial class AdController : Singleton<AdController>
         unlockCallback?.Invoke();
         return;
 #else
-        Managers.Ad.ShowRewardedAd(placement, unlockCallback);
+        AdsHelper.RewardedVideo.Show(placement, watched => { if (watched) unlockCallback?.Invoke(); });
 #endif
     }
 }

@@ -4,6 +4,7 @@ using UnityEngine;
 public class AdPopUpZone : MonoBehaviour
 {
     public ERewardedPlacement Placement;
+    [SerializeField] private int _rewardAmount;
 
     private Collider _zoneCollider;
 
@@ -14,14 +15,24 @@ public class AdPopUpZone : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs on every entry by an object tagged as the player, not only the first one.
+    /// Runs on every entry by an object tagged as the player: the zone goes and shows a rewarded ad at its
+    /// placement, which pays its reward when watched.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
         if (other.gameObject.CompareTag(TagKey.PLAYER))
         {
-            LaunchOpsManager.Ads.RewardedInterstitialAdMediator.Stub(Placement, GetRandomPos());
+            gameObject.SetActive(false);
+            AdController.Instance.GetZoneReward(Placement, () => PlayerManager.Instance.IncreaseMoney(_rewardAmount));
         }
+    }
+
+    /// <summary>
+    /// The zone appears on the floor (again).
+    /// </summary>
+    public void SetAdPopUpZone()
+    {
+        gameObject.SetActive(true);
     }
 
     /// <summary>

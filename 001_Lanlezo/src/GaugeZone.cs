@@ -12,7 +12,7 @@ public abstract class GaugeZone : Zone {
 	[SerializeField]
 	protected Canvas _gaugeCanvas;
 	[SerializeField]
-	private Image _gauge;
+	internal Image _gauge;
 	protected float _gaugeTimer;
 	[SerializeField]
 	protected float GAUGE_MAX_TIME;

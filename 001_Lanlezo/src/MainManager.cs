@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Holds the player's boost pills.
+/// Holds the player's boost pills, coins and pop-up boxes.
 /// </summary>
 public class MainManager : Singleton<MainManager>
 {
@@ -25,4 +25,37 @@ public class MainManager : Singleton<MainManager>
     [SerializeField] private Pills _pillCounter = new Pills();
 
     public Pills PillCounter => _pillCounter;
+
+    /// <summary>
+    /// The player's coins: what a treatment pays, and paying them in.
+    /// </summary>
+    [Serializable]
+    public class Currency
+    {
+        [SerializeField] private int _treatmentReward;
+
+        public int TreatmentReward => _treatmentReward;
+
+        public void ADDCoins(int amount)
+        {
+            PlayerManager.Instance.IncreaseMoney(amount);
+        }
+    }
+
+    /// <summary>
+    /// Opens and closes a pop-up box.
+    /// </summary>
+    public class PopUpBox
+    {
+        public void OpenPop(bool isOpen, GameObject pop)
+        {
+            pop.SetActive(isOpen);
+        }
+    }
+
+    [SerializeField] private Currency _currencySystem = new Currency();
+    private readonly PopUpBox _popBox = new PopUpBox();
+
+    public Currency CurrencySystem => _currencySystem;
+    public PopUpBox PopBox => _popBox;
 }

@@ -253,8 +253,8 @@ public class PlayerControl : MonoBehaviour
         Vector3 _direction = (_right * hor + _forward * ver).normalized;
         
         // The direction is normalized, so any tilt gives full walk speed: Horizontal 0.2 moves as
-        // fast as 1. Zero input sets zero velocity, so the body stops at once.
-        _rgbd.linearVelocity = _direction * PlayerManager.Instance.PlayerMoveSpeed * _speedMultiplier;
+        // fast as 1. Zero input sets zero velocity, so the body stops at once. An ad speed boost multiplies it.
+        _rgbd.linearVelocity = _direction * PlayerManager.Instance.PlayerMoveSpeed * _speedMultiplier * AdController.Instance.SpeedBoost;
 
         if (_direction != Vector3.zero)
         {
@@ -425,18 +425,17 @@ public class PlayerControl : MonoBehaviour
                 // Stops every coroutine on that zone, including the gauge fill, before PlayerLeft
                 // runs.
                 gaugeZone.StopAllCoroutines();
-                // A PopUpZone is a Zone, not a GaugeZone, so this never holds (PopUpZone comes in with the ads issue):
-                // if (gaugeZone is PopUpZone)
-                // {
-                //     if ((gaugeZone as PopUpZone)._gauge != null)
-                //     {
-                //         GameObject go = (gaugeZone as PopUpZone)._gauge.gameObject;
-                //         // The PopUpZone gauge is shrunk to zero and hidden so it does not stay on
-                //         // screen.
-                //         go.transform.localScale = Vector3.zero;
-                //         go.SetActive(false);
-                //     }
-                // }
+                if (gaugeZone is PopUpZone)
+                {
+                    if ((gaugeZone as PopUpZone)._gauge != null)
+                    {
+                        GameObject go = (gaugeZone as PopUpZone)._gauge.gameObject;
+                        // The PopUpZone gauge is shrunk to zero and hidden so it does not stay on
+                        // screen.
+                        go.transform.localScale = Vector3.zero;
+                        go.SetActive(false);
+                    }
+                }
                 //For if we leave to cancel the zone
                 gaugeZone.PlayerLeft();
             }

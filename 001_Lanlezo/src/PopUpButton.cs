@@ -1,3 +1,4 @@
+using Lanlezo.LaunchOps.Ads;
 using UnityEngine;
 
 public class PopUpButton : MonoBehaviour
@@ -6,8 +7,11 @@ public class PopUpButton : MonoBehaviour
 
     public void RewardButton()
     {
-        AdManager.Instance.RewardedAdInterface();
-        MainManager.Instance.CurrencySystem.ADDCoins(MainManager.Instance.CurrencySystem.TreatmentReward);
+        // Pays only when the ad was watched; the box closes either way.
+        AdsHelper.RewardedVideo.Show(ERewardedPlacement.Unknown, watched =>
+        {
+            if (watched) MainManager.Instance.CurrencySystem.ADDCoins(MainManager.Instance.CurrencySystem.TreatmentReward);
+        });
         // Both buttons close the fourth ancestor's first child, so this hierarchy depth must stay
         // fixed.
         MainManager.Instance.PopBox.OpenPop(false, transform.parent.parent.parent.parent.GetChild(0).gameObject);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PopUpZone : Zone {
+public class PopUpZone : GaugeZone {
 	[SerializeField]
 	private PopUpReward _popup;
 
@@ -13,7 +13,8 @@ public class PopUpZone : Zone {
 		return true;
 	}
 
-	protected override void ProcessZone(){
+	// The gauge fills while the player stands in the zone, then shows the pop-up once per visit.
+	protected override void PerformGaugeAction(){
 		_popup.Show();
 	}
 }

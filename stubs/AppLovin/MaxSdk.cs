@@ -1,6 +1,6 @@
 // Stand-in for AppLovin MAX's MaxSdk: a load answers after LoadSeconds with loaded (or load failed); a full-screen show
 // answers with displayed and revenue paid, then after AdSeconds with received reward (rewarded ads) and closed, or with display failed
-// when the ad isn't loaded. Banner and MREC views are created (which loads them), shown and hidden.
+// when the ad isn't loaded; it logs each full-screen ad displayed and closed. Banner and MREC views are created (which loads them), shown and hidden.
 // Stand-in API: LoadSeconds, AdSeconds, FailNextLoad, FailNextShow, CloseNextEarly (the user closes the next full-screen
 // ad before its reward), Calls (every call by name), OnScreen ("Banner", "MRec", "Interstitial", "Rewarded"), HasUserConsent.
 using System.Collections.Generic;
@@ -91,6 +91,7 @@ public class MaxSdk : MaxSdkBase
         bool early = CloseNextEarly;
         CloseNextEarly = false;
         OnScreen.Add(format);
+        Debug.Log($"[MAX] {format} ad displayed");
         EngineLoop.After(0f, () =>
         {
             events.OnAdDisplayedEvent?.Invoke(adUnitId, new AdInfo());
@@ -99,6 +100,7 @@ public class MaxSdk : MaxSdkBase
         EngineLoop.After(early ? AdSeconds / 2f : AdSeconds, () =>
         {
             OnScreen.Remove(format);
+            Debug.Log($"[MAX] {format} ad closed" + (early ? " early" : ""));
             if (!early) events.OnAdReceivedRewardEvent?.Invoke(adUnitId, new Reward(), new AdInfo());
             events.OnAdClosedEvent?.Invoke(adUnitId, new AdInfo());
         });

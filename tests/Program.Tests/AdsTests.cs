@@ -10,6 +10,8 @@ using Firebase.Analytics;
 using Lanlezo.LaunchOps.Ads;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using TMPro;
+using UnityEngine.UI;
 using Xunit;
 
 public class AdsTests : EngineTest
@@ -142,5 +144,112 @@ public class AdsTests : EngineTest
         EngineLoop.Run(7f);
         Assert.False(AppOpenAdManager.Instance.IsShowingAd);
         Assert.True(AppOpenAdManager.Instance.IsAdAvailable);
+    }
+
+    private static void Click(string path) => GameObject.Find(path).GetComponent<Button>().Click();
+
+    private static int Money => PlayerManager.Instance.TotalMoney;
+
+    private static Transform Player => PlayerManager.Instance.PlayerTransform;
+
+    /// <summary>Holds the stick for the seconds, then lets go.</summary>
+    private static void Walk(float h, float v, float seconds)
+    {
+        Object.FindObjectOfType<Joystick>().SetInput(h, v);
+        EngineLoop.Run(seconds);
+        Object.FindObjectOfType<Joystick>().SetInput(0f, 0f);
+        EngineLoop.Run(0.1f);
+    }
+
+    /// <summary>Starts the app into the game; with <paramref name="unlock"/>, takes the start bonus and buys the first
+    /// zone, whose bed A switches the game's ads on.</summary>
+    private static void StartGame(bool unlock)
+    {
+        StartAds();
+        Click("AppUpdateNotifyPopupView(Clone)/BTN_Update");
+        EngineLoop.Run(3f);
+        if (!unlock) return;
+        Walk(0, 1, 1.2f);
+        EngineLoop.Run(2f);
+        Walk(1, 0, 1.2f);
+        EngineLoop.Run(14f);
+    }
+
+    [Fact]
+    public void GameAdsAppearOnTheirTimersAndPayOrBoostWhenWatched()
+    {
+        StartGame(true);
+        int money = Money;
+        EngineLoop.Run(58f);
+        Assert.True(GameObject.Find("AdZone"));
+        Walk(0, -1, 2.4f); // into the ad zone on the floor
+        EngineLoop.Run(6f);
+        Assert.Equal(money + 40, Money);
+        Assert.False(GameObject.Find("AdZone"));
+
+        EngineLoop.Run(23f);
+        Click("AdsUI/BoostPopUp");
+        Click("AdsUI/BoostPopUp/Window/WatchButton");
+        EngineLoop.Run(6f);
+        Click("AdsUI/BoostPopUp/Window/CloseButton");
+        Assert.Equal(2f, AdController.Instance.SpeedBoost);
+        float z = Player.position.z;
+        Walk(0, 1, 1f);
+        Assert.InRange(z - Player.position.z, 9.5f, 10.5f);
+        EngineLoop.Run(20f);
+        Assert.Equal(1f, AdController.Instance.SpeedBoost);
+        Assert.False(GameObject.Find("AdsUI/SpeedBoostTimer"));
+
+        EngineLoop.Run(10f);
+        Click("AdsUI/MoneyPopUp");
+        Click("AdsUI/MoneyPopUp/Window/WatchButton");
+        EngineLoop.Run(6f);
+        Click("AdsUI/MoneyPopUp/Window/CloseButton");
+        Assert.Equal(money + 90, Money);
+        Assert.False(GameObject.Find("AdsUI/MoneyPopUp"));
+    }
+
+    [Fact]
+    public void GameInterstitialComesAtItsIntervalAndItsTimerRunsAgainAfterIt()
+    {
+        StartGame(true);
+        AdController ads = AdController.Instance;
+        EngineLoop.Run(ads.InterSpawnInterval - ads.InterSpawnTimer - 0.5f);
+        Assert.DoesNotContain("ShowInterstitial", MaxSdk.Calls);
+        EngineLoop.Run(1f);
+        Assert.Contains("Interstitial", MaxSdk.OnScreen);
+        EngineLoop.Run(4f);
+        Assert.Equal(0f, ads.InterSpawnTimer); // stopped while it shows
+        EngineLoop.Run(2f);
+        Assert.InRange(ads.InterSpawnTimer, 0.5f, 2f);
+
+        AdManager.Inst.interstitialInterval = 0f; // the SDK's own pacing counts the device's clock
+        EngineLoop.Run(ads.InterSpawnInterval);
+        Assert.Equal(2, MaxSdk.Calls.Count(c => c == "ShowInterstitial"));
+    }
+
+    [Fact]
+    public void PopUpZoneShowsItsBoxOncePerVisitAndTheBoxPaysOnlyForAWatchedAd()
+    {
+        StartGame(false);
+        Walk(-1, 0, 1.2f);
+        Walk(0, -1, 1.2f); // into the pop-up zone
+        EngineLoop.Run(1.5f);
+        GameObject box = GameObject.Find("AdsUI/DailyPopUp/Box");
+        MaxSdk.CloseNextEarly = true;
+        Click("AdsUI/DailyPopUp/Box/Frame/Buttons/RewardButton");
+        Assert.False(box.activeSelf);
+        EngineLoop.Run(6f);
+        Assert.Equal(0, Money);
+        Assert.False(box.activeSelf); // still standing in the zone
+
+        Walk(0, 1, 0.6f);
+        Assert.Null(GameObject.Find("PopUpZone/Gauge")); // hidden as the player left
+        Walk(0, -1, 0.6f);
+        EngineLoop.Run(1.5f);
+        Click("AdsUI/DailyPopUp/Box/Frame/Buttons/RewardButton");
+        EngineLoop.Run(6f);
+        Assert.Equal(30, Money);
+        Assert.False(box.activeSelf);
     }
 }

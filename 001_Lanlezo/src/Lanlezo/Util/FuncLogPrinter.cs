@@ -29,6 +29,11 @@ namespace Lanlezo.Util
             _text.Append($"{name} : {value}. ");
         }
 
+        public void log(string text)
+        {
+            Debug.Log($"[{_classPrinter?.ClassName}.{FuncName}] {text}");
+        }
+
         public void DoPrint()
         {
             Debug.Log($"[{_classPrinter?.ClassName}.{FuncName}] {_text}");
