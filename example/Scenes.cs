@@ -34,6 +34,12 @@ public static class Scenes
         foreach (string button in new[] { "_skipButton", "_updateButton", "_closeButton" })
             info.Set(button, Add<Button>(button, info));
         Resources.Register("AppUpdateNotify/CanvasMixedAppUpdate", info.gameObject);
+
+        var adTest = EngineLoop.Prefab("AdTestUI").AddComponent<Lanlezo.Ads.AdTestUI>();
+        adTest.Set("_log", Add<Text>("Log", adTest));
+        foreach (string button in new[] { "OnShowBanner", "OnHideBanner", "OnShowInterstitial", "OnShowRewardVideo", "OnClearLog", "OnClose" })
+            Add<Button>(button, adTest).onClick.AddPersistentListener(adTest, button);
+        Resources.Register("AdTestUI", adTest.gameObject);
     }
 
     /// <summary>Scene 0: what starts the program.</summary>

@@ -252,4 +252,29 @@ public class AdsTests : EngineTest
         Assert.Equal(30, Money);
         Assert.False(box.activeSelf);
     }
+
+    [Fact]
+    public void TestPanelsShowTheAdStateTheyAreGiven()
+    {
+        StartGame(true);
+        TMP_Text Text(string name) => GameObject.Find("AdsUI/AdTestPanel/" + name).GetComponent<TMP_Text>();
+        Assert.Equal($"{AdController.Instance.InterSpawnTimer}", Text("adCounter").text);
+        AdControllerTest.Instance.ShowSpawnInterval();
+        AdControllerTest.Instance.ShowAdReady(AdsHelper.RewardedVideo.IsAdReady);
+        Assert.Equal("45", Text("spawnInterval").text);
+        Assert.Equal("True", Text("adReady").text);
+        EngineLoop.Run(2f);
+        Assert.Equal("", Text("spawnInterval").text);
+
+        AdTestUI.Create();
+        Click("AdTestUI(Clone)/OnShowRewardVideo");
+        EngineLoop.Run(6f);
+        Click("AdTestUI(Clone)/OnShowBanner");
+        Click("AdTestUI(Clone)/OnShowInterstitial");
+        EngineLoop.Run(6f);
+        Assert.Equal("RewardedVideo : REWARED\nBanner visible : True\nInterstitial : True\n", GameObject.Find("AdTestUI(Clone)/Log").GetComponent<Text>().text);
+        Click("AdTestUI(Clone)/OnClose");
+        EngineLoop.Step(0.1f);
+        Assert.Null(GameObject.Find("AdTestUI(Clone)"));
+    }
 }

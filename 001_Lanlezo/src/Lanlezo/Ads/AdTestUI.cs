@@ -11,8 +11,15 @@ namespace Lanlezo.Ads
         [SerializeField] private Text _log;
         private static AdTestUI _it;
 
+        /// <summary>
+        /// Opens the panel (the AdTestUI prefab in Resources) once.
+        /// </summary>
         public static void Create()
         {
+            if (_it == null)
+            {
+                _it = Instantiate(Resources.Load<AdTestUI>(nameof(AdTestUI)));
+            }
         }
 
         void Start()
@@ -22,37 +29,40 @@ namespace Lanlezo.Ads
 
         public void OnShowBanner()
         {
-
+            AdManager.ShowBanner();
+            AppendLog($"Banner visible : {AdManager.IsVisibleBanner}");
         }
 
         public void OnClose()
         {
-
+            _it = null;
+            Destroy(gameObject);
         }
 
         public void OnHideBanner()
         {
-
+            AdManager.HideBanner();
+            AppendLog($"Banner visible : {AdManager.IsVisibleBanner}");
         }
 
         public void OnShowInterstitial()
         {
-
+            AdManager.ShowInterstitial(OnInterstitialResult);
         }
 
         public void OnShowRewardVideo()
         {
-
+            AdManager.ShowRewardedVideo(OnRewardedVideoResult);
         }
 
         public void OnClearLog()
         {
-
+            _log.text = string.Empty;
         }
 
         private void AppendLog(string text)
         {
-
+            _log.text += text + "\n";
         }
 
         /// <summary>
@@ -60,6 +70,7 @@ namespace Lanlezo.Ads
         /// </summary>
         private void OnInterstitialResult(bool result)
         {
+            AppendLog($"Interstitial : {result}");
         }
 
         /// <summary>
@@ -68,6 +79,7 @@ namespace Lanlezo.Ads
         /// </summary>
         private void OnRewardedVideoResult(AdManager.Code code)
         {
+            AppendLog($"RewardedVideo : {code}");
         }
     }
 }
