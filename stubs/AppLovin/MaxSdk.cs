@@ -91,7 +91,7 @@ public class MaxSdk : MaxSdkBase
         bool early = CloseNextEarly;
         CloseNextEarly = false;
         OnScreen.Add(format);
-        Debug.Log($"[MAX] {format} ad displayed");
+        Debug.Log($"[MAX] {format} ad displayed at t={Time.time.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)} s");
         EngineLoop.After(0f, () =>
         {
             events.OnAdDisplayedEvent?.Invoke(adUnitId, new AdInfo());
@@ -100,7 +100,7 @@ public class MaxSdk : MaxSdkBase
         EngineLoop.After(early ? AdSeconds / 2f : AdSeconds, () =>
         {
             OnScreen.Remove(format);
-            Debug.Log($"[MAX] {format} ad closed" + (early ? " early" : ""));
+            Debug.Log($"[MAX] {format} ad closed" + (early ? " early" : "") + $" at t={Time.time.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)} s");
             if (!early) events.OnAdReceivedRewardEvent?.Invoke(adUnitId, new Reward(), new AdInfo());
             events.OnAdClosedEvent?.Invoke(adUnitId, new AdInfo());
         });
