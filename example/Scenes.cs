@@ -37,6 +37,11 @@ public static class Scenes
 
         foreach (string material in new[] { "NotoSans", "NotoSansKR", "NotoSansKR_Outline" })
             Resources.Register("Localize/Materials/" + material, new Material { name = material });
+        var adTest = EngineLoop.Prefab("AdTestUI").AddComponent<Lanlezo.Ads.AdTestUI>();
+        adTest.Set("_log", Add<Text>("Log", adTest));
+        foreach (string button in new[] { "OnShowBanner", "OnHideBanner", "OnShowInterstitial", "OnShowRewardVideo", "OnClearLog", "OnClose" })
+            Add<Button>(button, adTest).onClick.AddPersistentListener(adTest, button);
+        Resources.Register("AdTestUI", adTest.gameObject);
     }
 
     /// <summary>Scene 0: what starts the program.</summary>
