@@ -254,7 +254,7 @@ public class PlayerControl : MonoBehaviour
         
         // The direction is normalized, so any tilt gives full walk speed: Horizontal 0.2 moves as
         // fast as 1. Zero input sets zero velocity, so the body stops at once.
-        _rgbd.linearVelocity = _direction * PlayerManager.Instance.PlayerMoveSpeed * _speedMultiplier;
+        _rgbd.linearVelocity = _direction * PlayerManager.Instance.PlayerMoveSpeed * _speedMultiplier * UpgradeManager.Instance.MoveSpeedMultiplier;
 
         if (_direction != Vector3.zero)
         {

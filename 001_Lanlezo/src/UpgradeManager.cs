@@ -15,6 +15,8 @@ public class UpgradeManager : Singleton<UpgradeManager>
 		[SerializeField] private ScriptableListFloat lvTreatmentSpeedData;
 		[SerializeField] private ScriptableListFloat lvSpeedDataStaff;
 		[SerializeField] private ScriptableListFloat lvTreatmentSpeedDataStaff;
+		[SerializeField] private IntVariable curLvEmployStaff;
+		[SerializeField] private ScriptableListInt lvEmployDataStaff;
     #endregion
 
     #region ----- Private Fields -----
@@ -34,6 +36,10 @@ public class UpgradeManager : Singleton<UpgradeManager>
 		public float StaffMoveSpeedMultiplier => _moveSpeedStaffMultiplier;
 		public float StaffTreatmentSpeedMultiplier => _treatmentSpeedStaffMultiplier;
 		public float IncomeMultiplier => _incomeMultiplier;
+		/// <summary>
+		/// How many staff work at the employ level bought, e.g. 1, 2, 3 for levels 0, 1, 2.
+		/// </summary>
+		public int StaffCount => lvEmployDataStaff.Value[curLvEmployStaff];
 		
     #endregion
     
@@ -49,6 +55,7 @@ public class UpgradeManager : Singleton<UpgradeManager>
 		curLvTreatmentSpeed.Value = 0;
 		curLvSpeedStaff.Value = 0;
 		curLvTreatmentSpeedStaff.Value = 0;
+		curLvEmployStaff.Value = 0;
 		
 		// All levels are 0 here, so reading by curLvSpeed reads index 0 of each list. Each list
 		// needs at least one entry. _incomeMultiplier is not set here and stays 0 until the first

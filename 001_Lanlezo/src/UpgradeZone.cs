@@ -11,10 +11,8 @@ public class UpgradeZone : GaugeZone
 {
     #region Variables
 
-    [Tooltip("구역 캔버스")] [SerializeField] private Canvas _zoneCanvas;
-
     [Tooltip("합칠 유닛이 담긴 게이지")] [SerializeField]
-    private UpgradeSubject upgradeSubject;
+    private UpgradeSubjectLevels upgradeSubject;
 
     [Tooltip("캔버스 조정 완료")] private bool _canvasScaled;
 
@@ -36,7 +34,7 @@ public class UpgradeZone : GaugeZone
         if (CheckZoneCondition())
         {
             _playerActivateZone = true;
-            _gauge.IsGaugeRisingUp = true;
+            upgradeSubject.Gauge.IsGaugeRisingUp = true;
 
             ProcessZone();
             return;
@@ -45,7 +43,7 @@ public class UpgradeZone : GaugeZone
         if (_playerActivateZone)
         {
             _playerActivateZone = false;
-            _gauge.IsGaugeRisingUp = false;
+            upgradeSubject.Gauge.IsGaugeRisingUp = false;
             PlayerLeavesZone();
         }
     }
@@ -64,10 +62,13 @@ public class UpgradeZone : GaugeZone
     {
         // The gauge stops rising on leave only when the subject's gauge is empty.
         if (upgradeSubject.IsGaugeEmpty)
-            _gauge.IsGaugeRisingUp = false;
+            upgradeSubject.Gauge.IsGaugeRisingUp = false;
 
-        if (_gauge.IsGaugeRisingUp && upgradeSubject.IsGaugeEmpty)
-            _gauge.IsGaugeRisingUp = false;
+        if (upgradeSubject.Gauge.IsGaugeRisingUp && upgradeSubject.IsGaugeEmpty)
+            upgradeSubject.Gauge.IsGaugeRisingUp = false;
+
+        // The gauge starts over on the next visit.
+        PlayerLeft();
     }
     #endregion
 
@@ -99,13 +100,26 @@ public class UpgradeZone : GaugeZone
     /// </summary>
     protected override void ResetGauge()
     {
-        // Restores Black to full scale, then hides it.
-        _gauge.Black.localScale = Vector3.one;
-        _gauge.Black.gameObject.SetActive(false);
+        // Restores Black to full scale, then hides it, after the base gauge is emptied.
+        base.ResetGauge();
+        upgradeSubject.Gauge.Black.localScale = Vector3.one;
+        upgradeSubject.Gauge.Black.gameObject.SetActive(false);
     }
     #endregion
 
     #region Canvas Related
+
+    /// <summary>
+    /// The zone's canvas grows in while its subject has a level the money covers, and shrinks away
+    /// when it has none.
+    /// </summary>
+    private void ProcessProgress()
+    {
+        if (_canvasScaled != upgradeSubject.IsGaugeEmpty)
+            return;
+        _canvasScaled = !_canvasScaled;
+        StartCoroutine(ScaleCanvas(_canvasScaled ? 1f : 0f));
+    }
 
     private IEnumerator ScaleCanvas(float target)
     {

@@ -1,0 +1,127 @@
+using System.Linq;
+using Obvious.Soap;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Upgrades, progression, the star level and the map, in the game scene the example builds.</summary>
+public class UpgradesTests : EngineTest
+{
+    private const string Screen = "UI/UpgradeScreen/";
+
+    private static void LoadGame(bool cheat = true)
+    {
+        SceneManager.LoadScene("Game");
+        Input.SetKey(KeyCode.M, cheat); // 5000 money
+        EngineLoop.Step(1f / 60f);
+    }
+
+    /// <summary>From scene 0, as a person starts the game: the ads are loaded by the time the game scene is.</summary>
+    private static void Boot()
+    {
+        SceneManager.LoadScene(0);
+        EngineLoop.Run(1f);
+        Click("AppUpdateNotifyPopupView(Clone)/BTN_Update");
+        EngineLoop.Run(3f);
+    }
+
+    private static void Walk(float h, float v, float seconds)
+    {
+        Joystick stick = Object.FindObjectOfType<Joystick>();
+        stick.SetInput(h, v);
+        EngineLoop.Run(seconds);
+        stick.SetInput(0f, 0f);
+        EngineLoop.Run(0.1f);
+    }
+
+    private static void Click(string path) => GameObject.Find(path).GetComponent<Button>().Click();
+
+    private static string Text(string path) => GameObject.Find(path).GetComponent<TMP_Text>().text;
+
+    private static int Level(string name) => Resources.Load<IntVariable>("Upgrades/" + name).Value;
+
+    private static int Money => PlayerManager.Instance.TotalMoney;
+
+    [Fact]
+    public void UpgradeZoneFillsItsGaugeThenPaysAndLevelsUpOncePerVisitUntilTheLastLevel()
+    {
+        LoadGame();
+        Walk(-1, 0, 1.2f);
+        Walk(0, -1, 1.2f);
+        Assert.Equal(0, Level("SpeedLevel"));
+        EngineLoop.Run(1f);
+        Assert.Equal(1, Level("SpeedLevel"));
+        Assert.Equal(1, Level("TreatmentSpeedLevel"));
+        Assert.Equal(5000 - 50 - 60, Money);
+        EngineLoop.Run(2f);
+        Assert.Equal(1, Level("SpeedLevel"));
+
+        for (int visit = 0; visit < 2; visit++)
+        {
+            Walk(0, 1, 1f);
+            Walk(0, -1, 1f);
+            EngineLoop.Run(1.5f);
+        }
+        Assert.Equal(2, Level("SpeedLevel"));
+        Assert.Equal(2, Level("TreatmentSpeedLevel"));
+        Assert.Equal(5000 - 50 - 60 - 100 - 120, Money);
+    }
+
+    [Fact]
+    public void UpgradeScreenSellsTheNextLevelsAndTheGameUsesThem()
+    {
+        LoadGame();
+        Click("UI/UpgradeButton");
+        Click(Screen + "PlayerView/Speed/Buy");
+        Assert.Equal(4950, Money);
+        Assert.Equal("100", Text(Screen + "PlayerView/Speed/Price"));
+        Click(Screen + "NextPage");
+        Click(Screen + "StaffView/TreatmentSpeed/Buy");
+        Click(Screen + "StaffView/Employ/Buy");
+        Assert.Equal(4950 - 80 - 90, Money);
+        Assert.Equal(1.25f, UpgradeManager.Instance.StaffTreatmentSpeedMultiplier);
+        Assert.Equal(2, UpgradeManager.Instance.StaffCount);
+
+        Click(Screen + "DarkBG");
+        EngineLoop.Run(0.1f);
+        Assert.False(GameObject.Find("UI/UpgradeScreen"));
+        Transform player = Object.FindObjectOfType<PlayerControl>().transform;
+        Walk(1, 0, 1f);
+        Assert.InRange(player.position.x, GameScene.PlayerSpeed * 1.5f * 0.95f, GameScene.PlayerSpeed * 1.5f * 1.05f);
+    }
+
+    [Fact]
+    public void UpgradeScreenSellsNothingForTooLittleMoneyOrPastTheLastLevel()
+    {
+        LoadGame(cheat: false);
+        Click("UI/UpgradeButton");
+        Click(Screen + "PlayerView/TreatmentSpeed/Buy");
+        Assert.Equal(0, Level("TreatmentSpeedLevel"));
+
+        Input.SetKey(KeyCode.M, true);
+        EngineLoop.Step(1f / 60f);
+        for (int i = 0; i < 3; i++)
+            Click(Screen + "PlayerView/TreatmentSpeed/Buy");
+        Assert.Equal(2, Level("TreatmentSpeedLevel"));
+        Assert.Equal(5000 - 60 - 120, Money);
+        Assert.Equal("MAX", Text(Screen + "PlayerView/TreatmentSpeed/Price"));
+    }
+
+    [Fact]
+    public void AdButtonsGrantTheLevelOnlyWhenTheVideoWasWatched()
+    {
+        Boot();
+        Click("UI/UpgradeButton");
+        Click(Screen + "PlayerView/Speed/Ad");
+        EngineLoop.Run(7f);
+        Assert.Equal(1, Level("SpeedLevel"));
+        Assert.Equal(0, Money);
+
+        MaxSdk.CloseNextEarly = true;
+        Click(Screen + "PlayerView/Speed/Ad");
+        EngineLoop.Run(7f);
+        Assert.Equal(1, Level("SpeedLevel"));
+    }
+}
