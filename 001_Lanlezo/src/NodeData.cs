@@ -13,4 +13,17 @@ public sealed class NodeData
 	/// </summary>
 	[Min(0f)]
 	public int price;
+
+	public NodeType NodeType => nodeType;
+	public int UpgradeCost => price;
+
+	/// <summary>
+	/// Run-time bonuses, zeroed whenever the tree feature is enabled.
+	/// </summary>
+	[NonSerialized] public float Bonus0, Bonus1, Bonus2;
+
+	public NodeData Clone()
+	{
+		return (NodeData)MemberwiseClone();
+	}
 }

@@ -31,16 +31,50 @@ public class UpgradeNode : MonoBehaviour
     /// </summary>
     public GameObject GameObject => gameObject;
 
+    private NodeData _nodeData;
+    private bool _isBought;
 
+    public NodeType NodeType => _nodeData.nodeType;
+    /// <summary>
+    /// The node's value counts only once it is bought.
+    /// </summary>
+    public float BonusValue => _isBought ? _nodeData.nodeValue : 0f;
+
+    /// <summary>
+    /// Shown one-based, e.g. level 0 of 5 nodes reads "1/5", and a value of 0.1 reads "+10%".
+    /// </summary>
     public void Init(int level, NodeData nodeData, int nodesCount)
     {
+        _nodeData = nodeData;
+        _nodeIcon.sprite = _nodeIcons[nodeData.nodeType][0];
+        _levelText.SetText($"{level + 1}/{nodesCount}");
+        _valueText.SetText($"+{Mathf.RoundToInt(nodeData.nodeValue * 100)}%");
+        _infoText.SetText(nodeData.nodeType.ToString());
+        _imgTick.gameObject.SetActive(false);
     }
 
+    /// <summary>
+    /// The node is bought: its icon and backgrounds take their second sprite, the arrow its toggled
+    /// one, and the tick shows.
+    /// </summary>
     public void Toggle(NodeType nodeType)
     {
+        _isBought = true;
+        _nodeIcon.sprite = _nodeIcons[nodeType][1];
+        foreach (var background in _nodeBackgrounds)
+            background.Key.sprite = background.Value[1];
+        _imgUp.sprite = _imgUpToggle;
+        _imgBgAlpha.color = new Color(1f, 1f, 1f, _targetImgBgAlpha);
+        _levelText.color = _colorOn;
+        _imgTick.gameObject.SetActive(true);
     }
 
+    /// <summary>
+    /// The extra node on top of the tree has no level or value of its own.
+    /// </summary>
     public void InitFirstNode()
     {
+        _levelText.gameObject.SetActive(false);
+        _valueText.gameObject.SetActive(false);
     }
 }

@@ -78,9 +78,8 @@ public partial class UpgradeTreeManager : MonoBehaviour
 
     public void Show()
     {
-        // Each Show starts from node 0, so progress and the first-time check begin at the first
-        // node.
-        _currentNode = 0;
+        // Each Show starts from the saved node, the next one to buy.
+        _currentNode = PlayerPrefs.GetInt(UPGRADE_KEY, 0);
 
         InitUpgradeTreeView();
 
@@ -89,7 +88,7 @@ public partial class UpgradeTreeManager : MonoBehaviour
             _tween.Kill();
         _tween = _scrollingPanel.DOAnchorPos(GetScrollTargetPosition(), _upgradeTreeValue.Speed).SetEase(_upgradeTreeValue.MovingUpAnimationCurve);
 
-        UpdateTexts();
+        UpdateBonusValues(_currentNode, NodeType.MoveSpeed);
 
         _ToggleVFX.Play();
         _buttonShow.SetActive(false);
@@ -152,26 +151,31 @@ public partial class UpgradeTreeManager : MonoBehaviour
     {
         _upgradeTreeNodes = new List<UpgradeNode>();
         // The clones only seed Init. Each entry is then replaced by the spawned component.
-        _upgradeTreeNodes = _upgradeTreeValue.Nodes.Select(x => x.Clone()).ToList();
+        List<NodeData> nodeClones = _upgradeTreeValue.Nodes.Select(x => x.Clone()).ToList();
 
         // Instantiate first Node
         var instantiatesNode = Instantiate(_nodePrefab, _container);
 
-        // Extra node at the top of the container, initialised from the node at _currentNode.
-        // OnUpgradeButtonClick pulses it after the last purchase.
+        // Extra node at the top of the container, initialised from the node at _currentNode (the
+        // last one once all are bought). OnUpgradeButtonClick pulses it after the last purchase.
+        int firstNode = Mathf.Min(_currentNode, _upgradeTreeValue.Nodes.Count - 1);
         _upgradeTreeFirstNode = instantiatesNode.GetComponent<UpgradeNode>();
-        _upgradeTreeFirstNode.Init(_upgradeTreeValue.Nodes[_currentNode]);
+        _upgradeTreeFirstNode.Init(firstNode, _upgradeTreeValue.Nodes[firstNode], _upgradeTreeValue.Nodes.Count);
+        _upgradeTreeFirstNode.InitFirstNode();
 
         // Index
         int index = 0;
 
         // Instantiate remaining upgrading nodes
-        foreach (var node in _upgradeTreeNodes.ToList())
+        foreach (var node in nodeClones)
         {
             GameObject instantiatedNode = Instantiate(_nodePrefab, _container);
 
-            _upgradeTreeNodes[index] = instantiatedNode.GetComponent<UpgradeNode>();
-            _upgradeTreeNodes[index].Init(node);
+            _upgradeTreeNodes.Add(instantiatedNode.GetComponent<UpgradeNode>());
+            _upgradeTreeNodes[index].Init(index, node, nodeClones.Count);
+            // The nodes bought before are shown bought.
+            if (index < _currentNode)
+                _upgradeTreeNodes[index].Toggle(node.NodeType);
 
             // Each node goes directly after the first one, so the order reverses. For A, B, C the
             // siblings are First, C, B, A.
@@ -221,7 +225,7 @@ public partial class UpgradeTreeManager : MonoBehaviour
         string NormalizedNodeLevel = IntToStringExtensions.IntToStringWithTensOS(currentNodeLevel);
         _nodePriceText.SetText($"LEVEL {NormalizedNodeLevel}/{_upgradeTreeValue.Nodes.Count}");
 
-        if (PlayerWallet.Singleton._coinsWalletV3.Value < _upgradeTreeValue.Nodes[_currentNode]?.UpgradeCost)
+        if (PlayerManager.Instance.TotalMoney < _upgradeTreeValue.Nodes[_currentNode]?.UpgradeCost)
         {
             // Disabling the Button component makes it ignore clicks. The GameObject stays visible.
             _buttonUpgrade.enabled = false;
@@ -261,10 +265,12 @@ public partial class UpgradeTreeManager : MonoBehaviour
         // Incremented first, so _currentNode - 1 is the node just bought and _currentNode is the
         // next one.
         _currentNode++;
+        PlayerPrefs.SetInt(UPGRADE_KEY, _currentNode);
 
         var treatNode = _upgradeTreeValue.Nodes[_currentNode - 1];
-        // Coins are spent by sending the negated cost through OnAddCoin.
-        EventManager.Singleton.OnAddCoin?.Invoke(-(int)treatNode.UpgradeCost);
+        // The cost is taken from the money, and the node counts as bought.
+        PlayerManager.Instance.DecreaseMoney((int)treatNode.UpgradeCost);
+        _upgradeTreeNodes[_currentNode - 1].Toggle(treatNode.NodeType);
 
         // Scale up curr Node
         ScaleUp(_upgradeTreeNodes[_currentNode - 1].transform, 0.3f);
@@ -315,6 +321,14 @@ public partial class UpgradeTreeManager : MonoBehaviour
         if (_tween != null)
             _tween.Kill();
         _tween = _scrollingPanel.DOAnchorPos(_scrollingPanel.anchoredPosition + snapPos, _upgradeTreeValue.Speed).SetEase(_upgradeTreeValue.MovingUpAnimationCurve);
+    }
+
+    /// <summary>
+    /// Where the panel rests in view: its own x, at the top.
+    /// </summary>
+    private Vector2 GetScrollTargetPosition()
+    {
+        return new Vector2(_scrollingPanel.anchoredPosition.x, 0f);
     }
 
     /// <summary>

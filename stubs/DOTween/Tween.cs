@@ -1,4 +1,5 @@
-// Stand-in for DOTween's Tween, Tweener and Sequence and their settings: easing, relative values, callbacks, Play, Kill.
+// Stand-in for DOTween's Tween, Tweener and Sequence and their settings: easing (by name or by a curve), relative values,
+// callbacks, Play, Kill.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,6 +12,7 @@ namespace DG.Tweening
         internal TweenCallback onStart;
         internal object target;
         internal Ease ease;
+        internal UnityEngine.AnimationCurve curve;
         internal float duration, elapsed;
         internal bool active = true, started, unscaled, relative;
         internal int createdFrame;
@@ -45,7 +47,8 @@ namespace DG.Tweening
                 onStart?.Invoke();
             }
             elapsed = Math.Min(time, duration);
-            Apply(DOTween.Evaluate(ease, duration <= 0f ? 1f : elapsed / duration));
+            float t = duration <= 0f ? 1f : elapsed / duration;
+            Apply(curve != null ? curve.Evaluate(t) : DOTween.Evaluate(ease, t));
             if (elapsed < duration || !active) return;
             active = false;
             onComplete?.Invoke();
@@ -154,6 +157,12 @@ namespace DG.Tweening
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
             t.ease = ease;
+            return t;
+        }
+
+        public static T SetEase<T>(this T t, UnityEngine.AnimationCurve curve) where T : Tween
+        {
+            t.curve = curve;
             return t;
         }
 

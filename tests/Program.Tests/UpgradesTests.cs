@@ -124,4 +124,39 @@ public class UpgradesTests : EngineTest
         EngineLoop.Run(7f);
         Assert.Equal(1, Level("SpeedLevel"));
     }
+
+    [Fact]
+    public void UpgradeTreeSellsItsNodesInOrderForMoneyAddsTheirBonusesAndIsRememberedAcrossARestart()
+    {
+        const string Tree = "UI/UpgradeTreePanel/";
+        LoadGame(cheat: false);
+        Click("UI/UpgradeTreeButton");
+        Assert.False(GameObject.Find("UI/UpgradeTreeButton"));
+        Click(Tree + "Upgrade");
+        Click(Tree + "Close");
+        Assert.False(GameObject.Find(Tree + "UpgradeTree"));
+
+        Input.SetKey(KeyCode.M, true);
+        EngineLoop.Step(1f / 60f);
+        Click("UI/UpgradeTreeButton");
+        Click(Tree + "Upgrade");
+        Click(Tree + "Upgrade");
+        var tree = Object.FindObjectOfType<UpgradeTreeManager>();
+        Assert.Equal(5000 - 100 - 200, Money);
+        Assert.Equal(0.1f, tree.MoveSpeedMultiplier);
+        Assert.Equal(0.1f, tree.TreatmentSpeedMultiplier);
+        Assert.Equal("300", Text(Tree + "UpgradeTree/nodeCostText"));
+
+        Restart(1);
+        EngineLoop.Step(1f / 60f);
+        Click("UI/UpgradeTreeButton");
+        tree = Object.FindObjectOfType<UpgradeTreeManager>();
+        Assert.Equal(0.1f, tree.MoveSpeedMultiplier);
+        Assert.Equal("LEVEL 03/3", Text(Tree + "UpgradeTree/nodePriceText"));
+        Assert.Equal(2, Object.FindObjectsOfType<UpgradeNode>().Count(n => n.BonusValue > 0));
+        Click(Tree + "Upgrade");
+        Click(Tree + "Upgrade");
+        Assert.Equal(0.1f + 0.2f, tree.MoveSpeedMultiplier, 4);
+        Assert.Equal(5000 - 100 - 200 - 300, Money);
+    }
 }
