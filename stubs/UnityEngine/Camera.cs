@@ -9,6 +9,8 @@ namespace UnityEngine
     {
         public bool orthographic;
         public float orthographicSize = 5f;
+        /// <summary>The layers it shows; kept only, as nothing is drawn.</summary>
+        public int cullingMask = -1;
         public float fieldOfView = 60f;
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>

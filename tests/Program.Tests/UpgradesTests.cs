@@ -159,4 +159,31 @@ public class UpgradesTests : EngineTest
         Assert.Equal(0.1f + 0.2f, tree.MoveSpeedMultiplier, 4);
         Assert.Equal(5000 - 100 - 200 - 300, Money);
     }
+
+    [Fact]
+    public void RoomUpgradeViewShowsTheRoomsOptionsAndBuyingOneLevelsTheRoomUpToItsLast()
+    {
+        const string View = "UI/RoomUpgradeView/";
+        int patients = 1 << LayerMask.NameToLayer("Patient");
+        LoadGame(cheat: false);
+        Click("UI/RoomUpgradeButton");
+        Assert.Equal("LEVEL 1", Text(View + "Level"));
+        Assert.Equal(new[] { "100", "150" }, new[] { Text(View + "Slot0/Price"), Text(View + "Slot1/Price") });
+        Assert.Equal(0, Camera.main.cullingMask & patients);
+        Click(View + "Slot1");
+        Assert.Equal("LEVEL 1", Text(View + "Level"));
+
+        Input.SetKey(KeyCode.M, true);
+        EngineLoop.Step(1f / 60f);
+        Click(View + "Slot1");
+        Assert.Equal("LEVEL 2", Text(View + "Level"));
+        Assert.Equal("200", Text(View + "Slot0/Price"));
+        Assert.False(GameObject.Find(View + "Slot1"));
+        Click(View + "Slot0");
+        Assert.Equal(5000 - 150 - 200, Money);
+        Assert.False(GameObject.Find(View + "Level"));
+        Assert.Equal(patients, Camera.main.cullingMask & patients);
+        Click("UI/RoomUpgradeButton");
+        Assert.False(GameObject.Find(View + "Level"));
+    }
 }
