@@ -34,9 +34,9 @@ public class ProgressionManager : Singleton<ProgressionManager>
 
     private void Start()
     {
-        // Each increment of a variable reruns the matching unlock step.
-        _subProgress.OnValueChanged += _ => OnSubProgressUpdate();
-        _mainProgress.OnValueChanged += _ => OnMainProgressUpdate();
+        // Each increment of a variable reruns the matching unlock step, until this manager goes.
+        _subProgress.OnValueChanged += OnSubProgressUpdate;
+        _mainProgress.OnValueChanged += OnMainProgressUpdate;
 
         // Every column from index 1 on starts hidden. InitialUnlock then shows the saved ones.
         for (int i = 1; i < _mainUnlocks.Count; i++)
@@ -50,6 +50,15 @@ public class ProgressionManager : Singleton<ProgressionManager>
         }
 
         InitialUnlock();
+    }
+
+    /// <summary>
+    /// The variables are assets that outlive the scene.
+    /// </summary>
+    private void OnDestroy()
+    {
+        _subProgress.OnValueChanged -= OnSubProgressUpdate;
+        _mainProgress.OnValueChanged -= OnMainProgressUpdate;
     }
 
     /// <summary>
@@ -106,7 +115,7 @@ public class ProgressionManager : Singleton<ProgressionManager>
     /// the "Stack010" child, jumps down over 0.5 s, then dissolves. The next two columns are
     /// readied.
     /// </summary>
-    private void OnMainProgressUpdate()
+    private void OnMainProgressUpdate(int value)
     {
         UnlockCheck main = _mainUnlocks[_mainProgress.Value];
         Debug.Log("Unlocking" + main.Column.name);
@@ -118,7 +127,8 @@ public class ProgressionManager : Singleton<ProgressionManager>
             tempPos.x *= -1;
             targetPos = tempPos;
             targetPos.y += 70;
-            var col = ObjectPooling.Instance.SpawnFromPool("Max UnlockColumn", targetPos, main.stackPosition.transform.localRotation);
+            var col = PoolManager.Instance.GetObject("Max UnlockColumn");
+            col.transform.SetPositionAndRotation(targetPos, main.stackPosition.transform.localRotation);
             col.GetComponent<Unlock>().progression = _mainProgress;
             col.GetComponent<Unlock>().stackPosition = main.stackPosition;
             col.transform.DOJump(tempPos, 10, 1, .5f).onComplete = () => col.GetComponent<Unlock>().Dissolve();
@@ -150,7 +160,7 @@ public class ProgressionManager : Singleton<ProgressionManager>
         _subProgress.IncrementValue(1);
     }
 
-    private void OnSubProgressUpdate()
+    private void OnSubProgressUpdate(int value)
     {
         List<UnlockCheck> ucList;
 
@@ -170,7 +180,8 @@ public class ProgressionManager : Singleton<ProgressionManager>
             tempPos.x *= -1;
             targetPos = tempPos;
             targetPos.y += 70;
-            var col = ObjectPooling.Instance.SpawnFromPool("Max UnlockColumn", targetPos, uc.stackPosition.transform.localRotation);
+            var col = PoolManager.Instance.GetObject("Max UnlockColumn");
+            col.transform.SetPositionAndRotation(targetPos, uc.stackPosition.transform.localRotation);
             col.GetComponent<Unlock>().progression = _subProgress;
             col.GetComponent<Unlock>().stackPosition = uc.stackPosition;
             col.transform.DOJump(tempPos, 10, 1, .5f).onComplete = () => col.GetComponent<Unlock>().Dissolve();
@@ -220,6 +231,8 @@ public class ProgressionManager : Singleton<ProgressionManager>
     {
         // The count is incremented first, so the first nurse is spawned with 1.
         NursesUnlocked++;
-        MergeManager.Instance.SpawnNurse(NursesUnlocked);
+        // Spawning the nurse joins the patients' nurses (NurseAIControl) once they are in the build;
+        // MergeManager, which spawned them, is in no file of this project:
+        // MergeManager.Instance.SpawnNurse(NursesUnlocked);
     }
 }

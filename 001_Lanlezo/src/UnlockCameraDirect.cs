@@ -48,6 +48,14 @@ public partial class UnlockCameraDirect : MonoBehaviour
         ArrowManager.Instance.CreateImportantArrow(transform);
     }
 
+    /// <summary>
+    /// A collected star counts towards this zone: the camera shows it.
+    /// </summary>
+    public void ContributeClick()
+    {
+        DirectCam();
+    }
+
     public void DirectCamUpgrade(ParticleSystem upgradeVFX)
     {
     }

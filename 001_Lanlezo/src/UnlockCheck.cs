@@ -24,6 +24,14 @@ public class UnlockCheck : MonoBehaviour
     [SerializeField] private bool _isMainProgress;
     [SerializeField] private bool _isSubProgress;
 
+    /// <summary>
+    /// Its progression column, the stack the column drops onto (a child named "Stack010"), and the
+    /// progression at which it shows.
+    /// </summary>
+    [SerializeField] private GameObject _column;
+    public GameObject stackPosition;
+    [SerializeField] private int _progressTarget;
+
     private string _nameKey;
 
     public bool IsUnlocked => _isUnlocked;
@@ -34,6 +42,9 @@ public class UnlockCheck : MonoBehaviour
     public bool IsFullUnlocked => _isFullUnlocked;
     public bool IsSubProgress => _isSubProgress;
     public int MainUnlockIndexRequired => _mainUnlockIndexRequired;
+    public GameObject Column => _column;
+    public int ProgressTarget => _progressTarget;
+    public bool Done { get; set; }
 
     private void Awake()
     {

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using TMPro;
 using Obvious.Soap;
@@ -5,6 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Coffee.UIExtensions;
+using Lanlezo.LaunchOps.Ads;
 
 public partial class UpdateLevelProgress : Singleton<UpdateLevelProgress>
 {
@@ -78,8 +80,12 @@ public partial class UpdateLevelProgress : Singleton<UpdateLevelProgress>
       }
       UpdateProgress();
    }
+   /// <summary>
+   /// A new level's reward waits to be claimed.
+   /// </summary>
    private void OnLevelIndexChanged(int index)
    {
+      _isRewardAvailable = true;
    }
 
    private void OnParticleAttract()
@@ -105,7 +111,7 @@ public partial class UpdateLevelProgress : Singleton<UpdateLevelProgress>
       // Animate the particle text
       text.rectTransform.DOScale(Vector3.one * 2f, 0.5f);
       text.rectTransform.DOLocalMove(Vector3.zero, 0.5f)
-          .OnStart(() => AudioManager.Instance.PlayDropMoneySFX())
+          .OnStart(() => AudioManager.Instance.PlayMoneyFlySFX())
           .OnComplete(() =>
           {
              attractor.enabled = true;
@@ -137,11 +143,12 @@ public partial class UpdateLevelProgress : Singleton<UpdateLevelProgress>
          // On the last level this index is out of range; the exception is logged and the code
          // after the try still runs.
          int requiredStar = listStarRequired.Value[currentLevel.Value + 1];
-         // Reaching the requirement restarts the count, e.g. required 5 and collected 5 gives 0
-         // and an empty fill.
+         // Reaching the requirement raises the level and restarts the count, e.g. required 5 and
+         // collected 5 gives 0 and an empty fill.
          if (requiredStar <= collectedStar.Value)
          {
             collectedStar.Value = 0;
+            currentLevel.Value += 1;
          }
 
          if(currentLevel.Value + 1 < listStarRequired.Value.Count)
@@ -176,6 +183,18 @@ public partial class UpdateLevelProgress : Singleton<UpdateLevelProgress>
          }
       }
       EnableUnlockZone();
+   }
+
+   /// <summary>
+   /// Fills the bar to the stars collected; a full bar then raises the level.
+   /// </summary>
+   private IEnumerator IUpdateProgress()
+   {
+      int requiredStar = listStarRequired.Value[currentLevel.Value + 1];
+      imgFill.DOFillAmount((float)collectedStar.Value / requiredStar, duration);
+      yield return new WaitForSeconds(duration);
+      if (requiredStar <= collectedStar.Value)
+         UpdateProgress();
    }
 
    private void UpdateStarLevel()
@@ -265,12 +284,14 @@ public partial class UpdateLevelProgress : Singleton<UpdateLevelProgress>
    {
       if (_isRewardAvailable)
       {
-         // The ad path claims at the default multiplier of 1; the other path uses
-         // _levelRewardMultiplier.
-         AdManager.Instance.AdEarnMoney(onAdEarnEvent: () =>
+         // A watched video claims at _levelRewardMultiplier; the other path claims nothing once the
+         // reward is taken.
+         AdsHelper.RewardedVideo.Show(ERewardedPlacement.StarLevelRewardBonus, watched =>
          {
-            OnClickClaim();
-            MenuManager.Instance.OpenMenu(UIMenuType.All);
+            if (!watched)
+               return;
+            OnClickClaim(_levelRewardMultiplier);
+            UIManager.Instance.ShowIndicators(true);
          });
       }
       else
@@ -281,9 +302,12 @@ public partial class UpdateLevelProgress : Singleton<UpdateLevelProgress>
 
    public void OnClickClaim(float rewardMultiplier = 1f)
    {
-      // The int cast truncates, e.g. 101 × 1.5 = 151.5 gives 151 coins.
+      // Each level's reward is paid once. The int cast truncates, e.g. 101 × 1.5 = 151.5 gives 151
+      // coins.
+      if (!_isRewardAvailable)
+         return;
       int earnCoin = (int)(_rewardMoney * rewardMultiplier);
-      DataManager.Instance.IncreaseCoin(earnCoin);
+      PlayerManager.Instance.IncreaseMoney(earnCoin);
       this.LogEvent("Level_Earn_Money");
       _isRewardAvailable = false;
    }

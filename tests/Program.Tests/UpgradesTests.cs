@@ -44,6 +44,13 @@ public class UpgradesTests : EngineTest
 
     private static int Money => PlayerManager.Instance.TotalMoney;
 
+    private static void BuyUnlockZoneA()
+    {
+        Walk(1, 0, 1.2f);
+        Walk(0, 1, 1.2f);
+        EngineLoop.Run(16f);
+    }
+
     [Fact]
     public void UpgradeZoneFillsItsGaugeThenPaysAndLevelsUpOncePerVisitUntilTheLastLevel()
     {
@@ -185,5 +192,46 @@ public class UpgradesTests : EngineTest
         Assert.Equal(patients, Camera.main.cullingMask & patients);
         Click("UI/RoomUpgradeButton");
         Assert.False(GameObject.Find(View + "Level"));
+    }
+
+    [Fact]
+    public void AnUnlockRaisesTheProgressionAndGivesAStarThatFillsTheBarRaisesTheStarLevelAndItsRewardIsPaidOnce()
+    {
+        LoadGame();
+        Assert.Equal("1", Text("UI/StarBar/txtStarLevel"));
+        BuyUnlockZoneA();
+        Assert.Equal(1, Resources.Load<IntVariable>("Progress/MainProgress").Value);
+        Assert.True(GameObject.Find("ProgressColumns/Progress2/Column2"));
+        Assert.Equal("2", Text("UI/StarBar/txtStarLevel"));
+        Assert.Equal("100", Text("UI/StarBar/txtMoneyReward"));
+        int money = Money;
+        Click("UI/StarBar/Claim");
+        Click("UI/StarBar/Claim");
+        Click("UI/StarBar/RvReward");
+        Assert.Equal(money + 100, Money);
+
+        Restart(1);
+        EngineLoop.Step(1f / 60f);
+        Assert.Equal("2", Text("UI/StarBar/txtStarLevel"));
+        Assert.True(GameObject.Find("ProgressColumns/Progress1/Column1"));
+    }
+
+    [Fact]
+    public void StarLevelRewardIsPaidTwiceOverOnlyWhenTheVideoWasWatched()
+    {
+        Boot();
+        Input.SetKey(KeyCode.M, true);
+        BuyUnlockZoneA();
+        Walk(1, 0, 1.2f);
+        EngineLoop.Run(16f);
+        Assert.Equal("3", Text("UI/StarBar/txtStarLevel"));
+        int money = Money;
+        MaxSdk.CloseNextEarly = true;
+        Click("UI/StarBar/RvReward");
+        EngineLoop.Run(7f);
+        Assert.Equal(money, Money);
+        Click("UI/StarBar/RvReward");
+        EngineLoop.Run(7f);
+        Assert.Equal(money + 2 * 200, Money);
     }
 }
