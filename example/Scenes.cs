@@ -18,6 +18,7 @@ public static class Scenes
         _registered = true;
         SceneManager.Register("Boot", BuildBoot);
         SceneManager.Register("Game", GameScene.Build);
+        SceneManager.Register("Hospital2", GameScene.Build);
         using (EngineLoop.DeferAwake()) BuildAssets();
     }
 

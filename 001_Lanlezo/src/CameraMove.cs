@@ -27,15 +27,55 @@ public class CameraMove : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A drag with the mouse moves the camera; not while the level info is open.
+    /// </summary>
     private void HandleEditorInput()
     {
+        _enableControl = !_levelInfo.activeSelf;
+        if (Input.GetMouseButtonDown(0))
+        {
+            touchStartPos = Input.mousePosition;
+            isTouching = true;
+        }
+        else if (Input.GetMouseButtonUp(0))
+            isTouching = false;
+        moveCamera = isTouching && _enableControl;
+        if (moveCamera)
+        {
+            touchEndPos = Input.mousePosition;
+            UpdateMovement();
+        }
     }
 
     private void HandleMobileInput()
     {
+        _enableControl = !_levelInfo.activeSelf;
+        if (Input.touchCount != 1)
+            return;
+        Touch touch = Input.GetTouch(0);
+        if (touch.phase == TouchPhase.Began)
+            touchStartPos = touch.position;
+        isTouching = touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled;
+        moveCamera = touch.phase == TouchPhase.Moved && _enableControl;
+        if (moveCamera)
+        {
+            touchEndPos = touch.position;
+            UpdateMovement();
+        }
     }
 
+    /// <summary>
+    /// The camera follows the finger over the ground (screen x as world x, screen y as world z), kept
+    /// within the limits.
+    /// </summary>
     private void UpdateMovement()
     {
+        Vector2 delta = (touchStartPos - touchEndPos) * dragSpeed;
+        touchStartPos = touchEndPos;
+        Vector3 position = transform.position + new Vector3(delta.x, 0f, delta.y);
+        position.x = Mathf.Clamp(position.x, minPosition.x, maxPosition.x);
+        position.z = Mathf.Clamp(position.z, minPosition.y, maxPosition.y);
+        transform.position = position;
     }
 }

@@ -11,4 +11,14 @@ public class LevelData : ScriptableObject
 	public int LevelIndex;
 
 	public Sprite LevelImage;
+
+	/// <summary>
+	/// The level info panels that show this level show it afresh.
+	/// </summary>
+	public void NotifyObservers()
+	{
+		foreach (DisplayLevelInfo info in FindObjectsOfType<DisplayLevelInfo>(true))
+			if (info._levelData == this)
+				info.Open();
+	}
 }

@@ -12,12 +12,12 @@ public class MapControl : Singleton<MapControl>
 
     [SerializeField] private Camera _mapCamera;
     [SerializeField] private Button _exitButton;
-    [SerializeField] private LevelInfo _levelInfo;
+    [SerializeField] private DisplayLevelInfo _levelInfo;
     [SerializeField] private MapHospital[] _hospitals;
 
     public Camera MapCamera => _mapCamera;
 
-    private bool _enableControl;
+    private bool _enableControl = true;
 
     private float _tapTimer;
     private const float TAP_THRESHOLD = 0.5f;
@@ -56,9 +56,10 @@ public class MapControl : Singleton<MapControl>
             touchStartPos = Input.mousePosition;
             isTouching = true;
 
+            // A press is a tap until it lasts TAP_THRESHOLD.
             _tapTimer = 0f;
             _tapTimerActive = true;
-            _isTapping = false;
+            _isTapping = true;
         }
 
         if (Input.GetMouseButtonUp(0))
@@ -109,7 +110,7 @@ public class MapControl : Singleton<MapControl>
 
                 _tapTimer = 0f;
                 _tapTimerActive = true;
-                _isTapping = false;
+                _isTapping = true;
             }
 
             if (touch.phase == TouchPhase.Ended)
@@ -152,8 +153,8 @@ public class MapControl : Singleton<MapControl>
 
         if (Physics.Raycast(ray, out RaycastHit _hitObject))
         {
-            // A hit at the same position as the last opened building does not reopen it.
-            if (_hitObject.transform.position != _buildingHit.transform.position)
+            // A hit on the building already opened does not reopen it.
+            if (_hitObject.transform != _buildingHit.transform)
             {
                 _buildingHit = _hitObject;
 
@@ -203,8 +204,9 @@ public class MapControl : Singleton<MapControl>
 
         yield return new WaitForSeconds(0.15f);
 
-        // Control returns only after the camera is detached.
+        // Control returns only after the camera is detached; the building can be opened again.
         _mapCamera.transform.SetParent(null);
+        _buildingHit = default;
 
         _enableControl = true;
     }

@@ -11,7 +11,7 @@ public class MapHospitalButton : MonoBehaviour
     public void SetLevelData()
     {
         // The data is assigned before notifying, so observers read the new level.
-        GetComponentInParent<LevelInfo>()._levelData = _levelData;
+        GetComponentInParent<DisplayLevelInfo>()._levelData = _levelData;
         _levelData.NotifyObservers();
     }
 }

@@ -15,20 +15,30 @@ public class MapZone : Zone {
 	//
 	// overridden method
 	//
+	private void Start(){
+		StartCoroutine(ReturnControl());
+	}
+
+	protected override bool CheckZoneCondition(){
+		return _isPlayerHere;
+	}
+
 	protected override void ProcessZone(){
-		var mapHandler = ComponentHolder.Instance.GetComponent<MapHandler>();
+		var mapHandler = MapHandler.Instance;
 		// The map opens only once _canOpenMap is set, which ReturnControl does after _timer
 		// reaches MAX_TIME.
-		if(_playerIsInZone && !mapHandler.IsOnMap && _canOpenMap){ 
+		if(_isPlayerHere && !mapHandler.IsOnMap && _canOpenMap){ 
 			mapHandler.OpenMapWithButton();
-			// Disabling the zone stops the map reopening every frame. PlayerLeavesZone turns it
-			// back on.
-			UnityAction(DisableZone);
+			// The map opens once a visit, and the zone shows off until PlayerLeavesZone turns it
+			// back on and hands control back.
+			_canOpenMap = false;
+			DisableZone();
 		}
 	}
 
 	protected override void PlayerLeavesZone(){
-		UnityAction(EnableZone);			
+		EnableZone();
+		StartCoroutine(ReturnControl());
 	}
 	
 	//

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections;
+using Lanlezo.Util;
 
 public class SceneLoader : MonoBehaviour
 {
@@ -18,15 +19,16 @@ public class SceneLoader : MonoBehaviour
 
     /// <summary>
     /// Requires a GameObject named "Background Music". Taking the starting volume off per second
-    /// empties it in about 1 s at any level, for example 0.8 to 0.
+    /// empties it in about 1 s at any level, for example 0.8 to 0; then the level's scene loads.
     /// </summary>
     private IEnumerator LevelTransition(int levelToLoad)
     {
         PlayerManager.Instance.PlayerFinishTreatment();
 
-        NavmeshControl.Instance.UpdateList();
+        // NavmeshControl, a list of a wider game, is in no file of this project:
+        // NavmeshControl.Instance.UpdateList();
 
-        TransitionManager.Instance.GameOver();
+        UniversalCanvas.Instance.DoTransition();
 
         AudioSource bgm = GameObject.Find("Background Music").GetComponent<AudioSource>();
 
@@ -36,6 +38,8 @@ public class SceneLoader : MonoBehaviour
             bgm.volume -= currentVolume * Time.deltaTime;
             yield return null;
         }
+
+        SceneUtil.LoadSceneCompletely(levelToLoad);
 
     }
 

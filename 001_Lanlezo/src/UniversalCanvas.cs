@@ -10,15 +10,25 @@ public class UniversalCanvas : MonoBehaviour
 
     public bool SlideInFinished;
 
+    /// <summary>
+    /// Each scene's canvas opens by sliding the cover away.
+    /// </summary>
     private void Awake()
     {
+        Instance = this;
+        DoTransitionOut();
     }
 
+    /// <summary>
+    /// The cover slides in over the scene that is left.
+    /// </summary>
     public void DoTransition()
     {
+        transitionCanvas.SetTrigger("SlideIn");
     }
 
     public void DoTransitionOut()
     {
+        transitionCanvas.SetTrigger("SlideOut");
     }
 }

@@ -61,9 +61,10 @@ namespace UnityEngine
             if (_mouse.held != held) _mouse = (held, Time.frameCount);
         }
 
-        /// <summary>Stand-in API: the touches of the next frame.</summary>
+        /// <summary>Stand-in API: the touches of the next frame; the mouse position follows the first, as Unity's does.</summary>
         public static void SetTouches(params Touch[] touches)
         {
+            if (touches.Length > 0) mousePosition = touches[0].position;
             _touches = touches;
             _touchFrame = Time.frameCount;
         }

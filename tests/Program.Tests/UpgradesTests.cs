@@ -36,6 +36,15 @@ public class UpgradesTests : EngineTest
         EngineLoop.Run(0.1f);
     }
 
+    /// <summary>A short touch at a screen point (the map camera shows the second hospital at 828, 960).</summary>
+    private static void Tap(float x, float y)
+    {
+        Input.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(x, y) });
+        EngineLoop.Run(0.2f);
+        Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = new Vector2(x, y) });
+        EngineLoop.Run(0.5f);
+    }
+
     private static void Click(string path) => GameObject.Find(path).GetComponent<Button>().Click();
 
     private static string Text(string path) => GameObject.Find(path).GetComponent<TMP_Text>().text;
@@ -233,5 +242,35 @@ public class UpgradesTests : EngineTest
         Click("UI/StarBar/RvReward");
         EngineLoop.Run(7f);
         Assert.Equal(money + 2 * 200, Money);
+    }
+
+    [Fact]
+    public void MapZoneOpensTheMapWhereATappedHospitalShowsItsInfoAndGoingThereLoadsItsSceneAsTheMusicFades()
+    {
+        LoadGame();
+        Walk(1, 0, 1.2f);
+        Walk(0, -1, 1.2f);
+        EngineLoop.Run(0.5f);
+        Assert.True(MapHandler.Instance.IsOnMap);
+        Tap(828, 960);
+        Assert.Equal("Seaside Hospital", Text("Map/LevelInfo/Name"));
+        Click("Map/Exit");
+        EngineLoop.Run(0.5f);
+        Assert.False(GameObject.Find("Map/LevelInfo"));
+        Click("Map/Close");
+        EngineLoop.Run(1f);
+        Assert.False(MapHandler.Instance.IsOnMap);
+
+        Walk(0, 1, 1.2f);
+        Walk(0, -1, 1.2f);
+        EngineLoop.Run(0.5f);
+        Tap(828, 960);
+        Click("Map/LevelInfo/Go");
+        EngineLoop.Run(0.5f);
+        Assert.InRange(GameObject.Find("Background Music").GetComponent<AudioSource>().volume, 0.3f, 0.7f);
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        EngineLoop.Run(1f);
+        Assert.Equal("Hospital2", SceneManager.GetActiveScene().name);
+        Assert.Equal(1f, GameObject.Find("Background Music").GetComponent<AudioSource>().volume);
     }
 }
