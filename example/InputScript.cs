@@ -5,9 +5,10 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>Plays a person's input from a script, one command a line: <c>joystick &lt;h&gt; &lt;v&gt; &lt;seconds&gt;</c>
-/// (holds the stick, then lets go), <c>tap &lt;seconds&gt;</c> (one finger on the screen), <c>click &lt;path&gt;</c> (taps
-/// the button at that object path), <c>wait &lt;seconds&gt;</c>, <c>pause</c>/<c>resume</c>/<c>quit</c> (the application
-/// goes to the background, comes back, ends); <c>#</c> starts a comment. After each command it logs the money and the
+/// (holds the stick, then lets go), <c>tap &lt;seconds&gt; [x y]</c> (one finger on the screen, at that screen point),
+/// <c>click &lt;path&gt;</c> (taps the button at that object path), <c>show &lt;path&gt;</c> (logs the text the object at
+/// that path shows, or where it stands), <c>wait &lt;seconds&gt;</c>, <c>pause</c>/<c>resume</c>/<c>quit</c> (the
+/// application goes to the background, comes back, ends); <c>#</c> starts a comment. After each command it logs the money and the
 /// unlock zones' payment.</summary>
 public static class InputScript
 {
@@ -36,9 +37,15 @@ public static class InputScript
                     stick.SetInput(0f, 0f);
                     break;
                 case "tap":
-                    Input.SetTouches(new Touch { phase = TouchPhase.Began });
+                    Vector2 at = p.Length > 3 ? new Vector2(F(2), F(3)) : Vector2.zero;
+                    Input.SetTouches(new Touch { phase = TouchPhase.Began, position = at });
                     EngineLoop.Run(F(1));
-                    Input.SetTouches(new Touch { phase = TouchPhase.Ended });
+                    Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = at });
+                    break;
+                case "show":
+                    GameObject shown = GameObject.Find(p[1]);
+                    TMPro.TMP_Text text = shown ? shown.GetComponent<TMPro.TMP_Text>() : null;
+                    Debug.Log(p[1] + ": " + (!shown ? "not shown" : text ? '"' + text.text + '"' : "at " + shown.transform.position));
                     break;
                 case "wait":
                     EngineLoop.Run(F(1));
