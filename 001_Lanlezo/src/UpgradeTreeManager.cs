@@ -149,6 +149,10 @@ public partial class UpgradeTreeManager : MonoBehaviour
 
     private void InitUpgradeTreeView()
     {
+        // The nodes an earlier Show made go, so the tree shows each node once.
+        foreach (Transform shownNode in _container)
+            Destroy(shownNode.gameObject);
+
         _upgradeTreeNodes = new List<UpgradeNode>();
         // The clones only seed Init. Each entry is then replaced by the spawned component.
         List<NodeData> nodeClones = _upgradeTreeValue.Nodes.Select(x => x.Clone()).ToList();

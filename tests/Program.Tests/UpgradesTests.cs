@@ -157,6 +157,8 @@ public class UpgradesTests : EngineTest
         Click("UI/UpgradeTreeButton");
         Click(Tree + "Upgrade");
         Click(Tree + "Upgrade");
+        EngineLoop.Step(1f / 60f);
+        Assert.Equal(1 + 3, Object.FindObjectsOfType<UpgradeNode>().Length);
         var tree = Object.FindObjectOfType<UpgradeTreeManager>();
         Assert.Equal(5000 - 100 - 200, Money);
         Assert.Equal(0.1f, tree.MoveSpeedMultiplier);
