@@ -23,7 +23,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using BigInteger = System.Numerics.BigInteger;
-using RemoteConfig = Lanlezo.Statics.RemoteConfig;
+using StaticRemoteConfig = Lanlezo.Statics.RemoteConfig;
 
 public class ServicesTests : EngineTest
 {
@@ -148,23 +148,23 @@ public class ServicesTests : EngineTest
     [Fact]
     public void StaticDataParsesIntoRowsAndRemoteConfigReadsEachTypeWithItsDefault()
     {
-        Assert.Equal(4, DataBase.GetCount<RemoteConfig>());
-        Assert.Equal(4, DataBase.Get<RemoteConfig>(RemoteConfig.IS_INTERVAL).id);
-        Assert.Equal(30, RemoteConfig.IS_INTERVAL.RemoteConfigToInt());
+        Assert.Equal(4, DataBase.GetCount<StaticRemoteConfig>());
+        Assert.Equal(4, DataBase.Get<StaticRemoteConfig>(StaticRemoteConfig.IS_INTERVAL).id);
+        Assert.Equal(30, StaticRemoteConfig.IS_INTERVAL.RemoteConfigToInt());
 
         Sd_RemoteConfig.Instance.UpdateWithEditor(JSON.Parse("{\"IS_INTERVAL\":\"45\",\"Prob\":\"0.25\",\"Big\":\"12345678901\"}"));
-        Assert.Equal(45, RemoteConfig.IS_INTERVAL.RemoteConfigToInt());
-        Assert.Equal("1", RemoteConfig.IS_ON.RemoteConfigToString());
+        Assert.Equal(45, StaticRemoteConfig.IS_INTERVAL.RemoteConfigToInt());
+        Assert.Equal("1", StaticRemoteConfig.IS_ON.RemoteConfigToString());
         Assert.Equal((0.25f, 0.25, 12345678901L), ("Prob".RemoteConfigToFloat(), "Prob".RemoteConfigToDouble(), "Big".RemoteConfigToLong()));
     }
 
     [Fact]
     public void UnknownKeysReadAsDefaultsAndShowTheKey()
     {
-        Assert.Null(DataBase.Get<RemoteConfig>("NONE"));
+        Assert.Null(DataBase.Get<StaticRemoteConfig>("NONE"));
         Assert.Null("NONE".RemoteConfigToString());
         Assert.Equal((0, 0L, 0f, 0.0), ("NONE".RemoteConfigToInt(), "NONE".RemoteConfigToLong(), "NONE".RemoteConfigToFloat(), "NONE".RemoteConfigToDouble()));
-        Assert.Equal(0, RemoteConfig.SPEED_PL.RemoteConfigToInt());
+        Assert.Equal(0, StaticRemoteConfig.SPEED_PL.RemoteConfigToInt());
         Assert.Equal("no_such_text", "no_such_text".Locale());
     }
 
