@@ -14,6 +14,7 @@ namespace UnityEngine
             public string parameter;
             public float seconds;
             public string message;
+            public string speedParameter;
         }
 
         [SerializeField] private List<PlaceholderClip> _clips = new List<PlaceholderClip>();
@@ -68,19 +69,21 @@ namespace UnityEngine
         };
 
         /// <summary>Stand-in API: setting the trigger, or the bool to true, plays a clip of the given seconds (divided by
-        /// speed) whose end sends the message to this GameObject, if it is still active.</summary>
-        public void AddPlaceholderClip(string parameter, float seconds, string message)
-            => _clips.Add(new PlaceholderClip { parameter = parameter, seconds = seconds, message = message });
+        /// speed, and by the float speedParameter when one is named and set, as a state's speed multiplier) whose end
+        /// sends the message to this GameObject, if it is still active.</summary>
+        public void AddPlaceholderClip(string parameter, float seconds, string message, string speedParameter = null)
+            => _clips.Add(new PlaceholderClip { parameter = parameter, seconds = seconds, message = message, speedParameter = speedParameter });
 
         private void StartClips(int id, bool trigger)
         {
             foreach (PlaceholderClip clip in _clips)
             {
-                if (StringToHash(clip.parameter) != id || speed <= 0f) continue;
+                float clipSpeed = speed * (clip.speedParameter != null && _parameters.TryGetValue(StringToHash(clip.speedParameter), out object m) ? (float)m : 1f);
+                if (StringToHash(clip.parameter) != id || clipSpeed <= 0f) continue;
                 if (trigger) _parameters[id] = false;
                 _clipStart = Time.time;
-                _clipLength = clip.seconds / speed;
-                EngineLoop.After(clip.seconds / speed, () =>
+                _clipLength = clip.seconds / clipSpeed;
+                EngineLoop.After(_clipLength, () =>
                 {
                     if (this && isActiveAndEnabled) gameObject.SendMessage(clip.message, SendMessageOptions.DontRequireReceiver);
                 });

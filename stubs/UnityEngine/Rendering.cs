@@ -7,6 +7,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
+        public Material material;
     }
 
     public class SkinnedMeshRenderer : Renderer { }
