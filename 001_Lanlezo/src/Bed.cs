@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DG.Tweening;
 using UnityEngine;
 
 public class Bed : MonoBehaviour
@@ -10,12 +11,14 @@ public class Bed : MonoBehaviour
     [SerializeField] protected PatientControl _currentPatient;
 
     public bool IsNurseAIHere;
+    public int bedIndex;
     public NurseAIControl CurrentNurse;
     public NurseAIControl AssignedNurse;
 
     [SerializeField] protected BedZone _bedZone;
     protected GameObject _optionalArrow;
-    [SerializeField] private BedDeliverZone _bedDeliverZone;
+    // BedDeliverZone comes in with the emergency room issue:
+    // [SerializeField] private BedDeliverZone _bedDeliverZone;
     
     [SerializeField] private Transform _playerUnlockResetPos;
 
@@ -31,65 +34,108 @@ public class Bed : MonoBehaviour
     public Transform NurseAIPos => _nurseAIPos;
     public PatientControl CurrentPatient => _currentPatient;
     public BedZone BedZone => _bedZone;
-    public Transform DeliveryZone => _bedDeliverZone.DeliveryPos;
+    // public Transform DeliveryZone => _bedDeliverZone.DeliveryPos;
 
     public Animator Needle => _needle;
     public Animator StraitJacket => _straitJacket;
     public Animator SchizoObjects => _schizoObjects;
+
+    /// <summary>
+    /// A patient lies on the bed.
+    /// </summary>
+    public bool PatientOnBed { get; set; }
+
+    /// <summary>
+    /// The patient lying here waits for its treatment.
+    /// </summary>
+    public bool IsWaiting => _currentPatient != null && !_currentPatient.PatientIllness.IsTreated;
+
+    /// <summary>
+    /// Where the patient lies, whatever its number.
+    /// </summary>
+    public Transform[] BedTargetPositions => new[] { _patientStart };
 
     private void Awake()
     {
         _paymentMultiplier = 1;
     }
 
-    /// <summary>
-    /// Hands this bed to the money stack and zone so they can refer back to it.
-    /// </summary>
-    protected virtual void InitBed()
+    private void Start()
     {
-        _moneyStack.BedInit(this);
-        _moneyStack.ObjectInit(transform);
-        _moneyStack.PatientInit(_patientStart);
+        PatientManager.Instance.AddFreeBed(this);
+    }
 
-        _bedZone.GetComponent<BedZone>().BedInit(this);
-        _bedZone.ObjectInit(transform);
-        
+    public void BedUsed()
+    {
+        PatientOnBed = true;
+    }
+
+    public void GoToHospitalBump()
+    {
+        transform.DOPunchScale(Vector3.one * 0.1f, 0.3f);
+    }
+
+    public bool CanRepair()
+    {
+        return IsWaiting;
+    }
+
+    public void StopBedCoroutine()
+    {
+        StopAllCoroutines();
     }
 
     /// <summary>
-    /// The patient must not be null. The money stack and zone are handed the same patient so all
-    /// three agree on who is in the bed.
+    /// The treated patient gets up: it pays, and the bed is free for the next one.
+    /// </summary>
+    public void BedClearing()
+    {
+        PayMoney();
+        PatientControl patient = _currentPatient;
+        _currentPatient = null;
+        AssignedNurse = null;
+        PatientManager.Instance.AddFreeBed(this);
+        patient.ExitFree?.Invoke();
+    }
+
+    /// <summary>
+    /// Hands this bed to its zone so it can refer back to it (the money stack is told by PayMoney).
+    /// </summary>
+    protected virtual void InitBed()
+    {
+        _bedZone.GetComponent<BedZone>().BedInit(this);
+    }
+
+    /// <summary>
+    /// The patient must not be null. It lies here facing the bed, and the zone is handed the same
+    /// patient so both agree on who is in the bed.
     /// </summary>
     public virtual void SetCurrentPatient(PatientControl patient)
     {
         _currentPatient = patient;
         
-        _currentPatient.PatientInit(this);
-        _currentPatient.ObjectInit(transform);
+        _currentPatient.SetBed(this);
+        _currentPatient.TurnToTarget(transform);
         
-        _moneyStack.SetCurrentPatient(_currentPatient);
-
         _bedZone.GetComponent<BedZone>().SetCurrentPatient(_currentPatient);
 
     }
 
     public virtual void PayMoney()
     {
-        _moneyStack.PayMoneyForBed();
+        _moneyStack.ProduceMoney(Mathf.RoundToInt(_currentPatient.Money * _paymentMultiplier), transform);
         _bedZone.GetComponent<BedZone>().PayMoneyInZone();
         
-        AudioManager.Instance.PlaySound(AudioManager.SoundNames.CollectingMoney);
+        AudioManager.Instance.PlayMoneySFX(SFX.MONEY_FLY);
     }
 
     /// <summary>
-    /// Starts at 1 from Awake; each call replaces the value rather than stacking it, and forwards
-    /// it to the money stack.
+    /// Starts at 1 from Awake; each call replaces the value rather than stacking it. PayMoney pays
+    /// the patient's money times it.
     /// </summary>
     public void UpdatePaymentMultiplier(float multiplier)
     {
         _paymentMultiplier = multiplier;
-        
-        _moneyStack.UpdatePaymentMultiplier(_paymentMultiplier);
     }
 
     /// <summary>
@@ -118,24 +164,25 @@ public class Bed : MonoBehaviour
         _optionalArrow = arrow;
     }
 
-    public void TurnOnDeliverZone()
-    {
-        _bedDeliverZone.gameObject.SetActive(true);
-    }
-    
-    public BedDeliverZone ReturnDeliverZone()
-    {
-        return _bedDeliverZone;
-    }
-    
-    public void TurnOffDeliverZone()
-    {
-        _bedDeliverZone.gameObject.SetActive(false);
-    }
+    // BedDeliverZone comes in with the emergency room issue:
+    // public void TurnOnDeliverZone()
+    // {
+    //     _bedDeliverZone.gameObject.SetActive(true);
+    // }
+    // 
+    // public BedDeliverZone ReturnDeliverZone()
+    // {
+    //     return _bedDeliverZone;
+    // }
+    // 
+    // public void TurnOffDeliverZone()
+    // {
+    //     _bedDeliverZone.gameObject.SetActive(false);
+    // }
 
     public void ResetPlayerPos()
     {
-        PlayerControl.Instance.SetPlayerOnPosition(_playerUnlockResetPos);
+        PlayerManager.Instance.PlayerTransform.position = _playerUnlockResetPos.position;
     }
     
     private void nw()

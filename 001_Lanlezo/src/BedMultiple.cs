@@ -11,6 +11,26 @@ public class BedMultiple : Bed
 
     float _patientCountMultiplier;
     int _registeredPatientCount;
+
+    [SerializeField] private EquipmentData _equipmentData;
+    // The door the bed is wheeled to, beside the bed under the same parent.
+    [SerializeField] private Transform _doorPos;
+    private int _patientCounnt;
+    private ResultManager _billingResult;
+    private bool _isFinished;
+
+    /// <summary>
+    /// The bed whose zone may check in, by its index, and whether it may now.
+    /// </summary>
+    public int currentBed;
+    public bool canCheckIn = true;
+    public Bed CurrentZoneBed { get; private set; }
+    private EquipmentData EquipmentData => _equipmentData;
+
+    /// <summary>
+    /// The result of the last patient billed.
+    /// </summary>
+    public ResultManager LastResult => _billingResult;
     public int MaxPatientCount => _maxPatientCount;
     public List<PatientControl> ListCurrentPatient => _listCurrentPatient;
     public BedMultipleZone BedMultipleZone => _bedMultipleZone;
@@ -109,8 +129,38 @@ public class BedMultiple : Bed
         if (!_isFinished) { HandleMoney(_billingResult.Reward * 0.05f); }
     }
 
-    public void SetOptionalArrow(GameObject arrow)
+    public new void SetOptionalArrow(GameObject arrow)
     {
         _optionalArrow = arrow;
+    }
+
+    /// <summary>
+    /// The bed whose zone the player left last.
+    /// </summary>
+    public void SetBed(Bed bed)
+    {
+        CurrentZoneBed = bed;
+    }
+
+    public void MoveBedToDoor()
+    {
+        transform.DOLocalMove(_doorPos.localPosition, 1f);
+    }
+
+    /// <summary>
+    /// Bills every patient on the bed, front first; no more check-in until they are gone.
+    /// </summary>
+    public void DoCheckInProcess()
+    {
+        canCheckIn = false;
+        _patientCounnt = _listCurrentPatient.Count;
+        while (_listCurrentPatient.Count > 0)
+            PayMoney();
+        canCheckIn = true;
+    }
+
+    private void HandleMoney(float amount)
+    {
+        _moneyStack.ProduceMoney(Mathf.RoundToInt(amount), transform);
     }
 }

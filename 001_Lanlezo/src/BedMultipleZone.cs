@@ -3,6 +3,7 @@ using UnityEngine;
 public class BedMultipleZone : BedZone
 {
     [SerializeField] private BedMultiple _bedMultiple;
+    private float _timeToRunProcessBed;
 
     protected override void Update()
     {

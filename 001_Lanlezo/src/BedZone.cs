@@ -9,7 +9,6 @@ using UnityEngine;
 /// </summary>
 public class BedZone : GaugeZone
 {
-    [SerializeField] protected Canvas _zoneCanvas;
     protected bool _canvasScaled;
     [SerializeField] protected Bed _bed;
     [SerializeField] private ParticleSystem _healStreamVFX;
@@ -20,10 +19,62 @@ public class BedZone : GaugeZone
     [SerializeField] private UnityEngine.Events.UnityEvent OnFirstProcess;
     private bool _firstProcessed = false;
 
+    [SerializeField] protected GaugeControl _gaugeControl;
+    [SerializeField] protected UnityEngine.UI.Image _gaugeFill;
+    [SerializeField] protected PlayerControl _player;
+    protected NurseAIControl _character;
+    protected Animator _animator => _player.GetAnimator();
+    protected Collider _collider => _zoneCollider.GetComponent<Collider>();
+
+    /// <summary>
+    /// Who is in the zone: the player, seen by its collider, and the nurse at this bed, whose
+    /// treatment speed then sets the gauge's rate.
+    /// </summary>
+    private void CheckAIEnterZone()
+    {
+        _isPlayerHere = _zoneCollider.IsPlayerHere;
+        _character = _bed.IsNurseAIHere ? _bed.CurrentNurse : null;
+        if (_character != null)
+            _gaugeAIMultiplier = _character.TreatmentSpeedMultiplier;
+    }
+
+    private void OnPlayerInZone()
+    {
+        PlayerManager.Instance.IsInBedZone = true;
+    }
+
+    public void BedInit(Bed bed)
+    {
+        _bed = bed;
+    }
+
+    /// <summary>
+    /// A patient lies on the bed: the zone's canvas is up and the gauge can fill.
+    /// </summary>
+    public void SetCurrentPatient(PatientControl patient)
+    {
+        StartCoroutine(ScaleCanvas(1f));
+    }
+
+    /// <summary>
+    /// The patient has paid: the gauge starts over for the next one, and a player still held here
+    /// (the nurse finished first) may walk again.
+    /// </summary>
+    public void PayMoneyInZone()
+    {
+        _gaugeControl.GaugeValue = 0;
+        _gaugeAnimator.SetBool(Constants.DoneBedRepairAnim, false);
+        if (_isPlayerHere)
+        {
+            _animator.SetBool(Constants.InBedAnim, false);
+            _player.SetMoving(true);
+        }
+    }
+
     protected override void Update()
     {
         // The player counts as in the zone only once the canvas is scaled and preview is off.
-        if (_playerInZone && _canvasScaled && !CanvasPreview.Instance.IsPreview)
+        if (_isPlayerHere && _canvasScaled && !CanvasPreview.Instance.IsPreview)
         {
             OnPlayerInZone();
         }
@@ -35,7 +86,7 @@ public class BedZone : GaugeZone
     protected override bool CheckZoneCondition()
     {
         // In preview mode only the canvas state matters, so the gauge can fill without a player.
-        return CanvasPreview.Instance.IsPreview ? _canvasScaled : _playerInZone && _canvasScaled;
+        return CanvasPreview.Instance.IsPreview ? _canvasScaled : _isPlayerHere && _canvasScaled;
     }
 
     protected override void ProcessGauge()
@@ -93,7 +144,6 @@ public class BedZone : GaugeZone
 
     protected override void PlayerLeavesZone()
     {
-        _bed.SetMoving(true);
         _animator.SetBool(Constants.InBedAnim, false);
         _animator.SetBool(Constants.SittingBedAnim, false);
         _player.SetMoving(true);
@@ -156,8 +206,13 @@ public class BedZone : GaugeZone
         _canvasScaled = target != 0;
     }
 
+    /// <summary>
+    /// The patient is treated: it gets up, pays and leaves (PatientControl.FinishGetOnBed).
+    /// </summary>
     protected virtual void FinishTreatment()
     {
+        _bed.CurrentPatient.PatientIllness.IsTreated = true;
+        _bed.CurrentPatient.FinishGetOnBed();
         _gaugeControl.DisableGauge();
         _gaugeFill.DOFillAmount(0, Constants.ResetGaugeDuration);
         _gaugeAnimator.SetBool(Constants.DoneBedRepairAnim, true);

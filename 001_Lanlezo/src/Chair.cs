@@ -8,6 +8,38 @@ public class Chair : MonoBehaviour
 
     public Transform PatientSitPos { get => _patientSitPos; }
 
+    private bool _isUsed;
+
+    private void Start()
+    {
+        PatientManager.Instance.AddFreeChair(this);
+    }
+
+    /// <summary>
+    /// The patient walks to the seat; the chair is its own from now on.
+    /// </summary>
+    public void SetPatient(PatientControl patient)
+    {
+        patient.SetTarget(_patientSitPos);
+        patient.SetChair(this);
+    }
+
+    public void ChairUsed()
+    {
+        _isUsed = true;
+    }
+
+    /// <summary>
+    /// The chair is free again for the next patient, once however often it is called.
+    /// </summary>
+    public void FreeChair()
+    {
+        if (!_isUsed)
+            return;
+        _isUsed = false;
+        PatientManager.Instance.AddFreeChair(this);
+    }
+
     private void OnEnable()
     {
         StartCoroutine(DelayStart());

@@ -53,19 +53,21 @@ public class DoctorOffice : MonoBehaviour
             var nurse = listNurses[i];
             // items[amount] is the target number of active nurses, so amount must be a valid index
             // into items.
-            bool value = i < staffAmountData.items[amount];
+            bool value = i < staffAmountData.Value[amount];
             
             // count tracks active nurses during the loop. Activation happens only while below the
             // target, and deactivation only while above it.
-            if ((value && count < staffAmountData.items[amount]) || (!value && count > staffAmountData.items[amount]))
+            if ((value && count < staffAmountData.Value[amount]) || (!value && count > staffAmountData.Value[amount]))
             {
                 if (value)
                 {
                     // Each activation takes about 13 s (2 + 1 + 10), so nurses appear one at a
                     // time.
                     yield return new WaitForSeconds(2f);
-                    nurse.transform.position = spawnStaffPos[Enum.GetValues(typeof(Bed)).Length + (staffAmountData.items[amount] - 1) - i].position;
-                    nurse.transform.localEulerAngles = spawnStaffPos[Enum.GetValues(typeof(Bed)).Length + (staffAmountData.items[amount] - 1) - i].localEulerAngles;
+                    // The last nurse to work stands at the first spawn point: with 2 nurses, nurse 0
+                    // takes point 1 and nurse 1 point 0.
+                    nurse.transform.position = spawnStaffPos[(staffAmountData.Value[amount] - 1) - i].position;
+                    nurse.transform.localEulerAngles = spawnStaffPos[(staffAmountData.Value[amount] - 1) - i].localEulerAngles;
                     nurse.SetActive(true);
                     yield return new WaitForSeconds(1f);
                     count++;

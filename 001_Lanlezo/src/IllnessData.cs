@@ -16,4 +16,9 @@ public class IllnessData : ScriptableObject
 	/// A free string; nothing ties it to the PoolID constants at compile time.
 	/// </summary>
 	public string PoolID;
+
+	/// <summary>
+	/// A new illness of this kind, one for each patient.
+	/// </summary>
+	public Illness Illness => new Illness(this);
 }

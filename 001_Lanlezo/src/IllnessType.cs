@@ -6,5 +6,15 @@ public enum IllnessType
 	Pain,
 	ER,
 	Surgery,
-	Stuck
+	Stuck,
+	Brain,
+	Lung,
+	Rash,
+	Broken,
+	Skele,
+	Brite,
+	Cure,
+	Save,
+	Sick,
+	Tooth
 }

@@ -24,9 +24,20 @@ public class NurseAIAnimControl : MonoBehaviour
         _anim.SetBool("isTreating", true);
     }
 
+    /// <summary>
+    /// The end of her treatment: the patient is treated, unless the player was quicker, and gets up
+    /// to pay and leave (PatientControl.FinishGetOnBed); she goes back to her post.
+    /// </summary>
     public void FinishTreatmentAnimation()
     {
         _anim.SetBool("isTreating", false);
+        Bed bed = _nurseAIControl.Bed;
+        if (bed.IsWaiting)
+        {
+            bed.CurrentPatient.PatientIllness.IsTreated = true;
+            bed.CurrentPatient.FinishGetOnBed();
+        }
+        _nurseAIControl.ReturnToPost();
     }
 
     public void PillJump()
@@ -35,8 +46,8 @@ public class NurseAIAnimControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves the parent of obj, not obj itself, onto the bed's pills marker, then puts obj back at
-    /// its stored local position.
+    /// Moves obj onto the patient on the bed, then puts it back under its parent at its stored local
+    /// position.
     /// </summary>
     private System.Collections.IEnumerator JumpToPatient(Transform obj)
     {
@@ -46,17 +57,17 @@ public class NurseAIAnimControl : MonoBehaviour
         // Waits a tenth of the next layer-0 state's length, so a 2 s state gives 0.2 s. With no
         // transition under way the length reads 0 and the wait is about one frame.
         yield return new WaitForSeconds(_anim.GetNextAnimatorStateInfo(0).length * .1f);
-        parent.transform.SetParent(null);
-        while (Vector3.Distance(parent.position, _nurseAIControl.Bed.bedReference.pillsMarker.position) > 0)
+        obj.SetParent(null);
+        while (Vector3.Distance(obj.position, _nurseAIControl.Bed.PatientStart.position) > 0)
         {
             // Each frame covers 15 * deltaTime of the remaining gap, which is 25% at 60 fps.
-            parent.position = Vector3.Lerp(parent.position, _nurseAIControl.Bed.bedReference.pillsMarker.position, 15f * Time.deltaTime);
+            obj.position = Vector3.Lerp(obj.position, _nurseAIControl.Bed.PatientStart.position, 15f * Time.deltaTime);
             yield return null;
         }
-        parent.position = _nurseAIControl.Bed.bedReference.pillsMarker.position;
+        obj.position = _nurseAIControl.Bed.PatientStart.position;
 
         // Set the parent back and restore the initial local position
-        parent.SetParent(obj);
+        obj.SetParent(parent);
         obj.localPosition = initialPos;
     }
 

@@ -41,6 +41,8 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
         // animator keeps the upgraded speed while the field drops back to 1.
         _treatmentSpeedMultiplier = 1;
         _treatmentSpeed = _treatmentSpeedMultiplier;
+        // She starts free at her post.
+        PatientManager.Instance.AddFreeNurse(this);
     }
 
     protected virtual void FixedUpdate()
@@ -48,15 +50,15 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
         if (_goingToBed)
         {
             if (_bed != null)
-                if (_bed.isOccupied == false)
-                    _target = _bed.destinationMarker;
+                if (_bed.IsNurseAIHere == false)
+                    _target = _bed.NurseAIPos;
 
             // _velocity is normalized, so it is zero only when the agent stands still. Here that
             // means it has stalled short of the bed and needs restarting. This relies on _bed
             // being set whenever _goingToBed is true.
             if ((_velocity == Vector3.zero) && !DestinationReached())
             {
-                _target = _bed.bedReference.sensorBed;
+                _target = _bed.NurseAIPos;
 
                 _isMoving = true;
                 _navMeshAgent.velocity = new Vector3(0, 0, 0);
@@ -66,9 +68,10 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
             if (DestinationReached())
             {
                 // Clearing the path stops the agent from steering on while StopMove turns the
-                // nurse and starts treatment.
+                // nurse and starts treatment. She is at the bed now, so this runs once.
                 _navMeshAgent.ResetPath();
                 _isMoving = false;
+                _goingToBed = false;
                 StopMove();
             }
         }
@@ -82,6 +85,15 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
 
             _navMeshAgent.SetDestination(_target.position);
             _nurseAIMesh.transform.forward = _navMeshAgent.velocity;
+        }
+
+        // Back at her post she is free again for the next bed.
+        if (_isMoving && !_goingToBed && _target == _startPos && DestinationReached())
+        {
+            _isMoving = false;
+            _anim.SetBool("isMoving", false);
+            SetTarget(null);
+            PatientManager.Instance.AddFreeNurse(this);
         }
     }
 
@@ -100,8 +112,13 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
         _sleepingVFX.Play();
     }
 
+    /// <summary>
+    /// She leaves the bed for her post.
+    /// </summary>
     public virtual void ReturnToPost()
     {
+        if (_bed != null)
+            _bed.IsNurseAIHere = false;
         _bed = null;
         _illnessToTreat = null;
         _goingToBed = false;
@@ -147,6 +164,7 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
 
     protected void StartTreating()
     {
+        _bed.SetNurseAI(this);
         _anim.SetBool("isTreating", true);
         _isTreatmentAnimPlaying = true;
         _sleepingVFX.Stop();
@@ -165,6 +183,16 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
 
     public virtual void UpgradeMoveSpeed(int level)
     {
+    }
+
+    /// <summary>
+    /// The patient she treats cannot wait for her: she stops and goes back.
+    /// </summary>
+    public void PatientAboutToDie()
+    {
+        _anim.SetBool("isTreating", false);
+        _isTreatmentAnimPlaying = false;
+        ReturnToPost();
     }
 
     public virtual void UpgradeTreatmentSpeed(int level)

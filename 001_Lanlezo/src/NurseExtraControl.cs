@@ -56,10 +56,20 @@ public partial class NurseExtraControl : MonoBehaviour
     public void FinishTreatment()
     {
         StopAllCoroutines();
+        _sleepVFX.Stop();
         StartCoroutine(TurnNeutral());
         _isTreating = false;
         _anim.SetBool("Treating", false);
         _anim.SetBool("IsLaydown", false);
+    }
+
+    /// <summary>
+    /// The effect starts a frame after the treatment, with the turn to the bed.
+    /// </summary>
+    IEnumerator ActivateVFX(ParticleSystem vfx)
+    {
+        yield return 0;
+        vfx.Play();
     }
 
     public void SwitchIdleAnimation()

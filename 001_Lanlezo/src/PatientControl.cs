@@ -50,6 +50,8 @@ public class PatientControl : MonoBehaviour
     private Renderer[] _skinRenderers;
     [SerializeField]
     private PatientSkinPicker _skinPicker;
+    [SerializeField]
+    private MoneyData _moneyData;
     private bool _turnToReception;
     private ReceptionDesk _receptionDesk;
 
@@ -73,12 +75,42 @@ public class PatientControl : MonoBehaviour
 
     public bool IsFirstPatient
     {
+        get
+        {
+            return _isFirstPatient;
+        }
         set
         {
             _isFirstPatient = value;
         }
     }
     private bool _isMultipleTreated;
+    private Illness _surgery;
+
+    /// <summary>
+    /// Set for a patient who goes to the reception desk as soon as it arrives.
+    /// </summary>
+    [NonSerialized]
+    public bool isReceptionTime;
+    [NonSerialized]
+    public int illnessIndex;
+    [NonSerialized]
+    public int surgeryIllnessIndex;
+    /// <summary>
+    /// The kind of equipment the patient goes to next.
+    /// </summary>
+    [NonSerialized]
+    public string NextEquipmentType;
+
+    /// <summary>
+    /// Raised when the player has checked the patient in at the reception desk.
+    /// </summary>
+    public Action OnReceptionOccurred;
+
+    /// <summary>
+    /// Raised when the patient leaves its bed free.
+    /// </summary>
+    public Action ExitFree;
 
     public bool IsMultipleTreated
     {
@@ -167,27 +199,93 @@ public class PatientControl : MonoBehaviour
         _receptionDesk = receptionDesk;
     }
 
+    public void SetSurgery(Illness surgery)
+    {
+        _surgery = surgery;
+    }
+
+    public void SetSkinMaterial(bool isSurgery = false)
+    {
+        _skinPicker.PickSkin(PatientNum);
+    }
+
+    /// <summary>
+    /// Readies a new patient to walk (InitPatient leaves the agent off).
+    /// </summary>
+    public void SetAttributes()
+    {
+        ActivateNavMeshAgent();
+    }
+
+    public void MoveToReception()
+    {
+        SetTarget(_receptionDesk.transform);
+    }
+
+    /// <summary>
+    /// The patient waits where it is until a reception desk calls it; being checked in and leaving its
+    /// bed move the chair queue on, as for the first patient.
+    /// </summary>
+    public void MoveToIdleQueue()
+    {
+        OnReceptionOccurred += PatientManager.Instance.NextInChairQueue;
+        ExitFree += PatientManager.Instance.NextInChairQueue;
+        ReceptionDesk.IdleQueue.Add(this);
+    }
+
+    /// <summary>
+    /// The patient's turn has come: it leaves its chair (paying) or gives up the one it was walking to,
+    /// then goes to the free bed, lies down and waits for its treatment.
+    /// </summary>
+    public void MoveToNextFreeChair()
+    {
+        Bed bed = PatientManager.Instance.GetFreeBed();
+        StartCoroutine(MoveOn(bed.PatientStart, bed));
+    }
+
+    /// <summary>
+    /// The patient leaves the chair queue for the surgery room.
+    /// </summary>
+    public void StartSurgeryProcess()
+    {
+        StartCoroutine(MoveOn(SurgeryManager.Instance.transform, null));
+    }
+
+    private IEnumerator MoveOn(Transform target, Bed bed)
+    {
+        if (_isOnChair)
+            GetOffChair();
+        else if (_chair != null)
+            _chair.FreeChair();
+        yield return new WaitWhile(() => _isOnChair);
+        _chair = null;
+        SetTarget(target);
+        if (bed == null)
+            yield break;
+        yield return new WaitWhile(() => _isMoving);
+        bed.SetCurrentPatient(this);
+        _bed.GoToHospitalBump();
+        FinishGetOnBed();
+    }
+
     protected virtual void ActivateNavMeshAgent()
     {
         _navMeshAgent.enabled = true;
     }
 
     /// <summary>
-    /// Integer Random.Range excludes its upper bound, hence the +1. For example, after day 3 with
-    /// MoneyRange (10, 50), the roll lands in 35..150.
+    /// Integer Random.Range excludes its upper bound, hence the +1: with a basic range of (10, 50) the
+    /// roll lands in 10..50.
     /// </summary>
     private void SetMoney()
     {
         if (PatientIllness is SchizophreniaIllness)
         {
-            _money = UnityEngine.Random.Range(GameData.SchizoMoneyRange.x, GameData.SchizoMoneyRange.y + 1);
+            _money = UnityEngine.Random.Range(_moneyData.ER_Min, _moneyData.ER_Max + 1);
         }
         else
         {
-            if (GameData.Days <= 3)
-                _money = UnityEngine.Random.Range(GameData.MoneyRange.x, GameData.MoneyRange.y + 1);
-            else
-                _money = UnityEngine.Random.Range(GameData.MoneyRange.x + 25, GameData.MoneyRange.y + 101);
+            _money = UnityEngine.Random.Range(_moneyData.Basic_Min, _moneyData.Basic_Max + 1);
         }
     }
 
@@ -315,20 +413,21 @@ public class PatientControl : MonoBehaviour
                     pc.transform.rotation = transform.rotation;
                     pc.gameObject.SetActive(isEnabled);
                     pc.InitPatient(new SchizophreniaIllness(schizo.Type, schizo.TargetType, schizo.Arg));
-                    if (pc is PatientER)
-                    {
-                        PatientER newPatientER = pc as PatientER;
-                        // The queue is chosen from this patient's tag, not the new one's.
-                        if (tag.Equals("Respiratory"))
-                        {
-                            GridManager.Instance.PatientRespPool.Enqueue(newPatientER);
-                        }
-                        else
-                        {
-                            GridManager.Instance.PatientElectPool.Enqueue(newPatientER);
-                        }
-                        newPatientER.ActivateNavMeshAgent();
-                    }
+                    // PatientER comes in with the emergency room issue:
+                    // if (pc is PatientER)
+                    // {
+                    //     PatientER newPatientER = pc as PatientER;
+                    //     // The queue is chosen from this patient's tag, not the new one's.
+                    //     if (tag.Equals("Respiratory"))
+                    //     {
+                    //         GridManager.Instance.PatientRespPool.Enqueue(newPatientER);
+                    //     }
+                    //     else
+                    //     {
+                    //         GridManager.Instance.PatientElectPool.Enqueue(newPatientER);
+                    //     }
+                    //     newPatientER.ActivateNavMeshAgent();
+                    // }
                     pc.SetReceptionDesk(GridManager.Instance.ReceptionDesk);
                     pc.SetTarget(target);
                     pc._turnToReception = true;
@@ -357,10 +456,9 @@ public class PatientControl : MonoBehaviour
             (_bed == null || !_target.root.Equals(_bed.transform.root)) &&
             (_chair == null || !_target.root.Equals(_chair.transform.root)))
         {
-            // The first lookup includes inactive children, so a disabled PatientBoxClick can be
-            // found and switched on.
-            GetComponentInChildren<PatientBoxClick>(true).enabled = true;
-            GetComponentInChildren<PatientBoxClick>().EnableSpecialBoxCollider(PatientNum, tag);
+            // The agent is off after every stop (TurnToAlignWithTarget), so it is switched on to walk.
+            // No patient is tapped here (the schizophrenia ward's PatientBoxClick is not in this game).
+            _navMeshAgent.enabled = true;
             _navMeshAgent.SetDestination(_target.position);
         }
         else if (TargetLayerCheck("Bed"))
@@ -376,7 +474,6 @@ public class PatientControl : MonoBehaviour
     {
         _isMoving = false;
         _anim.SetBool("IsWalking", false);
-        GetComponentInChildren<PatientBoxClick>().StopDisableSpecialBoxColliderCoroutine();
         if (_illness is SchizophreniaIllness)
         {
             // Layer 16 marks a spot a schizophrenia patient has reached, so later checks no longer
@@ -397,7 +494,6 @@ public class PatientControl : MonoBehaviour
     /// </summary>
     IEnumerator TurnToAlignWithTarget()
     {
-        PatientER patientER = this as PatientER;
         // The higher turn rate lets the patient face the right way within the short step. ReInit
         // restores 120.
         _navMeshAgent.angularSpeed = 720f;
@@ -552,8 +648,9 @@ public class PatientControl : MonoBehaviour
     }
 
     /// <summary>
-    /// If the bed is waiting, nothing more happens. Otherwise, a patient with money is treated.
-    /// With no money the patient goes home at once, or after 2 s if dead.
+    /// Runs as the patient lies down and again once it is treated. While the bed waits for the
+    /// treatment, nothing more happens. Otherwise, a patient with money gets up healed, pays and goes
+    /// home (IdleToLie). With no money the patient goes home at once, or after 2 s if dead.
     /// </summary>
     public virtual void FinishGetOnBed()
     {
@@ -562,7 +659,9 @@ public class PatientControl : MonoBehaviour
         _anim.SetBool("Awake", true);
         if (!_bed.IsWaiting)
         {
-            GameObject patientMesh = this is PatientElect ? _meshBase.transform.parent.gameObject : gameObject;
+            // PatientElect comes in with the emergency room issue:
+            // GameObject patientMesh = this is PatientElect ? _meshBase.transform.parent.gameObject : gameObject;
+            GameObject patientMesh = gameObject;
             Sequence patientJumpSequence = DOTween.Sequence();
             // A 0.15 hop up then down over 0.5 s. Both moves are relative, so the mesh ends where
             // it started. PatientElect hops its mesh parent instead of the root.
@@ -580,8 +679,9 @@ public class PatientControl : MonoBehaviour
                 {
                     PatientMultipleTreatmentManager.Instance.PatientTreatmentTimeAdd(this);
                 }
-                if (!(this is PatientDerma))
-                    StartCoroutine(IdleToLie());
+                // PatientDerma comes in with the emergency room issue:
+                // if (!(this is PatientDerma))
+                StartCoroutine(IdleToLie());
             }
             else
             {
@@ -671,7 +771,8 @@ public class PatientControl : MonoBehaviour
                     _anim.SetBool("IsLiedDown", true);
 
                     yield return new WaitForSeconds(0.9f);
-                    if (this is PatientER) TurnToTarget(_receptionDesk.transform);
+                    // PatientER comes in with the emergency room issue:
+                    // if (this is PatientER) TurnToTarget(_receptionDesk.transform);
                     _bed.StopBedCoroutine();
                     _bed.BedClearing();
                     MultipleTreatmentFinished();
@@ -692,7 +793,7 @@ public class PatientControl : MonoBehaviour
                 _anim.SetBool("IsLiedDown", true);
 
                 yield return new WaitForSeconds(0.9f);
-                if (this is PatientER) TurnToTarget(_receptionDesk.transform);
+                // if (this is PatientER) TurnToTarget(_receptionDesk.transform);
                 _bed.StopBedCoroutine();
                 _bed.BedClearing();
                 MultipleTreatmentFinished();
@@ -767,7 +868,8 @@ public class PatientControl : MonoBehaviour
     /// </summary>
     public void BuyDrugs()
     {
-        PlayerManager.Instance.Decrease(_illness.DrugType);
+        // The drug stock comes in with the pharmacy issue:
+        // PlayerManager.Instance.Decrease(_illness.DrugType);
         Transform drug = null;
         switch (_illness.DrugType)
         {
@@ -781,7 +883,9 @@ public class PatientControl : MonoBehaviour
                 drug = transform.GetChild(0).GetChild(3).GetChild(0).GetChild(2);
                 break;
         }
-        drug.parent = this is PatientDerma ? _meshHealed.transform : _meshBase.transform;
+        // PatientDerma comes in with the emergency room issue:
+        // drug.parent = this is PatientDerma ? _meshHealed.transform : _meshBase.transform;
+        drug.parent = _meshBase.transform;
         drug.parent.gameObject.SetActive(true);
     }
 
@@ -799,10 +903,11 @@ public class PatientControl : MonoBehaviour
 
     public virtual void TurnToHealed()
     {
-        if (this is PatientDerma || this is PatientElect)
-            _meshHealed.transform.parent.gameObject.SetActive(true);
-        else
-            _meshHealed.SetActive(true);
+        // PatientDerma and PatientElect come in with the emergency room issue:
+        // if (this is PatientDerma || this is PatientElect)
+        //     _meshHealed.transform.parent.gameObject.SetActive(true);
+        // else
+        _meshHealed.SetActive(true);
     }
 
     public void SetChair(Chair chair)
@@ -833,8 +938,7 @@ public class PatientControl : MonoBehaviour
 
     public void FinishGetOffChair()
     {
-        PlayerManager.Instance.Increase(_money, _navMeshAgent.transform);
-        PlayerManager.Instance.Increase(_money, _chair.transform);
+        PlayerManager.Instance.IncreaseMoney(_money);
         transform.LookAt(_receptionDesk.transform);
         _anim.SetBool("IsLiedDown", false);
         _anim.SetBool("IsStool", true);
@@ -845,8 +949,6 @@ public class PatientControl : MonoBehaviour
         stopSequence.AppendCallback(() =>
         {
             _anim.SetBool("IsStool", false);
-            _anim.SetBool("IsGoingHome", true);
-            PatientDisappearManager.Instance.AddDisappearedPatient(this);
             _chair.FreeChair();
             _chair = null;
             _isOnChair = false;

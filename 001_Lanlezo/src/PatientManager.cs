@@ -80,7 +80,7 @@ public class PatientManager : Singleton<PatientManager>
         _totalPatientSurgeryNum = 0;
         
         // In the bootcamp, every eligible roll in NextInChairQueue sends the patient to surgery.
-        SURGERY_SPAWN_RATE = Bootcamp.Instance.IsBootcamp ? 100 : DataManager.Instance.CurrentHospitalLevel.PatientSpawnChanceForSurgery;
+        SURGERY_SPAWN_RATE = Bootcamp.Instance.IsBootcamp ? 100 : PoolManager.Instance.LevelPatientData.PatientSpawnChanceForSurgery;
         
         StartSummoningPatient();
         
@@ -99,11 +99,32 @@ public class PatientManager : Singleton<PatientManager>
 
                 if (_spawnInterval <= 0)
                 {
-                    // The patient is spawned first, then a new interval is rolled.
-                    // NextInChairQueue also resets this timer.
-                    SummonFirstPatient();
+                    // A patient is spawned only while a bed is free, then a new interval is rolled
+                    // (1 s while none is). NextInChairQueue also resets this timer.
+                    if (BedCheck())
+                        SummonFirstPatient();
                     StartSummoningPatient();
                 }
+            }
+        }
+
+        DispatchFreeNurses();
+    }
+
+    /// <summary>
+    /// A free nurse goes to each bed whose patient waits for its treatment with no nurse sent yet.
+    /// </summary>
+    private void DispatchFreeNurses()
+    {
+        foreach (Bed bed in _occupiedBeds)
+        {
+            if (_freeNurses.Count == 0)
+                return;
+            if (bed.IsWaiting && bed.AssignedNurse == null)
+            {
+                bed.AssignedNurse = _freeNurses[0];
+                _freeNurses.RemoveAt(0);
+                bed.AssignedNurse.GoToPatientBed(bed);
             }
         }
     }
@@ -131,17 +152,17 @@ public class PatientManager : Singleton<PatientManager>
         //הגרלה: לגלות איזה סוג של חולה יגרל
         int randomBasicIllnessIndex;
 
-        if (DataManager.Instance.CurrentHospitalLevel.NumberOfIllnesses > 1)
+        if (PoolManager.Instance.LevelPatientData.Basic.Length > 1)
         {
             int rand = UnityEngine.Random.Range(0, 100);
 
             // The chances are cumulative thresholds. With first 50 and second 30, a roll of 0-49
             // gives 0, 50-79 gives 1 and 80-99 gives 2. Index 2 needs three entries in
             // BasicIllnesses.
-            if (rand < DataManager.Instance.CurrentHospitalLevel.PatientSpawnChanceForFirstIllness)
+            if (rand < PoolManager.Instance.LevelPatientData.PatientSpawnChanceForFirstIllness)
                 randomBasicIllnessIndex = 0;
-            else if (rand < DataManager.Instance.CurrentHospitalLevel.PatientSpawnChanceForSecondIllness +
-                     DataManager.Instance.CurrentHospitalLevel.PatientSpawnChanceForFirstIllness)
+            else if (rand < PoolManager.Instance.LevelPatientData.PatientSpawnChanceForSecondIllness +
+                     PoolManager.Instance.LevelPatientData.PatientSpawnChanceForFirstIllness)
                 randomBasicIllnessIndex = 1;
             else
                 randomBasicIllnessIndex = 2;
@@ -159,13 +180,13 @@ public class PatientManager : Singleton<PatientManager>
         //הגרלה: לגלות איזה סוג של חולה יגרל
         int randomSurgeryIllnessIndex;
 
-        if (DataManager.Instance.CurrentHospitalLevel.NumberOfSurgeries > 1)
+        if (PoolManager.Instance.LevelPatientData.Surgery.Length > 1)
         {
             int rand = Random.Range(0, 100);
 
             // A roll below the first surgery chance gives 0, any other roll gives 1. The level
             // needs two entries in Surgerys.
-            if (rand < DataManager.Instance.CurrentHospitalLevel.PatientSpawnChanceForFirstSurgery)
+            if (rand < PoolManager.Instance.LevelPatientData.PatientSpawnChanceForFirstSurgery)
                 randomSurgeryIllnessIndex = 0;
             else
                 randomSurgeryIllnessIndex = 1;
@@ -180,11 +201,10 @@ public class PatientManager : Singleton<PatientManager>
 
     private Transform GetSpawnPoint()
     {
-        int spawnPointsTotalCount = _spawnPoints.Length - 1;
+        int spawnPointsTotalCount = _spawnPoints.Length;
 
-        // The integer max is exclusive, so with 4 points the index is 0 to 2 and the last point is
-        // never picked.
-        int randomSpawnPoint = UnityEngine.Random.Range(0, spawnPointsTotalCount); //טווח: 0 - 2
+        // The integer max is exclusive, so with 4 points the index is 0 to 3.
+        int randomSpawnPoint = UnityEngine.Random.Range(0, spawnPointsTotalCount); //טווח: 0 - 3
 
         return _spawnPoints[randomSpawnPoint];
     }
@@ -244,19 +264,19 @@ public class PatientManager : Singleton<PatientManager>
     private PatientControl SummonPatient(Vector3 spawnPoint, bool isFirstPatient = false)
     {
         //טיפול בחולה ליד המזכירות
-        PatientControl patient = Instantiate(DataManager.Instance.CurrentHospitalLevel.PatientPrefab,
+        PatientControl patient = Instantiate(PoolManager.Instance.LevelPatientData.PatientPrefab,
             spawnPoint, Quaternion.identity).GetComponent<PatientControl>();
         
         // This runs before the count rises below, so only a patient spawned while the count is 0
         // is flagged first.
         if (_totalPatientNum == 0)
-            patient.isPatientFirst = true;
+            patient.IsFirstPatient = true;
 
         patient.isReceptionTime = isFirstPatient;
 
         int randomBasicIllnessIndex = GetRandomBasicIllnessIndex();
-        Let.Surg.Log("Spawn RandomBasicIllnessIndex: " + randomBasicIllnessIndex);
-        patient.SetIllness(DataManager.Instance.CurrentHospitalLevel.BasicIllnesses[randomBasicIllnessIndex]); //סדרה: החולה מקבל מחלה
+        Debug.Log("Spawn RandomBasicIllnessIndex: " + randomBasicIllnessIndex);
+        patient.InitPatient(PoolManager.Instance.LevelPatientData.GetBasicIllness(randomBasicIllnessIndex)); //סדרה: החולה מקבל מחלה
         patient.illnessIndex = randomBasicIllnessIndex;
         patient.SetSurgery(null);
 
@@ -279,7 +299,7 @@ public class PatientManager : Singleton<PatientManager>
 
     public IEnumerator SummonPatientsOnLevelChanged()
     {
-        _spawnPointsOnLevelChanged = DataManager.Instance.CurrentHospitalLevel.SpawnPoints;
+        _spawnPointsOnLevelChanged = PoolManager.Instance.LevelPatientData.SpawnPoints;
 
         for (int spawnIdex = 0; spawnIdex < _spawnPointsOnLevelChanged.Length; spawnIdex++)
         {
@@ -288,7 +308,7 @@ public class PatientManager : Singleton<PatientManager>
             _spawnPoints[spawnIdex] = _spawnPointsOnLevelChanged[spawnIdex];
         }
 
-        int amountOfPatientsAtStart = DataManager.Instance.CurrentHospitalLevel.AmountOfPatientsAtStart;
+        int amountOfPatientsAtStart = PoolManager.Instance.LevelPatientData.AmountOfPatientsAtStart;
         
         SurgeryBed.OnPatientReady?.Invoke();
 
@@ -331,15 +351,15 @@ public class PatientManager : Singleton<PatientManager>
     private PatientControl SummonSurgeryPatient(Vector3 spawnPoint)
     {
         //טיפול בחולה ליד המזכירות
-        PatientControl patient = Instantiate(DataManager.Instance.CurrentHospitalLevel.PatientPrefab, spawnPoint,
+        PatientControl patient = Instantiate(PoolManager.Instance.LevelPatientData.PatientPrefab, spawnPoint,
             Quaternion.identity).GetComponent<PatientControl>();
 
         int randomBasicIllnessIndex = GetRandomBasicIllnessIndex();
-        patient.SetIllness(DataManager.Instance.CurrentHospitalLevel.BasicIllnesses[randomBasicIllnessIndex]); //סדרה: החולה מקבל מחלה
+        patient.InitPatient(PoolManager.Instance.LevelPatientData.GetBasicIllness(randomBasicIllnessIndex)); //סדרה: החולה מקבל מחלה
         patient.illnessIndex = randomBasicIllnessIndex;
 
         int randomSurgeryIllnessIndex = GetRandomSurgeryIllnessIndex();
-        patient.SetSurgery(DataManager.Instance.CurrentHospitalLevel.Surgerys[randomSurgeryIllnessIndex]);
+        patient.SetSurgery(PoolManager.Instance.LevelPatientData.GetSurgeryIllness(randomSurgeryIllnessIndex));
         patient.surgeryIllnessIndex = randomSurgeryIllnessIndex;
 
         patient.SetSkinMaterial(true); //VFX
@@ -396,8 +416,12 @@ public class PatientManager : Singleton<PatientManager>
     //RECEPTION-------------------------------------------------------------------------
 
     //BED-------------------------------------------------------------------------
+    /// <summary>
+    /// The bed is free (again): it is no longer counted as occupied.
+    /// </summary>
     public void AddFreeBed(Bed bed)
     {
+        _occupiedBeds.Remove(bed);
         _freeBeds.Add(bed);
     }
 
@@ -483,18 +507,12 @@ public class PatientManager : Singleton<PatientManager>
 
     public void NextInChairQueue()
     {
-        if (!BedCheck())
-            return;
-
-        // A patient not flagged isPatientFirst moves on only while at least two beds are free, so
-        // only a first patient can take the last free bed. _patientsOnChair must hold an entry
-        // whenever a bed is free.
-        if (!_patientsOnChair[0].isPatientFirst && _freeBeds.Count == 1)
+        if (!BedCheck() || _patientsOnChair.Count == 0)
             return;
 
         // SURGERY_SPAWN_RATE is a percent. With 30, a roll of 0 to 29 sends the patient to
         // surgery. It is only tried when at least one bed is occupied.
-        if (!_patientsOnChair[0].isPatientFirst && _isSurgeryEnabled)
+        if (!_patientsOnChair[0].IsFirstPatient && _isSurgeryEnabled)
         {
             int rand = Random.Range(0, 100);
 

@@ -37,7 +37,7 @@ public class PlayerAnimControl : MonoBehaviour
     public void PlayTreatmentAnimation()
     {
         // Set the correct treatment object and animation based on the current treatment type
-        switch (_playerControl.IllnessToTreat.IllnessType)
+        switch (_playerControl.IllnessToTreat.Type)
         {
             // Needs IllnessToTreat set. The _treatmentObjects slot follows the case order: Brain
             // 0, Lung 1, Rash 2, Broken 3, Skele 4, Brite 5, Sick 6, Tooth 7, Save 8. Cure has no
@@ -146,7 +146,7 @@ public class PlayerAnimControl : MonoBehaviour
     public void FinishTreatmentAnimation()
     {
         // Set the appropriate treatment object and animation based on the current illness to treat
-        switch (_playerControl.IllnessToTreat.IllnessType)
+        switch (_playerControl.IllnessToTreat.Type)
         {
             // Needs IllnessToTreat set. It pays once per treatment: a stocked drug's Reward
             // replaces the base TreatmentReward rather than adding to it. Drug slots follow drug
@@ -258,7 +258,8 @@ public class PlayerAnimControl : MonoBehaviour
         }
         // Runs after the coins are added, for every illness type. FinishTreatment then clears
         // IsTreatmentAnimPlaying.
-        MainManager.Instance.PatientManager.DataCheck();
+        // The wider game's PatientManager.DataCheck has no counterpart here:
+        // MainManager.Instance.PatientManager.DataCheck();
         // Finish the treatment session
         _playerControl.FinishTreatment();
     }
@@ -319,17 +320,17 @@ public class PlayerAnimControl : MonoBehaviour
     public void BasicWrite()
     {
 
-        // Skips a missing or deactivated bed. IsTreated is set before Treatment() runs, so
-        // Treatment already sees the patient as treated.
+        // Skips a missing or deactivated bed. IsTreated is set before the patient on it goes on, so
+        // FinishGetOnBed already sees the patient as treated.
         if (_playerControl.BedTransform != null && _playerControl.BedTransform.gameObject.activeSelf)
         {
-            _playerControl.BedTransform.GetComponent<Illness>().IsTreated = true;
-            _playerControl.BedTransform.GetComponent<Illness>().Treatment();
+            _playerControl.BedTransform.GetComponent<Bed>().CurrentPatient.PatientIllness.IsTreated = true;
+            _playerControl.BedTransform.GetComponent<Bed>().CurrentPatient.FinishGetOnBed();
         }
     }
 
     // Method to play the pill jump sound effect
-    public void PillJump() { SoundType.PlayChosenSound("Sound_Player_Action_Pill", gameObject); }
+    public void PillJump() { AudioManager.Instance.PlayTreatmentSFX(SFX.TREATMENT_THROW); }
     //Method to hide the needle
     public void HideNeedle()
     {
@@ -345,31 +346,31 @@ public class PlayerAnimControl : MonoBehaviour
         _waterParticles.Stop();
     }
     // Method to play the elec sound effect
-    public void ElectricDischarge() { SoundType.PlayChosenSound("Sound_Player_Action_Charging", gameObject); }
+    public void ElectricDischarge() { AudioManager.Instance.PlayTreatmentSFX(SFX.ELECTRIC_CHARGE); }
     // Method to play the pregnant sound effect
-    public void PregnantCheer() { SoundType.PlayChosenSound("Sound_Patient_Pregnant_Cheer", gameObject); }
+    public void PregnantCheer() { AudioManager.Instance.PlayTreatmentSFX(SFX.TREATMENT_CHEER); }
     // Method to play the chainsaw sound effect
-    public void ChainsawSound() { SoundType.PlayChosenSound("Sound_Player_Action_Chainsaw", gameObject); }
+    public void ChainsawSound() { AudioManager.Instance.PlayTreatmentSFX(SFX.TREATMENT_CHAINSAW); }
     // Method to play the suck sound effect
-    public void PlaySuckSFX() { SoundType.PlayChosenSound("Sound_Player_Action_SqueezeSuck", gameObject); }
+    public void PlaySuckSFX() { AudioManager.Instance.PlayTreatmentSFX(SFX.CLEAN_SUCK); }
     // Method to play the pour sound effect
-    public void PourWater() { SoundType.PlayChosenSound("Sound_Player_Action_Pour", gameObject); }
+    public void PourWater() { AudioManager.Instance.PlayTreatmentSFX(SFX.TREATMENT_SPLASH); }
     // Method to play the scalpel sound effect
-    public void ScalpelSFX() { SoundType.PlayChosenSound("Sound_Player_Action_Scalpel", gameObject); }
+    public void ScalpelSFX() { AudioManager.Instance.PlayTreatmentSFX(SFX.TREATMENT_SURGERY); }
     // Method to play the throw sound effect
-    public void ThrowSFX() { SoundType.PlayChosenSound("Sound_Player_Action_Pill", gameObject); }
+    public void ThrowSFX() { AudioManager.Instance.PlayTreatmentSFX(SFX.TREATMENT_THROW); }
     // Method to play the talking sound effect
-    public void TalkingSFX() { SoundType.PlayChosenSound("Sound_Player_Action_Talking", gameObject); }
+    public void TalkingSFX() { AudioManager.Instance.PlayTreatmentSFX(SFX.TREATMENT_TALKING); }
     // Method to play the hammer bonk sound effect
-    public void HammerBonk() { SoundType.PlayChosenSound("Sound_Player_Action_Hammer", gameObject); }
+    public void HammerBonk() { AudioManager.Instance.PlayTreatmentSFX(SFX.TREATMENT_HAMMER); }
     // Method to play the cream sound effect
-    public void CreamSplat() { SoundType.PlayChosenSound("Sound_Player_Action_Throw", gameObject); }
+    public void CreamSplat() { AudioManager.Instance.PlayTreatmentSFX(SFX.TREATMENT_CREAM); }
     // Method to play the lighter open sound effect
-    public void LighterOpen() { SoundType.PlayChosenSound("Sound_Player_Action_LighterClick", gameObject); }
+    public void LighterOpen() { AudioManager.Instance.PlayTreatmentSFX(SFX.TREATMENT_LIGHTER_OPEN); }
     // Method to play the lighter burn sound effect
-    public void LighterBurn() { SoundType.PlayChosenSound("Sound_Player_Action_Lighter", gameObject); }
+    public void LighterBurn() { AudioManager.Instance.PlayTreatmentSFX(SFX.TREATMENT_LIGHTER_BURN); }
     // Method to play the pluck sound effect
-    public void PluckSFX() { SoundType.PlayChosenSound("Sound_Player_Action_Pluck", gameObject); }
+    public void PluckSFX() { AudioManager.Instance.PlayTreatmentSFX(SFX.TREATMENT_MUSHROOM); }
     // Method to play the axe chop sound effect
-    public void AxeChop() { SoundType.PlayChosenSound("Sound_Player_Action_Axe", gameObject); }
+    public void AxeChop() { AudioManager.Instance.PlayTreatmentSFX(SFX.TREATMENT_TREE); }
 }

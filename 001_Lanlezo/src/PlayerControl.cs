@@ -16,9 +16,8 @@ public class PlayerControl : MonoBehaviour
     // Animator component for controlling player animations
     private Animator _anim;
 
-    // Access the PlayerAnimControl script to play animations (it comes into the build with the
-    // patients issue, whose treatment it plays):
-    // private PlayerAnimControl _playerAnimControl;
+    // Access the PlayerAnimControl script to play animations
+    private PlayerAnimControl _playerAnimControl;
 
     // Direction vectors for movement
     private Vector3 _forward, _right;
@@ -101,7 +100,7 @@ public class PlayerControl : MonoBehaviour
         _rgbd = GetComponent<Rigidbody>();
         _anim = GetComponent<Animator>();
         // Takes the first PlayerAnimControl on this object or its children.
-        // _playerAnimControl = GetComponentInChildren<PlayerAnimControl>();
+        _playerAnimControl = GetComponentInChildren<PlayerAnimControl>();
 
         // Call InitDirection to set initial movement directions
         InitDirection();
@@ -283,6 +282,22 @@ public class PlayerControl : MonoBehaviour
         _isTreatmentAnimPlaying = false;
     }
 
+    // Whether the boost power may be used
+    public bool canUsePower;
+
+    // The player's scale, which a bed zone changes while the player treats there
+    public Vector3 localScale { get => transform.localScale; set => transform.localScale = value; }
+
+    // Getter for the Animator component, as the bed zones call it
+    public Animator GetAnimator() => _anim;
+
+    // Lets the player walk, or holds it in place (and stops it) while it treats at a bed
+    public void SetMoving(bool canMove)
+    {
+        _isTreatingPatient = !canMove;
+        if (!canMove) StopMove();
+    }
+
     // Manages player boost state
     public void PlayerBoostSwitch(bool isBoostOn)
     {
@@ -350,47 +365,47 @@ public class PlayerControl : MonoBehaviour
 
                     _bedTransform = other.transform; // Set the bed transform
                     
-                    // The treatment by Illness on the bed comes into the build with the patients issue:
-                    // Illness illness = _bedTransform.gameObject.GetComponent<Illness>();
-                    // if (illness._isUnlocked)
-                    // {
-                    //     if (!illness.IsTreated)
-                    //     {
-                    //         // Refreshes IsTreatable before it is read.
-                    //         illness.TreatableCheck();
-                    //         //If treatable
-                    //         if (illness.IsTreatable)
-                    //         {
-                    //             _illnessToTreat = illness; // Get the illness
+                    // The bed's illness is the illness of the patient lying on it.
+                    Illness illness = _bedTransform.GetComponent<Bed>().CurrentPatient.PatientIllness;
+                    if (illness._isUnlocked)
+                    {
+                        if (!illness.IsTreated)
+                        {
+                            // Refreshes IsTreatable before it is read.
+                            illness.TreatableCheck();
+                            //If treatable
+                            if (illness.IsTreatable)
+                            {
+                                _illnessToTreat = illness; // Get the illness
 
-                    //             // Keeps to one turn coroutine at a time.
-                    //             if (!_isTurningToBed)
-                    //             {
-                    //                 _bedPositionToLookAt = _bedTransform.position; // Set position to look at
-                    //                 _bedPositionToLookAt.y = transform.position.y; // Keep y-axis level with player
-                    //                 StartCoroutine(TurnToBed()); // Target bed
-                    //             }
-                    //         }
-                    //         else
-                    //         {
-                    //             _bedTransform = null; // Clear bed transform
+                                // Keeps to one turn coroutine at a time.
+                                if (!_isTurningToBed)
+                                {
+                                    _bedPositionToLookAt = _bedTransform.position; // Set position to look at
+                                    _bedPositionToLookAt.y = transform.position.y; // Keep y-axis level with player
+                                    StartCoroutine(TurnToBed()); // Target bed
+                                }
+                            }
+                            else
+                            {
+                                _bedTransform = null; // Clear bed transform
 
-                    //             StopTurningToBed(); // Allow normal bed selection
-                    //         }
-                    //     }
-                    //     else
-                    //     {
-                    //         _bedTransform = null; // Clear bed transform
+                                StopTurningToBed(); // Allow normal bed selection
+                            }
+                        }
+                        else
+                        {
+                            _bedTransform = null; // Clear bed transform
 
-                    //         StopTurningToBed(); // Allow normal bed selection
-                    //     }
-                    // }
-                    // else
-                    // {
-                    //     // The first stay on a locked bed only unlocks it; treatment needs a fresh
-                    //     // entry.
-                    //     illness.IsUnlocked = true;
-                    // }
+                            StopTurningToBed(); // Allow normal bed selection
+                        }
+                    }
+                    else
+                    {
+                        // The first stay on a locked bed only unlocks it; treatment needs a fresh
+                        // entry.
+                        illness.IsUnlocked = true;
+                    }
                     
 
 

@@ -11,8 +11,12 @@ public class PoolManager : Singleton<PoolManager>
     [SerializeField] private Transform _poolParent;
     private List<Pool> _pools;
 
-    // LevelPatientData comes into the build with the patients issue:
-    // [SerializeField] private LevelPatientData _levelPatientData;
+    [SerializeField] private LevelPatientData _levelPatientData;
+
+    /// <summary>
+    /// The current level's patients: their illnesses, the chances of each, and the patient prefab.
+    /// </summary>
+    public LevelPatientData LevelPatientData => _levelPatientData;
 
     protected override void Awake()
     {

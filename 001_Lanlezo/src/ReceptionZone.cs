@@ -7,8 +7,6 @@ using TMPro;
 public class ReceptionZone : GaugeZone {
 	[SerializeField]
 	private ReceptionDesk _receptionDesk;
-	[SerializeField]
-	private Canvas _zoneCanvas;
 	private bool _canvasScaled;
 	
 	private bool _receptionAIUnlocked;
@@ -17,6 +15,11 @@ public class ReceptionZone : GaugeZone {
 	private bool _isFirstTime;
 	private bool _bedUnlockOnboarding;
 	private int _patientsCheckedIn;
+	private const string KEY_FIRSTTIME = "ReceptionFirstTime";
+	[SerializeField]
+	private float _movementTimerMax;
+	private float _movementTimer;
+	public int PatientsCheckedIn => _patientsCheckedIn;
 	
 	//
 	// Subscription and base class implementation
@@ -54,7 +57,7 @@ public class ReceptionZone : GaugeZone {
 	
 	protected override bool CheckZoneCondition(){
 		// The zone works only while the reception AI nurse value is nonzero.
-		if(GameStatus.Instance.ReceptionAINurseSoap.GetValue() == 0){
+		if(GameStatus.Instance.ReceptionAINurseSoap.Value == 0){
 			return false;
 		}else{
 			return true;
@@ -75,7 +78,7 @@ public class ReceptionZone : GaugeZone {
 	}
 
 	protected override void PerformGaugeAction(){
-		AudioController.Instance.PlayEffect(AudioAddressable.CHECK_IN_SFX);
+		AudioManager.Instance.PlayMoneySFX(SFX.MONEY_CHECK_IN);
 		// The lookup happens only on the first check-in of an ASIA hospital, and only if _bed2 was
 		// not assigned in the inspector. The counter is raised afterwards so this check sees 0.
 		if(GameManager.Instance.HospitalType == HospitalType.ASIA && _patientsCheckedIn <= 0){

@@ -53,6 +53,14 @@ public partial class UnlockCameraDirect : MonoBehaviour
     }
 
     /// <summary>
+    /// The unlock's camera tour is skipped or over: the player has control again.
+    /// </summary>
+    public void ResumeGame()
+    {
+        PlayerManager.Instance.GiveBackControl();
+    }
+
+    /// <summary>
     /// Runs the after-delay event, then removes its runtime listeners so a later call runs none of
     /// them. RemoveAllListeners leaves Inspector-assigned listeners in place.
     /// </summary>

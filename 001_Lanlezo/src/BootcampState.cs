@@ -1,0 +1,7 @@
+/// <summary>
+/// The tutorial's steps, in order.
+/// </summary>
+public enum BootcampState
+{
+    PICTURE_SEQUENCE
+}

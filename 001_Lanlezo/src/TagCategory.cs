@@ -1,0 +1,7 @@
+/// <summary>
+/// The kinds of parts a hospital unlocks.
+/// </summary>
+public enum TagCategory
+{
+    Reception
+}

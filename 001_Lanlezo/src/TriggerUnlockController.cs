@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The unlock camera tours already shown, by id, so each is shown once.
+/// </summary>
+public static class TriggerUnlockController
+{
+    public static HashSet<string> FiredCamsIds = new HashSet<string>();
+}
