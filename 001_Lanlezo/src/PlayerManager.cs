@@ -31,9 +31,8 @@ public class PlayerManager : Singleton<PlayerManager>
     private GameObject _attachment;
     public GameObject AttachBed { get; private set; }
     public bool HasAttachBed { get; private set; }
-    // PatientControl comes into the build with the patients issue:
-    // private PatientControl _patientOnAttachBed;
-    // public PatientControl PatientOnAttachBed => _patientOnAttachBed;
+    private PatientControl _patientOnAttachBed;
+    public PatientControl PatientOnAttachBed => _patientOnAttachBed;
     public bool IsInBedZone;
 
     private List<GameObject> _stackList;
@@ -121,10 +120,9 @@ public class PlayerManager : Singleton<PlayerManager>
         _attachment = attachment;
         AttachBed = attachment;
         HasAttachBed = true;
-        // PatientControl comes into the build with the patients issue:
-        // _patientOnAttachBed = attachment.GetComponent<PatientControl>();
+        _patientOnAttachBed = attachment.GetComponent<PatientControl>();
 
-        // remove from zone
+        // remove from zone (the deliver zones come in with the emergency room issue)
         // ZoneControl currentZone = _patientOnAttachBed.CurrentZone;
         // Take the patient out of its deliver zone so that zone stops counting it.
         // if (_patientOnAttachBed.IsInAnyDeliverZone && currentZone != null)
@@ -139,11 +137,10 @@ public class PlayerManager : Singleton<PlayerManager>
         StartCoroutine(AlignAttachmentToPlayer(attachment));
     }
 
-    // PatientControl comes into the build with the patients issue:
-    // public void SetPatientOnAttachment(PatientControl patient)
-    // {
-    //     _patientOnAttachBed = patient;
-    // }
+    public void SetPatientOnAttachment(PatientControl patient)
+    {
+        _patientOnAttachBed = patient;
+    }
 
     public void TriggerAlignPlayerToDeliverZone(GameObject zone, bool isFirstPatient = false)
     {
@@ -241,7 +238,7 @@ public class PlayerManager : Singleton<PlayerManager>
         HasAttachBed = false;
         AttachBed = null;
 
-        // _patientOnAttachBed = null;
+        _patientOnAttachBed = null;
         _player.SpeedMultiplier(1f);
         StackSfxManager.Instance.GiveBackBedSfx();
     }
