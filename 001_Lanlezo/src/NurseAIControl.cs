@@ -91,6 +91,7 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
         if (_isMoving && !_goingToBed && _target == _startPos && DestinationReached())
         {
             _isMoving = false;
+            _velocity = Vector3.zero;
             _anim.SetBool("isMoving", false);
             SetTarget(null);
             PatientManager.Instance.AddFreeNurse(this);

@@ -127,7 +127,7 @@ public class PatientsTests : EngineTest
     }
 
     [Fact]
-    public void TheOfficeSendsItsNurseToAnOccupiedBedWhoTreatsAtHerUpgradedSpeedAndGoesBackToHerPost()
+    public void TheOfficeSendsItsNurseToEachOccupiedBedInTurnWhoTreatsAtHerUpgradedSpeedAndGoesBackToHerPost()
     {
         LoadGame();
         Walk(0, 1, 1.2f);
@@ -141,22 +141,26 @@ public class PatientsTests : EngineTest
 
         Walk(1, 0, 1.2f);
         Walk(0, -1, 3.4f);
-        RunUntil(() => CheckedIn == 1, 10f);
+        RunUntil(() => CheckedIn == 2, 15f);
         Walk(0, 1, 1f);
         RunUntil(() => nurse.Bed == BedA, 6f);
         PatientControl patient = BedA.CurrentPatient;
+        RunUntil(() => BedA.CurrentPatient == null, 8f);
+
+        // Back at her post, she is sent to the other bed.
+        RunUntil(() => nurse.Bed == BedB, 8f);
         Animator anim = nurse.GetComponentInChildren<Animator>();
         RunUntil(() => anim.GetBool("isTreating"), 6f);
         float treating = RunUntil(() => !anim.GetBool("isTreating"), 4f);
         Assert.InRange(treating, 2.3f, 2.5f);
-        RunUntil(() => BedA.CurrentPatient == null, 2f);
-
+        RunUntil(() => BedB.CurrentPatient == null, 2f);
         RunUntil(() => Vector3.Distance(nurse.transform.position, GameScene.PostAt) < 0.5f, 8f);
         Assert.Null(nurse.Bed);
-        RunUntil(() => !patient, 10f);
+        Assert.False(patient);
         Walk(1, 0, 1.2f);
         Walk(0, -1, 0.8f);
-        RunUntil(() => Money == 160, 3f);
+        Walk(1, 0, 1.2f);
+        RunUntil(() => Money == 280, 3f);
     }
 
     private static NurseAIControl RunUntilNurse()
