@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Holds the player's boost pills, coins and pop-up boxes.
+/// Holds the player's boost pills, the treatment drugs in stock, the coins a treatment pays and pop-up boxes.
 /// </summary>
 public class MainManager : Singleton<MainManager>
 {
@@ -22,23 +22,34 @@ public class MainManager : Singleton<MainManager>
         }
     }
 
-    [SerializeField] private Pills _pillCounter = new Pills();
+    /// <summary>
+    /// Which of the ten treatment drugs are in stock: a stocked drug pays its reward in place of the
+    /// treatment's.
+    /// </summary>
+    [Serializable]
+    public class Inventory
+    {
+        public bool[] _currentDrugs = new bool[10];
+    }
 
-    public Pills PillCounter => _pillCounter;
+    [Serializable]
+    public class Drug
+    {
+        public GameObject Prefab;
+        public int Reward;
+    }
 
     /// <summary>
-    /// The player's coins: what a treatment pays, and paying them in.
+    /// Coins paid for a treatment go to the player's money.
     /// </summary>
     [Serializable]
     public class Currency
     {
-        [SerializeField] private int _treatmentReward;
+        public int TreatmentReward;
 
-        public int TreatmentReward => _treatmentReward;
-
-        public void ADDCoins(int amount)
+        public void ADDCoins(int coins)
         {
-            PlayerManager.Instance.IncreaseMoney(amount);
+            PlayerManager.Instance.IncreaseMoney(coins);
         }
     }
 
@@ -53,9 +64,15 @@ public class MainManager : Singleton<MainManager>
         }
     }
 
+    [SerializeField] private Pills _pillCounter = new Pills();
+    [SerializeField] private Inventory _inventoryDrug = new Inventory();
+    [SerializeField] private Drug[] _drugTypes = new Drug[10];
     [SerializeField] private Currency _currencySystem = new Currency();
-    private readonly PopUpBox _popBox = new PopUpBox();
 
+    public Pills PillCounter => _pillCounter;
+    public Inventory InventoryDrug => _inventoryDrug;
+    public Drug[] DrugTypes => _drugTypes;
     public Currency CurrencySystem => _currencySystem;
-    public PopUpBox PopBox => _popBox;
+    public PatientManager PatientManager => PatientManager.Instance;
+    public PopUpBox PopBox { get; } = new PopUpBox();
 }

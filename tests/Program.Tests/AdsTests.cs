@@ -182,7 +182,7 @@ public class AdsTests : EngineTest
         int money = Money;
         EngineLoop.Run(58f);
         Assert.True(GameObject.Find("AdZone"));
-        Walk(0, -1, 2.4f); // into the ad zone on the floor
+        Walk(0, 1, 2.4f); // into the ad zone on the floor
         EngineLoop.Run(6f);
         Assert.Equal(money + 40, Money);
         Assert.False(GameObject.Find("AdZone"));
@@ -232,7 +232,7 @@ public class AdsTests : EngineTest
     public void PopUpZoneShowsItsBoxOncePerVisitAndTheBoxPaysOnlyForAWatchedAd()
     {
         StartGame(false);
-        Walk(-1, 0, 1.2f);
+        Walk(-1, 0, 2.4f);
         Walk(0, -1, 1.2f); // into the pop-up zone
         EngineLoop.Run(1.5f);
         GameObject box = GameObject.Find("AdsUI/DailyPopUp/Box");

@@ -76,8 +76,8 @@ public class UpgradesTests : EngineTest
 
         for (int visit = 0; visit < 2; visit++)
         {
-            Walk(0, 1, 1f);
-            Walk(0, -1, 1f);
+            Walk(0, 1, 0.6f);
+            Walk(0, -1, 0.6f);
             EngineLoop.Run(1.5f);
         }
         Assert.Equal(2, Level("SpeedLevel"));
