@@ -165,6 +165,7 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
 
     protected void StartTreating()
     {
+        SetTreatmentSpeed();
         _bed.SetNurseAI(this);
         _anim.SetBool("isTreating", true);
         _isTreatmentAnimPlaying = true;
@@ -206,7 +207,8 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
 
     private void SetTreatmentSpeed()
     {
-        _treatmentSpeed = _treatmentSpeedMultiplier;
+        // The staff's treatment speed bought on the upgrade screen multiplies her own.
+        _treatmentSpeed = _treatmentSpeedMultiplier * UpgradeManager.Instance.StaffTreatmentSpeedMultiplier;
         _anim.SetFloat("TreatmentSpeed", _treatmentSpeed);
     }
 
