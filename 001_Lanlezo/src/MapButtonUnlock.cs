@@ -13,7 +13,7 @@ public class MapButtonUnlock : MonoBehaviour
     /// </summary>
     public void UnlockMap()
     {
-        var unlockZone = ZoneManager.Singleton.GetMostExpensive();
+        var unlockZone = ZoneManager.Instance.GetMostExpensive();
         var unlockZoneButtons = unlockZone.GetBuyPrices();
 
         BuyZone bzNeedToBuy = null;

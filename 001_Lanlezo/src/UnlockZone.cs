@@ -462,6 +462,11 @@ public class UnlockZone : Zone
     #region UnlockObjects
 
     /// <summary>
+    /// The ways to buy this zone at once.
+    /// </summary>
+    public BuyZone[] GetBuyPrices() => GetComponentsInChildren<BuyZone>(true);
+
+    /// <summary>
     /// (모니터) 목표한 비용을 채우면 오브젝트를 보여줍니다.
     /// </summary>
     public void UnlockObjects()

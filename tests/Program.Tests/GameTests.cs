@@ -112,6 +112,16 @@ public class GameTests : EngineTest
     }
 
     [Fact]
+    public void MapButtonBuysTheMostExpensiveZoneAtOnce()
+    {
+        LoadGame();
+        Find("MapButtonUnlock").GetComponent<UnityEngine.UI.Button>().Click();
+        Assert.True(Find("UnlockZoneA").GetComponent<UnlockZone>().IsZoneUnlocked); // zone B, in the locked area, has no price yet
+        Assert.True(Find("BedA").activeSelf);
+        Assert.Equal(0, Money);
+    }
+
+    [Fact]
     public void UnlockZoneTakesThePriceThenUnlocksVibratesAndIsRememberedAndTooLittleMoneyLeavesItPartlyPaid()
     {
         LoadGame();
