@@ -146,20 +146,7 @@ public class AdsTests : EngineTest
         Assert.True(AppOpenAdManager.Instance.IsAdAvailable);
     }
 
-    private static void Click(string path) => GameObject.Find(path).GetComponent<Button>().Click();
-
-    private static int Money => PlayerManager.Instance.TotalMoney;
-
     private static Transform Player => PlayerManager.Instance.PlayerTransform;
-
-    /// <summary>Holds the stick for the seconds, then lets go.</summary>
-    private static void Walk(float h, float v, float seconds)
-    {
-        Object.FindObjectOfType<Joystick>().SetInput(h, v);
-        EngineLoop.Run(seconds);
-        Object.FindObjectOfType<Joystick>().SetInput(0f, 0f);
-        EngineLoop.Run(0.1f);
-    }
 
     /// <summary>Starts the app into the game; with <paramref name="unlock"/>, takes the start bonus and buys the first
     /// zone, whose bed A switches the game's ads on.</summary>

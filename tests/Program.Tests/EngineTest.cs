@@ -47,6 +47,20 @@ public abstract class EngineTest : IDisposable
             }
     }
 
+    /// <summary>Holds the on-screen stick for the seconds, then lets go.</summary>
+    protected static void Walk(float h, float v, float seconds)
+    {
+        Joystick stick = UnityEngine.Object.FindObjectOfType<Joystick>();
+        stick.SetInput(h, v);
+        EngineLoop.Run(seconds);
+        stick.SetInput(0f, 0f);
+        EngineLoop.Run(0.1f);
+    }
+
+    protected static void Click(string path) => GameObject.Find(path).GetComponent<UnityEngine.UI.Button>().Click();
+
+    protected static int Money => PlayerManager.Instance.TotalMoney;
+
     public void Dispose()
     {
         EngineLoop.SendApplicationMessage("OnApplicationQuit");

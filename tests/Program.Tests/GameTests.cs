@@ -25,19 +25,7 @@ public class GameTests : EngineTest
         EngineLoop.Step(1f / 60f);
     }
 
-    /// <summary>Holds the stick for the seconds, then lets go.</summary>
-    private static void Walk(float h, float v, float seconds)
-    {
-        Joystick stick = Object.FindObjectOfType<Joystick>();
-        stick.SetInput(h, v);
-        EngineLoop.Run(seconds);
-        stick.SetInput(0f, 0f);
-        EngineLoop.Run(0.1f);
-    }
-
     private static GameObject Find(string name) => Object.FindObjectsOfType<Transform>(true).First(t => t.name == name).gameObject;
-
-    private static int Money => PlayerManager.Instance.TotalMoney;
 
     /// <summary>From the start: to the start money zone, then the first unlock zone.</summary>
     private static void CollectStartBonusAndBuyFirstZone()

@@ -14,15 +14,6 @@ public class PatientsTests : EngineTest
         EngineLoop.Step(1f / 60f);
     }
 
-    private static void Walk(float h, float v, float seconds)
-    {
-        Joystick stick = UnityEngine.Object.FindObjectOfType<Joystick>();
-        stick.SetInput(h, v);
-        EngineLoop.Run(seconds);
-        stick.SetInput(0f, 0f);
-        EngineLoop.Run(0.1f);
-    }
-
     /// <summary>Runs until the condition holds, failing after the seconds given; returns the seconds it took.</summary>
     private static float RunUntil(Func<bool> condition, float seconds)
     {
@@ -40,7 +31,6 @@ public class PatientsTests : EngineTest
     private static Bed BedA => Find<Bed>("BedA");
     private static Bed BedB => Find<Bed>("BedB");
     private static int CheckedIn => Find<ReceptionZone>("ReceptionZone").PatientsCheckedIn;
-    private static int Money => PlayerManager.Instance.TotalMoney;
 
     /// <summary>From the start to the reception zone.</summary>
     private static void WalkToReception() => Walk(0, -1, 1.2f);

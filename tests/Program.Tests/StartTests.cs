@@ -11,7 +11,6 @@ using Xunit;
 
 public class StartTests : EngineTest
 {
-    private static void Click(string path) => GameObject.Find(path).GetComponent<Button>().Click();
 
     private static int SessionStarts() => FirebaseAnalytics.Events.Count(e => e.StartsWith("session_start"));
 

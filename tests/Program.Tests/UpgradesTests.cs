@@ -27,15 +27,6 @@ public class UpgradesTests : EngineTest
         EngineLoop.Run(3f);
     }
 
-    private static void Walk(float h, float v, float seconds)
-    {
-        Joystick stick = Object.FindObjectOfType<Joystick>();
-        stick.SetInput(h, v);
-        EngineLoop.Run(seconds);
-        stick.SetInput(0f, 0f);
-        EngineLoop.Run(0.1f);
-    }
-
     /// <summary>A short touch at a screen point (the map camera shows the second hospital at 828, 960).</summary>
     private static void Tap(float x, float y)
     {
@@ -45,13 +36,9 @@ public class UpgradesTests : EngineTest
         EngineLoop.Run(0.5f);
     }
 
-    private static void Click(string path) => GameObject.Find(path).GetComponent<Button>().Click();
-
     private static string Text(string path) => GameObject.Find(path).GetComponent<TMP_Text>().text;
 
     private static int Level(string name) => Resources.Load<IntVariable>("Upgrades/" + name).Value;
-
-    private static int Money => PlayerManager.Instance.TotalMoney;
 
     private static void BuyUnlockZoneA()
     {
