@@ -11,13 +11,52 @@ public class DrugDeliverZone : GaugeZone
     
     [SerializeField] private DrugShelf _drugShelf;
     
-    [SerializeField] private Canvas _zoneCanvas;
-    
     private bool _canvasScaled;
+
+    [SerializeField] private GaugeControl _gaugeControl;
+    [SerializeField] private UnityEngine.UI.Image _gaugeFill;
+    private Collider _collider => _zoneCollider.GetComponent<Collider>();
+
+    /// <summary>
+    /// Who is in the zone: the player, seen by its collider.
+    /// </summary>
+    private void CheckAIEnterZone()
+    {
+        _isPlayerHere = _zoneCollider.IsPlayerHere;
+        // Closed once all was delivered, the zone opens again when kits are carried here.
+        if (!_canvasScaled && _drugShelf.drugReadyList.Count > 0)
+            StartCoroutine(ScaleCanvas(1f));
+    }
+
+    private void OnPlayerInZone()
+    {
+    }
+
+    private void Start()
+    {
+        StartCoroutine(ScaleCanvas(1f));
+    }
+
+    /// <summary>
+    /// While the zone's condition holds the gauge rises at its speed; full, it runs the action.
+    /// </summary>
+    protected override void ProcessGauge()
+    {
+        if (!CheckZoneCondition() || !CanProcessGauge())
+        {
+            _gaugeControl.GaugeValue = 0;
+            return;
+        }
+        _gaugeControl.EnableGauge(null, false);
+        _gaugeControl.GaugeValue += _gaugeControl.GaugeIncreaseSpeed * Time.deltaTime;
+        _gaugeFill.fillAmount = _gaugeControl.GaugeValue / _gaugeControl.GaugeMaxValue;
+        if (_gaugeControl.GaugeValue >= _gaugeControl.GaugeMaxValue)
+            PerformGaugeAction();
+    }
 
     protected override void Update()
     {
-        if (_playerInZone && _canvasScaled && !CanvasPreview.Instance.IsPreview)
+        if (_isPlayerHere && _canvasScaled && !CanvasPreview.Instance.IsPreview)
         {
             OnPlayerInZone();
         }
@@ -28,7 +67,7 @@ public class DrugDeliverZone : GaugeZone
     
     protected override bool CheckZoneCondition()
     {
-        return CanvasPreview.Instance.IsPreview ? _canvasScaled : _playerInZone && _canvasScaled;
+        return CanvasPreview.Instance.IsPreview ? _canvasScaled : _isPlayerHere && _canvasScaled;
     }
 
     protected override void PlayerLeavesZone()
@@ -63,10 +102,8 @@ public class DrugDeliverZone : GaugeZone
     private IEnumerator ScaleCanvas(float target)
     {
         float status = target != 0 ? -1 : 1;
-        // This version always starts from 0. With target 0 the canvas grows to 1 in 20 steps,
-        // about 0.4 s, and _canvasScaled ends false.
-        float t = 0;
-        while (t < 1)
+        float t = target != 0 ? 1 : 0;
+        while (status > 0 ? t < 1 : t > target)
         {
             t += status * 0.05f;
             _zoneCanvas.transform.localScale = Vector3.one * t;
@@ -93,7 +130,7 @@ public class DrugDeliverZone : GaugeZone
                 yield return new WaitForSeconds(0.15f);
                 drugReadyList.Remove(drugReadyList.First);
                 Destroy(drugBoxPrefab);
-                databaseCurMedAmount.SetValue(databaseCurMedAmount.Value + 1);
+                databaseCurMedAmount.Value = databaseCurMedAmount.Value + 1;
             }
         }
     }

@@ -7,13 +7,51 @@ using UnityEngine;
 public class DrugZone : GaugeZone
 {
     [SerializeField] private Transform _medKitSpawnPoint;
-    [SerializeField] private Canvas _zoneCanvas;
+    [SerializeField] private DrugShelf _drugShelf;
     private bool _canvasScaled;
     private GameObject _arrow;
+
+    [SerializeField] private GaugeControl _gaugeControl;
+    [SerializeField] private UnityEngine.UI.Image _gaugeFill;
+    private Collider _collider => _zoneCollider.GetComponent<Collider>();
+
+    /// <summary>
+    /// Who is in the zone: the player, seen by its collider.
+    /// </summary>
+    private void CheckAIEnterZone()
+    {
+        _isPlayerHere = _zoneCollider.IsPlayerHere;
+    }
+
+    private void OnPlayerInZone()
+    {
+    }
+
+    private void Start()
+    {
+        StartCoroutine(ScaleCanvas(1f));
+    }
+
+    /// <summary>
+    /// While the zone's condition holds the gauge rises at its speed; full, it runs the action.
+    /// </summary>
+    protected override void ProcessGauge()
+    {
+        if (!CheckZoneCondition() || !CanProcessGauge())
+        {
+            _gaugeControl.GaugeValue = 0;
+            return;
+        }
+        _gaugeControl.EnableGauge(null, false);
+        _gaugeControl.GaugeValue += _gaugeControl.GaugeIncreaseSpeed * Time.deltaTime;
+        _gaugeFill.fillAmount = _gaugeControl.GaugeValue / _gaugeControl.GaugeMaxValue;
+        if (_gaugeControl.GaugeValue >= _gaugeControl.GaugeMaxValue)
+            PerformGaugeAction();
+    }
     
     protected override void Update()
     {
-        if (_playerInZone && _canvasScaled && !CanvasPreview.Instance.IsPreview)
+        if (_isPlayerHere && _canvasScaled && !CanvasPreview.Instance.IsPreview)
         {
             OnPlayerInZone();
         }
@@ -24,7 +62,7 @@ public class DrugZone : GaugeZone
     
     protected override bool CheckZoneCondition()
     {
-        return CanvasPreview.Instance.IsPreview ? _canvasScaled : _playerInZone && _canvasScaled;
+        return CanvasPreview.Instance.IsPreview ? _canvasScaled : _isPlayerHere && _canvasScaled;
     }
 
     protected override void PlayerLeavesZone()
@@ -43,27 +81,24 @@ public class DrugZone : GaugeZone
 
     protected override void PerformGaugeAction()
     {
-        // Input is read only with at least five touches. The fifth touch, at index 4, is the one
-        // raycast.
-        if (Input.touchCount >= 5)
+        // The kit goes to the zone's shelf.
         {
-            if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.GetTouch(4).position), out RaycastHit hit))
             {
-                if (hit.transform.TryGetComponent(out DrugShelf drugShelf))
+                DrugShelf drugShelf = _drugShelf;
                 {
-                    // A med kit spawns only with stock above 0, a ready nurse, and the shelf below
-                    // the capacity for the current level.
-                    if (GameData.Database.curMedAmount.Value > 0 && NurseManager.Instance.GetMedKitReadyNurse().Count > 0)
+                    // A med kit spawns only with stock above 0 and the kits in hand below the
+                    // shelves' capacity for the current level.
+                    if (drugShelf.databaseCurMedAmount.Value > 0)
                     {
-                        if (drugShelf.drugReadyList.Count < DrugData.Amount[DrugData.CurLevelValue.Value])
+                        if (drugShelf.drugReadyList.Count < PharmacyManager.Instance.DrugUpgrade)
                         {
-                            var medKit = SharedObjectPool.Get(GameRes.medKit, _medKitSpawnPoint.position,
-                                _medKitSpawnPoint.rotation);
+                            var medKit = PoolManager.Instance.GetObject(PoolID.MedBox);
+                            medKit.transform.position = _medKitSpawnPoint.position;
                             drugShelf.remoteControlDrugList.Enqueue(medKit);
-                            GameData.Database.curMedAmount.Value -= 1;
+                            drugShelf.databaseCurMedAmount.Value -= 1;
                             
                             // The zone switches itself off when stock reaches 0.
-                            if (GameData.Database.curMedAmount.Value == 0)
+                            if (drugShelf.databaseCurMedAmount.Value == 0)
                             {
                                 gameObject.SetActive(false);
                             }
@@ -98,8 +133,8 @@ public class DrugZone : GaugeZone
     private IEnumerator ScaleCanvas(float target)
     {
         float status = target != 0 ? -1 : 1;
-        float t = 0;
-        while (t < 1)
+        float t = target != 0 ? 1 : 0;
+        while (status > 0 ? t < 1 : t > target)
         {
             t += status * 0.05f;
             _zoneCanvas.transform.localScale = Vector3.one * t;
@@ -112,9 +147,10 @@ public class DrugZone : GaugeZone
     {
         // There is no stock check here, and the zone is not deactivated at 0. Callers must only
         // send a nurse while curMedAmount is above 0.
-        GameData.Database.curMedAmount.Value -= 1;
+        _drugShelf.databaseCurMedAmount.Value -= 1;
 
-        var medKit = SharedObjectPool.Get(GameRes.medKit, _medKitSpawnPoint.position, _medKitSpawnPoint.rotation);
+        var medKit = PoolManager.Instance.GetObject(PoolID.MedBox);
+        medKit.transform.position = _medKitSpawnPoint.position;
         // The kit pops from zero to 0.15 scale over 0.15 s as it is handed to the nurse.
         medKit.transform.localScale = Vector3.zero;
         medKit.transform.DOScale(0.15f, 0.15f);

@@ -40,6 +40,7 @@ public class Illness
 		Type = data.Type;
 		Treatment = data.Treatment;
 		PoolID = data.PoolID;
+		DrugType = data.DrugType;
 	}
 
 	protected Illness(IllnessType type, Target targetType)

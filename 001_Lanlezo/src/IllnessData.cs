@@ -18,6 +18,11 @@ public class IllnessData : ScriptableObject
 	public string PoolID;
 
 	/// <summary>
+	/// The drug a patient buys at the pharmacy after treatment; ZERO is none.
+	/// </summary>
+	public Number DrugType;
+
+	/// <summary>
 	/// A new illness of this kind, one for each patient.
 	/// </summary>
 	public Illness Illness => new Illness(this);

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using MoreMountains.NiceVibrations;
+using CandyCoded.HapticFeedback;
 using UnityEngine;
 
 /// <summary>
@@ -33,28 +33,32 @@ public class NurseMedControl : NurseAIControl
     /// Also true when no stack is held but the global Pills amount is above zero. Always false
     /// while in the stockroom.
     /// </summary>
-    public bool IsCarryingStack => (_stackIndex > 0 || ItemManager.ITEMS["Pills"].CurrentAmount > 0) &&
-                                   !_behaviourControl.IsInStockroom;
+    public bool IsCarryingStack => _stackIndex > 0;
+
+    /// <summary>
+    /// She is on a refill trip: carrying kits, or on her way to the shelf.
+    /// </summary>
+    public bool MakingMainJob => _stackIndex > 0 || MovingToShelf;
 
 
     protected override void Start()
     {
         base.Start();
-        _navAgent = GetComponent<UnityEngine.AI.NavMeshAgent>();
-        _moveableControl = GetComponent<MoveableControl>();
-        _movement = GetComponent<Movement>();
-        _speedInfo = _speed.Speed(SpeedType.ER_NURSE);
-        _stackLimitInfo = _capacity.Capacity(CapacityType.NURSE_MED);
-        _animationControl = GetComponent<NurseAnimationControl>();
+        _navMeshAgent = GetComponent<UnityEngine.AI.NavMeshAgent>();
+        // The nurses' movement, animation, speed and capacity parts come in with the emergency room issue:
+        // _moveableControl = GetComponent<MoveableControl>();
+        // _movement = GetComponent<Movement>();
+        // _speedInfo = _speed.Speed(SpeedType.ER_NURSE);
+        // _stackLimitInfo = _capacity.Capacity(CapacityType.NURSE_MED);
+        // _animationControl = GetComponent<NurseAnimationControl>();
 
         //other
-        _yOffset = StackPrefabInfo.info.Height / (_stackLimitInfo.Limit / StackPrefabInfo.info.AmountPerColumn);
-        _maxCount = _stackLimitInfo.Limit;
-        _gettingPaid.Owner = gameObject;
+        // _yOffset = StackPrefabInfo.info.Height / (_stackLimitInfo.Limit / StackPrefabInfo.info.AmountPerColumn);
+        // _maxCount = _stackLimitInfo.Limit;
+        // _gettingPaid.Owner = gameObject;
 
-        SetWorkSpeed(NursesSpecialIncrease());
-        // True when movingBetweenAreaPower is zero or less.
-        WorkedAtRd = movingBetweenAreaPower <= 0;
+        // SetWorkSpeed(NursesSpecialIncrease());
+        // WorkedAtRd = movingBetweenAreaPower <= 0;
         StartCoroutine(DelayAddFreeNurse());
     }
 
@@ -63,34 +67,35 @@ public class NurseMedControl : NurseAIControl
         // The 0.5 s delay puts registration after the Start calls of objects enabled in the same
         // frame.
         yield return new WaitForSeconds(0.5f);
-        NurseAttractionPower.Instance.AddFreeNurse(this);
+        PharmacyManager.Instance.AddFreeMedRefillNurse(this);
     }
 
     protected override void Update()
     {
         base.Update();
-        if (IsIdle && !IsWorking)
-            ReturnToPost();
+        // IsIdle and IsWorking come in with the emergency room issue:
+        // if (IsIdle && !IsWorking)
+        //     ReturnToPost();
     }
 
     public override void ReturnToPost()
     {
         base.ReturnToPost();
 
-        // Any other occupation leaves the position unchanged and only resets the animation.
-        switch (_occupation)
-        {
-            case Occupation.NONE: //if there are no patients yet.
-                transform.position = _movement.TargetPos;
-                transform.rotation = _movement.TargetPointTrans.rotation;
-                break;
-            case Occupation.WAITING: //if nurse work is finished move to waiting point
-                transform.position = _movement.ExitPos;
-                transform.rotation = _movement.ExitPointTrans.rotation;
-                break;
-        }
+        // Her occupation, movement points and animation control come in with the emergency room issue:
+        // switch (_occupation)
+        // {
+        //     case Occupation.NONE: //if there are no patients yet.
+        //         transform.position = _movement.TargetPos;
+        //         transform.rotation = _movement.TargetPointTrans.rotation;
+        //         break;
+        //     case Occupation.WAITING: //if nurse work is finished move to waiting point
+        //         transform.position = _movement.ExitPos;
+        //         transform.rotation = _movement.ExitPointTrans.rotation;
+        //         break;
+        // }
 
-        _animationControl.ReturnIdle();
+        // _animationControl.ReturnIdle();
     }
 
     protected override void StopMove()
@@ -109,19 +114,28 @@ public class NurseMedControl : NurseAIControl
     IEnumerator MoveStackObjToPlayer(GameObject stackObj, Transform slot)
     {
         _stackList.Add(stackObj);
-        MMVibrationManager.Haptic(HapticTypes.Selection);
+        HapticFeedback.LightFeedback();
         stackObj.transform.SetParent(slot);
-        stackObj.GetComponentInChildren<PathCreator.PathCreator>().enabled = true;
+        // PathCreator comes in with the emergency room issue:
+        // stackObj.GetComponentInChildren<PathCreator.PathCreator>().enabled = true;
         // Layer 0 while moving to the slot; FinishTakeStack switches it to layer 9.
         stackObj.layer = 0;
-        yield return WaitForSecondsCache.Get(0.05f);
+        yield return new WaitForSeconds(0.05f);
         stackObj.transform.DOLocalMove(new Vector3(0f, _stackSlot.localPosition.y, 0.48f), 0.25f).SetEase(Ease.Linear);
         stackObj.transform.DOLocalRotate(Vector3.zero, 0.25f).SetEase(Ease.Linear);
     }
 
+    /// <summary>
+    /// She takes a med kit handed to her in the drug zone.
+    /// </summary>
+    public void SelfGetDrug(Transform medKit)
+    {
+        GetStack(medKit.gameObject);
+    }
+
     public void FinishTakeStack(GameObject stackObj)
     {
-        MMVibrationManager.Haptic(HapticTypes.LightImpact);
+        HapticFeedback.LightFeedback();
         stackObj.transform.DOLocalJump(new Vector3(0, 0, 0.28f), 1f, 1, 0.2f);
         Vector3 targetRot = new Vector3(0, UnityEngine.Random.Range(-60, 60), UnityEngine.Random.Range(-20, 20));
         stackObj.transform.DOLocalRotate(targetRot, 0.1f);
@@ -139,7 +153,7 @@ public class NurseMedControl : NurseAIControl
 
     IEnumerator MoveStackObjToTarget(GameObject stackObj, Transform target, System.Action callback)
     {
-        MMVibrationManager.Haptic(HapticTypes.Selection);
+        HapticFeedback.LightFeedback();
         Vector3 pos = new Vector3(0, stackObj.transform.position.y + 5, 0);
         stackObj.transform.parent = target.gameObject.transform;
         // Above world y 15, the stack jumps to local y = world y + 5 under the target, so 17 gives
@@ -148,7 +162,7 @@ public class NurseMedControl : NurseAIControl
         Vector3 targetRot = new Vector3(0, 0, 0);
         stackObj.transform.DOLocalRotate(targetRot, 0.1f);
         yield return new WaitForSeconds(0.05f);
-        MMVibrationManager.Haptic(HapticTypes.LightImpact);
+        HapticFeedback.LightFeedback();
         _stackList.Remove(stackObj);
         // The object is destroyed 0.05 s in, while its 0.2 s jump is still playing. The callback
         // runs 0.05 s later.

@@ -777,7 +777,7 @@ public class PatientControl : MonoBehaviour
                     _bed.BedClearing();
                     MultipleTreatmentFinished();
                     _anim.SetBool("IsGoingHome", true);
-                    PatientDisappearManager.Instance.AddDisappearedPatient(this);
+                    GoHome();
                     _bed.PatientOnBed = false;
                 }
             }
@@ -798,10 +798,24 @@ public class PatientControl : MonoBehaviour
                 _bed.BedClearing();
                 MultipleTreatmentFinished();
                 _anim.SetBool("IsGoingHome", true);
-                PatientDisappearManager.Instance.AddDisappearedPatient(this);
+                GoHome();
                 _bed.PatientOnBed = false;
             }
         }
+    }
+
+    /// <summary>
+    /// A treated patient who needs drugs queues at the open pharmacy (or waits in its reserve
+    /// while the queue is full) before going home.
+    /// </summary>
+    private void GoHome()
+    {
+        if (!NeedDrugs() || !PharmacyManager.Instance.UnlockedPharmacy)
+            PatientDisappearManager.Instance.AddDisappearedPatient(this);
+        else if (PharmacyManager.Instance.PharmacyQueueFullCheck())
+            PharmacyManager.Instance.AddToReserveQueue(this);
+        else
+            PharmacyManager.Instance.AddToPharmacyQueue(this);
     }
 
     public virtual void GetOutOfBed()
@@ -856,6 +870,14 @@ public class PatientControl : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// She stops where she is before she is sent on (into the pharmacy queue).
+    /// </summary>
+    public void Reset()
+    {
+        StopMove();
+    }
+
     private bool NeedDrugs()
     {
         // Number.ZERO means no drug is needed.
@@ -868,8 +890,7 @@ public class PatientControl : MonoBehaviour
     /// </summary>
     public void BuyDrugs()
     {
-        // The drug stock comes in with the pharmacy issue:
-        // PlayerManager.Instance.Decrease(_illness.DrugType);
+        PharmacyManager.Instance.SellDrug();
         Transform drug = null;
         switch (_illness.DrugType)
         {

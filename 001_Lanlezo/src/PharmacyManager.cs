@@ -23,7 +23,7 @@ public class PharmacyManager : Singleton<PharmacyManager>
 
     [SerializeField] private List<NurseMedControl> _freeMedRefillNurses;
     [SerializeField] private DrugShelf _shelfNeedRefill;
-    public bool EmptyShelf => _shelfNeedRefill != null;
+    public bool EmptyShelf => _shelfNeedRefill != null && _shelfNeedRefill.DrugLeft.Value == 0;
 
     private int _refillToUnlockNurseTransfer;
     public int RefillToUnlockNurseTransfer => _refillToUnlockNurseTransfer;
@@ -46,7 +46,7 @@ public class PharmacyManager : Singleton<PharmacyManager>
     {
         if (!_unlockedPharmacy) return;
 
-        if (AssignNurse.Singleton.NoMainJob())
+        if (_medRefillNurse.IsUnlocked)
         {
             UpdateMedRefillNurse();
         }
@@ -55,9 +55,8 @@ public class PharmacyManager : Singleton<PharmacyManager>
     {
         if (_freeMedRefillNurses.Count > 0)
         {
-            // _shelfNeedRefill is tested before CheckDrugLeftAll runs, because that call reassigns
-            // it. Only the first free nurse is ever sent.
-            if (_shelfNeedRefill != null && CheckDrugLeftAll() && _pharmacyMoneyStack.CurrentValue.Value > 0)
+            // Only the first free nurse is ever sent.
+            if (EmptyShelf)
             {
                 if (!_freeMedRefillNurses[0].MakingMainJob)
                 {
@@ -73,13 +72,7 @@ public class PharmacyManager : Singleton<PharmacyManager>
     public void UnlockPharmacy()
     {
         _unlockedPharmacy = true;
-        SoundManager.Instance.PlaySound(SoundManager.Instance.sound.unlock);
-        GameObject output = Instantiate(_pharmacyMoneyStack.MoneyPrefab, _drugZone.position, Quaternion.identity, MakeMoneyPrefab.Instance.transform);
-        Rigidbody rb = output.GetComponent<Rigidbody>();
-        // Random.Range with ints excludes the max, so x is 0 or 1 and z is -1 or 0.
-        rb.velocity = new Vector3(Random.Range(0, 2), 10, Random.Range(-1, 1));
-        _pharmacyMoneyStack.StackContainer = output.GetComponent<StackContainer>();
-        _pharmacyMoneyStack.StackContainer.MoneyStackScriptable = _pharmacyMoneyStack;
+        AudioManager.Instance.PlayOneShotSFX(SFX.UNLOCK);
         foreach (DrugShelf shelf in _drugShelves)
         {
             shelf.StackPharmacy = _pharmacyMoneyStack;
@@ -93,23 +86,24 @@ public class PharmacyManager : Singleton<PharmacyManager>
         // With no stock anywhere nothing changes, and the patient keeps slot 0.
         if (drugShelf != null)
         {
-            SoundManager.Instance.PlaySound(SoundManager.Instance.sound.soldDrug);
+            AudioManager.Instance.PlayOneShotSFX(SFX.TAKE_DRUG);
             patient.SetTarget(drugShelf.transform);
             drugShelf.SellDrug();
-            if (drugShelf.DrugLeft.CurrentValue.Value == 0)
+            if (drugShelf.DrugLeft.Value == 0)
             {
                 _shelfNeedRefill = drugShelf;
             }
 
-            ScoreManager.Instance.IncreaseScore(1);
-
-            _patientsInQueue[0] = null;
+            // The others move up a slot, and a reserve patient takes the last one.
+            _queueIndex--;
+            System.Array.Copy(_patientsInQueue, 1, _patientsInQueue, 0, _patientsInQueue.Length - 1);
+            _patientsInQueue[^1] = null;
+            MoveQueueUp();
 
             if (_patientsToQueue.Count > 0)
             {
                 PatientControl queue = _patientsToQueue[0];
                 _patientsToQueue.RemoveAt(0);
-                // The reserve patient takes the slot at _queueIndex, not the freed slot 0.
                 queue.SetTarget(_pharmacyQueueSlots[_queueIndex]);
                 _patientsInQueue[_queueIndex] = queue;
                 _queueIndex++;
@@ -121,7 +115,7 @@ public class PharmacyManager : Singleton<PharmacyManager>
         // Tries a random shelf first, then falls back to the first stocked shelf in array order.
         // Returns null when all are empty. At least one shelf is required, or the indexing throws.
         int index = Random.Range(0, _drugShelves.Length);
-        if (_drugShelves[index].DrugLeft.CurrentValue.Value > 0)
+        if (_drugShelves[index].DrugLeft.Value > 0)
         {
             return _drugShelves[index];
         }
@@ -129,7 +123,7 @@ public class PharmacyManager : Singleton<PharmacyManager>
         {
             foreach (DrugShelf drugShelf in _drugShelves)
             {
-                if (drugShelf.DrugLeft.CurrentValue.Value > 0)
+                if (drugShelf.DrugLeft.Value > 0)
                 {
                     return drugShelf;
                 }
@@ -142,11 +136,8 @@ public class PharmacyManager : Singleton<PharmacyManager>
     {
         for (int i = 0; i < _drugShelves.Length; i++)
         {
-            if (_drugShelves[i].DrugLeft.CurrentValue.Value > 0)
+            if (_drugShelves[i].DrugLeft.Value > 0)
             {
-                // This also stores the first stocked shelf in _shelfNeedRefill, so every call,
-                // including through HasDrugLeft, overwrites that field.
-                _shelfNeedRefill = _drugShelves[i];
                 return true;
             }
         }
@@ -168,8 +159,7 @@ public class PharmacyManager : Singleton<PharmacyManager>
     }
     public bool PharmacyQueueFullCheck()
     {
-        // With 5 slots this reports full once _queueIndex reaches 4.
-        return _queueIndex == _pharmacyQueueSlots.Length - 1;
+        return _queueIndex == _pharmacyQueueSlots.Length;
     }
     public bool PatientInQueueCheck()
     {
@@ -213,9 +203,8 @@ public class PharmacyManager : Singleton<PharmacyManager>
         // again.
         if (_onboardingArrow == null)
         {
-            _onboardingArrow = PoolManager.Instance.transform.GetComponentInChildren<PoolManager>().SpawnObject(PoolManager.Instance.arrow);
             // Needs a child named "LunchArrow" under this object.
-            _onboardingArrow.GetComponent<JustArrow>().SetTarget(transform.Find("LunchArrow"));
+            _onboardingArrow = ArrowManager.Instance.CreateOptionalArrow(transform.Find("LunchArrow"));
         }
     }
     public void RemovePharmacyOnboarding()

@@ -13,6 +13,13 @@ public class PharmacyUpgradeCheck : MonoBehaviour
     [SerializeField] private GameObject _upgradeCam;
     [SerializeField] private ParticleSystem _upgradeVFX;
     public int Level { get { return _level; } }
+    /// <summary>
+    /// Per level: how many drugs the shelves hold, and what a sold drug's price is multiplied by.
+    /// </summary>
+    [SerializeField] private int[] _maxDrugs;
+    [SerializeField] private float[] _sellMultipliers;
+    public int MaxDrug => _maxDrugs[_level];
+    public float GetUpgradeValue => _sellMultipliers[_level];
     private string _keyName = "PharmaLevel";
 
     private void Awake()

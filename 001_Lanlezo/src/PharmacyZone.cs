@@ -2,12 +2,11 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Pharmacy GaugeZone. It works only with empty hands and a Pharma illness, and it scales a cost
+/// Pharmacy GaugeZone. It works only with empty hands, a patient queued and a drug on the shelves, and it scales a cost
 /// canvas as the player comes near.
 /// </summary>
 public class PharmacyZone : GaugeZone
 {
-    [SerializeField] private Canvas _zoneCanvas;
     private bool _canvasScaled;
     private bool _pharmacyAIUnlocked = false;
 
@@ -15,18 +14,15 @@ public class PharmacyZone : GaugeZone
     {
         //That standard CheckCanvasDistance from Base
         base.Update();
-        if (!_canvasScaled && _playerIsNearby)
+        if (!_canvasScaled && _isPlayerHere)
         {
             // The rate is target / 5 per second, so growing from 0 to 0.08 takes 5 seconds.
             StartCoroutine(ScaleCanvas(0.08f));
             _canvasScaled = true;
         }
-        else if (_canvasScaled && !_playerIsNearby)
+        else if (_canvasScaled && !_isPlayerHere)
         {
             float targ = 0f;
-            // Once the charcoal zone is unlocked, the canvas shrinks to 0.04 instead of going to
-            // zero.
-            if (MainManager.Instance.PatientManager.CharcoalZone.IsUnlocked) targ = 0.04f;
             StartCoroutine(ScaleCanvas(targ));
             _canvasScaled = false;
         }
@@ -38,7 +34,7 @@ public class PharmacyZone : GaugeZone
     }
     protected override bool CheckZoneCondition()
     {
-        return MainManager.Instance.CarrierManager.CarriablesOnStack.Count <= 0;
+        return !PlayerManager.Instance.IsCarryingStack;
     }
 
 
@@ -50,18 +46,26 @@ public class PharmacyZone : GaugeZone
     }
     protected override bool CanProcessGauge()
     {
-        return _playerControl.IllnessToTreat != null && _playerControl.IllnessToTreat.IllnessType == IllnessType.Pharma && MainManager.Instance.CarrierManager.CarriablesOnStack.Count == 0;
+        return PharmacyManager.Instance.GetTopOfQueue() != null && PharmacyManager.Instance.HasDrugLeft && !PlayerManager.Instance.IsCarryingStack;
     }
     //Code from GaugeZone.cs StartPharmaZone()
     protected override void PerformGaugeAction()
     {
-
-        StartCoroutine(_gauge.FillGauge());
-        // StartPharmaZone runs when the gauge fills.
-        _gauge.OnGaugeFull.AddListener(StartPharmaZone);
+        // The base runs this once the gauge is full.
+        StartPharmaZone();
     }
 
-    
+    /// <summary>
+    /// The patient at the head of the queue buys a drug and leaves; the gauge starts over for the
+    /// next one.
+    /// </summary>
+    private void StartPharmaZone()
+    {
+        PatientControl patient = PharmacyManager.Instance.GetTopOfQueue();
+        patient.BuyDrugs();
+        PatientDisappearManager.Instance.AddDisappearedPatient(patient);
+        ResetGauge();
+    }
 
     //Canvas to show costs for using pharmacy AI
     private IEnumerator ScaleCanvas(float target)

@@ -11,4 +11,17 @@ public class TrashZone : GaugeZone
     {
         yield return null;
     }
+
+    /// <summary>
+    /// What the player carries is thrown away: the med kits in hand go back to the pool.
+    /// </summary>
+    protected override void PerformGaugeAction()
+    {
+        foreach (DrugShelf shelf in FindObjectsOfType<DrugShelf>())
+        {
+            foreach (GameObject medKit in shelf.drugReadyList)
+                PoolManager.Instance.ReturnObject(medKit);
+            shelf.drugReadyList.Clear();
+        }
+    }
 }

@@ -58,6 +58,14 @@ public class UnlockCheck : MonoBehaviour
         gameObject.SetActive(false);
     }
 
+    /// <summary>
+    /// The area is bought: it counts as unlocked from now on.
+    /// </summary>
+    public void SetUpUnlockCheck()
+    {
+        _isUnlocked = true;
+    }
+
     public void FullUnlock()
     {
     }
