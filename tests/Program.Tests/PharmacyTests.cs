@@ -1,0 +1,110 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>The pharmacy in the game scene: bought at its unlock zone, med kits made in the drug zone and shelved at the
+/// deliver zone, sold to the queued patients, the room's level, the trash zone. The stick pushed right walks the player
+/// +x, pushed down +z (see GameTests).</summary>
+public class PharmacyTests : EngineTest
+{
+    private static void Walk(float h, float v, float seconds)
+    {
+        Joystick stick = UnityEngine.Object.FindObjectOfType<Joystick>();
+        stick.SetInput(h, v);
+        EngineLoop.Run(seconds);
+        stick.SetInput(0f, 0f);
+        EngineLoop.Run(0.1f);
+    }
+
+    private static void RunUntil(Func<bool> condition, float seconds)
+    {
+        float start = Time.time;
+        while (!condition())
+        {
+            Assert.True(Time.time - start < seconds, "timed out");
+            EngineLoop.Step(1f / 60f);
+        }
+    }
+
+    private static T Find<T>(string name) where T : Component => UnityEngine.Object.FindObjectsOfType<T>(true).First(c => c.name == name);
+    private static DrugShelf Shelf => Find<DrugShelf>("DrugShelf");
+
+    /// <summary>Loads the game, collects the start money, buys the pharmacy and walks into the drug zone.</summary>
+    private static void BuyPharmacyAndGoToDrugZone()
+    {
+        SceneManager.LoadScene("Game");
+        EngineLoop.Step(1f / 60f);
+        Walk(0, 1, 1.2f);
+        EngineLoop.Run(2f);
+        Walk(0, 1, 1.8f);
+        RunUntil(() => Find<UnlockZone>("PharmacyUnlockZone").IsZoneUnlocked, 20f);
+        Walk(1, 0, 3.6f);
+    }
+
+    [Fact]
+    public void BuyingThePharmacyOpensItsRoomsAndAKitMadeInTheDrugZoneIsCarriedToTheShelf()
+    {
+        BuyPharmacyAndGoToDrugZone();
+        Assert.True(PharmacyManager.Instance.UnlockedPharmacy);
+        Assert.True(GameObject.Find("DrugRoom").activeSelf && GameObject.Find("PharmacyRoom").activeSelf);
+        RunUntil(() => Shelf.drugReadyList.Count == 1, GameScene.MedKitTime + 0.1f);
+        Assert.Equal(19, Shelf.databaseCurMedAmount.Value);
+        Assert.Equal(PlayerManager.Instance.PlayerTransform, Shelf.drugReadyList.First.Value.transform.parent);
+        Walk(1, 0, 1.2f);
+        RunUntil(() => Shelf.DrugLeft.Value == 1, 1f);
+        Assert.Empty(Shelf.drugReadyList);
+        Assert.Equal(Shelf.DrugLeft.Value, Shelf.drugBoxList.Count);
+    }
+
+    [Fact]
+    public void ATreatedPatientWhoNeedsDrugsQueuesAndThePlayerSellsHerOneFromTheShelf()
+    {
+        BuyPharmacyAndGoToDrugZone();
+        RunUntil(() => Shelf.drugReadyList.Count == 1, GameScene.MedKitTime + 0.1f);
+        Walk(1, 0, 1.2f);
+        RunUntil(() => Shelf.DrugLeft.Value == 1, 1.5f);
+        Walk(-1, 0, 4.8f);
+        Walk(0, -1, 4.2f);
+        RunUntil(() => Find<Bed>("BedA").IsWaiting, 15f);
+        Walk(1, 0, 1.2f);
+        Walk(0, -1, 0.6f);
+        RunUntil(() => PharmacyManager.Instance.GetTopOfQueue() != null, 5f);
+        PatientControl patient = PharmacyManager.Instance.GetTopOfQueue();
+        Walk(0, -1, 1.2f);
+        Walk(1, 0, 2.4f);
+        Walk(0, 1, 1.8f);
+        RunUntil(() => Shelf.DrugLeft.Value == 0, 3f);
+        Assert.Null(PharmacyManager.Instance.GetTopOfQueue());
+        Assert.True(PharmacyManager.Instance.EmptyShelf);
+        int money = PlayerManager.Instance.TotalMoney;
+        Walk(1, 0, 1.2f);
+        RunUntil(() => PlayerManager.Instance.TotalMoney > money, 3f);
+        RunUntil(() => !patient, 15f);
+    }
+
+    [Fact]
+    public void ThePharmacyLevelIsSavedAndSetsTheShelfCapacityAndTheZoneShown()
+    {
+        PlayerPrefs.SetInt("PharmaLevel", 2);
+        BuyPharmacyAndGoToDrugZone();
+        PharmacyUpgradeCheck upgrade = Find<PharmacyUpgradeCheck>("PharmacyRoom");
+        Assert.Equal(8, PharmacyManager.Instance.DrugUpgrade);
+        Assert.True(GameObject.Find("PharmacyLevel2").activeSelf);
+        upgrade.SetLevel(3);
+        Assert.Equal(3, PlayerPrefs.GetInt("PharmaLevel"));
+        Assert.Equal(12, Shelf.Capacity);
+        Assert.False(Find<Transform>("PharmacyLevel2").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheTrashZoneThrowsAwayTheKitsInHand()
+    {
+        BuyPharmacyAndGoToDrugZone();
+        RunUntil(() => Shelf.drugReadyList.Count == 2, 2 * GameScene.MedKitTime + 0.1f);
+        Walk(0, 1, 1.2f);
+        RunUntil(() => Shelf.drugReadyList.Count == 0, GameScene.MedKitTime + 0.1f);
+        Assert.Equal(0, Shelf.DrugLeft.Value);
+    }
+}
