@@ -85,6 +85,33 @@ public class PharmacyTests : EngineTest
     }
 
     [Fact]
+    public void ASaleMovesTheQueueUpAndTheReserveTakesTheLastSlotAndAnEmptyShelfSellsNothing()
+    {
+        BuyPharmacyAndGoToDrugZone();
+        RunUntil(() => Shelf.drugReadyList.Count == 2, 2 * GameScene.MedKitTime + 0.1f);
+        Walk(1, 0, 1.2f);
+        RunUntil(() => Shelf.DrugLeft.Value == 2, 2f);
+        PharmacyManager pharmacy = PharmacyManager.Instance;
+        PatientControl[] p = UnityEngine.Object.FindObjectsOfType<PatientControl>().Take(4).ToArray();
+        Assert.Equal(4, p.Length);
+        for (int i = 0; i < 3; i++)
+            pharmacy.AddToPharmacyQueue(p[i]);
+        Assert.True(pharmacy.PharmacyQueueFullCheck());
+        pharmacy.AddToReserveQueue(p[3]);
+
+        pharmacy.SellDrug();
+        Assert.Same(p[1], pharmacy.GetTopOfQueue());
+        Assert.True(pharmacy.PharmacyQueueFullCheck());
+        pharmacy.SellDrug();
+        Assert.Same(p[2], pharmacy.GetTopOfQueue());
+        Assert.True(pharmacy.EmptyShelf);
+        pharmacy.SellDrug();
+        Assert.Same(p[2], pharmacy.GetTopOfQueue());
+        // She walks up to the first slot.
+        RunUntil(() => Vector3.Distance(p[2].transform.position, GameScene.PharmacyZoneAt + new Vector3(0, 0, 3)) < 1.5f, 12f);
+    }
+
+    [Fact]
     public void ThePharmacyLevelIsSavedAndSetsTheShelfCapacityAndTheZoneShown()
     {
         PlayerPrefs.SetInt("PharmaLevel", 2);
