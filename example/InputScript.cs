@@ -63,6 +63,6 @@ public static class InputScript
         var zones = Object.FindObjectsOfType<UnlockZone>(true).Where(z => z.Cost > 0)
             .Select(z => $"{z.name} paid {z.CurrentCost}/{z.Cost}" + (z.IsZoneUnlocked ? " (unlocked)" : ""));
         return $"t={Time.time.ToString("0.0", CultureInfo.InvariantCulture)} s, money {PlayerManager.Instance.TotalMoney}; " + string.Join("; ", zones)
-            + GameScene.PatientsStatus();
+            + GameScene.PatientsStatus() + GameScene.ERStatus();
     }
 }

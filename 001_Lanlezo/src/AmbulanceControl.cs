@@ -35,7 +35,7 @@ public class AmbulanceControl : MonoBehaviour
         _distanceTraveled = 0;
         _isAccel = false;
         
-        _pathIndex = -1;
+        _pathIndex = 0;
         
         // The float casts keep the ratio fractional; integer division would give 0 until Patients
         // reaches the limit. Example: 5 of 10 patients on a path 20 long gives 0.3 + 0.5 * 20 =
@@ -80,6 +80,7 @@ public class AmbulanceControl : MonoBehaviour
 
     private void Move()
     {
+        Accelerate();
         _distanceTraveled += _speed * Time.deltaTime;
 
         transform.position = _paths[_pathIndex].path.GetPointAtDistance(_distanceTraveled);

@@ -35,6 +35,16 @@ public class BedER : Bed
 
     private void Awake()
     {
+        InitBed();
+    }
+
+    /// <summary>
+    /// The ER bed takes the ambulance's patients only: unlike a ward bed it is not offered to the
+    /// patient manager.
+    /// </summary>
+    private void Start()
+    {
+        _deathTimer.gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -99,10 +109,10 @@ public class BedER : Bed
         _crossIcon.SetActive(false);
 
         // The timer is stopped only while it is active; an inactive timer is left alone.
-        if (_deathTimer.isActiveAndEnabled) _deathTimer.StopTimer();
+        if (_deathTimer.isActiveAndEnabled) _deathTimer.DeactivateTimer();
         _cleanIcon.SetActive(true);
         
-        MyPool.Instance.ResetDeadPatient(gameObject.transform);
+        DeadPatientPool.Instance.ResetDeadPatient(gameObject.transform);
     }
 
     public void PlayBedCleanVFX()

@@ -16,6 +16,7 @@ public class DeathTimer : MonoBehaviour
     bool _timerActive;
 
     public float TimeLeft => _timer;
+    private BedER _bed;
 
     void OnEnable()
     {
@@ -33,6 +34,28 @@ public class DeathTimer : MonoBehaviour
     public void ActivateTimer()
     {
         _timerActive = true;
+    }
+
+    public void DeathInit(BedER bed)
+    {
+        _bed = bed;
+    }
+
+    /// <summary>
+    /// The timer shows above the bed it counts for.
+    /// </summary>
+    public void ObjectInit(Transform bed)
+    {
+        transform.position = bed.position + Vector3.up * 2f;
+    }
+
+    /// <summary>
+    /// Runs the timer again from a new time left out of a new full time.
+    /// </summary>
+    public void SetDeathTimerToPower(float timeLeft, float maxTime)
+    {
+        _timer = timeLeft;
+        MAX_TIMER = maxTime;
     }
 
     public void DeactivateTimer()

@@ -12,5 +12,7 @@ public class GridManager : Singleton<GridManager>
 
     public Dictionary<Target, Transform> TransformList => new Dictionary<Target, Transform> { { Target.Bed, _bedTargets } };
     public Queue<PatientControl> BedPatientPool { get; } = new Queue<PatientControl>();
+    public Queue<PatientER> PatientRespPool { get; } = new Queue<PatientER>();
+    public Queue<PatientER> PatientElectPool { get; } = new Queue<PatientER>();
     public ReceptionDesk ReceptionDesk => _receptionDesk;
 }

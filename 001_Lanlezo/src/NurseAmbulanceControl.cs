@@ -16,7 +16,7 @@ public class NurseAmbulanceControl : MonoBehaviour
     [SerializeField] private Transform _startPos;
     [SerializeField] private Transform _patientPos;
     [SerializeField] private Transform _ambulancePickUp;
-    private PatientControl _currentPatient;
+    private PatientER _currentPatient;
     private BedER _bed;
     [SerializeField] private GameObject _emergencyLight;
 
@@ -43,7 +43,7 @@ public class NurseAmbulanceControl : MonoBehaviour
         // While a target and a free bed are both set, each physics step forces the target to
         // _patientPos and overrides SetTarget.
         if (_target != null && _bed != null)
-            if (_bed.isOccupied == false)
+            if (_bed.PatientOnBed == false)
                 _target = _patientPos;
     }
 
@@ -55,23 +55,47 @@ public class NurseAmbulanceControl : MonoBehaviour
             // Sends the x part of the normalized world velocity, in the range -1 to 1.
             _anim.SetFloat("Velocity", _velocity.normalized.x);
 
+            _navMeshAgent.SetDestination(_target.position);
             if (DestinationReached())
             {
                 StopMove();
                 // Every arrival turns to -160 local yaw, whatever the target was.
                 StartCoroutine(TurnToAmbulance());
+                if (_target == _ambulancePickUp)
+                    GetPatient();
+                else if (_target == _patientPos)
+                {
+                    _currentPatient.transform.SetParent(transform);
+                    StartCoroutine(MoveToBed());
+                }
+                else if (_bed != null && _target == _bed.ERStop)
+                {
+                    _currentPatient.transform.SetParent(null);
+                    _currentPatient.GetOnERBed(_bed.ERBedPos);
+                    _currentPatient = null;
+                    ReturnToPost();
+                }
             }
         }
     }
 
+    /// <summary>
+    /// The ambulance has brought this patient for this bed.
+    /// </summary>
+    public void SetPatient(PatientER patient, BedER bed)
+    {
+        _currentPatient = patient;
+        _bed = bed;
+        _target = null;
+    }
+
     public void GoToAmbulance()
     {
-        // Runs only with a bed assigned and no target. WaitUpdateTargetPos exits at once unless
-        // the nurse is already moving.
+        // Runs only with a bed assigned and no target.
         if (_bed != null && _target == null)
         {
-            _bed = null;
             _target = _ambulancePickUp;
+            _isMoving = true;
             _currentPatient.NotifyAboutAmbulance();
             StartCoroutine(WaitUpdateTargetPos());
         }
@@ -88,7 +112,7 @@ public class NurseAmbulanceControl : MonoBehaviour
     public IEnumerator MoveToBed()
     {
         _velocity = new Vector3(0, 0, 0);
-        _target = _bed.destinationMarker;
+        _target = _bed.ERStop;
         StartCoroutine(ResumeRotation());
         // The 0.24 s rotation back to zero ends before movement resumes at 0.4 s.
         yield return new WaitForSeconds(.4f);
@@ -103,7 +127,7 @@ public class NurseAmbulanceControl : MonoBehaviour
 
     private IEnumerator WaitUpdateTargetPos()
     {
-        while(_isMoving)
+        while(_isMoving && _target == _ambulancePickUp)
         {
             _target = _ambulancePickUp;
             yield return null;

@@ -11,15 +11,14 @@ public class PatientAnimControl : MonoBehaviour
     [SerializeField]
     private PatientControl _patientControl;
 
-    // PatientER comes in with the emergency room issue, with the ER relays below:
-    // /// <summary>
-    // /// This is null unless the controller is a PatientER, so the ER relays below only work on ER
-    // /// patients.
-    // /// </summary>
-    // private PatientER _patientER
-    // {
-    //     get => _patientControl as PatientER;
-    // }
+    /// <summary>
+    /// This is null unless the controller is a PatientER, so the ER relays below only work on ER
+    /// patients.
+    /// </summary>
+    private PatientER _patientER
+    {
+        get => _patientControl as PatientER;
+    }
 
     private void FinishGetOnBed()
     {
@@ -48,22 +47,22 @@ public class PatientAnimControl : MonoBehaviour
 
     private void FinishDying()
     {
-        // _patientER.FinishDying();
+        _patientER.FinishDying();
     }
 
     private void SplatBlood()
     {
-        // _patientER.SplatBlood();
+        _patientER.SplatBlood();
     }
 
     private void TurnToDead()
     {
-        // _patientER.TurnToDead();
+        _patientER.TurnToDead();
     }
 
     private void FinishRollOnBed()
     {
-        // _patientER.FinishRollToBed();
+        _patientER.FinishRollToBed();
     }
 
     public void HideSchizoObjects()

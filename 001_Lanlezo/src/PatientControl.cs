@@ -413,21 +413,20 @@ public class PatientControl : MonoBehaviour
                     pc.transform.rotation = transform.rotation;
                     pc.gameObject.SetActive(isEnabled);
                     pc.InitPatient(new SchizophreniaIllness(schizo.Type, schizo.TargetType, schizo.Arg));
-                    // PatientER comes in with the emergency room issue:
-                    // if (pc is PatientER)
-                    // {
-                    //     PatientER newPatientER = pc as PatientER;
-                    //     // The queue is chosen from this patient's tag, not the new one's.
-                    //     if (tag.Equals("Respiratory"))
-                    //     {
-                    //         GridManager.Instance.PatientRespPool.Enqueue(newPatientER);
-                    //     }
-                    //     else
-                    //     {
-                    //         GridManager.Instance.PatientElectPool.Enqueue(newPatientER);
-                    //     }
-                    //     newPatientER.ActivateNavMeshAgent();
-                    // }
+                    if (pc is PatientER)
+                    {
+                        PatientER newPatientER = pc as PatientER;
+                        // The queue is chosen from this patient's tag, not the new one's.
+                        if (tag.Equals("Respiratory"))
+                        {
+                            GridManager.Instance.PatientRespPool.Enqueue(newPatientER);
+                        }
+                        else
+                        {
+                            GridManager.Instance.PatientElectPool.Enqueue(newPatientER);
+                        }
+                        newPatientER.ActivateNavMeshAgent();
+                    }
                     pc.SetReceptionDesk(GridManager.Instance.ReceptionDesk);
                     pc.SetTarget(target);
                     pc._turnToReception = true;
@@ -771,8 +770,7 @@ public class PatientControl : MonoBehaviour
                     _anim.SetBool("IsLiedDown", true);
 
                     yield return new WaitForSeconds(0.9f);
-                    // PatientER comes in with the emergency room issue:
-                    // if (this is PatientER) TurnToTarget(_receptionDesk.transform);
+                    if (this is PatientER) TurnToTarget(_receptionDesk.transform);
                     _bed.StopBedCoroutine();
                     _bed.BedClearing();
                     MultipleTreatmentFinished();
@@ -793,7 +791,7 @@ public class PatientControl : MonoBehaviour
                 _anim.SetBool("IsLiedDown", true);
 
                 yield return new WaitForSeconds(0.9f);
-                // if (this is PatientER) TurnToTarget(_receptionDesk.transform);
+                if (this is PatientER) TurnToTarget(_receptionDesk.transform);
                 _bed.StopBedCoroutine();
                 _bed.BedClearing();
                 MultipleTreatmentFinished();

@@ -71,16 +71,46 @@ public class PatientER : PatientControl
 	[SerializeField]
 	private bool _doEnableNavMesh;
 
-	public bool AlreadyChanged { get; }
-	public DeathTimer DeathTimer { get; }
-	public bool IsCritical { get; }
+	private GameObject _crossIcon;
+
+	private GameObject _cleanIcon;
+
+	public bool AlreadyChanged => _alreadyChanged;
+	public DeathTimer DeathTimer => _deathTimer;
+	public bool IsCritical => _isCritical;
+
+	/// <summary>
+	/// The ambulance nurse is on her way: the patient waits at the ambulance door.
+	/// </summary>
+	public void NotifyAboutAmbulance()
+	{
+		gameObject.SetActive(true);
+		_anim.SetBool("IsWalking", false);
+	}
+
+	public void SetCrossIcon(GameObject crossIcon)
+	{
+		_crossIcon = crossIcon;
+	}
+
+	public void SetCleanIcon(GameObject cleanIcon)
+	{
+		_cleanIcon = cleanIcon;
+	}
 
 	public override void InitPatient(Illness illness)
 	{
+		base.InitPatient(illness);
+		_alreadyChanged = false;
+		_startLying = false;
+		_lyingTimer = 0;
+		_isCritical = false;
+		IsDeathTimerPaused = false;
 	}
 
 	protected override void ActivateNavMeshAgent()
 	{
+		if (_doEnableNavMesh) base.ActivateNavMeshAgent();
 	}
 
 	/// <summary>
@@ -88,14 +118,23 @@ public class PatientER : PatientControl
 	/// </summary>
 	protected override void Update()
 	{
+		if (_startLying) ProcessDeathTimer();
+		else base.Update();
 	}
 
 	void ProcessDeathTimer()
 	{
+		// Left untreated for MAX_LYING_TIME on the bed, the patient turns critical.
+		if (IsDeathTimerPaused || _isCritical || _illness.IsTreated) return;
+		_lyingTimer += Time.deltaTime;
+		if (_lyingTimer >= MAX_LYING_TIME) EnableCritical();
 	}
 
 	public virtual void StayOnBed()
 	{
+		_startLying = true;
+		_lyingTimer = 0;
+		_anim.SetBool("IsLiedDown", true);
 	}
 
 	/// <summary>
@@ -103,34 +142,61 @@ public class PatientER : PatientControl
 	/// </summary>
 	protected virtual void EnableCritical()
 	{
+		_isCritical = true;
+		_deathTimer = ((BedER)_bed).DeadTimer;
+		_deathTimer.gameObject.SetActive(true);
+		_deathTimer.OnDeath += PatientDie;
+		_deathTimer.ActivateTimer();
+		_anim.SetBool("Critical", true);
 	}
 
 	protected virtual void DisableCritical()
 	{
+		_isCritical = false;
+		_deathTimer.OnDeath -= PatientDie;
+		_deathTimer.DeactivateTimer();
+		_deathTimer.gameObject.SetActive(false);
+		_anim.SetBool("Critical", false);
 	}
 
 	protected virtual void PatientDie()
 	{
+		DisableCritical();
+		_startLying = false;
+		_anim.SetBool("Die", true);
+		FinishDying();
 	}
 
 	public virtual void TurnToBodyBag()
 	{
+		_meshBase.SetActive(false);
+		_bodyBagMesh.SetActive(true);
 	}
 
 	void TurnBackToBody()
 	{
+		_bodyBagMesh.SetActive(false);
+		_meshBase.SetActive(true);
 	}
 
 	public override void DisablePatient()
 	{
+		TurnBackToBody();
+		_startLying = false;
+		gameObject.SetActive(false);
 	}
 
 	public void FinishDying()
 	{
+		// The body stays on the bed under the cross until the corpse cleaner takes it.
+		TurnToDead();
+		TurnToBodyBag();
+		_crossIcon.SetActive(true);
 	}
 
 	public void SplatBlood()
 	{
+		_bloodSplatVFX.Play();
 	}
 
 	public void SetFirstCamPatient()
@@ -143,10 +209,16 @@ public class PatientER : PatientControl
 
 	public void TurnToDead()
 	{
+		_rendererDead.material = _deadMaterial;
+		_soul.SetActive(true);
 	}
 
 	public override void TurnToHealed()
 	{
+		if (_isCritical) DisableCritical();
+		_startLying = false;
+		_meshBase.SetActive(false);
+		_meshERTreated.SetActive(true);
 	}
 
 	public void TransferBed(Transform bedStart, Action callback)
@@ -158,6 +230,9 @@ public class PatientER : PatientControl
 	/// </summary>
 	public virtual void GetOnERBed(Transform startPos)
 	{
+		transform.SetPositionAndRotation(startPos.position, startPos.rotation);
+		_bed.SetCurrentPatient(this);
+		FinishRollToBed();
 	}
 
 	public override void FinishGetOnBed()
@@ -166,5 +241,6 @@ public class PatientER : PatientControl
 
 	public virtual void FinishRollToBed()
 	{
+		StayOnBed();
 	}
 }

@@ -35,7 +35,7 @@ public class PatientsTests : EngineTest
         return Time.time - start;
     }
 
-    private static PatientControl[] Patients => UnityEngine.Object.FindObjectsOfType<PatientControl>();
+    private static PatientControl[] Patients => UnityEngine.Object.FindObjectsOfType<PatientControl>().Where(p => !(p is PatientER)).ToArray();
     private static T Find<T>(string name) where T : Component => UnityEngine.Object.FindObjectsOfType<T>(true).First(c => c.name == name);
     private static Bed BedA => Find<Bed>("BedA");
     private static Bed BedB => Find<Bed>("BedB");
