@@ -20,6 +20,8 @@ public class DeathTimer : MonoBehaviour
 
     void OnEnable()
     {
+        _timer = MAX_TIMER;
+        _timerFill.fillAmount = 1;
     }
 
 

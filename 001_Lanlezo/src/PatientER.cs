@@ -237,6 +237,8 @@ public class PatientER : PatientControl
 
 	public override void FinishGetOnBed()
 	{
+		// Treated on the ER bed in time, the patient is out of danger.
+		if (_illness.IsTreated) TurnToHealed();
 	}
 
 	public virtual void FinishRollToBed()

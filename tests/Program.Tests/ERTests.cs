@@ -44,4 +44,42 @@ public class ERTests : EngineTest
         Assert.False(Bed.CurrentPatientER.IsCritical);
         RunUntil(() => Vector3.Distance(Nurse.position, GameScene.ERPostAt) < 0.1f, 10f);
     }
+
+    [Fact]
+    public void UntreatedPatientTurnsCriticalThenDies()
+    {
+        LoadGame();
+        RunUntil(() => Bed.CurrentPatientER != null && Bed.CurrentPatient == Bed.CurrentPatientER, 20f);
+        PatientER patient = Bed.CurrentPatientER;
+        EngineLoop.Run(59f);
+        Assert.False(patient.IsCritical);
+        EngineLoop.Run(1.5f);
+        Assert.True(patient.IsCritical);
+        Assert.True(Bed.DeadTimer.isActiveAndEnabled);
+        Assert.InRange(Bed.DeadTimer.TimeLeft, 18f, 19.5f);
+        float dies = RunUntil(() => !patient.IsCritical, 25f);
+        Assert.InRange(dies, 18f, 20f);
+        Assert.False(Bed.DeadTimer.isActiveAndEnabled);
+        Assert.True(GameObject.Find("CrossIcon").activeSelf);
+    }
+
+    [Fact]
+    public void CriticalPatientTreatedInTimeLives()
+    {
+        LoadGame();
+        RunUntil(() => Bed.CurrentPatientER != null && Bed.CurrentPatient == Bed.CurrentPatientER, 20f);
+        PatientER patient = Bed.CurrentPatientER;
+        RunUntil(() => patient.IsCritical, 61f);
+        Joystick stick = UnityEngine.Object.FindObjectOfType<Joystick>();
+        foreach (var (h, v, seconds) in new[] { (0f, -1f, 4.8f), (1f, 0f, 1.2f), (0f, 0f, 3f) })
+        {
+            stick.SetInput(h, v);
+            EngineLoop.Run(seconds);
+        }
+        Assert.True(patient.PatientIllness.IsTreated);
+        Assert.False(patient.IsCritical);
+        Assert.False(Bed.DeadTimer.isActiveAndEnabled);
+        EngineLoop.Run(20f);
+        Assert.Null(GameObject.Find("CrossIcon"));
+    }
 }
