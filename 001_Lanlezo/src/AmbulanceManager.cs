@@ -13,6 +13,7 @@ public class AmbulanceManager : Singleton<AmbulanceManager>
     [SerializeField] private PatientER _patient;
     [SerializeField] private Transform _patientDoor;
     [SerializeField] private float _interval = 3f;
+    [SerializeField] private CorpseCleanerControl _corpseCleaner;
 
     private void Start()
     {
@@ -39,5 +40,11 @@ public class AmbulanceManager : Singleton<AmbulanceManager>
             _nurse.GoToAmbulance();
             Debug.Log("Ambulance: a patient at the ER door");
         }
+    }
+
+    public void SendCorpseCleaner(BedER bed)
+    {
+        _corpseCleaner.GoToCorpse(bed);
+        Debug.Log("Corpse cleaner: on her way to " + bed.name);
     }
 }

@@ -14,15 +14,18 @@ public class CorpseCleanerControl : MonoBehaviour
     BedER _bedER;
 
     PatientControl _corpse;
+    Vector3 _startPos;
 
     [SerializeField] ParticleSystem _nurseStarVFX;
 
     private void OnEnable()
     {
+        EREvent.onErUpgrade += OnErUpgrade;
     }
 
     private void OnDisable()
     {
+        EREvent.onErUpgrade -= OnErUpgrade;
     }
 
     private void OnErUpgrade()
@@ -46,15 +49,31 @@ public class CorpseCleanerControl : MonoBehaviour
 
     private void Update()
     {
+        if (_isMoving && DestinationReached())
+        {
+            StopMove();
+        }
     }
 
     public void GoToCorpse(BedER bed)
     {
+        _bedER = bed;
+        _startPos = transform.position;
+        _navMeshAgent.enabled = true;
+        SetTarget(bed.ERStop);
     }
 
 
     public void LeaveTheScene()
     {
+        // The body goes with the cleaner; the bed is cleaned and free for the next patient.
+        _bedER.SetBedClean();
+        _bedER.PatientOnBed = false;
+        _corpse.DisablePatient();
+        _corpse.transform.SetParent(null);
+        _bedER = null;
+        _navMeshAgent.enabled = true;
+        _navMeshAgent.SetDestination(_startPos);
     }
 
     public void SetTarget(Transform target)
@@ -113,6 +132,7 @@ public class CorpseCleanerControl : MonoBehaviour
         // Places the corpse on the bed only after its own transfer duration has passed.
         yield return new WaitForSeconds(_corpse.transform.GetComponent<CorpseControl>().TransferDuration);
         PutCorpseOnBed();
+        LeaveTheScene();
     }
 
     private bool DestinationReached()

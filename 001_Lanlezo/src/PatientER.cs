@@ -106,6 +106,7 @@ public class PatientER : PatientControl
 		_lyingTimer = 0;
 		_isCritical = false;
 		IsDeathTimerPaused = false;
+		_soul.SetActive(false);
 	}
 
 	protected override void ActivateNavMeshAgent()
@@ -192,6 +193,7 @@ public class PatientER : PatientControl
 		TurnToDead();
 		TurnToBodyBag();
 		_crossIcon.SetActive(true);
+		AmbulanceManager.Instance.SendCorpseCleaner((BedER)_bed);
 	}
 
 	public void SplatBlood()

@@ -61,6 +61,12 @@ public class ERTests : EngineTest
         Assert.InRange(dies, 18f, 20f);
         Assert.False(Bed.DeadTimer.isActiveAndEnabled);
         Assert.True(GameObject.Find("CrossIcon").activeSelf);
+        Transform cleaner = GameObject.Find("CorpseCleaner").transform;
+        RunUntil(() => !Bed.PatientOnBed, 15f);
+        Assert.False(patient.gameObject.activeSelf);
+        Assert.True(GameObject.Find("CleanIcon").activeSelf);
+        RunUntil(() => Vector3.Distance(cleaner.position, GameScene.CleanerAt) < 0.3f, 15f);
+        RunUntil(() => Bed.CurrentPatientER == patient && Bed.CurrentPatient == patient && patient.gameObject.activeSelf, 20f);
     }
 
     [Fact]
