@@ -17,8 +17,7 @@ public class Bed : MonoBehaviour
 
     [SerializeField] protected BedZone _bedZone;
     protected GameObject _optionalArrow;
-    // BedDeliverZone comes in with the emergency room issue:
-    // [SerializeField] private BedDeliverZone _bedDeliverZone;
+    [SerializeField] private BedDeliverZone _bedDeliverZone;
     
     [SerializeField] private Transform _playerUnlockResetPos;
 
@@ -34,7 +33,7 @@ public class Bed : MonoBehaviour
     public Transform NurseAIPos => _nurseAIPos;
     public PatientControl CurrentPatient => _currentPatient;
     public BedZone BedZone => _bedZone;
-    // public Transform DeliveryZone => _bedDeliverZone.DeliveryPos;
+    public Transform DeliveryZone => _bedDeliverZone.DeliveryPos;
 
     public Animator Needle => _needle;
     public Animator StraitJacket => _straitJacket;
@@ -164,21 +163,20 @@ public class Bed : MonoBehaviour
         _optionalArrow = arrow;
     }
 
-    // BedDeliverZone comes in with the emergency room issue:
-    // public void TurnOnDeliverZone()
-    // {
-    //     _bedDeliverZone.gameObject.SetActive(true);
-    // }
-    // 
-    // public BedDeliverZone ReturnDeliverZone()
-    // {
-    //     return _bedDeliverZone;
-    // }
-    // 
-    // public void TurnOffDeliverZone()
-    // {
-    //     _bedDeliverZone.gameObject.SetActive(false);
-    // }
+    public void TurnOnDeliverZone()
+    {
+        _bedDeliverZone.gameObject.SetActive(true);
+    }
+    
+    public BedDeliverZone ReturnDeliverZone()
+    {
+        return _bedDeliverZone;
+    }
+    
+    public void TurnOffDeliverZone()
+    {
+        _bedDeliverZone.gameObject.SetActive(false);
+    }
 
     public void ResetPlayerPos()
     {

@@ -11,6 +11,13 @@ public class BedDeliverZone : Zone
     /// </summary>
     public bool CanCreateArrow = true;
 
+    [SerializeField] private Transform _deliveryPos;
+
+    /// <summary>
+    /// Where a bed brought here is set down.
+    /// </summary>
+    public Transform DeliveryPos => _deliveryPos;
+
     private void Awake()
     {
     }
