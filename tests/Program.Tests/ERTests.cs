@@ -1,0 +1,91 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>The emergency room in the game scene: the ambulance, its nurse and the ER bed.</summary>
+public class ERTests : EngineTest
+{
+    private static float RunUntil(Func<bool> condition, float seconds)
+    {
+        float start = Time.time;
+        while (!condition())
+        {
+            Assert.True(Time.time - start < seconds, "timed out");
+            EngineLoop.Step(1f / 60f);
+        }
+        return Time.time - start;
+    }
+
+    private static BedER Bed => UnityEngine.Object.FindObjectOfType<BedER>();
+    private static Transform Nurse => UnityEngine.Object.FindObjectOfType<NurseAmbulanceControl>().transform;
+
+    private static void LoadGame()
+    {
+        SceneManager.LoadScene("Game");
+        EngineLoop.Step(1f / 60f);
+    }
+
+    [Fact]
+    public void AmbulanceBringsPatientToERBed()
+    {
+        LoadGame();
+        AmbulanceControl ambulance = null;
+        RunUntil(() => (ambulance = UnityEngine.Object.FindObjectOfType<AmbulanceControl>()) != null, 5f);
+        float x = ambulance.transform.position.x;
+        EngineLoop.Run(0.5f);
+        Assert.True(ambulance.transform.position.x > x, "the ambulance drives its path");
+        RunUntil(() => !ambulance.gameObject.activeSelf, 5f);
+        EngineLoop.Run(0.5f);
+        Assert.True(Vector3.Distance(Nurse.position, GameScene.ERPostAt) > 1f, "the nurse sets off");
+        RunUntil(() => Bed.CurrentPatientER != null && Bed.CurrentPatient == Bed.CurrentPatientER, 10f);
+        Assert.Equal(GameScene.ERBedAt, Bed.CurrentPatientER.transform.position);
+        Assert.False(Bed.CurrentPatientER.IsCritical);
+        RunUntil(() => Vector3.Distance(Nurse.position, GameScene.ERPostAt) < 0.1f, 10f);
+    }
+
+    [Fact]
+    public void UntreatedPatientTurnsCriticalThenDies()
+    {
+        LoadGame();
+        RunUntil(() => Bed.CurrentPatientER != null && Bed.CurrentPatient == Bed.CurrentPatientER, 20f);
+        PatientER patient = Bed.CurrentPatientER;
+        EngineLoop.Run(59f);
+        Assert.False(patient.IsCritical);
+        EngineLoop.Run(1.5f);
+        Assert.True(patient.IsCritical);
+        Assert.True(Bed.DeadTimer.isActiveAndEnabled);
+        Assert.InRange(Bed.DeadTimer.TimeLeft, 18f, 19.5f);
+        float dies = RunUntil(() => !patient.IsCritical, 25f);
+        Assert.InRange(dies, 18f, 20f);
+        Assert.False(Bed.DeadTimer.isActiveAndEnabled);
+        Assert.True(GameObject.Find("CrossIcon").activeSelf);
+        Transform cleaner = GameObject.Find("CorpseCleaner").transform;
+        RunUntil(() => !Bed.PatientOnBed, 15f);
+        Assert.False(patient.gameObject.activeSelf);
+        Assert.True(GameObject.Find("CleanIcon").activeSelf);
+        RunUntil(() => Vector3.Distance(cleaner.position, GameScene.CleanerAt) < 0.3f, 15f);
+        RunUntil(() => Bed.CurrentPatientER == patient && Bed.CurrentPatient == patient && patient.gameObject.activeSelf, 20f);
+    }
+
+    [Fact]
+    public void CriticalPatientTreatedInTimeLives()
+    {
+        LoadGame();
+        RunUntil(() => Bed.CurrentPatientER != null && Bed.CurrentPatient == Bed.CurrentPatientER, 20f);
+        PatientER patient = Bed.CurrentPatientER;
+        RunUntil(() => patient.IsCritical, 61f);
+        Joystick stick = UnityEngine.Object.FindObjectOfType<Joystick>();
+        foreach (var (h, v, seconds) in new[] { (0f, -1f, 4.8f), (1f, 0f, 1.2f), (0f, 0f, 3f) })
+        {
+            stick.SetInput(h, v);
+            EngineLoop.Run(seconds);
+        }
+        Assert.True(patient.PatientIllness.IsTreated);
+        Assert.False(patient.IsCritical);
+        Assert.False(Bed.DeadTimer.isActiveAndEnabled);
+        EngineLoop.Run(20f);
+        Assert.Null(GameObject.Find("CrossIcon"));
+    }
+}
