@@ -25,24 +25,25 @@ public class AlertManager : Singleton<AlertManager>
         }
 
         // Only the tracked patient with the lowest PatienceValue is checked.
-        if (ExitPatientTracker.Instance.PatientList.OrderBy(i => i.AlwaysExit.AVCart.CartWait.PatienceValue).FirstOrDefault() is not { } avPatient)
+        if (ExitPatientTracker.Instance.PatientList.OrderBy(i => i.MaxLyingTime).FirstOrDefault() is not { } avPatient)
         {
             Debug.LogError($"{gameObject.name} - {nameof(Update)}() : avPatient is null!");
             return;
         }
 
         // Past its patience, the button turns red and this patient becomes the camera target.
-        if (avPatient.AlwaysExit.AVCart.CartWait.WaitTimer > avPatient.AlwaysExit.AVCart.CartWait.PatienceValue)
+        if (avPatient.LyingTime > avPatient.MaxLyingTime)
         {
             _critPatientButton.SetActive(true);
             _critPatientWarning.WarningText.color = Color.red;
             _critPatientButton.transform.GetChild(2).gameObject.SetActive(true);
             _critPatient = avPatient;
+            _critPatientWarning.TimeLeft = avPatient.DeathTimer.TimeLeft;
             return;
         }
         // At 70% or more of patience (for example 7 of 10), the button shows in yellow only. The
         // camera target is not changed.
-        if (avPatient.AlwaysExit.AVCart.CartWait.WaitTimer/avPatient.AlwaysExit.AVCart.CartWait.PatienceValue >= 0.7f)
+        if (avPatient.LyingTime/avPatient.MaxLyingTime >= 0.7f)
         {
             _critPatientButton.SetActive(true);
             _critPatientWarning.WarningText.color = Color.yellow;

@@ -26,6 +26,7 @@ public class Bed : MonoBehaviour
     [SerializeField] protected Animator _needle;
     [SerializeField] protected Animator _straitJacket;
     [SerializeField] protected Animator _schizoObjects;
+    [SerializeField] private GameObject _specialMeshBoard;
 
     private float _paymentMultiplier;
     
@@ -177,6 +178,13 @@ public class Bed : MonoBehaviour
     {
         _bedDeliverZone.gameObject.SetActive(false);
     }
+
+    /// <summary>
+    /// The bed's board shows the special (tumor removed) mesh while a Derma or Elect patient is healed, and hides it back.
+    /// </summary>
+    public void SetBedSpecialMeshHealedTumorRemovedBoardWrapper() => _specialMeshBoard.SetActive(true);
+
+    public void SetBedSpecialMeshTumorRemovedNeedCureWrapper() => _specialMeshBoard.SetActive(false);
 
     public void ResetPlayerPos()
     {

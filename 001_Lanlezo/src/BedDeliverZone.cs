@@ -35,6 +35,14 @@ public class BedDeliverZone : Zone
         DeliverPatient();
     }
 
+    /// <summary>
+    /// The patient's bed is taken away: it no longer stands in this zone.
+    /// </summary>
+    public void RemovePatient(PatientControl patient)
+    {
+        patient.CurrentZone = null;
+    }
+
     private void DeliverPatient()
     {
     }

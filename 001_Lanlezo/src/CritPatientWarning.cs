@@ -4,12 +4,15 @@ using UnityEngine.UI;
 public class CritPatientWarning : MonoBehaviour
 {
     [SerializeField] Image _timerFill;
+    public TMPro.TextMeshProUGUI WarningText;
     /// <summary>
-    /// Nothing in this class assigns this field, so another component must set it.
+    /// AlertManager sets it from the critical patient's death timer.
     /// </summary>
     public float TimeLeft;
 
     private void Update()
     {
+        WarningText.text = $"{TimeLeft:0}";
+        _timerFill.fillAmount = TimeLeft / 20f;
     }
 }

@@ -29,6 +29,15 @@ public class PatientControl : MonoBehaviour
             return _illness;
         }
     }
+    /// <summary>
+    /// Where the alert camera looks to show this patient.
+    /// </summary>
+    public Transform PatientArrivalTarget => transform;
+    /// <summary>
+    /// The deliver zone the patient's bed stands in, if any.
+    /// </summary>
+    public BedDeliverZone CurrentZone { get; set; }
+    public bool IsInAnyDeliverZone => CurrentZone != null;
     private bool _isMoving;
     private Vector3 _velocity;
     protected Bed _bed;
@@ -658,9 +667,7 @@ public class PatientControl : MonoBehaviour
         _anim.SetBool("Awake", true);
         if (!_bed.IsWaiting)
         {
-            // PatientElect comes in with the emergency room issue:
-            // GameObject patientMesh = this is PatientElect ? _meshBase.transform.parent.gameObject : gameObject;
-            GameObject patientMesh = gameObject;
+            GameObject patientMesh = this is PatientElect ? _meshBase.transform.parent.gameObject : gameObject;
             Sequence patientJumpSequence = DOTween.Sequence();
             // A 0.15 hop up then down over 0.5 s. Both moves are relative, so the mesh ends where
             // it started. PatientElect hops its mesh parent instead of the root.
@@ -678,8 +685,7 @@ public class PatientControl : MonoBehaviour
                 {
                     PatientMultipleTreatmentManager.Instance.PatientTreatmentTimeAdd(this);
                 }
-                // PatientDerma comes in with the emergency room issue:
-                // if (!(this is PatientDerma))
+                if (!(this is PatientDerma))
                 StartCoroutine(IdleToLie());
             }
             else
@@ -902,9 +908,7 @@ public class PatientControl : MonoBehaviour
                 drug = transform.GetChild(0).GetChild(3).GetChild(0).GetChild(2);
                 break;
         }
-        // PatientDerma comes in with the emergency room issue:
-        // drug.parent = this is PatientDerma ? _meshHealed.transform : _meshBase.transform;
-        drug.parent = _meshBase.transform;
+        drug.parent = this is PatientDerma ? _meshHealed.transform : _meshBase.transform;
         drug.parent.gameObject.SetActive(true);
     }
 
@@ -922,11 +926,10 @@ public class PatientControl : MonoBehaviour
 
     public virtual void TurnToHealed()
     {
-        // PatientDerma and PatientElect come in with the emergency room issue:
-        // if (this is PatientDerma || this is PatientElect)
-        //     _meshHealed.transform.parent.gameObject.SetActive(true);
-        // else
-        _meshHealed.SetActive(true);
+        if (this is PatientDerma || this is PatientElect)
+            _meshHealed.transform.parent.gameObject.SetActive(true);
+        else
+            _meshHealed.SetActive(true);
     }
 
     public void SetChair(Chair chair)

@@ -78,6 +78,8 @@ public class PatientER : PatientControl
 	public bool AlreadyChanged => _alreadyChanged;
 	public DeathTimer DeathTimer => _deathTimer;
 	public bool IsCritical => _isCritical;
+	public float LyingTime => _lyingTimer;
+	public float MaxLyingTime => MAX_LYING_TIME;
 
 	/// <summary>
 	/// The ambulance nurse is on her way: the patient waits at the ambulance door.
@@ -135,6 +137,7 @@ public class PatientER : PatientControl
 	{
 		_startLying = true;
 		_lyingTimer = 0;
+		ExitPatientTracker.Instance.PatientList.Add(this);
 		_anim.SetBool("IsLiedDown", true);
 	}
 
@@ -164,6 +167,7 @@ public class PatientER : PatientControl
 	{
 		DisableCritical();
 		_startLying = false;
+		ExitPatientTracker.Instance.PatientList.Remove(this);
 		_anim.SetBool("Die", true);
 		FinishDying();
 	}
@@ -219,6 +223,7 @@ public class PatientER : PatientControl
 	{
 		if (_isCritical) DisableCritical();
 		_startLying = false;
+		ExitPatientTracker.Instance.PatientList.Remove(this);
 		_meshBase.SetActive(false);
 		_meshERTreated.SetActive(true);
 	}

@@ -44,11 +44,11 @@ public class PatientElect : PatientER
 
     protected override void PatientDie()
     {
-        _bed.BedDie();
+        base.PatientDie();
     }
 
     public override void TurnToBodyBag()
     {
-        _bed.SetUpBodyBag();
+        base.TurnToBodyBag();
     }
 }

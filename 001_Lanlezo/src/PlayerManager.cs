@@ -122,11 +122,11 @@ public class PlayerManager : Singleton<PlayerManager>
         HasAttachBed = true;
         _patientOnAttachBed = attachment.GetComponent<PatientControl>();
 
-        // remove from zone (the deliver zones come in with the emergency room issue)
-        // ZoneControl currentZone = _patientOnAttachBed.CurrentZone;
+        // remove from zone
+        BedDeliverZone currentZone = _patientOnAttachBed.CurrentZone;
         // Take the patient out of its deliver zone so that zone stops counting it.
-        // if (_patientOnAttachBed.IsInAnyDeliverZone && currentZone != null)
-        //     currentZone.RemovePatient(_patientOnAttachBed);
+        if (_patientOnAttachBed.IsInAnyDeliverZone && currentZone != null)
+            currentZone.RemovePatient(_patientOnAttachBed);
 
         _player.transform.SetParent(null);
 

@@ -2,11 +2,16 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Holds scene references only and has no behaviour of its own.
+/// The scene references of an ER upgrade; shown when the upgrade is bought, it raises the ER upgrade event.
 /// </summary>
 public class UpgradeERInfo : MonoBehaviour
 {
     public Transform camRootTransform;
     public List<Transform> bedTransforms;
     public ExpansionChanges expansionChanges;
+
+    private void OnEnable()
+    {
+        EREvent.onErUpgrade?.Invoke();
+    }
 }

@@ -1,0 +1,46 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>The ER's critical-patient warning and the ER upgrade, in the game scene.</summary>
+public class ERAlertTests : EngineTest
+{
+    private static void LoadGame()
+    {
+        SceneManager.LoadScene("Game");
+        EngineLoop.Step(1f / 60f);
+    }
+
+    [Fact]
+    public void WarningTurnsYellowThenRedForACriticalPatientAndGoesWhenSheDies()
+    {
+        LoadGame();
+        BedER bed = Object.FindObjectOfType<BedER>();
+        CritPatientWarning warning = Object.FindObjectOfType<CritPatientWarning>(true);
+        GameObject button = warning.transform.parent.gameObject;
+        while (!bed.PatientOnBed || bed.CurrentPatientER == null) EngineLoop.Step(1f / 60f);
+        EngineLoop.Run(30f);
+        Assert.False(button.activeSelf);
+        EngineLoop.Run(15f);
+        Assert.True(button.activeSelf);
+        Assert.Equal(Color.yellow, warning.WarningText.color);
+        EngineLoop.Run(20f);
+        Assert.True(bed.CurrentPatientER.IsCritical);
+        Assert.Equal(Color.red, warning.WarningText.color);
+        Assert.InRange(warning.TimeLeft, 10f, 20f);
+        Assert.Equal(bed.DeadTimer.TimeLeft, warning.TimeLeft, 1);
+        EngineLoop.Run(20f);
+        Assert.False(bed.CurrentPatientER.IsCritical);
+        Assert.False(button.activeSelf);
+    }
+
+    [Fact]
+    public void ERUpgradeSpeedsUpTheAmbulanceNurse()
+    {
+        LoadGame();
+        var agent = Object.FindObjectOfType<NurseAmbulanceControl>().GetComponent<UnityEngine.AI.NavMeshAgent>();
+        float speed = agent.speed;
+        Object.FindObjectOfType<UpgradeERInfo>(true).gameObject.SetActive(true);
+        Assert.Equal(speed + 0.25f, agent.speed);
+    }
+}
