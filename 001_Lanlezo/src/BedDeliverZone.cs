@@ -18,6 +18,15 @@ public class BedDeliverZone : Zone
     /// </summary>
     public Transform DeliveryPos => _deliveryPos;
 
+    /// <summary>
+    /// Shows the way to this zone to a nurse bringing a bed.
+    /// </summary>
+    public void TriggerAttachmentParkingQuest()
+    {
+        if (CanCreateArrow && _arrow != null)
+            _arrow.SetActive(true);
+    }
+
     private void Awake()
     {
     }

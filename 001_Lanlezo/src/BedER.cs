@@ -30,6 +30,11 @@ public class BedER : Bed
     
     public bool HasCorpse => _hasCorpse;
 
+    /// <summary>
+    /// The bed stands in the ER (not pulled out or carried away).
+    /// </summary>
+    public bool canUseBed = true;
+
     public DeathTimer DeadTimer => _deathTimer;
     
 

@@ -18,6 +18,20 @@ public class BedReturnZone : Zone
     
     private GameObject _arrow;
     
+    protected override void PlayerLeavesZone()
+    {
+        _canProcess = false;
+    }
+
+    /// <summary>
+    /// Shows the way to this zone to a nurse bringing a bed back.
+    /// </summary>
+    public void TriggerAttachmentContainerQuest()
+    {
+        if (_arrow != null)
+            _arrow.SetActive(true);
+    }
+
     public void SetArrow(GameObject arrow)
     {
         _arrow = arrow;
@@ -28,11 +42,15 @@ public class BedReturnZone : Zone
     /// </summary>
     protected override bool CheckZoneCondition()
     {
-        return _player != null;
+        return _isPlayerHere;
     }
 
     protected override void ProcessZone()
     {
+        // Once a visit, so the path is not restarted every frame.
+        if (_canProcess)
+            return;
+        _canProcess = true;
         ReturnBed();
     }
 
@@ -41,7 +59,7 @@ public class BedReturnZone : Zone
         // The collider stays off while the bed moves. The completion callback turns it back on,
         // frees the bed and hides the arrow, so SetArrow must be called first.
         _erBedCollider.SetActive(false);
-        _bedTransform = _bedER.bedPos;
+        _bedTransform = _bedER.ERBedPos;
         _bedTransform.rotation = _bedReturnPos.rotation;
 
         var pathLine = BedMovement.CreatePath(_bedReturnPos, _bedTransform, evenRotation: false);
@@ -49,7 +67,8 @@ public class BedReturnZone : Zone
         {
             _erBedCollider.SetActive(true);
             _bedER.canUseBed = true;
-            _arrow.SetActive(false);
+            if (_arrow != null)
+                _arrow.SetActive(false);
         });
         StartCoroutine(AlignBedToPosition());
     }
@@ -57,14 +76,14 @@ public class BedReturnZone : Zone
     private IEnumerator AlignBedToPosition()
     {
         _erBedCollider.SetActive(false);
-        _bedTransform = _bedER.bedPos;
+        _bedTransform = _bedER.ERBedPos;
         _bedTransform.rotation = _bedReturnPos.rotation;
         yield return new WaitForFixedUpdate();
     }
     
     public void NurseReturnBed(NurseERControl nurse)
     {
-        _bedTransform = _bedER.bedPos;
+        _bedTransform = _bedER.ERBedPos;
         var pathLine = BedMovement.CreatePath(_bedReturnPos, _bedTransform, evenRotation: false);
         // This nurse path only re-enables the collider. It does not touch canUseBed or the arrow,
         // unlike ReturnBed.
@@ -75,7 +94,7 @@ public class BedReturnZone : Zone
     private IEnumerator NurseAlignBedToPosition()
     {
         _erBedCollider.SetActive(false);
-        _bedTransform = _bedER.bedPos;
+        _bedTransform = _bedER.ERBedPos;
         _bedTransform.rotation = _bedReturnPos.rotation;
         yield return new WaitForFixedUpdate();
     }

@@ -32,6 +32,43 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
 
     [SerializeField] private ParticleSystem _sleepingVFX;
 
+    // The parts the ER, transfer and med nurses move, animate and are paid with.
+    [SerializeField] protected Transform _station;
+    [SerializeField] protected NurseStats _speed;
+    [SerializeField] protected NurseStats _capacity;
+    [SerializeField] protected GettingPaid _gettingPaid;
+    protected Transform _stationSpawner;
+    protected Movement _movement;
+    protected MoveableControl _moveableControl;
+    protected NurseAnimationControl _animationControl;
+    protected float _speedInfo;
+    protected int _stackLimitInfo;
+
+    /// <summary>
+    /// On her way to a bed or treating at it.
+    /// </summary>
+    public bool IsWorking => _goingToBed || _isTreatmentAnimPlaying;
+
+    /// <summary>
+    /// Standing still with nowhere to go, away from her post.
+    /// </summary>
+    public bool IsIdle => !_isMoving && _target == null && !DestinationReachedPost();
+
+    public bool IsAbsent => !isActiveAndEnabled;
+
+    private bool DestinationReachedPost() =>
+        Vector3.Distance(transform.position, _startPos.position) < _navMeshAgent.stoppingDistance + .1f;
+
+    /// <summary>
+    /// The nurses' bought speed multiplier (her own treatment speed upgrade).
+    /// </summary>
+    protected float NursesSpecialIncrease() => _treatmentSpeedMultiplier;
+
+    protected void SetWorkSpeed(float multiplier)
+    {
+        _navMeshAgent.speed = _speedInfo * multiplier;
+    }
+
     protected virtual void Start()
     {
         _anim.SetBool("isDriving", false);

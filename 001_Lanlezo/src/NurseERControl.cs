@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using PathCreator;
+using PathCreator = PathCreation;
 using UnityEngine;
 
 /// <summary>
@@ -70,10 +70,10 @@ public class NurseERControl : NurseAIControl
     /// </summary>
     private IEnumerator WaitUpdateTargetPos()
     {
-        _navAgent.enabled = false;
+        _navMeshAgent.enabled = false;
         _movement.SetTargetPos(true);
         yield return new WaitForSeconds(0.2f);
-        _navAgent.enabled = true;
+        _navMeshAgent.enabled = true;
         _movement.UpdateTargetPos();
         if (IsWorking)
             _movement.SetAgentDes(_station.transform);
@@ -82,7 +82,7 @@ public class NurseERControl : NurseAIControl
     protected override void Start()
     {
         base.Start();
-        _navAgent = GetComponent<UnityEngine.AI.NavMeshAgent>();
+        _navMeshAgent = GetComponent<UnityEngine.AI.NavMeshAgent>();
         _moveableControl = GetComponent<MoveableControl>();
         _movement = GetComponent<Movement>();
         _speedInfo = _speed.Speed(SpeedType.ER_NURSE);

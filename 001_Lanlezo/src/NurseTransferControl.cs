@@ -1,6 +1,6 @@
 using System.Collections;
 using DG.Tweening;
-using PathCreator;
+using PathCreator = PathCreation;
 using UnityEngine;
 
 /// <summary>
@@ -31,7 +31,7 @@ public class NurseTransferControl : NurseAIControl
     protected override void Start()
     {
         base.Start();
-        _navAgent = GetComponent<UnityEngine.AI.NavMeshAgent>();
+        _navMeshAgent = GetComponent<UnityEngine.AI.NavMeshAgent>();
         _moveableControl = GetComponent<MoveableControl>();
         _movement = GetComponent<Movement>();
         _speedInfo = _speed.Speed(SpeedType.ER_NURSE);

@@ -6,4 +6,11 @@ using System.Collections.Generic;
 public static class TriggerUnlockController
 {
     public static HashSet<string> FiredCamsIds = new HashSet<string>();
+
+    /// <summary>
+    /// The one-time ER upgrade.
+    /// </summary>
+    public static event System.Action OnErRockarsularUpgradeOneTime;
+
+    public static void UpgradeErOneTime() => OnErRockarsularUpgradeOneTime?.Invoke();
 }

@@ -1,0 +1,4 @@
+public enum CapacityType
+{
+    NURSE_MED
+}

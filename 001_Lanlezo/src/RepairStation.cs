@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RepairStation : MonoBehaviour
+{
+    public int Index;
+}

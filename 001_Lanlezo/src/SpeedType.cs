@@ -1,0 +1,4 @@
+public enum SpeedType
+{
+    ER_NURSE
+}
