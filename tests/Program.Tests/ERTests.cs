@@ -7,17 +7,6 @@ using Xunit;
 /// <summary>The emergency room in the game scene: the ambulance, its nurse and the ER bed.</summary>
 public class ERTests : EngineTest
 {
-    private static float RunUntil(Func<bool> condition, float seconds)
-    {
-        float start = Time.time;
-        while (!condition())
-        {
-            Assert.True(Time.time - start < seconds, "timed out");
-            EngineLoop.Step(1f / 60f);
-        }
-        return Time.time - start;
-    }
-
     private static BedER Bed => UnityEngine.Object.FindObjectOfType<BedER>();
     private static Transform Nurse => UnityEngine.Object.FindObjectOfType<NurseAmbulanceControl>().transform;
 

@@ -57,6 +57,18 @@ public abstract class EngineTest : IDisposable
         EngineLoop.Run(0.1f);
     }
 
+    /// <summary>Runs until the condition holds, failing after the seconds given; returns the seconds it took.</summary>
+    protected static float RunUntil(Func<bool> condition, float seconds)
+    {
+        float start = Time.time;
+        while (!condition())
+        {
+            Assert.True(Time.time - start < seconds, "timed out");
+            EngineLoop.Step(1f / 60f);
+        }
+        return Time.time - start;
+    }
+
     protected static void Click(string path) => GameObject.Find(path).GetComponent<UnityEngine.UI.Button>().Click();
 
     protected static int Money => PlayerManager.Instance.TotalMoney;

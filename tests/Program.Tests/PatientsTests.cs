@@ -14,18 +14,6 @@ public class PatientsTests : EngineTest
         EngineLoop.Step(1f / 60f);
     }
 
-    /// <summary>Runs until the condition holds, failing after the seconds given; returns the seconds it took.</summary>
-    private static float RunUntil(Func<bool> condition, float seconds)
-    {
-        float start = Time.time;
-        while (!condition())
-        {
-            Assert.True(Time.time - start < seconds, "timed out");
-            EngineLoop.Step(1f / 60f);
-        }
-        return Time.time - start;
-    }
-
     private static PatientControl[] Patients => UnityEngine.Object.FindObjectsOfType<PatientControl>().Where(p => !(p is PatientER)).ToArray();
     private static T Find<T>(string name) where T : Component => UnityEngine.Object.FindObjectsOfType<T>(true).First(c => c.name == name);
     private static Bed BedA => Find<Bed>("BedA");
