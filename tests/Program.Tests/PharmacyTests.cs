@@ -9,25 +9,6 @@ using Xunit;
 /// +x, pushed down +z (see GameTests).</summary>
 public class PharmacyTests : EngineTest
 {
-    private static void Walk(float h, float v, float seconds)
-    {
-        Joystick stick = UnityEngine.Object.FindObjectOfType<Joystick>();
-        stick.SetInput(h, v);
-        EngineLoop.Run(seconds);
-        stick.SetInput(0f, 0f);
-        EngineLoop.Run(0.1f);
-    }
-
-    private static void RunUntil(Func<bool> condition, float seconds)
-    {
-        float start = Time.time;
-        while (!condition())
-        {
-            Assert.True(Time.time - start < seconds, "timed out");
-            EngineLoop.Step(1f / 60f);
-        }
-    }
-
     private static T Find<T>(string name) where T : Component => UnityEngine.Object.FindObjectsOfType<T>(true).First(c => c.name == name);
     private static DrugShelf Shelf => Find<DrugShelf>("DrugShelf");
 
