@@ -39,7 +39,8 @@ public class DoctorOffice : MonoBehaviour
 
     private void OnSpawnStaff(int amount)
     {
-        // Each change starts a new coroutine, and earlier ones keep running, so runs can overlap.
+        // Each change stops the earlier run (which would switch off a nurse the new level adds) and starts a new one.
+        StopAllCoroutines();
         StartCoroutine(SpawnRoutine(amount));
     }
     
@@ -54,6 +55,9 @@ public class DoctorOffice : MonoBehaviour
             // items[amount] is the target number of active nurses, so amount must be a valid index
             // into items.
             bool value = i < staffAmountData.Value[amount];
+            // A nurse already at work stays: count holds her already.
+            if (value && nurse.activeSelf)
+                continue;
             
             // count tracks active nurses during the loop. Activation happens only while below the
             // target, and deactivation only while above it.

@@ -96,6 +96,28 @@ public class UpgradesTests : EngineTest
     }
 
     [Fact]
+    public void EmployBoughtOnTheUpgradeScreenPutsTheOfficesSecondNurseToWorkBesideTheFirst()
+    {
+        LoadGame();
+        Walk(0, 1, 1.2f);
+        Walk(-1, 0, 1.2f);
+        RunUntil(() => GameObject.Find("Nurse"), 16f);
+        Click("UI/UpgradeButton");
+        Click(Screen + "NextPage");
+        Click(Screen + "StaffView/Employ/Buy");
+        Click(Screen + "DarkBG");
+        RunUntil(() => GameObject.Find("Nurse2"), 3f);
+
+        Walk(1, 0, 1.2f);
+        Walk(0, -1, 2.4f);
+        var second = GameObject.Find("Nurse2").GetComponent<NurseAIControl>();
+        RunUntil(() => second.Bed, 10f);
+        Bed bed = second.Bed;
+        RunUntil(() => !bed.CurrentPatient, 7f);
+        Assert.True(GameObject.Find("Nurse").GetComponent<NurseAIControl>().Bed);
+    }
+
+    [Fact]
     public void UpgradeScreenSellsNothingForTooLittleMoneyOrPastTheLastLevel()
     {
         LoadGame(cheat: false);
