@@ -45,6 +45,14 @@ public class DrugShelf : MonoBehaviour
         GameObject medKit = drugReadyList.First.Value;
         drugReadyList.RemoveFirst();
         PoolManager.Instance.ReturnObject(medKit);
+        AddDrug();
+    }
+
+    /// <summary>
+    /// A delivered kit goes on the shelf as a drug box in the next slot.
+    /// </summary>
+    public void AddDrug()
+    {
         drugBoxList.Add(GetDrugBox(drugBoxList.Count, _boxSlots[drugBoxList.Count]));
         _drugLeft.Value++;
         AudioManager.Instance.PlayOneShotSFX(SFX.DRUGSHELF_FILL);

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using CandyCoded.HapticFeedback;
+using PathCreator = PathCreation;
 using UnityEngine;
 
 /// <summary>
@@ -45,21 +46,26 @@ public class NurseMedControl : NurseAIControl
     {
         base.Start();
         _navMeshAgent = GetComponent<UnityEngine.AI.NavMeshAgent>();
-        // The nurses' movement, animation, speed and capacity parts come in with the emergency room issue:
-        // _moveableControl = GetComponent<MoveableControl>();
-        // _movement = GetComponent<Movement>();
-        // _speedInfo = _speed.Speed(SpeedType.ER_NURSE);
-        // _stackLimitInfo = _capacity.Capacity(CapacityType.NURSE_MED);
-        // _animationControl = GetComponent<NurseAnimationControl>();
+        _moveableControl = GetComponent<MoveableControl>();
+        _movement = GetComponent<Movement>();
+        _speedInfo = _speed.Speed(SpeedType.ER_NURSE);
+        _stackLimitInfo = _capacity.Capacity(CapacityType.NURSE_MED);
+        _animationControl = GetComponent<NurseAnimationControl>();
 
         //other
-        // _yOffset = StackPrefabInfo.info.Height / (_stackLimitInfo.Limit / StackPrefabInfo.info.AmountPerColumn);
-        // _maxCount = _stackLimitInfo.Limit;
-        // _gettingPaid.Owner = gameObject;
+        _yOffset = StackPrefabInfo.info.Height / (_stackLimitInfo / StackPrefabInfo.info.AmountPerColumn);
+        _maxCount = _stackLimitInfo;
+        _gettingPaid.Owner = gameObject;
 
-        // SetWorkSpeed(NursesSpecialIncrease());
-        // WorkedAtRd = movingBetweenAreaPower <= 0;
+        SetWorkSpeed(NursesSpecialIncrease());
         StartCoroutine(DelayAddFreeNurse());
+    }
+
+    /// <summary>
+    /// She is the pharmacy's (DelayAddFreeNurse), never free for the ward's beds.
+    /// </summary>
+    protected override void AddFreeNurse()
+    {
     }
 
     IEnumerator DelayAddFreeNurse()
@@ -73,16 +79,43 @@ public class NurseMedControl : NurseAIControl
     protected override void Update()
     {
         base.Update();
-        // IsIdle and IsWorking come in with the emergency room issue:
-        // if (IsIdle && !IsWorking)
-        //     ReturnToPost();
+        if (IsIdle && !IsWorking)
+            ReturnToPost();
+        // The pharmacy sent her to its drug zone: she sets off on a refill trip.
+        if (_target != null && _target != _startPos && !MakingMainJob)
+            StartCoroutine(Refill(_target.GetComponent<DrugZone>(), _shelfTarget.GetComponent<DrugShelf>()));
+    }
+
+    /// <summary>
+    /// She walks to the drug zone, takes kits up to her capacity while there is stock, carries them to the
+    /// shelf, puts them on it one by one and goes back to her post.
+    /// </summary>
+    private IEnumerator Refill(DrugZone drugZone, DrugShelf shelf)
+    {
+        MovingToShelf = true;
+        _isMoving = true;
+        yield return new WaitUntil(DestinationReached);
+        while (_stackIndex < _maxCount && shelf.databaseCurMedAmount.Value > 0)
+        {
+            drugZone.NurseGetDrug(this);
+            yield return new WaitForSeconds(0.3f);
+        }
+        SetTarget(_shelfTarget);
+        yield return new WaitUntil(DestinationReached);
+        while (_stackIndex > 0)
+        {
+            RemoveTopStack(_shelfTarget, shelf.AddDrug);
+            yield return new WaitForSeconds(0.15f);
+        }
+        MovingToShelf = false;
+        ReturnToPost();
     }
 
     public override void ReturnToPost()
     {
         base.ReturnToPost();
 
-        // Her occupation, movement points and animation control come in with the emergency room issue:
+        // Her occupation (no part of this game) would place her at her movement points:
         // switch (_occupation)
         // {
         //     case Occupation.NONE: //if there are no patients yet.
@@ -95,7 +128,7 @@ public class NurseMedControl : NurseAIControl
         //         break;
         // }
 
-        // _animationControl.ReturnIdle();
+        _animationControl.ReturnIdle();
     }
 
     protected override void StopMove()
@@ -116,8 +149,7 @@ public class NurseMedControl : NurseAIControl
         _stackList.Add(stackObj);
         HapticFeedback.LightFeedback();
         stackObj.transform.SetParent(slot);
-        // PathCreator comes in with the emergency room issue:
-        // stackObj.GetComponentInChildren<PathCreator.PathCreator>().enabled = true;
+        stackObj.GetComponentInChildren<PathCreator.PathCreator>().enabled = true;
         // Layer 0 while moving to the slot; FinishTakeStack switches it to layer 9.
         stackObj.layer = 0;
         yield return new WaitForSeconds(0.05f);

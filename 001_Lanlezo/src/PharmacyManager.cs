@@ -60,6 +60,7 @@ public class PharmacyManager : Singleton<PharmacyManager>
             {
                 if (!_freeMedRefillNurses[0].MakingMainJob)
                 {
+                    _freeMedRefillNurses[0].ShelfTarget = _shelfNeedRefill.transform;
                     _freeMedRefillNurses[0].SetTarget(_drugZone);
                 }
             }

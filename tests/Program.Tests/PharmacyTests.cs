@@ -93,6 +93,30 @@ public class PharmacyTests : EngineTest
     }
 
     [Fact]
+    public void TheHiredMedNurseRefillsTheEmptyShelfWithKitsFromTheDrugZoneAndLeavesTheWardsBeds()
+    {
+        BuyPharmacyAndGoToDrugZone();
+        RunUntil(() => Shelf.drugReadyList.Count == 1, GameScene.MedKitTime + 0.1f);
+        Walk(1, 0, 1.2f);
+        RunUntil(() => Shelf.DrugLeft.Value == 1, 1f);
+        Walk(-1, 0, 4.8f);
+        Walk(0, -1, 4.2f);
+        Bed bed = Find<Bed>("BedA");
+        RunUntil(() => bed.IsWaiting, 15f);
+        Walk(1, 0, 6f);
+        Walk(0, 1, 4.2f);
+        RunUntil(() => Find<UnlockZone>("MedNurseUnlockZone").IsZoneUnlocked, 15f);
+        int haptics = AndroidDevice.HapticFeedback.Count;
+        PharmacyManager.Instance.AddToPharmacyQueue(UnityEngine.Object.FindObjectsOfType<PatientControl>().First(p => p != bed.CurrentPatient));
+        PharmacyManager.Instance.SellDrug();
+        RunUntil(() => Shelf.DrugLeft.Value == 4, 20f);
+        Assert.Equal(15, Shelf.databaseCurMedAmount.Value);
+        Assert.Null(bed.AssignedNurse);
+        // Four kits, each a light haptic on pick-up and two on the drop.
+        Assert.Equal(12, AndroidDevice.HapticFeedback.Skip(haptics).Count(h => h == 3));
+    }
+
+    [Fact]
     public void ThePharmacyLevelIsSavedAndSetsTheShelfCapacityAndTheZoneShown()
     {
         PlayerPrefs.SetInt("PharmaLevel", 2);
