@@ -31,8 +31,7 @@ public class NurseMedControl : NurseAIControl
     public List<GameObject> StackList => _stackList;
 
     /// <summary>
-    /// Also true when no stack is held but the global Pills amount is above zero. Always false
-    /// while in the stockroom.
+    /// She holds at least one stack.
     /// </summary>
     public bool IsCarryingStack => _stackIndex > 0;
 
