@@ -32,6 +32,8 @@ public class AmbulanceManager : Singleton<AmbulanceManager>
             Debug.Log("Ambulance: on its way to the ER");
             yield return new WaitWhile(() => ambulance.gameObject.activeSelf);
             PoolManager.Instance.ReturnObject(ambulance.gameObject);
+            // The last patient may still be in the hospital, taken to a ward bed: the ambulance brings a new one.
+            if (_patient.gameObject.activeSelf) _patient = Instantiate(_patient);
             _patient.transform.SetPositionAndRotation(_patientDoor.position, _patientDoor.rotation);
             _patient.PatientNum = 1;
             _patient.InitPatient(PoolManager.Instance.LevelPatientData.GetERIllness(0));

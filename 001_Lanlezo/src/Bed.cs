@@ -10,6 +10,13 @@ public class Bed : MonoBehaviour
     [SerializeField] private Transform _nurseAIPos;
     [SerializeField] protected PatientControl _currentPatient;
 
+    [SerializeField] private Target _type;
+    public Target Type => _type;
+    /// <summary>
+    /// An ER patient was treated here: the bed wants cleaning.
+    /// </summary>
+    public bool _erBedNeedsToClean;
+
     public bool IsNurseAIHere;
     public int bedIndex;
     public NurseAIControl CurrentNurse;

@@ -8,16 +8,17 @@ public class BedAttachZone : GaugeZone
 {
     [SerializeField] private BedER _bedER;
     private PatientControl _patient;
-    [SerializeField] protected Canvas _zoneCanvas;
     protected bool _canvasScaled;
 
     [SerializeField] private GameObject _attachBed;
     [SerializeField] private Transform _erBedAttachPatientPos;
     private GameObject _erBedCollider;
 
-    private NurseERControl _nurse;
+    [SerializeField] private NurseERControl _nurse;
     private bool _canTransfer;
     private bool _bedSearch;
+    private bool _gauging;
+    [SerializeField] private GameObject _arrow;
 
     [SerializeField] private Canvas _noMoreBedCanvas;
     private Bed _designatedBed;
@@ -42,13 +43,13 @@ public class BedAttachZone : GaugeZone
 
         // A gauge filled earlier is dropped once the zone condition fails, so the nurse is not
         // sent late.
-        if (!CheckZoneCondition()) _gaugeFull = false;
+        if (!CheckZoneCondition()) _isGaugeFilled = false;
 
         // _bedSearch blocks a second dispatch until the nurse's Person action or the player
         // leaving clears it.
-        if (_gaugeFull && !_bedSearch && _nurse.Person != null)
+        if (_isGaugeFilled && !_bedSearch && _nurse.Person != null)
         {
-            if (_designatedBed.Person == null)
+            if (_designatedBed.CurrentPatient == null)
             {
                 _bedSearch = true;
                 _zoneCanvas.gameObject.SetActive(false);
@@ -57,12 +58,12 @@ public class BedAttachZone : GaugeZone
                 _nurse.gameObject.SetActive(true);
                 _nurse.CommandNurse(_designatedBed.Type);
                 _nurse.Person.OnReceiveOrder(this, _designatedBed.transform,
-                    _designatedBed.SpecificObject.GetComponent<Collider>());
-                _gaugeFull = false;
+                    _designatedBed.PatientStart.GetComponent<Collider>());
+                _isGaugeFilled = false;
             }
             else
             {
-                // The bed is occupied, so _gaugeFull stays set. This branch is retried each frame,
+                // The bed is occupied, so _isGaugeFilled stays set. This branch is retried each frame,
                 // and the nurse is sent as soon as the bed frees.
                 _zoneCanvas.gameObject.SetActive(false);
                 _noMoreBedCanvas.gameObject.SetActive(true);
@@ -101,19 +102,18 @@ public class BedAttachZone : GaugeZone
 
     protected override void PerformGaugeAction()
     {
-        base.PerformGaugeAction();
+        _gauging = true;
         _bedER.AttachingPatient = true;
-        _attachBed.locScaleDOY(1, GaugeTimerLength, StartAttachPatient);
+        _attachBed.locScaleDOY(1, GAUGE_MAX_TIME * _gaugeTimerMultiplier, StartAttachPatient);
     }
 
     private void StartAttachPatient()
     {
-        // The patient comes from the base zone's current patient, replacing any patient set
-        // through SetPatient.
-        _patient = _currentPatient;
+        // The patient is the ER bed's, replacing any patient set through SetPatient.
+        _patient = _bedER.CurrentPatient;
         _zoneCanvas.gameObject.SetActive(false);
 
-        _erBedCollider = _designatedBed.SpecificObject.gameObject;
+        _erBedCollider = _designatedBed.PatientStart.gameObject;
         // The bed object is hidden while the patient lies on its SpecificObject.
         _designatedBed.gameObject.SetActive(false);
         _patient.StartTreatedInBed(_erBedCollider.transform);
@@ -134,9 +134,25 @@ public class BedAttachZone : GaugeZone
 
         // Reset so the gauge can fill again for the next patient.
         _gauging = false;
-        GaugeTimerReset();
+        ResetGauge();
 
-        if (_patient.PatientData.PatientState == PatientState.Critic) _bedER.CriticBedOut(_bedER, _nurse.Button);
+        if (((PatientER)_patient).IsCritical) _bedER.CriticBedOut(_bedER, _nurse.Button);
+    }
+
+    /// <summary>
+    /// The nurse is back with the ward bed: the patient lies on the attach bed, which the nurse
+    /// takes to the ward bed's deliver zone; the ER bed goes with it.
+    /// </summary>
+    private void TransferBedToPatient()
+    {
+        _nurse.Person.Agent.speed /= 2f;
+        _patient.transform.SetPositionAndRotation(_erBedAttachPatientPos.position, _erBedAttachPatientPos.rotation);
+        _bedER.gameObject.SetActive(false);
+        _bedER.AttachingPatient = false;
+        _nurse.SetPatientOnAttachment(_patient);
+        _nurse.GetAttach(_attachBed);
+        _nurse.BedDeliverZone = _designatedBed.ReturnDeliverZone();
+        _nurse.DeliverBed();
     }
 
     protected override void PlayerLeavesZone()
@@ -149,7 +165,7 @@ public class BedAttachZone : GaugeZone
             _nurse.Person.Action = null;
         }
 
-        _gaugeFull = false;
+        _isGaugeFilled = false;
         _gauging = false;
         _bedSearch = false;
         _arrow.SetActive(false);

@@ -12,6 +12,8 @@ public class BedDeliverZone : Zone
     public bool CanCreateArrow = true;
 
     [SerializeField] private Transform _deliveryPos;
+    [SerializeField] private Bed _bed;
+    [SerializeField] private NurseERControl _nurse;
 
     /// <summary>
     /// Where a bed brought here is set down.
@@ -39,6 +41,14 @@ public class BedDeliverZone : Zone
     {
     }
 
+    /// <summary>
+    /// The nurse has brought a patient on her bed.
+    /// </summary>
+    protected override bool CheckZoneCondition()
+    {
+        return _isPlayerHere && _nurse.PatientOnAttachBed != null;
+    }
+
     protected override void ProcessZone()
     {
         DeliverPatient();
@@ -52,7 +62,19 @@ public class BedDeliverZone : Zone
         patient.CurrentZone = null;
     }
 
+    /// <summary>
+    /// The ward bed is set down with the patient on it, waiting for her ward treatment; the nurse
+    /// takes the ER bed back.
+    /// </summary>
     private void DeliverPatient()
     {
+        PatientControl patient = _nurse.PatientOnAttachBed;
+        _nurse.SetPatientOnAttachment(null);
+        _bed.gameObject.SetActive(true);
+        patient.transform.SetParent(null);
+        patient.transform.SetPositionAndRotation(_bed.PatientStart.position, _bed.PatientStart.rotation);
+        patient.PatientIllness.IsTreated = false;
+        _bed.SetCurrentPatient(patient);
+        _nurse.ReturnBed();
     }
 }

@@ -36,6 +36,25 @@ public class BedER : Bed
     public bool canUseBed = true;
 
     public DeathTimer DeadTimer => _deathTimer;
+
+    private Bed _designatedBed;
+
+    /// <summary>
+    /// The ward bed the treated patient is taken to: a free one is claimed once the bed is pulled
+    /// out, and let go when the bed is back.
+    /// </summary>
+    public Bed DesignatedBed
+    {
+        get
+        {
+            if (canUseBed) _designatedBed = null;
+            else if (_designatedBed == null && PatientManager.Instance.BedCheck())
+                _designatedBed = PatientManager.Instance.GetFreeBed();
+            return _designatedBed;
+        }
+    }
+
+    public bool AttachingPatient { get; set; }
     
 
     private void Awake()
@@ -124,6 +143,35 @@ public class BedER : Bed
     {
         _cleanFinishVFX.Play();
     }
+
+    public void StopDoingTreatment() => _bedZone.PlayerLeft();
+
+    /// <summary>
+    /// The bed is pulled out of its place for a nurse to take: it can't be used until it is back.
+    /// </summary>
+    public void PullBedOut(Bed bed, System.Action onPulledOut)
+    {
+        canUseBed = false;
+        _eRBedCollider.SetActive(false);
+        onPulledOut?.Invoke();
+    }
+
+    /// <summary>
+    /// A free nurse may be sent to the bed again.
+    /// </summary>
+    public void StartNurseProcessBed(Bed bed) => bed.AssignedNurse = null;
+
+    public void EnableWaypoint()
+    {
+        if (_optionalArrow != null) _optionalArrow.SetActive(true);
+    }
+
+    public void SetBed(Bed bed) => canUseBed = true;
+
+    /// <summary>
+    /// A critical patient's bed goes out: her alert button is no longer needed.
+    /// </summary>
+    public void CriticBedOut(BedER bed, GameObject button) => button.SetActive(false);
 
     public void PatientFinishDying()
     {

@@ -16,13 +16,19 @@ public class BedERZone : BedZone
     
     private void Start()
     {
-        base.Start();
         _isNurseActive = false;
     }
     
     protected override void Update()
     {
         base.Update();
+        // BedZone's Update fills the gauge itself, so the player leaving is seen here.
+        if (CheckZoneCondition()) _playerActivateZone = true;
+        else if (_playerActivateZone)
+        {
+            _playerActivateZone = false;
+            PlayerLeavesZone();
+        }
         
         if (_decorAnimators != null && _decorAnimators.Count > 0)
         {
@@ -89,7 +95,7 @@ public class BedERZone : BedZone
             int value = (int) _gaugeControl.GaugeValue;
             if (value >= GameEventConfig.ERBedZoneStage)
             {
-                _bedAttachZone.Activate();
+                _bedAttachZone.EnableZone(true);
             }
         }
         else

@@ -8,9 +8,10 @@ public class BedReturnZone : Zone
     [SerializeField] private Transform _bedReturnPos;
     private Transform _bedTransform;
     [SerializeField] private BedERZone _bedERZone;
+    [SerializeField] private NurseERControl _nurse;
     private void Awake()
     {
-        
+        _nurse.BedReturnZone = this;
     }
     private bool _canProcess;
     
@@ -38,11 +39,11 @@ public class BedReturnZone : Zone
     }
 
     /// <summary>
-    /// Any player presence triggers the return. There is no gauge and no preview check.
+    /// The nurse bringing the bed back triggers the return. There is no gauge and no preview check.
     /// </summary>
     protected override bool CheckZoneCondition()
     {
-        return _isPlayerHere;
+        return _isPlayerHere && _nurse.AttachBed != null;
     }
 
     protected override void ProcessZone()
@@ -63,10 +64,13 @@ public class BedReturnZone : Zone
         _bedTransform.rotation = _bedReturnPos.rotation;
 
         var pathLine = BedMovement.CreatePath(_bedReturnPos, _bedTransform, evenRotation: false);
+        _nurse.AttachBed.GetComponent<AttachBed>().TriggerBedReturn();
+        _nurse.RemoveAttach();
         BedMovement.FollowPathLine(_bedTransform, pathLine, () =>
         {
             _erBedCollider.SetActive(true);
             _bedER.canUseBed = true;
+            _bedER.PatientOnBed = false;
             if (_arrow != null)
                 _arrow.SetActive(false);
         });

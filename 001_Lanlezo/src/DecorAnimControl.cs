@@ -15,6 +15,11 @@ public class DecorAnimControl : MonoBehaviour
         _anim.SetTrigger("StartTreat");
     }
 
+    public void SetEnable(bool enable)
+    {
+        _anim.enabled = enable;
+    }
+
     [ContextMenu("FinishTreatment")]
     public void FinishTreatment()
     {

@@ -79,7 +79,7 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
         _treatmentSpeedMultiplier = 1;
         _treatmentSpeed = _treatmentSpeedMultiplier;
         // She starts free at her post.
-        PatientManager.Instance.AddFreeNurse(this);
+        AddFreeNurse();
     }
 
     protected virtual void FixedUpdate()
@@ -131,9 +131,14 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
             _velocity = Vector3.zero;
             _anim.SetBool("isMoving", false);
             SetTarget(null);
-            PatientManager.Instance.AddFreeNurse(this);
+            AddFreeNurse();
         }
     }
+
+    /// <summary>
+    /// She is free for the ward's next bed.
+    /// </summary>
+    protected virtual void AddFreeNurse() => PatientManager.Instance.AddFreeNurse(this);
 
     public void GoToPatientBed(Bed bed)
     {

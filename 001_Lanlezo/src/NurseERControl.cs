@@ -15,7 +15,14 @@ public class NurseERControl : NurseAIControl
     private PatientControl _patientOnAttachBed;
     private BedDeliverZone _bedDeliveryZone;
     private BedReturnZone _bedReturnZone;
+    [SerializeField] private Person _person;
+    [SerializeField] private NurseAction _action;
+    [SerializeField] private GameObject _button;
     public bool IsTransferring;
+    public Person Person => _person;
+    public NurseAction Action => _action;
+    public GameObject Button => _button;
+    public Bed Zone { get; set; }
     public GameObject AttachBed => _attachBed;
 
     public PatientControl PatientOnAttachBed => _patientOnAttachBed;
@@ -98,6 +105,13 @@ public class NurseERControl : NurseAIControl
         SetWorkSpeed(NursesSpecialIncrease());
     }
 
+    /// <summary>
+    /// She is the ER's, never free for the ward's beds.
+    /// </summary>
+    protected override void AddFreeNurse()
+    {
+    }
+
     protected override void Update()
     {
         base.Update();
@@ -126,6 +140,15 @@ public class NurseERControl : NurseAIControl
             transform.rotation = _movement.TargetPointTrans.rotation;
         }
         
+    }
+
+    /// <summary>
+    /// She is sent on a transfer for a bed of this type, and is busy until it is done.
+    /// </summary>
+    public void CommandNurse(Target type)
+    {
+        IsTransferring = true;
+        _action.enabled = true;
     }
 
     public void FinishTreatment()
@@ -205,7 +228,7 @@ public class NurseERControl : NurseAIControl
         }
     }
 
-    void ReturnBed()
+    public void ReturnBed()
     {
         // Does nothing when no return zone has been assigned.
         if (_bedReturnZone == null)
@@ -226,6 +249,7 @@ public class NurseERControl : NurseAIControl
         _attachBed = null;
         _animationControl.DisableTransferAnimation();
         IsTransferring = false;
+        _action.enabled = false;
     }
 
     /// <summary>

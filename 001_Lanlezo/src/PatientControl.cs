@@ -667,6 +667,8 @@ public class PatientControl : MonoBehaviour
         _anim.SetBool("Awake", true);
         if (!_bed.IsWaiting)
         {
+            _onBedTreatment?.Invoke(_bed);
+            _onBedTreatment = null;
             GameObject patientMesh = this is PatientElect ? _meshBase.transform.parent.gameObject : gameObject;
             Sequence patientJumpSequence = DOTween.Sequence();
             // A 0.15 hop up then down over 0.5 s. Both moves are relative, so the mesh ends where
@@ -923,6 +925,22 @@ public class PatientControl : MonoBehaviour
             i++;
         _skinPicker.PickSkin(PatientNum, _medBag.transform.GetChild(i));
     }
+
+    private Action<Bed> _onBedTreatment;
+
+    /// <summary>
+    /// She is to be treated lying at this place of a bed, and is carried there lying.
+    /// </summary>
+    public void StartTreatedInBed(Transform place)
+    {
+        _target = place;
+        _anim.SetBool("IsLiedDown", true);
+    }
+
+    /// <summary>
+    /// Once she is treated in a bed (of this type), the bed is handed to the callback.
+    /// </summary>
+    public void OnPatientTreatment(Target type, Action<Bed> onTreated) => _onBedTreatment = onTreated;
 
     public virtual void TurnToHealed()
     {

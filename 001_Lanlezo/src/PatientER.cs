@@ -244,6 +244,12 @@ public class PatientER : PatientControl
 
 	public override void FinishGetOnBed()
 	{
+		// Taken to a ward bed, she goes on as a ward patient there.
+		if (!(_bed is BedER))
+		{
+			base.FinishGetOnBed();
+			return;
+		}
 		// Treated on the ER bed in time, the patient is out of danger.
 		if (_illness.IsTreated) TurnToHealed();
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,7 +8,7 @@ using Xunit;
 /// <summary>The emergency room in the game scene: the ambulance, its nurse and the ER bed.</summary>
 public class ERTests : EngineTest
 {
-    private static BedER Bed => UnityEngine.Object.FindObjectOfType<BedER>();
+    private static BedER Bed => UnityEngine.Object.FindObjectOfType<BedER>(true);
     private static Transform Nurse => UnityEngine.Object.FindObjectOfType<NurseAmbulanceControl>().transform;
 
     private static void LoadGame()
@@ -76,5 +77,43 @@ public class ERTests : EngineTest
         Assert.False(Bed.DeadTimer.isActiveAndEnabled);
         EngineLoop.Run(20f);
         Assert.Null(GameObject.Find("CrossIcon"));
+    }
+
+    /// <summary>The player treats the ER bed's patient, then stands in the bed-attach zone; returns the patient.</summary>
+    private static PatientER TreatThenStandAtAttachZone()
+    {
+        RunUntil(() => Bed.CurrentPatientER != null && Bed.CurrentPatient == Bed.CurrentPatientER && Bed.PatientOnBed, 20f);
+        Walk(0, -1, 4.8f);
+        Walk(1, 0, 1.2f);
+        EngineLoop.Run(3f);
+        Assert.True(Bed.CurrentPatientER.PatientIllness.IsTreated);
+        Walk(0, 1, 0.8f);
+        return Bed.CurrentPatientER;
+    }
+
+    [Fact]
+    public void TreatedPatientIsTakenToAFreeWardBedAndTheERBedComesBack()
+    {
+        LoadGame();
+        PatientER patient = TreatThenStandAtAttachZone();
+        Bed ward = null;
+        RunUntil(() => (ward = UnityEngine.Object.FindObjectsOfType<Bed>().FirstOrDefault(b => b.CurrentPatient == patient && b != Bed)) != null, 15f);
+        Assert.True(ward.IsWaiting, "she waits for her ward treatment");
+        Assert.Equal(ward.PatientStart.position, patient.transform.position);
+        RunUntil(() => Bed.gameObject.activeSelf && !Bed.PatientOnBed && Bed.canUseBed, 10f);
+        RunUntil(() => Bed.CurrentPatient != patient && Bed.PatientOnBed, 40f);
+    }
+
+    [Fact]
+    public void WithNoFreeWardBedTheERNurseWaitsUntilOneIsFree()
+    {
+        LoadGame();
+        var taken = new List<Bed>();
+        while (PatientManager.Instance.BedCheck()) taken.Add(PatientManager.Instance.GetFreeBed());
+        PatientER patient = TreatThenStandAtAttachZone();
+        EngineLoop.Run(4f);
+        Assert.Equal(GameScene.ERNursePostAt, UnityEngine.Object.FindObjectOfType<NurseERControl>().transform.position);
+        PatientManager.Instance.AddFreeBed(taken[1]);
+        RunUntil(() => taken[1].CurrentPatient == patient, 25f);
     }
 }

@@ -143,8 +143,8 @@ public class PatientsTests : EngineTest
 
     private static NurseAIControl RunUntilNurse()
     {
-        RunUntil(() => UnityEngine.Object.FindObjectOfType<NurseAIControl>(), 6f);
-        return UnityEngine.Object.FindObjectOfType<NurseAIControl>();
+        RunUntil(() => GameObject.Find("Nurse"), 6f);
+        return GameObject.Find("Nurse").GetComponent<NurseAIControl>();
     }
 
     [Fact]
