@@ -71,6 +71,7 @@ public class BedReturnZone : Zone
             _erBedCollider.SetActive(true);
             _bedER.canUseBed = true;
             _bedER.PatientOnBed = false;
+            _bedERZone.PayMoneyInZone();
             if (_arrow != null)
                 _arrow.SetActive(false);
         });

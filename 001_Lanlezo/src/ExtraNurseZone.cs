@@ -4,8 +4,7 @@ using UnityEngine;
 public class ExtraNurseZone : Zone
 {
     [SerializeField] private Bed _bed;
-    // BedERZone comes in with the emergency room issue:
-    // [SerializeField] private BedERZone _bedERZone;
+    [SerializeField] private BedERZone _bedERZone;
     [SerializeField] private NurseExtraControl[] _nurses;
     private bool _isNurseActive;
     [SerializeField] private DecorAnimControl decorAnim;

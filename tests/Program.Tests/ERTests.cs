@@ -102,6 +102,11 @@ public class ERTests : EngineTest
         Assert.Equal(ward.PatientStart.position, patient.transform.position);
         RunUntil(() => Bed.gameObject.activeSelf && !Bed.PatientOnBed && Bed.canUseBed, 10f);
         RunUntil(() => Bed.CurrentPatient != patient && Bed.PatientOnBed, 40f);
+        // The ER bed's gauge starts over: the next patient takes a whole treatment.
+        Walk(0, -1, 0.8f);
+        EngineLoop.Run(1f);
+        Assert.False(Bed.CurrentPatient.PatientIllness.IsTreated);
+        RunUntil(() => Bed.CurrentPatient.PatientIllness.IsTreated, 3f);
     }
 
     [Fact]
