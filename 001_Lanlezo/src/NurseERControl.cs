@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
+using Lanlezo.Core;
 using PathCreator = PathCreation;
 using UnityEngine;
 
@@ -191,7 +192,7 @@ public class NurseERControl : NurseAIControl
         if (_patientOnAttachBed != null)
             _patientOnAttachBed.transform.parent = _attachBed.transform;
         // The path is enabled at 0.3 s, while the 0.5 s alignment tweens are still running.
-        yield return WaitForSecondsCache.Get(0.3f);
+        yield return YieldCache.WaitForSeconds(0.3f);
         obj.GetComponentInChildren<PathCreator.PathCreator>().enabled = true;
     }
 
@@ -258,7 +259,7 @@ public class NurseERControl : NurseAIControl
     /// </summary>
     IEnumerator DelayStopTransferring(float seconds)
     {
-        yield return WaitForSecondsCache.Get(seconds);
+        yield return YieldCache.WaitForSeconds(seconds);
         _moveableControl.OnJoystickEvent(true);
         if (!IsWorking)
             ReturnToPost();

@@ -1,5 +1,6 @@
 using System.Collections;
 using DG.Tweening;
+using Lanlezo.Core;
 using PathCreator = PathCreation;
 using UnityEngine;
 
@@ -110,7 +111,7 @@ public class NurseTransferControl : NurseAIControl
         obj.transform.DOLocalMove(new Vector3(0f, 0.025f, 0.1815f), 0.5f).SetEase(Ease.Linear);
         obj.transform.DOLocalRotate(Vector3.zero, 0.5f).SetEase(Ease.Linear);
         // The path is enabled at 0.3 s, during the 0.5 s alignment tweens.
-        yield return WaitForSecondsCache.Get(0.3f);
+        yield return YieldCache.WaitForSeconds(0.3f);
         obj.GetComponentInChildren<PathCreator.PathCreator>().enabled = true;
     }
 

@@ -5,6 +5,18 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 	/* Placement는 모든 타입에 필수로 포함한다 */
 	public abstract class AdsEventDelegator : EventDelegator<IAdsEventHandler>
 	{
+		private string _loadedPlacement;
+
+		/// <summary>
+		/// Whether an ad is loaded, known from the events forwarded: Loaded sets the placement, and
+		/// Show or a failed load clears it.
+		/// </summary>
+		public bool IsLoaded(out string placement)
+		{
+			placement = _loadedPlacement;
+			return placement != null;
+		}
+
 		/* Prompt */
 		virtual public void Prompt(string placement)
 		{
@@ -26,6 +38,7 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 
 		virtual public void FailedToLoad(string placement, ErrorInfo errorInfo)
 		{
+			_loadedPlacement = null;
 			foreach (var item in _handlerList) {
 				item.FailedToLoad(placement, errorInfo);
 			}
@@ -44,6 +57,7 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 
 		virtual public void Loaded(string placement)
 		{
+			_loadedPlacement = placement;
 			foreach (var item in _handlerList) {
 				item.Loaded(placement);
 			}
@@ -78,6 +92,7 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 		/* Show */
 		virtual public void Show(string placement)
 		{
+			_loadedPlacement = null;
 			foreach (var item in _handlerList) {
 				item.Show(placement);
 			}

@@ -7,12 +7,11 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 	/// </summary>
 	public class OpenAdEventDelegator : AdsEventDelegator
 	{
-		private bool _isLoaded;
 		private string _trackingPlacement;
 
 		public bool IsLoaded()
 		{
-			return _isLoaded;
+			return IsLoaded(out _);
 		}
 
 		public void StartEventTracking(string placement)
@@ -23,24 +22,6 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 		public void StopEventTracking()
 		{
 			_trackingPlacement = null;
-		}
-
-		public override void Loaded(string placement)
-		{
-			_isLoaded = true;
-			base.Loaded(placement);
-		}
-
-		public override void FailedToLoad(string placement, ErrorInfo errorInfo)
-		{
-			_isLoaded = false;
-			base.FailedToLoad(placement, errorInfo);
-		}
-
-		public override void Show(string placement)
-		{
-			_isLoaded = false;
-			base.Show(placement);
 		}
 	}
 }
