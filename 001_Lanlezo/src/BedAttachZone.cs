@@ -148,7 +148,6 @@ public class BedAttachZone : GaugeZone
         _nurse.Person.Agent.speed /= 2f;
         _patient.transform.SetPositionAndRotation(_erBedAttachPatientPos.position, _erBedAttachPatientPos.rotation);
         _bedER.gameObject.SetActive(false);
-        _bedER.AttachingPatient = false;
         _nurse.SetPatientOnAttachment(_patient);
         _nurse.GetAttach(_attachBed);
         _nurse.BedDeliverZone = _designatedBed.ReturnDeliverZone();

@@ -22,13 +22,6 @@ public class BedERZone : BedZone
     protected override void Update()
     {
         base.Update();
-        // BedZone's Update fills the gauge itself, so the player leaving is seen here.
-        if (CheckZoneCondition()) _playerActivateZone = true;
-        else if (_playerActivateZone)
-        {
-            _playerActivateZone = false;
-            PlayerLeavesZone();
-        }
         
         if (_decorAnimators != null && _decorAnimators.Count > 0)
         {

@@ -81,6 +81,13 @@ public class BedZone : GaugeZone
 
         CheckAIEnterZone();
         ProcessGauge();
+        // The gauge is filled above, not through Zone's Update, so the player leaving is seen here.
+        if (CheckZoneCondition()) _playerActivateZone = true;
+        else if (_playerActivateZone)
+        {
+            _playerActivateZone = false;
+            PlayerLeavesZone();
+        }
     }
 
     protected override bool CheckZoneCondition()
