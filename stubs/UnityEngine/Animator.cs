@@ -22,7 +22,6 @@ namespace UnityEngine
         private float _clipStart, _clipLength;
         public float speed = 1f;
         public bool applyRootMotion;
-        public RuntimeAnimatorController runtimeAnimatorController;
 
         public static int StringToHash(string name)
         {

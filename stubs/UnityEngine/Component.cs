@@ -71,14 +71,10 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => EngineLoop.Invoke(this, methodName, time, -1f);
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineLoop.Invoke(this, methodName, time, repeatRate);
-
         public void CancelInvoke() => EngineLoop.CancelInvoke(this, null);
 
         public void CancelInvoke(string methodName) => EngineLoop.CancelInvoke(this, methodName);
 
         public bool IsInvoking(string methodName) => EngineLoop.IsInvoking(this, methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

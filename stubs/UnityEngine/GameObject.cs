@@ -180,8 +180,6 @@ namespace UnityEngine
 
         public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             if (!Tags.IsDefined(tag)) throw new UnityException("Tag: " + tag + " is not defined.");

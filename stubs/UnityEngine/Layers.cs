@@ -15,8 +15,6 @@ namespace UnityEngine
 
         public static int NameToLayer(string layerName) => Array.IndexOf(ProjectFiles.Settings.layers, layerName);
 
-        public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? ProjectFiles.Settings.layers[layer] : "";
-
         public static int GetMask(params string[] layerNames)
             => layerNames.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (mask, l) => mask | (1 << l));
     }

@@ -57,8 +57,6 @@ namespace UnityEngine
 
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-
         public void SetParent(Transform p) => SetParent(p, true);
 
         public void SetParent(Transform p, bool worldPositionStays)
@@ -98,25 +96,12 @@ namespace UnityEngine
             return t;
         }
 
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t._parent)
-                if (t == p) return true;
-            return false;
-        }
-
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
-
         public void SetSiblingIndex(int index)
         {
             if (_parent == null) return;
             _parent._children.Remove(this);
             _parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
         }
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
 
         public void Translate(Vector3 translation) => Translate(translation, Space.Self);
 
@@ -149,11 +134,6 @@ namespace UnityEngine
         {
             Vector3 dir = worldPosition - position;
             if (dir != Vector3.zero) rotation = Quaternion.LookRotation(dir, worldUp);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in _children.ToList()) child.SetParent(null, true);
         }
 
         internal virtual void CopyLocal(Transform from)

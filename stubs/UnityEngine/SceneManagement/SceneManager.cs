@@ -33,8 +33,6 @@ namespace UnityEngine.SceneManagement
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        public static int sceneCountInBuildSettings => Builders.Count;
-
         /// <summary>Stand-in API: the host registers the builder of the scene at the next build index.</summary>
         public static void Register(string name, Action build) => Builders.Add((name, build));
 
@@ -43,17 +41,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, null);
 
         public static void LoadScene(string sceneName) => LoadScene(Builders.FindIndex(b => b.name == sceneName), sceneName);
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            var op = new AsyncOperation();
-            EngineLoop.EndOfFrame += () =>
-            {
-                Load(sceneBuildIndex);
-                op.Complete();
-            };
-            return op;
-        }
 
         private static void LoadScene(int index, string name)
         {
