@@ -358,8 +358,8 @@ namespace UnityEngine
             }
             mb.destroyed = true;
             Behaviours.Remove(mb);
-            Coroutines.RemoveAll(c => c.Owner == mb && c.Stop());
-            Timers.RemoveAll(t => t.Owner == mb);
+            Coroutines.RemoveAll(c => ReferenceEquals(c.Owner, mb) && c.Stop());
+            Timers.RemoveAll(t => ReferenceEquals(t.Owner, mb));
         }
     }
 }
