@@ -8,20 +8,22 @@ using UnityEngine.UI;
 /// (holds the stick, then lets go), <c>tap &lt;seconds&gt; [x y]</c> (one finger on the screen, at that screen point),
 /// <c>click &lt;path&gt;</c> (taps the button at that object path), <c>show &lt;path&gt;</c> (logs the text the object at
 /// that path shows, or where it stands), <c>wait &lt;seconds&gt;</c>, <c>pause</c>/<c>resume</c>/<c>quit</c> (the
-/// application goes to the background, comes back, ends); <c>#</c> starts a comment. After each command it logs the money and the
+/// application goes to the background, comes back, ends; it ends after the last line too); <c>#</c> starts a comment. After each command it logs the money and the
 /// unlock zones' payment.</summary>
 public static class InputScript
 {
     public static void Run(string[] lines)
     {
+        bool quit = false;
         foreach (string line in lines.Select(l => l.Split('#')[0].Trim()).Where(l => l != ""))
         {
             string[] p = line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
             float F(int i) => float.Parse(p[i], CultureInfo.InvariantCulture);
+            string path = line.Substring(p[0].Length).Trim();
             switch (p[0])
             {
                 case "click":
-                    GameObject.Find(p[1]).GetComponent<Button>().Click();
+                    GameObject.Find(path).GetComponent<Button>().Click();
                     break;
                 case "pause":
                 case "resume":
@@ -43,9 +45,11 @@ public static class InputScript
                     Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = at });
                     break;
                 case "show":
-                    GameObject shown = GameObject.Find(p[1]);
+                    GameObject shown = GameObject.Find(path);
                     TMPro.TMP_Text text = shown ? shown.GetComponent<TMPro.TMP_Text>() : null;
-                    Debug.Log(p[1] + ": " + (!shown ? "not shown" : text ? '"' + text.text + '"' : "at " + shown.transform.position));
+                    Image image = shown ? shown.GetComponent<Image>() : null;
+                    Debug.Log(path + ": " + (!shown ? "not shown" : text ? '"' + text.text + '"' : image ? "fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture)
+                        : "at " + shown.transform.position));
                     break;
                 case "wait":
                     EngineLoop.Run(F(1));
@@ -54,7 +58,9 @@ public static class InputScript
                     throw new InvalidDataException("Unknown script command: " + line);
             }
             Debug.Log($"[{line}] {Status()}");
+            quit |= p[0] == "quit";
         }
+        if (!quit) EngineLoop.SendApplicationMessage("OnApplicationQuit");
     }
 
     private static string Status()

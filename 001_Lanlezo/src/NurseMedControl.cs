@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using CandyCoded.HapticFeedback;
 using PathCreator = PathCreation;
 using UnityEngine;
 
@@ -146,7 +145,7 @@ public class NurseMedControl : NurseAIControl
     IEnumerator MoveStackObjToPlayer(GameObject stackObj, Transform slot)
     {
         _stackList.Add(stackObj);
-        HapticFeedback.LightFeedback();
+        MobileHapticM.Haptic(EHapticType.Light);
         stackObj.transform.SetParent(slot);
         stackObj.GetComponentInChildren<PathCreator.PathCreator>().enabled = true;
         // Layer 0 while moving to the slot; FinishTakeStack switches it to layer 9.
@@ -166,7 +165,7 @@ public class NurseMedControl : NurseAIControl
 
     public void FinishTakeStack(GameObject stackObj)
     {
-        HapticFeedback.LightFeedback();
+        MobileHapticM.Haptic(EHapticType.Light);
         stackObj.transform.DOLocalJump(new Vector3(0, 0, 0.28f), 1f, 1, 0.2f);
         Vector3 targetRot = new Vector3(0, UnityEngine.Random.Range(-60, 60), UnityEngine.Random.Range(-20, 20));
         stackObj.transform.DOLocalRotate(targetRot, 0.1f);
@@ -184,7 +183,7 @@ public class NurseMedControl : NurseAIControl
 
     IEnumerator MoveStackObjToTarget(GameObject stackObj, Transform target, System.Action callback)
     {
-        HapticFeedback.LightFeedback();
+        MobileHapticM.Haptic(EHapticType.Light);
         Vector3 pos = new Vector3(0, stackObj.transform.position.y + 5, 0);
         stackObj.transform.parent = target.gameObject.transform;
         // Above world y 15, the stack jumps to local y = world y + 5 under the target, so 17 gives
@@ -193,7 +192,7 @@ public class NurseMedControl : NurseAIControl
         Vector3 targetRot = new Vector3(0, 0, 0);
         stackObj.transform.DOLocalRotate(targetRot, 0.1f);
         yield return new WaitForSeconds(0.05f);
-        HapticFeedback.LightFeedback();
+        MobileHapticM.Haptic(EHapticType.Light);
         _stackList.Remove(stackObj);
         // The object is destroyed 0.05 s in, while its 0.2 s jump is still playing. The callback
         // runs 0.05 s later.

@@ -17,6 +17,14 @@ public class ReceptionDesk : MonoBehaviour
     private PatientControl _patient;
 
     /// <summary>
+    /// A scene's desks start with no one waiting: the patients of the scene left behind are gone.
+    /// </summary>
+    private void Awake()
+    {
+        IdleQueue.Clear();
+    }
+
+    /// <summary>
     /// The patient talking to the desk stands at it.
     /// </summary>
     public bool PatientArrived => _patient != null && Vector3.Distance(_patient.transform.position, transform.position) < 2f;

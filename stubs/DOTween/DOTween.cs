@@ -19,7 +19,7 @@ namespace DG.Tweening
 
         static DOTween()
         {
-            EngineLoop.Updated += Update;
+            EngineLoop.BehavioursUpdated += Update;
             EngineLoop.Cleared += () => Tweens.Clear();
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Android Java bridge, in place of the device: the activity's window's decor view records each
-// performHapticFeedback constant it is asked for in AndroidDevice.HapticFeedback (stand-in API).
+// performHapticFeedback constant it is asked for in AndroidDevice.HapticFeedback (stand-in API) and logs it.
 using System;
 using System.Collections.Generic;
 
@@ -31,6 +31,7 @@ namespace UnityEngine
                 case "android.view.Window.getDecorView": return (T)(object)new AndroidJavaObject("android.view.View");
                 case "android.view.View.performHapticFeedback":
                     AndroidDevice.HapticFeedback.Add((int)args[0]);
+                    Debug.Log("[device] haptic feedback " + args[0]);
                     return (T)(object)true;
             }
             throw new AndroidJavaException("java.lang.NoSuchMethodError: " + _className + "." + methodName);

@@ -23,6 +23,8 @@ namespace UnityEngine
         internal static Action EndOfFrame;
         internal static event Action PhysicsStep;
         internal static event Action Updated;
+        /// <summary>Runs with the behaviours' Update, before coroutines resume (DOTween updates its tweens there).</summary>
+        internal static event Action BehavioursUpdated;
         internal static event Action Cleared;
 
         private class Timer
@@ -53,6 +55,7 @@ namespace UnityEngine
                 }
                 Time.deltaTime = frameDelta;
                 Broadcast("Update", true);
+                BehavioursUpdated?.Invoke();
                 RunTimers();
                 Resume(c => !(c.Waiting is WaitForEndOfFrame || c.Waiting is WaitForFixedUpdate) && c.Ready());
                 Updated?.Invoke();

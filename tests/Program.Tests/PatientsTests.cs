@@ -129,6 +129,8 @@ public class PatientsTests : EngineTest
         RunUntil(() => nurse.Bed == BedB, 8f);
         Animator anim = nurse.GetComponentInChildren<Animator>();
         RunUntil(() => anim.GetBool("isTreating"), 6f);
+        Assert.True(patient, "the first patient is still on her way out");
+        UnityEngine.Object.Destroy(patient.gameObject);
         float treating = RunUntil(() => !anim.GetBool("isTreating"), 4f);
         Assert.InRange(treating, 2.3f, 2.5f);
         RunUntil(() => BedB.CurrentPatient == null, 2f);

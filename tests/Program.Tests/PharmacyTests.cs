@@ -109,11 +109,15 @@ public class PharmacyTests : EngineTest
         int haptics = AndroidDevice.HapticFeedback.Count;
         PharmacyManager.Instance.AddToPharmacyQueue(UnityEngine.Object.FindObjectsOfType<PatientControl>().First(p => p != bed.CurrentPatient));
         PharmacyManager.Instance.SellDrug();
+        RunUntil(() => Nurse.MedNurse && Nurse.MedNurse.StackList.Count == 4, 20f);
+        // Four kits taken, each a light haptic; the player then switches haptics off and the drops are felt no more.
+        int felt = AndroidDevice.HapticFeedback.Count;
+        Assert.InRange(AndroidDevice.HapticFeedback.Skip(haptics).Count(h => h == 3), 4, 8);
+        SettingsManager.Instance.ToggleHaptic();
         RunUntil(() => Shelf.DrugLeft.Value == 4, 20f);
         Assert.Equal(15, Shelf.databaseCurMedAmount.Value);
         Assert.Null(bed.AssignedNurse);
-        // Four kits, each a light haptic on pick-up and two on the drop.
-        Assert.Equal(12, AndroidDevice.HapticFeedback.Skip(haptics).Count(h => h == 3));
+        Assert.Equal(felt, AndroidDevice.HapticFeedback.Count);
     }
 
     [Fact]

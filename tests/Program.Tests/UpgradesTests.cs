@@ -223,6 +223,7 @@ public class UpgradesTests : EngineTest
         Assert.Equal(1, Resources.Load<IntVariable>("Progress/MainProgress").Value);
         Assert.True(GameObject.Find("ProgressColumns/Progress2/Column2"));
         Assert.Equal("2", Text("UI/StarBar/txtStarLevel"));
+        Assert.Equal(0f, GameObject.Find("UI/StarBar/imgFill").GetComponent<Image>().fillAmount);
         Assert.Equal("100", Text("UI/StarBar/txtMoneyReward"));
         int money = Money;
         Click("UI/StarBar/Claim");
