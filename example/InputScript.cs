@@ -18,10 +18,11 @@ public static class InputScript
         {
             string[] p = line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
             float F(int i) => float.Parse(p[i], CultureInfo.InvariantCulture);
+            string path = line.Substring(p[0].Length).Trim();
             switch (p[0])
             {
                 case "click":
-                    GameObject.Find(p[1]).GetComponent<Button>().Click();
+                    GameObject.Find(path).GetComponent<Button>().Click();
                     break;
                 case "pause":
                 case "resume":
@@ -43,9 +44,9 @@ public static class InputScript
                     Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = at });
                     break;
                 case "show":
-                    GameObject shown = GameObject.Find(p[1]);
-                    TMPro.TMP_Text text = shown ? shown.GetComponent<TMPro.TMP_Text>() : null;
-                    Debug.Log(p[1] + ": " + (!shown ? "not shown" : text ? '"' + text.text + '"' : "at " + shown.transform.position));
+                    GameObject shown = GameObject.Find(path);
+                    string text = !shown ? null : shown.GetComponent<TMPro.TMP_Text>()?.text ?? shown.GetComponent<Text>()?.text;
+                    Debug.Log(path + ": " + (!shown ? "not shown" : text != null ? '"' + text + '"' : "at " + shown.transform.position));
                     break;
                 case "wait":
                     EngineLoop.Run(F(1));
