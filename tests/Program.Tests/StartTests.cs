@@ -26,6 +26,8 @@ public class StartTests : EngineTest
         Assert.True(SpinWait.SpinUntil(() => { EngineLoop.Step(0.02f); return App.IsInitedFirebase; }, 2000)); // a thread answers
         Assert.Equal(60, Application.targetFrameRate);
         Assert.True(AppUpdateNotifyManager.IsVisiblePopup);
+        foreach (string text in new[] { "TXT_Title", "TXT_Message", "TXT_UpdateCaption", "TXT_NotNowCaption" })
+            Assert.NotEmpty(GameObject.Find("AppUpdateNotifyPopupView(Clone)/" + text).GetComponent<Text>().text);
         Assert.False(Loader.IsDone);
 
         Click("AppUpdateNotifyPopupView(Clone)/BTN_Update");

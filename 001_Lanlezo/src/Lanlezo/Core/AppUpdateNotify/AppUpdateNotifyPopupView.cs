@@ -96,7 +96,10 @@ namespace Lanlezo.Core.AppUpdateNotify
         [Address(RVA = "0x1C55FB4", Offset = "0x1C54FB4", VA = "0x1C55FB4")]
         static AppUpdateNotifyPopupView()
         {
-            _textSet = new Dictionary<SystemLanguage, AppUpdateNotifyPopupView.LocalizeText>();
+            _textSet = new Dictionary<SystemLanguage, AppUpdateNotifyPopupView.LocalizeText>
+            {
+                { SystemLanguage.English, new LocalizeText("Update available", "A new version of the game is out. Update now to play with the latest changes.", "Update", "Not now") }
+            };
         }
 
         /// <summary>
@@ -106,6 +109,14 @@ namespace Lanlezo.Core.AppUpdateNotify
         [Token(Token = "0x20002F8")]
         private class LocalizeText
         {
+            public LocalizeText(string title, string message, string update, string notNow)
+            {
+                Title = title;
+                Message = message;
+                Update = update;
+                NotNow = notNow;
+            }
+
             [Token(Token = "0x17000327")]
             public string Title { [Token(Token = "0x6001447")] [Address(RVA = "0x1C56884", Offset = "0x1C55884", VA = "0x1C56884")] get
             {
