@@ -71,6 +71,23 @@ public class StartTests : EngineTest
     }
 
     [Fact]
+    public void AfterNotNowTheInfoCanvasWaitsInTheGameSceneForAnAnswer()
+    {
+        var urls = new List<string>();
+        Application.logMessageReceived += (text, _, _) => { if (text.StartsWith("OpenURL")) urls.Add(text); };
+        SceneManager.LoadScene(0);
+        EngineLoop.Run(1f);
+        Click("AppUpdateNotifyPopupView(Clone)/BTN_NotNow");
+        EngineLoop.Run(5f);
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+
+        Click("CanvasMixedAppUpdate(Clone)/_updateButton");
+        EngineLoop.Step(1f / 60f);
+        Assert.Equal(new[] { "OpenURL market://details?id=" + Application.identifier }, urls);
+        Assert.Null(GameObject.Find("CanvasMixedAppUpdate(Clone)"));
+    }
+
+    [Fact]
     public void ChosenLanguageIsKeptAcrossARestart()
     {
         SceneManager.LoadScene(0);

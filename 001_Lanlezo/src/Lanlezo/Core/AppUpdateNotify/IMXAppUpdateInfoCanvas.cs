@@ -19,6 +19,8 @@ namespace Lanlezo.Core.AppUpdateNotify
         public void _Initialize(Action<AppUpdateNotifyManager.EResult> onResult, AppUpdateNotifyManager.ANResponse[] responses)
         {
             _onResult = onResult;
+            // Loaded just before the game scene: it stays until one of its buttons answers it.
+            DontDestroyOnLoad(gameObject);
             _skipButton.onClick.AddListener(() => Close(AppUpdateNotifyManager.EResult.Skip));
             _updateButton.onClick.AddListener(() => Close(AppUpdateNotifyManager.EResult.Mandatory));
             _closeButton.onClick.AddListener(() => Close(AppUpdateNotifyManager.EResult.Close));
