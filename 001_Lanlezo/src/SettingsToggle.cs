@@ -11,17 +11,33 @@ public class SettingsToggle : MonoBehaviour
     [SerializeField] private Color _onColor, _offColor;
     [SerializeField] private GameObject _onText, _offText;
     private bool _canToggle;
+    private const float CIRCLE_MOVE_TIME = 0.2f;
 
     private void Start()
     {
+        ToggleButtonInitial();
     }
 
+    /// <summary>
+    /// Shows the stored state (0 music, 1 sound, 2 vibration) at once: bar, texts and circle.
+    /// </summary>
     public void ToggleButtonInitial()
     {
+        _isOn = _toggleType == 0 ? PlayerPrefsManager.BGMMute : _toggleType == 1 ? PlayerPrefsManager.SFXMute : PlayerPrefsManager.HapticMute;
+        ToggleBar();
+        _circle.anchoredPosition = CirclePosition();
+        _canToggle = true;
     }
 
     public void ToggleButton()
     {
+        if (!_canToggle) return;
+        if (_toggleType == 0) SettingsManager.Instance.ToggleBGMVolume();
+        else if (_toggleType == 1) SettingsManager.Instance.ToggleSFXVolume();
+        else SettingsManager.Instance.ToggleHaptic();
+        _isOn = !_isOn;
+        ToggleBar();
+        StartCoroutine(MoveCircle());
     }
 
     /// <summary>
@@ -30,10 +46,29 @@ public class SettingsToggle : MonoBehaviour
     /// </summary>
     private IEnumerator MoveCircle()
     {
-        yield return null;
+        _canToggle = false;
+        Vector2 from = _circle.anchoredPosition, to = CirclePosition();
+        for (float t = 0f; t < CIRCLE_MOVE_TIME; t += Time.deltaTime)
+        {
+            _circle.anchoredPosition = from + (to - from) * (t / CIRCLE_MOVE_TIME);
+            yield return null;
+        }
+        _circle.anchoredPosition = to;
+        _canToggle = true;
+    }
+
+    /// <summary>
+    /// The circle sits right when on, left when off.
+    /// </summary>
+    private Vector2 CirclePosition()
+    {
+        return new Vector2(Mathf.Abs(_circle.anchoredPosition.x) * (_isOn ? 1f : -1f), _circle.anchoredPosition.y);
     }
 
     private void ToggleBar()
     {
+        _bar.color = _isOn ? _onColor : _offColor;
+        _onText.SetActive(_isOn);
+        _offText.SetActive(!_isOn);
     }
 }

@@ -186,6 +186,7 @@ public class GameTests : EngineTest
         LoadGame();
         foreach (string toggle in new[] { "ToggleBGMVolume", "ToggleSFXVolume", "ToggleHaptic" })
             Find(toggle + "Button").GetComponent<Button>().Click();
+        EngineLoop.Run(0.5f);
         AssertSilent();
 
         Restart(1);
@@ -204,6 +205,8 @@ public class GameTests : EngineTest
             Assert.Equal(5, sources.Length);
             Assert.All(sources, s => Assert.Equal(0f, s.volume));
             Assert.False(SettingsManager.Instance.IsHapticOn);
+            Assert.Equal(3, Object.FindObjectsOfType<SettingsToggle>().Count(t => t.transform.Find("OffText").gameObject.activeSelf
+                && !t.transform.Find("OnText").gameObject.activeSelf && t.transform.Find("Circle").localPosition.x < 0));
         }
     }
 
