@@ -7,13 +7,16 @@ public class SideButton : MonoBehaviour
     /// </summary>
     public void MoveCamCriticalPatient()
     {
+        AlertManager.Instance.MoveCamToCritPatient();
     }
 
     public void MoveCamMedShelves()
     {
+        AlertManager.Instance.MoveCamToMedShelf();
     }
 
     public void MoveCamNavi()
     {
+        ZoneManager.Instance.NaviCam();
     }
 }

@@ -24,7 +24,7 @@ public partial class ZoneManager : Singleton<ZoneManager>
     /// <summary>
     /// The camera tours to the next unlock and back; a touch during the tour starts none.
     /// </summary>
-    private void NaviCam()
+    public void NaviCam()
     {
         if (_isNaviActive) return;
         _isNaviActive = true;

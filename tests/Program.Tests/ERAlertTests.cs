@@ -29,6 +29,14 @@ public class ERAlertTests : EngineTest
         Assert.Equal(Color.red, warning.WarningText.color);
         Assert.InRange(warning.TimeLeft, 10f, 20f);
         Assert.Equal(bed.DeadTimer.TimeLeft, warning.TimeLeft, 1);
+        // The side buttons move the camera to her, to the med shelves, then on the navi tour (to the next unlock).
+        foreach (var (path, target) in new[] { ("CritPatientButton", bed.CurrentPatientER.transform.position), ("SideButtons/MedShelfButton", GameScene.ShelfAt),
+                     ("SideButtons/NaviButton", GameScene.UnlockBAt) })
+        {
+            GameObject.Find(path).GetComponent<UnityEngine.UI.Button>().Click();
+            EngineLoop.Step(1f / 60f);
+            Assert.Equal(target.x, Camera.main.transform.position.x, 1);
+        }
         EngineLoop.Run(20f);
         Assert.False(bed.CurrentPatientER.IsCritical);
         Assert.False(button.activeSelf);
