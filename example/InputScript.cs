@@ -46,9 +46,9 @@ public static class InputScript
                     break;
                 case "show":
                     GameObject shown = GameObject.Find(path);
-                    TMPro.TMP_Text text = shown ? shown.GetComponent<TMPro.TMP_Text>() : null;
+                    string text = !shown ? null : shown.GetComponent<TMPro.TMP_Text>()?.text ?? shown.GetComponent<Text>()?.text;
                     Image image = shown ? shown.GetComponent<Image>() : null;
-                    Debug.Log(path + ": " + (!shown ? "not shown" : text ? '"' + text.text + '"' : image ? "fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture)
+                    Debug.Log(path + ": " + (!shown ? "not shown" : text != null ? '"' + text + '"' : image ? "fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture)
                         : "at " + shown.transform.position));
                     break;
                 case "wait":

@@ -26,6 +26,8 @@ public class StartTests : EngineTest
         Assert.True(SpinWait.SpinUntil(() => { EngineLoop.Step(0.02f); return App.IsInitedFirebase; }, 2000)); // a thread answers
         Assert.Equal(60, Application.targetFrameRate);
         Assert.True(AppUpdateNotifyManager.IsVisiblePopup);
+        foreach (string text in new[] { "TXT_Title", "TXT_Message", "TXT_UpdateCaption", "TXT_NotNowCaption" })
+            Assert.NotEmpty(GameObject.Find("AppUpdateNotifyPopupView(Clone)/" + text).GetComponent<Text>().text);
         Assert.False(Loader.IsDone);
 
         Click("AppUpdateNotifyPopupView(Clone)/BTN_Update");
@@ -66,6 +68,23 @@ public class StartTests : EngineTest
         Assert.Equal(new[] { AppUpdateNotifyManager.EResult.AlreadyShowing, AppUpdateNotifyManager.EResult.NotNow }, results);
         Assert.False(AppUpdateNotifyManager.IsVisiblePopup);
         Assert.Null(GameObject.Find("AppUpdateNotifyPopupView(Clone)"));
+    }
+
+    [Fact]
+    public void AfterNotNowTheInfoCanvasWaitsInTheGameSceneForAnAnswer()
+    {
+        var urls = new List<string>();
+        Application.logMessageReceived += (text, _, _) => { if (text.StartsWith("OpenURL")) urls.Add(text); };
+        SceneManager.LoadScene(0);
+        EngineLoop.Run(1f);
+        Click("AppUpdateNotifyPopupView(Clone)/BTN_NotNow");
+        EngineLoop.Run(5f);
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+
+        Click("CanvasMixedAppUpdate(Clone)/_updateButton");
+        EngineLoop.Step(1f / 60f);
+        Assert.Equal(new[] { "OpenURL market://details?id=" + Application.identifier }, urls);
+        Assert.Null(GameObject.Find("CanvasMixedAppUpdate(Clone)"));
     }
 
     [Fact]
