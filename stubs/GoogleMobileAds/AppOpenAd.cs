@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads app-open ad (GoogleMobileAds.Api): a load answers after a moment with the ad (or a
-// load error); a shown ad closes after AdSeconds. Stand-in API: FailNextLoad, AdSeconds, Shown.
+// load error), logged; a shown ad closes after AdSeconds. Stand-in API: FailNextLoad, AdSeconds, Shown.
 using System;
 using UnityEngine;
 
@@ -23,6 +23,7 @@ namespace GoogleMobileAds.Api
         {
             bool fail = FailNextLoad;
             FailNextLoad = false;
+            Debug.Log("[AppOpenAd] Load " + adUnitId);
             EngineLoop.After(1f, () => adLoadCallback(fail ? null : new AppOpenAd(), fail ? new LoadAdError() : null));
         }
 

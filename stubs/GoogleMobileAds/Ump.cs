@@ -2,6 +2,7 @@
 // consent status of the user's region; a consent form, once shown, closes with the user's answer.
 // Stand-in API: ConsentInformation.Required (the region asks for consent), ConsentInformation.FailNextUpdate,
 // ConsentForm.UserConsents (the next answer: true consents, false leaves without consent), ConsentForm.Shown.
+// A run starts with the environment's UMP_CONSENT_REQUIRED=1 (Required) and UMP_USER_CONSENTS=0 (UserConsents false).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -28,7 +29,7 @@ namespace GoogleMobileAds.Ump.Api
 
     public static class ConsentInformation
     {
-        public static bool Required, FailNextUpdate;
+        public static bool Required = Environment.GetEnvironmentVariable("UMP_CONSENT_REQUIRED") == "1", FailNextUpdate;
         public static ConsentStatus ConsentStatus { get; internal set; }
 
         static ConsentInformation() => EngineLoop.Cleared += () =>
@@ -56,7 +57,7 @@ namespace GoogleMobileAds.Ump.Api
 
     public class ConsentForm
     {
-        public static bool UserConsents = true;
+        public static bool UserConsents = Environment.GetEnvironmentVariable("UMP_USER_CONSENTS") != "0";
         public static int Shown;
 
         public static void Load(Action<ConsentForm, FormError> formLoadCallback)

@@ -38,6 +38,7 @@ public class AdsTests : EngineTest
         Assert.Equal(userConsents, MaxSdk.Calls.Contains("LoadRewardedAd"));
         Assert.Equal(userConsents, MaxSdk.HasUserConsent);
         Assert.Equal(userConsents, AdsHelper.RewardedVideo.IsAdReady);
+        Assert.Equal(userConsents, AppOpenAdManager.Instance.IsAdAvailable);
     }
 
     [Fact]

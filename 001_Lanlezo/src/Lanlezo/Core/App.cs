@@ -262,7 +262,6 @@ namespace Lanlezo.Core
       InitAudioManager();
       singleton.StartCoroutine(Co_InitAdManager());
       singleton.StartCoroutine(singleton.Co_SendPlayTime());
-      LoadAppOpenAd();
     }
 
     private static void InitAudioManager() => AudioHelper.Init();
@@ -312,6 +311,7 @@ namespace Lanlezo.Core
     {
       yield return new WaitWhile(() => IsWaitingUMPProc);
       AdManager.Init();
+      if (UMPHelper.CanRequestAds) LoadAppOpenAd();
     }
     
     private static void LoadAppOpenAd()
