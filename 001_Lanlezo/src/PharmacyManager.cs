@@ -40,7 +40,8 @@ public class PharmacyManager : Singleton<PharmacyManager>
     public GameObject OnboardingArrow => _onboardingArrow;
     private void Start()
     {
-
+        // Bought in an earlier run (the room's check kept it): open again.
+        if (_pharmacyUpgrade.GetComponent<UnlockCheck>().IsUnlocked) UnlockPharmacy();
     }
     void Update()
     {

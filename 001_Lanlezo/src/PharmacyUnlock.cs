@@ -13,17 +13,17 @@ public class PharmacyUnlock : MonoBehaviour
     [SerializeField] private Transform _drugZone;
 
     /// <summary>
-    /// Starts with only the drug zone visible. Both rooms stay hidden until DrugRoomOnboarding
-    /// runs.
+    /// Starts with the drug zone visible. Both rooms stay hidden until DrugRoomOnboarding runs, unless
+    /// the pharmacy was bought in an earlier run.
     /// </summary>
     private void Awake()
     {
         //Turn on 
         _drugZone.gameObject.SetActive(true);
         //Turn off 
-        _pharmacyRoom.SetActive(false);
+        _pharmacyRoom.SetActive(_pharmacyUnlockCheck.IsUnlocked);
         //Turn off
-        _drugRoom.SetActive(false);
+        _drugRoom.SetActive(_pharmacyUnlockCheck.IsUnlocked);
         Debug.Log("Object awake");
     }
     //Room becomes visible and player goes straight in to pick up the drugs

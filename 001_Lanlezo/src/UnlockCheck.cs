@@ -46,8 +46,12 @@ public class UnlockCheck : MonoBehaviour
     public int ProgressTarget => _progressTarget;
     public bool Done { get; set; }
 
+    /// <summary>
+    /// An area whose unlock zone was bought in an earlier run starts unlocked, as UnlockManager keeps it.
+    /// </summary>
     private void Awake()
     {
+        _isUnlocked = _unlockZone != null && UnlockManager.Instance.IsUnlocked(_unlockZone);
     }
 
     /// <summary>

@@ -85,12 +85,7 @@ public class UnlockManager : Singleton<UnlockManager>
     /// </summary>
     public void SaveUnlock(UnlockZone zone)
     {
-        var pairs = new[]
-        {
-            (_eRUnlocksZones, _eRUnlockData), (_mainUnlockZones, _mainUnlockData), (_nurseUnlockZones, _nurseUnlockData),
-            (_pharmacyUnlockZones, _pharmacyUnlockData), (_receptionZones, _receptionUnlockData), (_nurseAIZones, _nurseAIUnlockData)
-        };
-        foreach (var (zones, data) in pairs)
+        foreach (var (zones, data) in Pairs)
         {
             int i = System.Array.IndexOf(zones, zone);
             if (i < 0) continue;
@@ -98,4 +93,23 @@ public class UnlockManager : Singleton<UnlockManager>
             data.Save();
         }
     }
+
+    /// <summary>
+    /// Whether the zone's stored flag says it was bought (any value but 0, as Awake reads it).
+    /// </summary>
+    public bool IsUnlocked(UnlockZone zone)
+    {
+        foreach (var (zones, data) in Pairs)
+        {
+            int i = System.Array.IndexOf(zones, zone);
+            if (i >= 0) return data.Value[i] != 0;
+        }
+        return false;
+    }
+
+    private (UnlockZone[], ScriptableListInt)[] Pairs => new[]
+    {
+        (_eRUnlocksZones, _eRUnlockData), (_mainUnlockZones, _mainUnlockData), (_nurseUnlockZones, _nurseUnlockData),
+        (_pharmacyUnlockZones, _pharmacyUnlockData), (_receptionZones, _receptionUnlockData), (_nurseAIZones, _nurseAIUnlockData)
+    };
 }

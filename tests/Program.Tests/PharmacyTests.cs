@@ -37,6 +37,14 @@ public class PharmacyTests : EngineTest
         RunUntil(() => Shelf.DrugLeft.Value == 1, 1f);
         Assert.Empty(Shelf.drugReadyList);
         Assert.Equal(Shelf.DrugLeft.Value, Shelf.drugBoxList.Count);
+
+        // Kept after a restart, with nothing to pay; both rooms open, the chairs' check is set up 3 s on.
+        Restart(1);
+        EngineLoop.Step(1f / 60f);
+        Assert.True(PharmacyManager.Instance.UnlockedPharmacy);
+        Assert.True(GameObject.Find("DrugRoom").activeSelf && GameObject.Find("PharmacyRoom").activeSelf);
+        Assert.False(Find<UnlockZone>("PharmacyUnlockZone").gameObject.activeSelf);
+        RunUntil(() => Find<UnlockCheck>("PharmacyChairs").IsUnlocked, 3.1f);
     }
 
     [Fact]
