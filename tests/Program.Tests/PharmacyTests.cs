@@ -125,13 +125,17 @@ public class PharmacyTests : EngineTest
     }
 
     [Fact]
-    public void ThePharmacyLevelIsSavedAndSetsTheShelfCapacityAndTheZoneShown()
+    public void ThePharmacyUpgradeZoneRaisesTheLevelWhichIsSavedAndSetsTheShelfCapacityAndTheZoneShown()
     {
-        PlayerPrefs.SetInt("PharmaLevel", 2);
         BuyPharmacyAndGoToDrugZone();
         PharmacyUpgradeCheck upgrade = Find<PharmacyUpgradeCheck>("PharmacyRoom");
+        Assert.Equal(4, PharmacyManager.Instance.DrugUpgrade);
+        Walk(-1, 0, 1.2f);
+        Walk(0, -1, 3f);
+        RunUntil(() => upgrade.Level == 2, 15f);
+        Assert.Equal(2, PlayerPrefs.GetInt("PharmaLevel"));
         Assert.Equal(8, PharmacyManager.Instance.DrugUpgrade);
-        Assert.True(GameObject.Find("PharmacyLevel2").activeSelf);
+        Assert.True(GameObject.Find("PharmacyLevel2").activeSelf && GameObject.Find("PharmacyUpgradeCam").activeSelf);
         upgrade.SetLevel(3);
         Assert.Equal(3, PlayerPrefs.GetInt("PharmaLevel"));
         Assert.Equal(12, Shelf.Capacity);
