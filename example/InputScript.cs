@@ -46,6 +46,7 @@ public static class InputScript
                     GameObject shown = GameObject.Find(p[1]);
                     TMPro.TMP_Text text = shown ? shown.GetComponent<TMPro.TMP_Text>() : null;
                     Debug.Log(p[1] + ": " + (!shown ? "not shown" : text ? '"' + text.text + '"' : "at " + shown.transform.position));
+                    if (shown && shown.GetComponent<Canvas>()) Debug.Log($"{p[1]}: scale {shown.transform.localScale.x:0.00}, scale factor {shown.GetComponent<Canvas>().scaleFactor:0.00}");
                     break;
                 case "wait":
                     EngineLoop.Run(F(1));

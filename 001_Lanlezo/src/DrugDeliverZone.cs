@@ -18,13 +18,14 @@ public class DrugDeliverZone : GaugeZone
     private Collider _collider => _zoneCollider.GetComponent<Collider>();
 
     /// <summary>
-    /// Who is in the zone: the player, seen by its collider.
+    /// Who is in the zone: the player, seen by its collider. Walking out hides the canvas.
     /// </summary>
     private void CheckAIEnterZone()
     {
+        if (!_zoneCollider.IsPlayerHere && _isPlayerHere && _zoneCanvas.transform.localScale.x > 0) PlayerLeavesZone();
         _isPlayerHere = _zoneCollider.IsPlayerHere;
         // Closed once all was delivered, the zone opens again when kits are carried here.
-        if (!_canvasScaled && _drugShelf.drugReadyList.Count > 0)
+        if (_zoneCanvas.transform.localScale.x <= 0 && _isPlayerHere && _drugShelf.drugReadyList.Count > 0)
             StartCoroutine(ScaleCanvas(1f));
     }
 
@@ -101,8 +102,8 @@ public class DrugDeliverZone : GaugeZone
 
     private IEnumerator ScaleCanvas(float target)
     {
-        float status = target != 0 ? -1 : 1;
-        float t = target != 0 ? 1 : 0;
+        float status = target != 0 ? 1 : -1;
+        float t = target != 0 ? 0 : 1;
         while (status > 0 ? t < 1 : t > target)
         {
             t += status * 0.05f;

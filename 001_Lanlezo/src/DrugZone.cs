@@ -16,10 +16,13 @@ public class DrugZone : GaugeZone
     private Collider _collider => _zoneCollider.GetComponent<Collider>();
 
     /// <summary>
-    /// Who is in the zone: the player, seen by its collider.
+    /// Who is in the zone: the player, seen by its collider. Walking in shows the canvas, walking out hides it.
     /// </summary>
     private void CheckAIEnterZone()
     {
+        float scale = _zoneCanvas.transform.localScale.x;
+        if (_zoneCollider.IsPlayerHere && !_isPlayerHere && scale < 1) StartCoroutine(ScaleCanvas(1f));
+        if (!_zoneCollider.IsPlayerHere && _isPlayerHere && scale > 0) PlayerLeavesZone();
         _isPlayerHere = _zoneCollider.IsPlayerHere;
     }
 
@@ -132,8 +135,8 @@ public class DrugZone : GaugeZone
 
     private IEnumerator ScaleCanvas(float target)
     {
-        float status = target != 0 ? -1 : 1;
-        float t = target != 0 ? 1 : 0;
+        float status = target != 0 ? 1 : -1;
+        float t = target != 0 ? 0 : 1;
         while (status > 0 ? t < 1 : t > target)
         {
             t += status * 0.05f;

@@ -70,9 +70,11 @@ public class PharmacyZone : GaugeZone
     //Canvas to show costs for using pharmacy AI
     private IEnumerator ScaleCanvas(float target)
     {
-       while (_zoneCanvas.scaleFactor != target)
+       // Ends at its target, or once the player walked the other way; the rate is set by the larger of the two sizes.
+       float rate = Mathf.Max(target, _zoneCanvas.scaleFactor) / 10 * 2;
+       while (_zoneCanvas.scaleFactor != target && _isPlayerHere == (target != 0))
         {
-            _zoneCanvas.scaleFactor = Mathf.MoveTowards(_zoneCanvas.scaleFactor, target, (target / 10) * 2 * Time.deltaTime);
+            _zoneCanvas.scaleFactor = Mathf.MoveTowards(_zoneCanvas.scaleFactor, target, rate * Time.deltaTime);
             yield return null;
         }
     }
