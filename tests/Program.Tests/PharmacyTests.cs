@@ -37,6 +37,14 @@ public class PharmacyTests : EngineTest
         RunUntil(() => Shelf.DrugLeft.Value == 1, 1f);
         Assert.Empty(Shelf.drugReadyList);
         Assert.Equal(Shelf.DrugLeft.Value, Shelf.drugBoxList.Count);
+
+        // Kept after a restart, with nothing to pay; both rooms open, the chairs' check is set up 3 s on.
+        Restart(1);
+        EngineLoop.Step(1f / 60f);
+        Assert.True(PharmacyManager.Instance.UnlockedPharmacy);
+        Assert.True(GameObject.Find("DrugRoom").activeSelf && GameObject.Find("PharmacyRoom").activeSelf);
+        Assert.False(Find<UnlockZone>("PharmacyUnlockZone").gameObject.activeSelf);
+        RunUntil(() => Find<UnlockCheck>("PharmacyChairs").IsUnlocked, 3.1f);
     }
 
     [Fact]
@@ -121,13 +129,17 @@ public class PharmacyTests : EngineTest
     }
 
     [Fact]
-    public void ThePharmacyLevelIsSavedAndSetsTheShelfCapacityAndTheZoneShown()
+    public void ThePharmacyUpgradeZoneRaisesTheLevelWhichIsSavedAndSetsTheShelfCapacityAndTheZoneShown()
     {
-        PlayerPrefs.SetInt("PharmaLevel", 2);
         BuyPharmacyAndGoToDrugZone();
         PharmacyUpgradeCheck upgrade = Find<PharmacyUpgradeCheck>("PharmacyRoom");
+        Assert.Equal(4, PharmacyManager.Instance.DrugUpgrade);
+        Walk(-1, 0, 1.2f);
+        Walk(0, -1, 3f);
+        RunUntil(() => upgrade.Level == 2, 15f);
+        Assert.Equal(2, PlayerPrefs.GetInt("PharmaLevel"));
         Assert.Equal(8, PharmacyManager.Instance.DrugUpgrade);
-        Assert.True(GameObject.Find("PharmacyLevel2").activeSelf);
+        Assert.True(GameObject.Find("PharmacyLevel2").activeSelf && GameObject.Find("PharmacyUpgradeCam").activeSelf);
         upgrade.SetLevel(3);
         Assert.Equal(3, PlayerPrefs.GetInt("PharmaLevel"));
         Assert.Equal(12, Shelf.Capacity);
