@@ -19,6 +19,12 @@ namespace ByteBrewSDK
         public static void NewFunnelEvent(FunnelEventMethod method, string action, string eventLog, Dictionary<string, string> parameters)
             => Record($"funnel:{method}:{action}:{eventLog}");
 
+        public static void NewProgressionEvent(System.Enum type, string worldType, int worldId, string stageType, int stageId)
+            => Record($"progression:{type}:{worldType}{worldId}:{stageType}{stageId}");
+
+        public static void NewProgressionEvent(System.Enum type, string worldType, int worldId, string stageType, int stageId, int score)
+            => Record($"progression:{type}:{worldType}{worldId}:{stageType}{stageId}:{score}");
+
         private static void Record(string line)
         {
             lock (Events) Events.Add(line);

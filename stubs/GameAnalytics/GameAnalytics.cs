@@ -20,7 +20,10 @@ namespace GameAnalyticsSDK
 
         public static void Initialize() => Record("initialize");
 
-        public static string GetRemoteConfigsContentAsJSON() => "";
+        /// <summary>Stand-in API: the remote configs the GameAnalytics server would deliver, as JSON; none by default.</summary>
+        public static string RemoteConfigsJson { get; set; } = "";
+
+        public static string GetRemoteConfigsContentAsJSON() => RemoteConfigsJson;
 
         public static void NewProgressionEvent(Enum status, string progression) => Record($"progression:{status}:{progression}");
 
@@ -39,7 +42,7 @@ namespace GameAnalyticsSDK
         public static void NewResourceEvent(Enum flowType, string currency, float amount, string itemType, string itemId)
             => Record($"resource:{flowType}:{currency}:{amount.ToString(CultureInfo.InvariantCulture)}:{itemType}:{itemId}");
 
-        private static void Record(string line)
+        internal static void Record(string line)
         {
             lock (Events) Events.Add(line);
             Debug.Log("[GameAnalytics] " + line);

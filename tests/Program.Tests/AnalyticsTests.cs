@@ -114,9 +114,14 @@ public class AnalyticsTests : EngineTest
             inter.RevenuePaid("unit", new RevenuePaidInfo("AppLovin", "unit", "level_end", "np", 0.1));
         Assert.Equal(new[] { "fo_app", "inter_imp_10" }, Adjust.Events);
 
-        // Rewarded ads' Firebase and GameAnalytics handlers are compiled out without their defines.
         AnalyticsSender.AdsRewardedVideoEvent.Show("revive");
-        Assert.Empty(Sent(FirebaseAnalytics.Events, "ad_rewarded"));
+        AnalyticsSender.AdsRewardedVideoEvent.FailedToShow("revive", EErrorFromType.MaxSdk, 204, "no fill");
+        Assert.Equal(new[]
+        {
+            "ad_rewarded_show message=rewarded placement with placement 'revive' will call Unity Rewarded Ad Show.",
+            "ad_rewarded_failed_to_show errorcode=204 adsource=MaxSdk message=reward Ad Unit failed to show with placement 'revive'. (no fill)",
+        }, Sent(FirebaseAnalytics.Events, "ad_rewarded"));
+        Assert.Equal("ad:RewardedVideo:FailedShow:MaxSdk:204:no fill", GameAnalytics.Events.Last());
     }
 
     [Fact]

@@ -59,11 +59,11 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
                 {
                     {
                         "errorcode",
-                        errorInfo.Code
+                        errorInfo.ErrorCode
                     },
                     {
                         "adsource",
-                        errorInfo.MediatedNetwork
+                        errorInfo.ErrorFromType.ToString()
                     },
                     {
                         "message",
@@ -72,7 +72,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
                         "failed to complete the rewarded placement '",
                         placement,
                         "' with errors ",
-                        errorInfo.Message,
+                        errorInfo.ErrorStr,
                         "."
                         })
                     }
@@ -122,15 +122,15 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
                 {
                     {
                         "errorcode",
-                        errorInfo.Code.ToString()
+                        errorInfo.ErrorCode.ToString()
                     },
                     {
                         "adsource",
-                        errorInfo.MediatedNetwork
+                        errorInfo.ErrorFromType.ToString()
                     },
                     {
                         "message",
-                        "reward Ad Unit failed to show with placement '" + placement + "'. (" + errorInfo.Message + ")"
+                        "reward Ad Unit failed to show with placement '" + placement + "'. (" + errorInfo.ErrorStr + ")"
                     }
                 });
 #endif
@@ -149,15 +149,15 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
                 {
                     {
                         "message",
-                        "failed to start the rewarded placement '" + placement + "'. (" + errorInfo.Message + ")"
+                        "failed to start the rewarded placement '" + placement + "'. (" + errorInfo.ErrorStr + ")"
                     },
                     {
                         "errorcode",
-                        errorInfo.Code.ToString()
+                        errorInfo.ErrorCode.ToString()
                     },
                     {
                         "adsource",
-                        errorInfo.MediatedNetwork
+                        errorInfo.ErrorFromType.ToString()
                     }
                 });
 #endif
@@ -229,14 +229,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
             if (info.IsValid())
             {
 #if LANLEZO_CORE_AN_FIREBASE
-                ParameterField[] array = new ParameterField[]
-                {
-                    new Param(FirebaseAnalytics.ParameterValue, info.FixedValue),
-                    new StringParam(FirebaseAnalytics.ParameterCurrency, info.Currency),
-                    new StringParam("ad_source", info.MediatedNetwork),
-                    new StringParam("ad_unit_name", info.AdUnitName)
-                };
-                FirebaseAnalyticsWrapper.LogEvent(FirebaseAnalytics.EventAdImpression, array);
+                FirebaseHelper.RevenuePaid(info);
 #endif
             }
             else

@@ -34,7 +34,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
             try
             {
 #if UNITY_INCLUDE_GAMEANALYTICS
-                SCEventHandler.OnNoRewardedAd(errorInfo.Code.ToString(), errorInfo.MediatedNetwork, errorInfo.Message);
+                SCEventHandler.OnNoRewardedAd(errorInfo.ErrorCode.ToString(), errorInfo.ErrorFromType.ToString(), errorInfo.ErrorStr);
 #endif
             }
             catch 
@@ -47,7 +47,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
             try
             {
 #if UNITY_INCLUDE_GAMEANALYTICS
-                SCEventHandler.OnNoRewardedAd(errorInfo.Code.ToString(), errorInfo.MediatedNetwork, errorInfo.Message);
+                SCEventHandler.OnNoRewardedAd(errorInfo.ErrorCode.ToString(), errorInfo.ErrorFromType.ToString(), errorInfo.ErrorStr);
 #endif
             }
             catch 
@@ -60,7 +60,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
             try
             {
 #if UNITY_INCLUDE_GAMEANALYTICS
-                SCEventHandler.OnNoRewardedAd(errorInfo.Code.ToString(), errorInfo.MediatedNetwork, errorInfo.Message);
+                SCEventHandler.OnNoRewardedAd(errorInfo.ErrorCode.ToString(), errorInfo.ErrorFromType.ToString(), errorInfo.ErrorStr);
 #endif
             }
             catch 
@@ -73,7 +73,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
             try
             {
 #if UNITY_INCLUDE_GAMEANALYTICS
-                SCEventHandler.OnNoRewardedAd(errorInfo.Code.ToString(), errorInfo.MediatedNetwork, errorInfo.Message);
+                SCEventHandler.OnNoRewardedAd(errorInfo.ErrorCode.ToString(), errorInfo.ErrorFromType.ToString(), errorInfo.ErrorStr);
 #endif
             }
             catch 
