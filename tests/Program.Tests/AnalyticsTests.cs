@@ -138,9 +138,15 @@ public class AnalyticsTests : EngineTest
         DateTime now = DateTime.UtcNow;
         try
         {
+            SessionTimeTracker.Initialize(); // the first launch is session 1
+            Assert.Equal(1, SessionTimeTracker.GetSessionCount());
+            SessionTimeTracker.Quit();
+            Thread.Sleep(100);
+
             Seed(now, now.AddMinutes(-6));
             SessionTimeTracker.Initialize();
             Assert.Equal(4, SessionTimeTracker.GetSessionCount());
+            Assert.EndsWith(JsonUtility.FromJson<SessionData>(File.ReadAllText(path)).sessionId, _log.Last(l => l.Contains("Session Initialized")));
             Assert.InRange(SessionTimeTracker.GetTodayPlayTimeSeconds(), 240, 245);
             Assert.InRange(SessionTimeTracker.GetTotalPlayTimeSeconds(), 600, 605);
             SessionTimeTracker.Quit();

@@ -13,8 +13,8 @@ namespace Lanlezo.Analytics.Session
 
         public static SessionData LoadSessionData()
         {
-            // On first run this default is stored: count 0, zero durations, and the start time,
-            // end time and date all set to the current UTC time.
+            // On first run this default is stored: count 0, zero durations, the start time and date
+            // set to the current UTC time, and no end time, so the first run starts session 1.
             var data = SoapUtils.GetOrCreateSaveData("session_data", new SessionData
             {
                 sessionId = Guid.NewGuid().ToString(),
@@ -23,8 +23,7 @@ namespace Lanlezo.Analytics.Session
                 elapsedTime = TimeSpan.Zero.ToString(),
                 todayPlayTime = TimeSpan.Zero.ToString(),
                 totalPlayTime = TimeSpan.Zero.ToString(),
-                currentDate = DateTime.UtcNow.ToString("yyyy-MM-dd"),
-                lastSessionEndTime = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff")
+                currentDate = DateTime.UtcNow.ToString("yyyy-MM-dd")
             });
             return data;
         }
@@ -50,6 +49,7 @@ namespace Lanlezo.Analytics.Session
             // This goes through the typed property, so an unparsable start time throws here before
             // anything is written.
             data.sessionStartTime = sessionData.SessionStartTimeDateTime.ToString("yyyy-MM-dd HH:mm:ss.fff");
+            data.sessionId = sessionData.sessionId;
             data.sessionCount = sessionData.sessionCount;
             data.elapsedTime = sessionData.ElapsedTimeSpan.ToString();
             // Today's time comes from the sessionDuration argument, not from sessionData, so

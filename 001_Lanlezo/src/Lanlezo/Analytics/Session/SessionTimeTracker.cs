@@ -46,13 +46,9 @@ namespace Lanlezo.Analytics.Session
             _instance._sessionData = loadedData;
             _instance._timeTracker = new TimeTracker(_instance._sessionData);
 
-            // Only when the count is 1, elapsed time is recomputed as the end time minus the start
-            // time.
+            // The first session (count 1) resumes its tracker.
             if (loadedData.sessionCount == 1)
             {
-                loadedData.elapsedTime =
-                    (loadedData.LastSessionEndTimeDateTime - loadedData.SessionStartTimeDateTime)
-                    .ToString();
                 _instance._timeTracker.Resume();
             }
 
