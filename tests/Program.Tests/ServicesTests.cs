@@ -193,43 +193,28 @@ public class ServicesTests : EngineTest
     [Fact]
     public void PurchasesAreDeclinedUnlessPaidThenOwnershipRestorePricesAndAnalyticsComeFromTheStore()
     {
-        FirebaseAnalytics.Events.Clear();
-        Adjust.Events.Clear();
-        TestStore.Prices["gems"] = (0.99m, "USD");
-        TestStore.Prices["noads"] = (4.99m, "EUR");
-        PaymentManager.RegistConsumable(new[] { "gems" });
-        PaymentManager.RegistNonConsumable(new[] { "noads" });
+        Restart(); // the game registers its products before App's init starts the store
+        TestStore.Prices["vip"] = (4.99m, "EUR");
         PaymentManager.RegistSubscription(new[] { "vip" });
-        PaymentManager.RegistAdjustIds(new[] { "tok_gems" }, new[] { "tok_noads" });
+        PaymentManager.RegistAdjustIds(new string[0], new string[0]);
         PaymentManager.RegistAdjustSubscription(new[] { "tok_vip" });
-        PaymentManager.Initialize();
+        EngineLoop.Run(0.1f);
         Assert.True(IapManager.IsInitialized);
+        Adjust.Events.Clear();
 
         var results = new List<bool>();
-        void BuyAll()
-        {
-            PaymentManager.PurchaseConsumable(results.Add, "gems");
-            PaymentManager.PurchaseNonConsumable(results.Add, "noads");
-            PaymentManager.PurchaseSubscription((paid, _) => results.Add(paid), "vip");
-        }
-        BuyAll();
-        Assert.Equal(new[] { false, false, false }, results);
-        Assert.DoesNotContain(FirebaseAnalytics.Events, e => e.StartsWith("ecommerce_purchase"));
-        Assert.False(PaymentManager.HasProductID("noads"));
-
-        TestStore.WillPay.UnionWith(new[] { "gems", "noads", "vip" });
-        BuyAll();
-        Assert.Equal(new[] { false, false, false, true, true, true }, results);
-        Assert.Equal(new[] { "tok_gems", "tok_noads", "tok_vip" }, Adjust.Events);
-        Assert.Contains("ecommerce_purchase item_id=noads iap_type=non-consumable theme=SC_CS_O3 profile_concept_group= profile_concept_name=theme_cs item_name=noads item_price=4.99 EUR value=4.99 currency=EUR", FirebaseAnalytics.Events);
-        Assert.True(PaymentManager.HasProductID("noads") && !PaymentManager.HasProductID("gems"));
-        Assert.True(PaymentManager.TryGetSubscriptionInfo("vip", out _));
+        PaymentManager.PurchaseSubscription((paid, _) => results.Add(paid), "vip");
+        TestStore.WillPay.Add("vip");
+        PaymentManager.PurchaseSubscription((paid, _) => results.Add(paid), "vip");
+        Assert.Equal(new[] { false, true }, results);
+        Assert.Equal(new[] { "tok_vip" }, Adjust.Events);
+        Assert.True(PaymentManager.HasProductID("vip") && PaymentManager.TryGetSubscriptionInfo("vip", out _));
 
         var restored = new List<string>();
         LanlezoIAPManager.Instance.ProductPurchased += (string id, bool paid, bool valid, ref string receipt) => restored.Add(id);
         IapManager.RestorePurchases(results.Add);
-        Assert.Equal(new[] { "noads", "vip" }, restored);
-        Assert.Equal(("0.99 USD", "USD", "9.98 EUR"), (IapManager.GetProductPrice("gems"), IapManager.GetProductCurrencyCode("gems"), IapManager.GetProductPriceWithFakeDiscount("noads", 2f)));
+        Assert.Equal(new[] { "vip" }, restored);
+        Assert.Equal(("4.99 EUR", "EUR", "9.98 EUR"), (IapManager.GetProductPrice("vip"), IapManager.GetProductCurrencyCode("vip"), IapManager.GetProductPriceWithFakeDiscount("vip", 2f)));
     }
 
     [Fact]

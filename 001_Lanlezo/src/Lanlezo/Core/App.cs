@@ -252,6 +252,13 @@ namespace Lanlezo.Core
       Statics.Helper.Init(new Statics.Parser());
       Statics.Helper.Load(null);
       Localize.FontManager.Instance.Init();
+      singleton.InitErrorSender();
+      InitSessionManager();
+      InitAdjust();
+      InitFacebook();
+      InitAnalytics();
+      UpdateRemoteConfigWithGameAnalytics();
+      InitPaymentManager();
 
     #if UNITY_EDITOR
       yield break;

@@ -56,7 +56,7 @@ namespace Lanlezo.Core
                 builder.AddProduct(id, ProductType.Consumable);
             foreach (var id in nonConsumable)
                 builder.AddProduct(id, ProductType.NonConsumable);
-            foreach (var id in subscription)
+            foreach (var id in subscription ?? new string[0])
                 builder.AddProduct(id, ProductType.Subscription);
 
             Instance._initCallback = doneCallback;

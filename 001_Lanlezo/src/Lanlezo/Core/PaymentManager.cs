@@ -342,15 +342,14 @@ namespace Lanlezo.Core
                                    , _subscription
                                    , doneCallback);
             
-            // Any array still unregistered here throws on .Length, and this happens after Init has
-            // already been started.
+            // An array still unregistered prints an empty length.
             funcPrinter.Process($@"[ InitIapManager ]
 - _consumable : {_consumable.Length}
 - _nonConsumable : {_nonConsumable.Length}
-- _subscription : {_subscription.Length}
-- _adjust_consumable : {_adjust_consumable.Length}
-- _adjust_nonConsumable : {_adjust_nonConsumable.Length}
-- _adjust_subscription : {_adjust_subscription.Length}");
+- _subscription : {_subscription?.Length}
+- _adjust_consumable : {_adjust_consumable?.Length}
+- _adjust_nonConsumable : {_adjust_nonConsumable?.Length}
+- _adjust_subscription : {_adjust_subscription?.Length}");
             
             funcPrinter.Log($"Avaliable Product IDs : {LanlezoIAPManager.Instance._GetProductIDList}");
 
