@@ -2,6 +2,9 @@ using System.Globalization;
 using System.IO;
 using IpApi;
 using Lanlezo.Analytics.DeviceInfo;
+using Lanlezo.Core;
+using Lanlezo.Core.ServerVerifier;
+using ReceiptServer;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -16,6 +19,7 @@ public static class Program
     public static int Main(string[] args)
     {
         DeviceInfoManager.CountryApiUrl = CountryService.Start();
+        Common.EndpointVerifier = ReceiptService.Start().EncodeToBase64();
         Scenes.Register();
         SceneManager.LoadScene(0);
         Debug.Log("Scene loaded: " + SceneManager.GetActiveScene().name);

@@ -1,8 +1,10 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): a store with no account behind it. Every purchase is declined unless
 // a test's own call lets it through (TestStore, stand-in API); prices and what the account owns come from TestStore.
+// A paid product gets a receipt in Unity's form, with a Google Play style payload.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Text.Json;
 
 namespace UnityEngine.Purchasing
 {
@@ -49,6 +51,7 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; internal set; }
         public ProductMetadata metadata { get; internal set; }
         public string receipt { get; internal set; }
+        public string transactionID { get; internal set; }
         public bool hasReceipt => receipt != null;
     }
 
@@ -116,7 +119,7 @@ namespace UnityEngine.Purchasing
             foreach (ProductDefinition definition in builder.Products)
             {
                 TestStore.Prices.TryGetValue(definition.id, out var price);
-                store.products.List.Add(new Product
+                var product = new Product
                 {
                     definition = definition,
                     metadata = new ProductMetadata
@@ -125,8 +128,9 @@ namespace UnityEngine.Purchasing
                         isoCurrencyCode = price.Currency ?? "",
                         localizedPriceString = price.Currency == null ? "" : price.Price.ToString("0.00", CultureInfo.InvariantCulture) + " " + price.Currency
                     },
-                    receipt = TestStore.Owned.Contains(definition.id) ? Store.Receipt() : null
-                });
+                };
+                if (TestStore.Owned.Contains(definition.id)) Store.GiveReceipt(product);
+                store.products.List.Add(product);
             }
             listener.OnInitialized(store, store);
         }
@@ -139,7 +143,18 @@ namespace UnityEngine.Purchasing
 
             public ProductCollection products { get; } = new ProductCollection();
 
-            internal static string Receipt() => "{\"Store\":\"TestStore\",\"TransactionID\":\"" + Guid.NewGuid().ToString("N") + "\",\"Payload\":\"\"}";
+            /// <summary>A receipt in Unity's form, its payload as Google Play signs one (the signature left empty).</summary>
+            internal static void GiveReceipt(Product product)
+            {
+                product.transactionID = Guid.NewGuid().ToString("N");
+                string json = JsonSerializer.Serialize(new
+                {
+                    orderId = "GPA." + product.transactionID, packageName = Application.identifier, productId = product.definition.id,
+                    purchaseTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString(CultureInfo.InvariantCulture), purchaseToken = product.transactionID
+                });
+                string payload = JsonSerializer.Serialize(new { json, signature = "" });
+                product.receipt = JsonSerializer.Serialize(new { Store = "TestStore", TransactionID = product.transactionID, Payload = payload });
+            }
 
             public void InitiatePurchase(string productId)
             {
@@ -154,7 +169,7 @@ namespace UnityEngine.Purchasing
                     _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                     return;
                 }
-                product.receipt = Receipt();
+                GiveReceipt(product);
                 if (product.definition.type != ProductType.Consumable) TestStore.Owned.Add(productId);
                 _listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
             }

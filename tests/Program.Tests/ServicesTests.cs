@@ -15,6 +15,7 @@ using Lanlezo.Core.ServerVerifier;
 using Lanlezo.LaunchOps.Util;
 using Lanlezo.Localize;
 using Lanlezo.Statics;
+using ReceiptServer;
 using SimpleJSON;
 using TMPro;
 using UnityEngine;
@@ -190,10 +191,21 @@ public class ServicesTests : EngineTest
         Assert.Contains(title.font, TMP_Settings.fallbackFontAssets);
     }
 
+    /// <summary>Runs frames in real time too, so that a local server's answer comes back on the loop.</summary>
+    private static void RunUntilAnswered(Func<bool> answered)
+    {
+        for (int i = 0; i < 300 && !answered(); i++)
+        {
+            Thread.Sleep(10);
+            EngineLoop.Step(1f / 60f);
+        }
+    }
+
     [Fact]
-    public void PurchasesAreDeclinedUnlessPaidThenOwnershipRestorePricesAndAnalyticsComeFromTheStore()
+    public void PurchasesAreDeclinedUnlessPaidAndThePaidOnesReceiptIsRefusedByTheServer()
     {
         Restart(); // the game registers its products before App's init starts the store
+        Common.EndpointVerifier = ReceiptService.Start().EncodeToBase64();
         TestStore.Prices["vip"] = (4.99m, "EUR");
         PaymentManager.RegistSubscription(new[] { "vip" });
         PaymentManager.RegistAdjustIds(new string[0], new string[0]);
@@ -206,56 +218,41 @@ public class ServicesTests : EngineTest
         PaymentManager.PurchaseSubscription((paid, _) => results.Add(paid), "vip");
         TestStore.WillPay.Add("vip");
         PaymentManager.PurchaseSubscription((paid, _) => results.Add(paid), "vip");
-        Assert.Equal(new[] { false, true }, results);
-        Assert.Equal(new[] { "tok_vip" }, Adjust.Events);
-        Assert.True(PaymentManager.HasProductID("vip") && PaymentManager.TryGetSubscriptionInfo("vip", out _));
+        RunUntilAnswered(() => results.Count == 2);
+        Assert.Equal(new[] { false, false }, results);
+        Assert.Contains(ReceiptService.Requests, r => r.StartsWith("PUT  {\"bundle_id\":\"com.example.program\",\"product_id\":\"vip\",\"order_id\":\"GPA."));
+        Assert.Empty(Adjust.Events);
+        Assert.DoesNotContain(FirebaseAnalytics.Events, e => e.StartsWith("ecommerce_purchase"));
 
-        var restored = new List<string>();
-        LanlezoIAPManager.Instance.ProductPurchased += (string id, bool paid, bool valid, ref string receipt) => restored.Add(id);
+        var restored = new List<(string, bool)>();
+        LanlezoIAPManager.Instance.ProductPurchased += (string id, bool paid, bool valid, ref string receipt) => restored.Add((id, valid));
         IapManager.RestorePurchases(results.Add);
-        Assert.Equal(new[] { "vip" }, restored);
+        RunUntilAnswered(() => restored.Count == 1);
+        Assert.Equal(new[] { ("vip", false) }, restored);
         Assert.Equal(("4.99 EUR", "EUR", "9.98 EUR"), (IapManager.GetProductPrice("vip"), IapManager.GetProductCurrencyCode("vip"), IapManager.GetProductPriceWithFakeDiscount("vip", 2f)));
     }
 
     [Fact]
     public void ReceiptsGoToTheEndpointWhichRefusesThemAndASilentOneTimesOut()
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        using var server = new HttpListener();
-        server.Prefixes.Add($"http://127.0.0.1:{port}/");
-        server.Start();
-        string seen = null;
-        server.BeginGetContext(ar =>
-        {
-            HttpListenerContext context = server.EndGetContext(ar);
-            seen = context.Request.HttpMethod + " " + context.Request.Headers["X-ST-APPKEY"] + " " + new StreamReader(context.Request.InputStream).ReadToEnd();
-            byte[] refusal = Encoding.UTF8.GetBytes("{\"code\":901,\"msg\":\"unknown app\"}");
-            context.Response.OutputStream.Write(refusal, 0, refusal.Length);
-            context.Response.Close();
-        }, null);
-        Common.EndpointVerifier = Convert.ToBase64String(Encoding.UTF8.GetBytes($"http://127.0.0.1:{port}/verify"));
+        Common.EndpointVerifier = ReceiptService.Start().EncodeToBase64();
         string payload = Convert.ToBase64String(Encoding.UTF8.GetBytes("{\"signature\":\"sig\",\"json\":\"{\\\"orderId\\\":\\\"GPA.1\\\"}\"}"));
         var results = new List<ReceiptVerifier.ECode>();
 
         new ReceiptVerifier().Verify(results.Add, "com.example.program", "noads", "", payload, "receipt");
         new ReceiptVerifier().Verify(results.Add, "com.example.program", "noads", "T1", payload, "receipt");
-        for (int i = 0; i < 300 && results.Count < 2; i++)
-        {
-            Thread.Sleep(10);
-            EngineLoop.Step(1f / 60f);
-        }
+        RunUntilAnswered(() => results.Count == 2);
         Assert.Equal(new[] { ReceiptVerifier.ECode.ERROR_TRANSACTION_ID, ReceiptVerifier.ECode.ERROR_SERVER_BUNDLE_ID }, results);
-        string request = Encoding.UTF8.GetString(Convert.FromBase64String(seen.Split(' ')[2]));
-        Assert.StartsWith("PUT  ", seen);
-        Assert.Contains("\"product_id\":\"noads\",\"order_id\":\"GPA.1\",\"t_id\":\"T1\"", request);
+        Assert.Contains(ReceiptService.Requests, r => r.Contains("\"product_id\":\"noads\",\"order_id\":\"GPA.1\",\"t_id\":\"T1\""));
 
-        new ReceiptVerifier().Verify(results.Add, "com.example.program", "noads", "T2", payload, "receipt"); // nobody answers now
+        var silent = new TcpListener(IPAddress.Loopback, 0); // takes the request and never answers
+        silent.Start();
+        Common.EndpointVerifier = $"http://127.0.0.1:{((IPEndPoint)silent.LocalEndpoint).Port}/verify".EncodeToBase64();
+        new ReceiptVerifier().Verify(results.Add, "com.example.program", "noads", "T2", payload, "receipt");
         EngineLoop.Run(9.9f);
         Assert.Equal(2, results.Count);
         EngineLoop.Run(0.2f);
         Assert.Equal(ReceiptVerifier.ECode.ERROR_SERVER_INTERNAL, results[2]);
+        silent.Stop();
     }
 }

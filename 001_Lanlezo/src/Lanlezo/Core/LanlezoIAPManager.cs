@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Lanlezo.Core.ServerVerifier;
+using SimpleJSON;
+using UnityEngine;
 using UnityEngine.Purchasing;
 
 namespace Lanlezo.Core
@@ -108,12 +111,18 @@ namespace Lanlezo.Core
         }
 
         /// <summary>
-        /// A purchase's receipt is valid when the store gave one.
+        /// A purchase's receipt is valid when the receipt server answers SUCCESS for it.
         /// </summary>
         private void Report(Product product, bool isPurchased)
         {
             var receipt = product.receipt;
-            ProductPurchased?.Invoke(product.definition.id, isPurchased, isPurchased && product.hasReceipt, ref receipt);
+            if (!isPurchased)
+            {
+                ProductPurchased?.Invoke(product.definition.id, false, false, ref receipt);
+                return;
+            }
+            new ReceiptVerifier().Verify(code => ProductPurchased?.Invoke(product.definition.id, true, code == ReceiptVerifier.ECode.SUCCESS, ref receipt),
+                Application.identifier, product.definition.id, product.transactionID, JSON.Parse(receipt)["Payload"].Value.EncodeToBase64(), receipt);
         }
     }
 }
