@@ -20,6 +20,7 @@ public static class Program
     {
         DeviceInfoManager.CountryApiUrl = CountryService.Start();
         Common.EndpointVerifier = ReceiptService.Start().EncodeToBase64();
+        if (args.Length > 0 && args[0] == "sdk") return SdkExample.Run();
         Scenes.Register();
         SceneManager.LoadScene(0);
         Debug.Log("Scene loaded: " + SceneManager.GetActiveScene().name);
