@@ -36,17 +36,21 @@ public class AnalyticsTests : EngineTest
     private static string[] Sent(List<string> events, string prefix) => events.Where(e => e.StartsWith(prefix)).ToArray();
 
     [Fact]
-    public void InitBuildsTheBackendsAndSendsFirstOpenOncePerInstall()
+    public void AppsInitStartsTheSdksAndSendsFirstOpenOncePerInstall()
     {
-        AnalyticsSender.Init();
+        EngineLoop.Run(0.1f);
         Assert.True(AnalyticsSender.IsInited);
-        Assert.Equal(new[] { "first_open_event" }, FirebaseAnalytics.Events);
+        Assert.Equal(new[] { "first_open_event", "session_start session_count=1 active_days=1" }, FirebaseAnalytics.Events);
         Assert.Equal(new[] { "first_open_event BB_custom_event_name=first_open_event" }, ByteBrew.Events);
         Assert.Equal(new[] { "fo_app" }, Adjust.Events);
+        Assert.Equal("initialize", GameAnalytics.Events[0]);
+        Assert.Contains("[Adjust] start standin-app-token Sandbox", _log);
+        Assert.Contains("[Facebook] ActivateApp", _log);
 
-        Restart();
-        AnalyticsSender.Init();
-        Assert.Single(FirebaseAnalytics.Events);
+        Restart(); // within the session's 5 minutes: the same session goes on
+        EngineLoop.Run(0.1f);
+        Assert.Equal("session_start session_count=1 active_days=1", FirebaseAnalytics.Events.Last());
+        Assert.Single(FirebaseAnalytics.Events, "first_open_event");
     }
 
     [Fact]
