@@ -2,9 +2,6 @@ using System.Globalization;
 using System.IO;
 using IpApi;
 using Lanlezo.Analytics.DeviceInfo;
-using Lanlezo.Core;
-using Lanlezo.Core.ServerVerifier;
-using ReceiptServer;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -19,7 +16,7 @@ public static class Program
     public static int Main(string[] args)
     {
         DeviceInfoManager.CountryApiUrl = CountryService.Start();
-        Common.EndpointVerifier = ReceiptService.Start().EncodeToBase64();
+        Lanlezo.Core.ServerVerifier.Common.EndpointVerifier = Lanlezo.Core.ExtensionMethod.EncodeToBase64(ReceiptServer.ReceiptService.Start());
         if (args.Length > 0 && args[0] == "sdk") return SdkExample.Run();
         Scenes.Register();
         SceneManager.LoadScene(0);
