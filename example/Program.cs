@@ -16,6 +16,8 @@ public static class Program
     public static int Main(string[] args)
     {
         DeviceInfoManager.CountryApiUrl = CountryService.Start();
+        Lanlezo.Core.ServerVerifier.Common.EndpointVerifier = Lanlezo.Core.ExtensionMethod.EncodeToBase64(ReceiptServer.ReceiptService.Start());
+        if (args.Length > 0 && args[0] == "sdk") return SdkExample.Run();
         Scenes.Register();
         SceneManager.LoadScene(0);
         Debug.Log("Scene loaded: " + SceneManager.GetActiveScene().name);

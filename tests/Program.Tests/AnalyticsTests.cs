@@ -36,17 +36,21 @@ public class AnalyticsTests : EngineTest
     private static string[] Sent(List<string> events, string prefix) => events.Where(e => e.StartsWith(prefix)).ToArray();
 
     [Fact]
-    public void InitBuildsTheBackendsAndSendsFirstOpenOncePerInstall()
+    public void AppsInitStartsTheSdksAndSendsFirstOpenOncePerInstall()
     {
-        AnalyticsSender.Init();
+        EngineLoop.Run(0.1f);
         Assert.True(AnalyticsSender.IsInited);
-        Assert.Equal(new[] { "first_open_event" }, FirebaseAnalytics.Events);
+        Assert.Equal(new[] { "first_open_event", "session_start session_count=1 active_days=1" }, FirebaseAnalytics.Events);
         Assert.Equal(new[] { "first_open_event BB_custom_event_name=first_open_event" }, ByteBrew.Events);
         Assert.Equal(new[] { "fo_app" }, Adjust.Events);
+        Assert.Equal("initialize", GameAnalytics.Events[0]);
+        Assert.Contains("[Adjust] start standin-app-token Sandbox", _log);
+        Assert.Contains("[Facebook] ActivateApp", _log);
 
-        Restart();
-        AnalyticsSender.Init();
-        Assert.Single(FirebaseAnalytics.Events);
+        Restart(); // within the session's 5 minutes: the same session goes on
+        EngineLoop.Run(0.1f);
+        Assert.Equal("session_start session_count=1 active_days=1", FirebaseAnalytics.Events.Last());
+        Assert.Single(FirebaseAnalytics.Events, "first_open_event");
     }
 
     [Fact]
@@ -114,9 +118,14 @@ public class AnalyticsTests : EngineTest
             inter.RevenuePaid("unit", new RevenuePaidInfo("AppLovin", "unit", "level_end", "np", 0.1));
         Assert.Equal(new[] { "fo_app", "inter_imp_10" }, Adjust.Events);
 
-        // Rewarded ads' Firebase and GameAnalytics handlers are compiled out without their defines.
         AnalyticsSender.AdsRewardedVideoEvent.Show("revive");
-        Assert.Empty(Sent(FirebaseAnalytics.Events, "ad_rewarded"));
+        AnalyticsSender.AdsRewardedVideoEvent.FailedToShow("revive", EErrorFromType.MaxSdk, 204, "no fill");
+        Assert.Equal(new[]
+        {
+            "ad_rewarded_show message=rewarded placement with placement 'revive' will call Unity Rewarded Ad Show.",
+            "ad_rewarded_failed_to_show errorcode=204 adsource=MaxSdk message=reward Ad Unit failed to show with placement 'revive'. (no fill)",
+        }, Sent(FirebaseAnalytics.Events, "ad_rewarded"));
+        Assert.Equal("ad:RewardedVideo:FailedShow:MaxSdk:204:no fill", GameAnalytics.Events.Last());
     }
 
     [Fact]
@@ -133,9 +142,15 @@ public class AnalyticsTests : EngineTest
         DateTime now = DateTime.UtcNow;
         try
         {
+            SessionTimeTracker.Initialize(); // the first launch is session 1
+            Assert.Equal(1, SessionTimeTracker.GetSessionCount());
+            SessionTimeTracker.Quit();
+            Thread.Sleep(100);
+
             Seed(now, now.AddMinutes(-6));
             SessionTimeTracker.Initialize();
             Assert.Equal(4, SessionTimeTracker.GetSessionCount());
+            Assert.EndsWith(JsonUtility.FromJson<SessionData>(File.ReadAllText(path)).sessionId, _log.Last(l => l.Contains("Session Initialized")));
             Assert.InRange(SessionTimeTracker.GetTodayPlayTimeSeconds(), 240, 245);
             Assert.InRange(SessionTimeTracker.GetTotalPlayTimeSeconds(), 600, 605);
             SessionTimeTracker.Quit();

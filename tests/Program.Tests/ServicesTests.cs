@@ -15,6 +15,7 @@ using Lanlezo.Core.ServerVerifier;
 using Lanlezo.LaunchOps.Util;
 using Lanlezo.Localize;
 using Lanlezo.Statics;
+using ReceiptServer;
 using SimpleJSON;
 using TMPro;
 using UnityEngine;
@@ -190,87 +191,68 @@ public class ServicesTests : EngineTest
         Assert.Contains(title.font, TMP_Settings.fallbackFontAssets);
     }
 
-    [Fact]
-    public void PurchasesAreDeclinedUnlessPaidThenOwnershipRestorePricesAndAnalyticsComeFromTheStore()
+    /// <summary>Runs frames in real time too, so that a local server's answer comes back on the loop.</summary>
+    private static void RunUntilAnswered(Func<bool> answered)
     {
-        FirebaseAnalytics.Events.Clear();
-        Adjust.Events.Clear();
-        TestStore.Prices["gems"] = (0.99m, "USD");
-        TestStore.Prices["noads"] = (4.99m, "EUR");
-        PaymentManager.RegistConsumable(new[] { "gems" });
-        PaymentManager.RegistNonConsumable(new[] { "noads" });
+        for (int i = 0; i < 300 && !answered(); i++)
+        {
+            Thread.Sleep(10);
+            EngineLoop.Step(1f / 60f);
+        }
+    }
+
+    [Fact]
+    public void PurchasesAreDeclinedUnlessPaidAndThePaidOnesReceiptIsRefusedByTheServer()
+    {
+        Restart(); // the game registers its products before App's init starts the store
+        Common.EndpointVerifier = ReceiptService.Start().EncodeToBase64();
+        TestStore.Prices["vip"] = (4.99m, "EUR");
         PaymentManager.RegistSubscription(new[] { "vip" });
-        PaymentManager.RegistAdjustIds(new[] { "tok_gems" }, new[] { "tok_noads" });
+        PaymentManager.RegistAdjustIds(new string[0], new string[0]);
         PaymentManager.RegistAdjustSubscription(new[] { "tok_vip" });
-        PaymentManager.Initialize();
+        EngineLoop.Run(0.1f);
         Assert.True(IapManager.IsInitialized);
+        Adjust.Events.Clear();
 
         var results = new List<bool>();
-        void BuyAll()
-        {
-            PaymentManager.PurchaseConsumable(results.Add, "gems");
-            PaymentManager.PurchaseNonConsumable(results.Add, "noads");
-            PaymentManager.PurchaseSubscription((paid, _) => results.Add(paid), "vip");
-        }
-        BuyAll();
-        Assert.Equal(new[] { false, false, false }, results);
+        PaymentManager.PurchaseSubscription((paid, _) => results.Add(paid), "vip");
+        TestStore.WillPay.Add("vip");
+        PaymentManager.PurchaseSubscription((paid, _) => results.Add(paid), "vip");
+        RunUntilAnswered(() => results.Count == 2);
+        Assert.Equal(new[] { false, false }, results);
+        Assert.Contains(ReceiptService.Requests, r => r.StartsWith("PUT  {\"bundle_id\":\"com.example.program\",\"product_id\":\"vip\",\"order_id\":\"GPA."));
+        Assert.Empty(Adjust.Events);
         Assert.DoesNotContain(FirebaseAnalytics.Events, e => e.StartsWith("ecommerce_purchase"));
-        Assert.False(PaymentManager.HasProductID("noads"));
 
-        TestStore.WillPay.UnionWith(new[] { "gems", "noads", "vip" });
-        BuyAll();
-        Assert.Equal(new[] { false, false, false, true, true, true }, results);
-        Assert.Equal(new[] { "tok_gems", "tok_noads", "tok_vip" }, Adjust.Events);
-        Assert.Contains("ecommerce_purchase item_id=noads iap_type=non-consumable theme=SC_CS_O3 profile_concept_group= profile_concept_name=theme_cs item_name=noads item_price=4.99 EUR value=4.99 currency=EUR", FirebaseAnalytics.Events);
-        Assert.True(PaymentManager.HasProductID("noads") && !PaymentManager.HasProductID("gems"));
-        Assert.True(PaymentManager.TryGetSubscriptionInfo("vip", out _));
-
-        var restored = new List<string>();
-        LanlezoIAPManager.Instance.ProductPurchased += (string id, bool paid, bool valid, ref string receipt) => restored.Add(id);
+        var restored = new List<(string, bool)>();
+        LanlezoIAPManager.Instance.ProductPurchased += (string id, bool paid, bool valid, ref string receipt) => restored.Add((id, valid));
         IapManager.RestorePurchases(results.Add);
-        Assert.Equal(new[] { "noads", "vip" }, restored);
-        Assert.Equal(("0.99 USD", "USD", "9.98 EUR"), (IapManager.GetProductPrice("gems"), IapManager.GetProductCurrencyCode("gems"), IapManager.GetProductPriceWithFakeDiscount("noads", 2f)));
+        RunUntilAnswered(() => restored.Count == 1);
+        Assert.Equal(new[] { ("vip", false) }, restored);
+        Assert.Equal(("4.99 EUR", "EUR", "9.98 EUR"), (IapManager.GetProductPrice("vip"), IapManager.GetProductCurrencyCode("vip"), IapManager.GetProductPriceWithFakeDiscount("vip", 2f)));
     }
 
     [Fact]
     public void ReceiptsGoToTheEndpointWhichRefusesThemAndASilentOneTimesOut()
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        using var server = new HttpListener();
-        server.Prefixes.Add($"http://127.0.0.1:{port}/");
-        server.Start();
-        string seen = null;
-        server.BeginGetContext(ar =>
-        {
-            HttpListenerContext context = server.EndGetContext(ar);
-            seen = context.Request.HttpMethod + " " + context.Request.Headers["X-ST-APPKEY"] + " " + new StreamReader(context.Request.InputStream).ReadToEnd();
-            byte[] refusal = Encoding.UTF8.GetBytes("{\"code\":901,\"msg\":\"unknown app\"}");
-            context.Response.OutputStream.Write(refusal, 0, refusal.Length);
-            context.Response.Close();
-        }, null);
-        Common.EndpointVerifier = Convert.ToBase64String(Encoding.UTF8.GetBytes($"http://127.0.0.1:{port}/verify"));
+        Common.EndpointVerifier = ReceiptService.Start().EncodeToBase64();
         string payload = Convert.ToBase64String(Encoding.UTF8.GetBytes("{\"signature\":\"sig\",\"json\":\"{\\\"orderId\\\":\\\"GPA.1\\\"}\"}"));
         var results = new List<ReceiptVerifier.ECode>();
 
         new ReceiptVerifier().Verify(results.Add, "com.example.program", "noads", "", payload, "receipt");
         new ReceiptVerifier().Verify(results.Add, "com.example.program", "noads", "T1", payload, "receipt");
-        for (int i = 0; i < 300 && results.Count < 2; i++)
-        {
-            Thread.Sleep(10);
-            EngineLoop.Step(1f / 60f);
-        }
+        RunUntilAnswered(() => results.Count == 2);
         Assert.Equal(new[] { ReceiptVerifier.ECode.ERROR_TRANSACTION_ID, ReceiptVerifier.ECode.ERROR_SERVER_BUNDLE_ID }, results);
-        string request = Encoding.UTF8.GetString(Convert.FromBase64String(seen.Split(' ')[2]));
-        Assert.StartsWith("PUT  ", seen);
-        Assert.Contains("\"product_id\":\"noads\",\"order_id\":\"GPA.1\",\"t_id\":\"T1\"", request);
+        Assert.Contains(ReceiptService.Requests, r => r.Contains("\"product_id\":\"noads\",\"order_id\":\"GPA.1\",\"t_id\":\"T1\""));
 
-        new ReceiptVerifier().Verify(results.Add, "com.example.program", "noads", "T2", payload, "receipt"); // nobody answers now
+        var silent = new TcpListener(IPAddress.Loopback, 0); // takes the request and never answers
+        silent.Start();
+        Common.EndpointVerifier = $"http://127.0.0.1:{((IPEndPoint)silent.LocalEndpoint).Port}/verify".EncodeToBase64();
+        new ReceiptVerifier().Verify(results.Add, "com.example.program", "noads", "T2", payload, "receipt");
         EngineLoop.Run(9.9f);
         Assert.Equal(2, results.Count);
         EngineLoop.Run(0.2f);
         Assert.Equal(ReceiptVerifier.ECode.ERROR_SERVER_INTERNAL, results[2]);
+        silent.Stop();
     }
 }
