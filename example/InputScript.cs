@@ -7,7 +7,8 @@ using UnityEngine.UI;
 /// <summary>Plays a person's input from a script, one command a line: <c>joystick &lt;h&gt; &lt;v&gt; &lt;seconds&gt;</c>
 /// (holds the stick, then lets go), <c>tap &lt;seconds&gt; [x y]</c> (one finger on the screen, at that screen point),
 /// <c>click &lt;path&gt;</c> (taps the button at that object path), <c>show &lt;path&gt;</c> (logs the text the object at
-/// that path shows, an image's fill, or where it stands; a canvas's scale too), <c>wait &lt;seconds&gt;</c>, <c>pause</c>/<c>resume</c>/<c>quit</c> (the
+/// that path shows, an image's fill, or where it stands; a canvas's scale too), <c>wait &lt;seconds&gt;</c>, <c>tapad</c> (taps the full-screen ad on
+/// screen), <c>pause</c>/<c>resume</c>/<c>quit</c> (the
 /// application goes to the background, comes back, ends; it ends after the last line too); <c>#</c> starts a comment. After each command it logs the money and the
 /// unlock zones' payment.</summary>
 public static class InputScript
@@ -54,6 +55,9 @@ public static class InputScript
                     break;
                 case "wait":
                     EngineLoop.Run(F(1));
+                    break;
+                case "tapad":
+                    MaxSdk.TapAd();
                     break;
                 default:
                     throw new InvalidDataException("Unknown script command: " + line);

@@ -2,7 +2,8 @@
 // answers with displayed and revenue paid, then after AdSeconds with received reward (rewarded ads) and closed, or with display failed
 // when the ad isn't loaded; it logs each full-screen ad displayed and closed. Banner and MREC views are created (which loads them), shown and hidden.
 // Stand-in API: LoadSeconds, AdSeconds, FailNextLoad, FailNextShow, CloseNextEarly (the user closes the next full-screen
-// ad before its reward), Calls (every call by name), OnScreen ("Banner", "MRec", "Interstitial", "Rewarded"), HasUserConsent.
+// ad before its reward), Calls (every call by name), OnScreen ("Banner", "MRec", "Interstitial", "Rewarded"), HasUserConsent,
+// TapAd (the user taps the full-screen ad on screen: clicked).
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -15,6 +16,7 @@ public class MaxSdk : MaxSdkBase
     public static readonly HashSet<string> OnScreen = new HashSet<string>();
     public static bool HasUserConsent { get; private set; }
     private static readonly HashSet<string> Ready = new HashSet<string>();
+    private static System.Action _tapAd;
 
     static MaxSdk() => EngineLoop.Cleared += Reset;
 
@@ -24,6 +26,7 @@ public class MaxSdk : MaxSdkBase
         FailNextLoad = FailNextShow = CloseNextEarly = HasUserConsent = false;
         Calls.Clear();
         OnScreen.Clear();
+        _tapAd = null;
         Ready.Clear();
     }
 
@@ -91,6 +94,7 @@ public class MaxSdk : MaxSdkBase
         bool early = CloseNextEarly;
         CloseNextEarly = false;
         OnScreen.Add(format);
+        _tapAd = () => events.OnAdClickedEvent?.Invoke(adUnitId, new AdInfo());
         Debug.Log($"[MAX] {format} ad displayed at t={Time.time.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)} s");
         EngineLoop.After(0f, () =>
         {
@@ -100,11 +104,14 @@ public class MaxSdk : MaxSdkBase
         EngineLoop.After(early ? AdSeconds / 2f : AdSeconds, () =>
         {
             OnScreen.Remove(format);
+            _tapAd = null;
             Debug.Log($"[MAX] {format} ad closed" + (early ? " early" : "") + $" at t={Time.time.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)} s");
             if (!early) events.OnAdReceivedRewardEvent?.Invoke(adUnitId, new Reward(), new AdInfo());
             events.OnAdClosedEvent?.Invoke(adUnitId, new AdInfo());
         });
     }
+
+    public static void TapAd() => _tapAd?.Invoke();
 
     private static void View(string format, bool show, [CallerMemberName] string call = "")
     {
