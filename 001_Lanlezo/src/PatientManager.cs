@@ -510,6 +510,11 @@ public class PatientManager : Singleton<PatientManager>
         if (!BedCheck() || _patientsOnChair.Count == 0)
             return;
 
+        // A patient not flagged IsFirstPatient moves on only while at least two beds are free, so
+        // only a first patient can take the last free bed.
+        if (!_patientsOnChair[0].IsFirstPatient && _freeBeds.Count == 1)
+            return;
+
         // SURGERY_SPAWN_RATE is a percent. With 30, a roll of 0 to 29 sends the patient to
         // surgery. It is only tried when at least one bed is occupied.
         if (!_patientsOnChair[0].IsFirstPatient && _isSurgeryEnabled)

@@ -18,6 +18,7 @@ public class PatientsTests : EngineTest
     private static T Find<T>(string name) where T : Component => UnityEngine.Object.FindObjectsOfType<T>(true).First(c => c.name == name);
     private static Bed BedA => Find<Bed>("BedA");
     private static Bed BedB => Find<Bed>("BedB");
+    private static Bed BedC => Find<Bed>("BedC");
     private static int CheckedIn => Find<ReceptionZone>("ReceptionZone").PatientsCheckedIn;
 
     /// <summary>From the start to the reception zone.</summary>
@@ -69,18 +70,19 @@ public class PatientsTests : EngineTest
         RunUntil(() => Patients.Count(p => p.IsOnChair) == 2, 20f);
         Assert.True(BedA.IsWaiting && BedB.IsWaiting);
         PatientControl[] seated = Patients.Where(p => p.IsOnChair).ToArray();
-        // The beds are taken: no patient comes any more.
-        int count = Patients.Length;
+        // The last free bed is kept for a first patient: the seated ones stay.
         EngineLoop.Run(6f);
-        Assert.Equal(count, Patients.Length);
+        Assert.All(seated, p => Assert.True(p.IsOnChair));
+        Assert.True(PatientManager.Instance.CheckFreeBed(BedC));
 
         WalkToBedA();
         RunUntil(() => seated.Count(p => !p.IsOnChair) == 1, 6f);
         PatientControl leaving = seated.Single(p => !p.IsOnChair);
         Assert.Same(firstSeated, leaving);
         Assert.Equal(leaving.Money, Money);
-        RunUntil(() => BedA.CurrentPatient == leaving, 8f);
+        RunUntil(() => BedC.CurrentPatient == leaving, 12f);
         Assert.Equal(leaving.Money, Money);
+        Assert.True(seated.Single(p => p != leaving).IsOnChair);
     }
 
     [Fact]
