@@ -169,13 +169,19 @@ public class PatientsTests : EngineTest
     }
 
     [Fact]
-    public void WithSurgeryEnabledAndTheRollUnderTheRateACheckedInPatientGoesToSurgeryInsteadOfTheFreeBed()
+    public void WithTheSurgeryRoomBoughtAndTheRollUnderTheRateACheckedInPatientGoesToSurgeryInsteadOfAFreeBed()
     {
         SceneManager.LoadScene("Game");
         Resources.Load<LevelPatientData>("Patients/LevelPatientData").PatientSpawnChanceForSurgery = 100;
         EngineLoop.Step(1f / 60f);
-        PatientManager.Instance.EnableSurgery();
-        WalkToReception();
+        // The start money, then the surgery room's unlock zone.
+        Walk(0, 1, 1.2f);
+        EngineLoop.Run(2f);
+        Walk(0, -1, 4.4f);
+        Walk(-1, 0, 2.4f);
+        RunUntil(() => Find<UnlockZone>("SurgeryUnlockZone").IsZoneUnlocked, 20f);
+        Walk(1, 0, 2.4f);
+        Walk(0, 1, 2f);
         RunUntil(() => CheckedIn == 2, 20f);
         Assert.True(BedA.IsWaiting);
         RunUntil(() => Patients.Any(p => Vector3.Distance(p.transform.position, GameScene.SurgeryAt) < 1f), 10f);
