@@ -74,9 +74,9 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
         _anim.SetBool("isDriving", false);
 
         _anim.SetBool("isMoving", false);
-        // Start does not push this value to the animator. If an upgrade runs before Start, the
-        // animator keeps the upgraded speed while the field drops back to 1.
-        _treatmentSpeedMultiplier = 1;
+        // A level applied before Start (NurseUpgradeCheck's Awake) is kept; a nurse with none starts at 1.
+        if (_treatmentSpeedMultiplier == 0)
+            _treatmentSpeedMultiplier = 1;
         _treatmentSpeed = _treatmentSpeedMultiplier;
         // She starts free at her post.
         AddFreeNurse();

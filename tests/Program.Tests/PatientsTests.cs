@@ -141,6 +141,16 @@ public class PatientsTests : EngineTest
         Walk(0, -1, 0.8f);
         Walk(1, 0, 1.2f);
         RunUntil(() => Money == 280, 3f);
+
+        // After a restart she treats at the saved level's speed.
+        Restart(1);
+        EngineLoop.Step(1f / 60f);
+        nurse = RunUntilNurse();
+        WalkToReception();
+        RunUntil(() => nurse.Bed, 15f);
+        anim = nurse.GetComponentInChildren<Animator>();
+        RunUntil(() => anim.GetBool("isTreating"), 6f);
+        Assert.InRange(RunUntil(() => !anim.GetBool("isTreating"), 4f), 2.3f, 2.5f);
     }
 
     private static NurseAIControl RunUntilNurse()
