@@ -29,12 +29,13 @@ public class ExtraNurseZone : Zone
     {
         _isNurseActive = false;
         _nurses[_bed.bedIndex].FinishTreatment();
-        // FinishTreatment is sent now and again after FinishBedProcessDelay.
+        // FinishTreatment is sent now and again after FinishBedProcessDelay, unless the player is back by then.
         DOVirtual.DelayedCall(Constants.FinishBedProcessDelay, FinishTreatment);
     }
 
     private void FinishTreatment()
     {
-        _nurses[_bed.bedIndex].FinishTreatment();
+        if (!_isNurseActive)
+            _nurses[_bed.bedIndex].FinishTreatment();
     }
 }

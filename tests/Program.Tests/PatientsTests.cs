@@ -176,6 +176,13 @@ public class PatientsTests : EngineTest
         EngineLoop.Run(1f);
         Assert.False(anim.GetBool("Treating"));
         Assert.True(Vector3.Angle(start * Vector3.forward, nurse.forward) < 1f);
+
+        // Out of the zone and back within a second: she treats on.
+        Walk(0, -1, 1f);
+        Walk(0, 1, 0.5f);
+        Walk(0, -1, 0.5f);
+        EngineLoop.Run(1.5f);
+        Assert.True(anim.GetBool("Treating"));
     }
 
     [Fact]
