@@ -778,7 +778,7 @@ public class PatientControl : MonoBehaviour
                     _anim.SetBool("IsLiedDown", true);
 
                     yield return new WaitForSeconds(0.9f);
-                    if (this is PatientER) TurnToTarget(_receptionDesk.transform);
+                    if (this is PatientER && _receptionDesk) TurnToTarget(_receptionDesk.transform);
                     _bed.StopBedCoroutine();
                     _bed.BedClearing();
                     MultipleTreatmentFinished();
@@ -799,7 +799,7 @@ public class PatientControl : MonoBehaviour
                 _anim.SetBool("IsLiedDown", true);
 
                 yield return new WaitForSeconds(0.9f);
-                if (this is PatientER) TurnToTarget(_receptionDesk.transform);
+                if (this is PatientER && _receptionDesk) TurnToTarget(_receptionDesk.transform);
                 _bed.StopBedCoroutine();
                 _bed.BedClearing();
                 MultipleTreatmentFinished();

@@ -107,6 +107,13 @@ public class ERTests : EngineTest
         EngineLoop.Run(1f);
         Assert.False(Bed.CurrentPatient.PatientIllness.IsTreated);
         RunUntil(() => Bed.CurrentPatient.PatientIllness.IsTreated, 3f);
+
+        // The player treats her on the ward bed: she pays into its stack and leaves; the bed is free.
+        Walk(0, 1, 2.8f);
+        RunUntil(() => ward.CurrentPatient == null, GameScene.TreatmentTime + 2f);
+        Walk(0, 1, 1f);
+        RunUntil(() => Money > 0, 3f);
+        Assert.True(PatientManager.Instance.CheckFreeBed(ward));
     }
 
     [Fact]
