@@ -35,12 +35,22 @@ public class ERAlertTests : EngineTest
     }
 
     [Fact]
-    public void ERUpgradeSpeedsUpTheAmbulanceNurse()
+    public void TheERUpgradeBoughtAtItsZoneSpeedsUpTheAmbulanceNurseAcrossARestart()
     {
         LoadGame();
         var agent = Object.FindObjectOfType<NurseAmbulanceControl>().GetComponent<UnityEngine.AI.NavMeshAgent>();
         float speed = agent.speed;
-        Object.FindObjectOfType<UpgradeERInfo>(true).gameObject.SetActive(true);
+        // The start money, then the ER upgrade's unlock zone.
+        Walk(0, 1, 1.2f);
+        EngineLoop.Run(2f);
+        Walk(0, -1, 6.8f);
+        Walk(1, 0, 3.6f);
+        RunUntil(() => GameObject.Find("ERUpgrade"), 20f);
+        Assert.Equal(speed + 0.25f, agent.speed);
+
+        Restart(1);
+        EngineLoop.Step(1f / 60f);
+        agent = Object.FindObjectOfType<NurseAmbulanceControl>().GetComponent<UnityEngine.AI.NavMeshAgent>();
         Assert.Equal(speed + 0.25f, agent.speed);
     }
 }
