@@ -134,7 +134,8 @@ public class BedZone : GaugeZone
             {
                 PerformGaugeAction();
                 _gaugeControl.EnableGauge(null, false);
-                _gaugeControl.GaugeValue += _gaugeControl.GaugeIncreaseSpeed * Time.deltaTime;
+                // The player's bought treatment speed (upgrade screen).
+                _gaugeControl.GaugeValue += _gaugeControl.GaugeIncreaseSpeed * Time.deltaTime * UpgradeManager.Instance.TreatmentSpeedMultiplier;
                 _gaugeFill.fillAmount = _gaugeControl.GaugeValue / _gaugeControl.GaugeMaxValue;
 
                 if (_gaugeControl.GaugeValue >= _gaugeControl.GaugeMaxValue)

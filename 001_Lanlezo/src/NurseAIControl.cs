@@ -78,6 +78,7 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
         if (_treatmentSpeedMultiplier == 0)
             _treatmentSpeedMultiplier = 1;
         _treatmentSpeed = _treatmentSpeedMultiplier;
+        _speedInfo = GetComponent<NavMeshAgent>().speed;
         // She starts free at her post.
         AddFreeNurse();
     }
@@ -148,6 +149,8 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
             return;
 
         _bed = bed;
+        // She walks at the staff speed bought on the upgrade screen.
+        SetWorkSpeed(UpgradeManager.Instance.StaffMoveSpeedMultiplier);
         // _isMoving stays false here. FixedUpdate sees zero velocity and no arrival, and then
         // starts the agent.
         _goingToBed = true;

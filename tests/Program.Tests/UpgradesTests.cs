@@ -80,10 +80,11 @@ public class UpgradesTests : EngineTest
         Click(Screen + "PlayerView/Speed/Buy");
         Assert.Equal(4950, Money);
         Assert.Equal("100", Text(Screen + "PlayerView/Speed/Price"));
+        Click(Screen + "PlayerView/TreatmentSpeed/Buy");
         Click(Screen + "NextPage");
         Click(Screen + "StaffView/TreatmentSpeed/Buy");
         Click(Screen + "StaffView/Employ/Buy");
-        Assert.Equal(4950 - 80 - 90, Money);
+        Assert.Equal(4950 - 60 - 80 - 90, Money);
         Assert.Equal(1.25f, UpgradeManager.Instance.StaffTreatmentSpeedMultiplier);
         Assert.Equal(2, UpgradeManager.Instance.StaffCount);
 
@@ -93,6 +94,16 @@ public class UpgradesTests : EngineTest
         Transform player = Object.FindObjectOfType<PlayerControl>().transform;
         Walk(1, 0, 1f);
         Assert.InRange(player.position.x, GameScene.PlayerSpeed * 1.5f * 0.95f, GameScene.PlayerSpeed * 1.5f * 1.05f);
+
+        // At the reception, then at the first bed: he treats at the bought treatment speed (1.25).
+        Walk(-1, 0, 1f);
+        Walk(0, -1, 0.8f);
+        Bed bed = Object.FindObjectsOfType<Bed>().First(b => b.name == "BedA");
+        RunUntil(() => bed.IsWaiting, 12f);
+        PatientControl patient = bed.CurrentPatient;
+        Walk(1, 0, 0.8f);
+        Walk(0, -1, 0.4f);
+        Assert.InRange(RunUntil(() => patient.PatientIllness.IsTreated, 3f), 0f, 0.8f * GameScene.TreatmentTime);
     }
 
     [Fact]
@@ -105,6 +116,7 @@ public class UpgradesTests : EngineTest
         Click("UI/UpgradeButton");
         Click(Screen + "NextPage");
         Click(Screen + "StaffView/Employ/Buy");
+        Click(Screen + "StaffView/Speed/Buy");
         Click(Screen + "DarkBG");
         RunUntil(() => GameObject.Find("Nurse2"), 3f);
 
@@ -112,6 +124,8 @@ public class UpgradesTests : EngineTest
         Walk(0, -1, 2.4f);
         var second = GameObject.Find("Nurse2").GetComponent<NurseAIControl>();
         RunUntil(() => second.Bed, 10f);
+        // She walks at the staff speed bought (1.25).
+        Assert.Equal(5f * 1.25f, second.GetComponent<UnityEngine.AI.NavMeshAgent>().speed);
         Bed bed = second.Bed;
         RunUntil(() => !bed.CurrentPatient, 7f);
         Assert.True(GameObject.Find("Nurse").GetComponent<NurseAIControl>().Bed);
