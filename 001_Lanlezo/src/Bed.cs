@@ -130,7 +130,8 @@ public class Bed : MonoBehaviour
 
     public virtual void PayMoney()
     {
-        _moneyStack.ProduceMoney(Mathf.RoundToInt(_currentPatient.Money * _paymentMultiplier), transform);
+        float income = UpgradeManager.Instance.IncomeMultiplier + UpgradeTreeManager.Instance.IncomeMultiplier;
+        _moneyStack.ProduceMoney(Mathf.RoundToInt(_currentPatient.Money * _paymentMultiplier * income), transform);
         _bedZone.GetComponent<BedZone>().PayMoneyInZone();
         
         AudioManager.Instance.PlayMoneySFX(SFX.MONEY_FLY);

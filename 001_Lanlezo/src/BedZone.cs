@@ -134,8 +134,9 @@ public class BedZone : GaugeZone
             {
                 PerformGaugeAction();
                 _gaugeControl.EnableGauge(null, false);
-                // The player's bought treatment speed (upgrade screen).
-                _gaugeControl.GaugeValue += _gaugeControl.GaugeIncreaseSpeed * Time.deltaTime * UpgradeManager.Instance.TreatmentSpeedMultiplier;
+                // The player's bought treatment speed (upgrade screen, plus the upgrade tree's bonus).
+                _gaugeControl.GaugeValue += _gaugeControl.GaugeIncreaseSpeed * Time.deltaTime
+                    * (UpgradeManager.Instance.TreatmentSpeedMultiplier + UpgradeTreeManager.Instance.TreatmentSpeedMultiplier);
                 _gaugeFill.fillAmount = _gaugeControl.GaugeValue / _gaugeControl.GaugeMaxValue;
 
                 if (_gaugeControl.GaugeValue >= _gaugeControl.GaugeMaxValue)

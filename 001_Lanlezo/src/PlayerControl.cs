@@ -253,7 +253,8 @@ public class PlayerControl : MonoBehaviour
         
         // The direction is normalized, so any tilt gives full walk speed: Horizontal 0.2 moves as
         // fast as 1. Zero input sets zero velocity, so the body stops at once. An ad speed boost multiplies it.
-        _rgbd.linearVelocity = _direction * PlayerManager.Instance.PlayerMoveSpeed * _speedMultiplier * AdController.Instance.SpeedBoost * UpgradeManager.Instance.MoveSpeedMultiplier;
+        _rgbd.linearVelocity = _direction * PlayerManager.Instance.PlayerMoveSpeed * _speedMultiplier * AdController.Instance.SpeedBoost
+            * (UpgradeManager.Instance.MoveSpeedMultiplier + UpgradeTreeManager.Instance.MoveSpeedMultiplier);
 
         if (_direction != Vector3.zero)
         {

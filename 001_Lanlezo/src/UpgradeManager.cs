@@ -58,12 +58,12 @@ public class UpgradeManager : Singleton<UpgradeManager>
 		curLvEmployStaff.Value = 0;
 		
 		// All levels are 0 here, so reading by curLvSpeed reads index 0 of each list. Each list
-		// needs at least one entry. _incomeMultiplier is not set here and stays 0 until the first
-		// speed or treatment level change.
+		// needs at least one entry. The income starts as the two level-0 values' product.
 		_moveSpeedMultiplier = lvSpeedData[curLvSpeed];
 		_treatmentSpeedMultiplier = lvTreatmentSpeedData[curLvSpeed];
 		_moveSpeedStaffMultiplier = lvSpeedDataStaff[curLvSpeed];
 		_treatmentSpeedStaffMultiplier = lvTreatmentSpeedDataStaff[curLvSpeed];
+		_incomeMultiplier = _treatmentSpeedMultiplier * _moveSpeedMultiplier;
     }
     
     private void OnEnable()

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-public partial class UpgradeTreeManager : MonoBehaviour
+public partial class UpgradeTreeManager : Singleton<UpgradeTreeManager>
 {
     /// <summary>
     /// Shared asset for layout, scroll speeds, curves and the node list. InitUpgradeData writes
@@ -66,8 +66,9 @@ public partial class UpgradeTreeManager : MonoBehaviour
     /// Layout spacing and panel height come from the asset before any node is spawned. Enabling the
     /// feature then zeroes node bonuses and leaves the panel hidden.
     /// </summary>
-    protected void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         _container.GetComponent<VerticalLayoutGroup>().spacing = _upgradeTreeValue.VerticalSpace;
         _container.GetComponent<VerticalLayoutGroup>().padding.left = _upgradeTreeValue.HorizontalSpace;
 

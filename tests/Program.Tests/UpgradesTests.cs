@@ -187,6 +187,9 @@ public class UpgradesTests : EngineTest
         Assert.Equal(0.1f, tree.MoveSpeedMultiplier);
         Assert.Equal(0.1f, tree.TreatmentSpeedMultiplier);
         Assert.Equal("300", Text(Tree + "UpgradeTree/nodeCostText"));
+        // The move-speed node's 0.1 is added to the player's speed.
+        Walk(1, 0, 1f);
+        Assert.InRange(Object.FindObjectOfType<PlayerControl>().transform.position.x, GameScene.PlayerSpeed * 1.1f * 0.98f, GameScene.PlayerSpeed * 1.1f * 1.02f);
 
         Restart(1);
         EngineLoop.Step(1f / 60f);
