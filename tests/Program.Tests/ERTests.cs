@@ -109,10 +109,11 @@ public class ERTests : EngineTest
         RunUntil(() => Bed.CurrentPatient.PatientIllness.IsTreated, 3f);
 
         // The player treats her on the ward bed: she pays into its stack and leaves; the bed is free.
+        int money = Money;
         Walk(0, 1, 2.8f);
         RunUntil(() => ward.CurrentPatient == null, GameScene.TreatmentTime + 2f);
         Walk(0, 1, 1f);
-        RunUntil(() => Money > 0, 3f);
+        RunUntil(() => Money > money, 3f);
         Assert.True(PatientManager.Instance.CheckFreeBed(ward));
     }
 
