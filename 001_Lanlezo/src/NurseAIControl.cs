@@ -74,10 +74,11 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
         _anim.SetBool("isDriving", false);
 
         _anim.SetBool("isMoving", false);
-        // Start does not push this value to the animator. If an upgrade runs before Start, the
-        // animator keeps the upgraded speed while the field drops back to 1.
-        _treatmentSpeedMultiplier = 1;
+        // A level applied before Start (NurseUpgradeCheck's Awake) is kept; a nurse with none starts at 1.
+        if (_treatmentSpeedMultiplier == 0)
+            _treatmentSpeedMultiplier = 1;
         _treatmentSpeed = _treatmentSpeedMultiplier;
+        _speedInfo = GetComponent<NavMeshAgent>().speed;
         // She starts free at her post.
         AddFreeNurse();
     }
@@ -148,6 +149,8 @@ public class NurseAIControl : MonoBehaviour, IUpgradeable
             return;
 
         _bed = bed;
+        // She walks at the staff speed bought on the upgrade screen.
+        SetWorkSpeed(UpgradeManager.Instance.StaffMoveSpeedMultiplier);
         // _isMoving stays false here. FixedUpdate sees zero velocity and no arrival, and then
         // starts the agent.
         _goingToBed = true;

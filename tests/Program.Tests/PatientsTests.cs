@@ -18,6 +18,7 @@ public class PatientsTests : EngineTest
     private static T Find<T>(string name) where T : Component => UnityEngine.Object.FindObjectsOfType<T>(true).First(c => c.name == name);
     private static Bed BedA => Find<Bed>("BedA");
     private static Bed BedB => Find<Bed>("BedB");
+    private static Bed BedC => Find<Bed>("BedC");
     private static int CheckedIn => Find<ReceptionZone>("ReceptionZone").PatientsCheckedIn;
 
     /// <summary>From the start to the reception zone.</summary>
@@ -69,18 +70,19 @@ public class PatientsTests : EngineTest
         RunUntil(() => Patients.Count(p => p.IsOnChair) == 2, 20f);
         Assert.True(BedA.IsWaiting && BedB.IsWaiting);
         PatientControl[] seated = Patients.Where(p => p.IsOnChair).ToArray();
-        // The beds are taken: no patient comes any more.
-        int count = Patients.Length;
+        // The last free bed is kept for a first patient: the seated ones stay.
         EngineLoop.Run(6f);
-        Assert.Equal(count, Patients.Length);
+        Assert.All(seated, p => Assert.True(p.IsOnChair));
+        Assert.True(PatientManager.Instance.CheckFreeBed(BedC));
 
         WalkToBedA();
         RunUntil(() => seated.Count(p => !p.IsOnChair) == 1, 6f);
         PatientControl leaving = seated.Single(p => !p.IsOnChair);
         Assert.Same(firstSeated, leaving);
         Assert.Equal(leaving.Money, Money);
-        RunUntil(() => BedA.CurrentPatient == leaving, 8f);
+        RunUntil(() => BedC.CurrentPatient == leaving, 12f);
         Assert.Equal(leaving.Money, Money);
+        Assert.True(seated.Single(p => p != leaving).IsOnChair);
     }
 
     [Fact]
@@ -141,6 +143,16 @@ public class PatientsTests : EngineTest
         Walk(0, -1, 0.8f);
         Walk(1, 0, 1.2f);
         RunUntil(() => Money == 280, 3f);
+
+        // After a restart she treats at the saved level's speed.
+        Restart(1);
+        EngineLoop.Step(1f / 60f);
+        nurse = RunUntilNurse();
+        WalkToReception();
+        RunUntil(() => nurse.Bed, 15f);
+        anim = nurse.GetComponentInChildren<Animator>();
+        RunUntil(() => anim.GetBool("isTreating"), 6f);
+        Assert.InRange(RunUntil(() => !anim.GetBool("isTreating"), 4f), 2.3f, 2.5f);
     }
 
     private static NurseAIControl RunUntilNurse()
@@ -166,16 +178,29 @@ public class PatientsTests : EngineTest
         EngineLoop.Run(1f);
         Assert.False(anim.GetBool("Treating"));
         Assert.True(Vector3.Angle(start * Vector3.forward, nurse.forward) < 1f);
+
+        // Out of the zone and back within a second: she treats on.
+        Walk(0, -1, 1f);
+        Walk(0, 1, 0.5f);
+        Walk(0, -1, 0.5f);
+        EngineLoop.Run(1.5f);
+        Assert.True(anim.GetBool("Treating"));
     }
 
     [Fact]
-    public void WithSurgeryEnabledAndTheRollUnderTheRateACheckedInPatientGoesToSurgeryInsteadOfTheFreeBed()
+    public void WithTheSurgeryRoomBoughtAndTheRollUnderTheRateACheckedInPatientGoesToSurgeryInsteadOfAFreeBed()
     {
         SceneManager.LoadScene("Game");
         Resources.Load<LevelPatientData>("Patients/LevelPatientData").PatientSpawnChanceForSurgery = 100;
         EngineLoop.Step(1f / 60f);
-        PatientManager.Instance.EnableSurgery();
-        WalkToReception();
+        // The start money, then the surgery room's unlock zone.
+        Walk(0, 1, 1.2f);
+        EngineLoop.Run(2f);
+        Walk(0, -1, 4.4f);
+        Walk(-1, 0, 2.4f);
+        RunUntil(() => Find<UnlockZone>("SurgeryUnlockZone").IsZoneUnlocked, 20f);
+        Walk(1, 0, 2.4f);
+        Walk(0, 1, 2f);
         RunUntil(() => CheckedIn == 2, 20f);
         Assert.True(BedA.IsWaiting);
         RunUntil(() => Patients.Any(p => Vector3.Distance(p.transform.position, GameScene.SurgeryAt) < 1f), 10f);
