@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using ByteBrewSDK;
@@ -67,6 +68,28 @@ public class AnalyticsTests : EngineTest
         Assert.Equal("StageStart world=World_1 stage=Stage_1", firebase[0]);
         Assert.StartsWith("StageEnd world=World_1 stage=Stage_1 is_complete=Y duration=", firebase[1]);
         Assert.Equal(new[] { "fo_app", "lv1_start stage_id=1", "lv1_end stage_id=1" }, Adjust.Events);
+        Assert.Equal(new[] { "progression:Started:World1:ATH1", "progression:Completed:World1:ATH1:30", "progression:Failed:World1:ATH2" },
+            Sent(ByteBrew.Events, "progression"));
+        Assert.Empty(Sent(ByteBrew.Events, "funnel")); // the shipped settings leave the stage funnel off
+
+        var settings = ScriptableObject.CreateInstance<AnalyticsV2Settings>();
+        typeof(AnalyticsV2Settings).GetField("_adjustAppToken", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(settings, "token");
+        typeof(AnalyticsV2Settings).GetField("_useStageAutoFunnel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(settings, true);
+        Resources.Register("AnalyticsV2Settings", settings);
+        try
+        {
+            Restart();
+            GameAnalytics.Events.Clear();
+            AnalyticsSender.Init();
+            AnalyticsHelper.SendStage_Start(4);
+            AnalyticsHelper.SendStage_Complete(4, 10);
+            Assert.Equal(new[] { "progression:Start:4", "progression:Start:Stage4", "progression:Complete:4:10", "progression:Complete:Stage4" }, GameAnalytics.Events);
+            Assert.Equal(new[] { "funnel:Normal:Start:Stage4", "funnel:Normal:End:Stage4" }, Sent(ByteBrew.Events, "funnel"));
+        }
+        finally
+        {
+            UnityEngine.Object.DestroyImmediate(settings);
+        }
     }
 
     [Fact]

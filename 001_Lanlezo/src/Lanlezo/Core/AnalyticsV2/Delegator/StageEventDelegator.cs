@@ -53,5 +53,12 @@ namespace Lanlezo.Core.AnalyticsV2.Delegator
 		{
 			_handlerList.Add(new StageEventHandler_Adjust());
 		}
+
+		protected override void TryAddByteBrew()
+		{
+			_handlerList.Add(new StageEventHandler_ByteBrew());
+			// The stage funnel goes out through FunnelEvent, and only while the settings turn it on.
+			_handlerList.Add(new StageEventHandler_Funnel());
+		}
 	}
 }
