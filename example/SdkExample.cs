@@ -1,5 +1,3 @@
-using System;
-using System.Text;
 using System.Threading;
 using GameAnalyticsSDK;
 using Lanlezo.Ads;
@@ -68,7 +66,7 @@ public static class SdkExample
         PaymentManager.PurchaseSubscription((paid, _) => Log("vip bought: " + paid), "vip");
         PaymentManager.Restore(done => Log("restore asked: " + done));
         ReceiptVerifier.ECode? answer = null;
-        string payload = Convert.ToBase64String(Encoding.UTF8.GetBytes("{\"json\":\"{\\\"orderId\\\":\\\"GPA.1\\\"}\",\"signature\":\"\"}"));
+        string payload = "{\"json\":\"{\\\"orderId\\\":\\\"GPA.1\\\"}\",\"signature\":\"\"}".EncodeToBase64();
         new ReceiptVerifier().Verify(code => answer = code, Application.identifier, "vip", "T1", payload, "receipt");
         while (answer == null)
         {

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using ByteBrewSDK;
@@ -72,9 +71,7 @@ public class AnalyticsTests : EngineTest
             Sent(ByteBrew.Events, "progression"));
         Assert.Empty(Sent(ByteBrew.Events, "funnel")); // the shipped settings leave the stage funnel off
 
-        var settings = ScriptableObject.CreateInstance<AnalyticsV2Settings>();
-        typeof(AnalyticsV2Settings).GetField("_adjustAppToken", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(settings, "token");
-        typeof(AnalyticsV2Settings).GetField("_useStageAutoFunnel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(settings, true);
+        var settings = ScriptableObject.CreateInstance<AnalyticsV2Settings>().Set("_adjustAppToken", "token").Set("_useStageAutoFunnel", true);
         Resources.Register("AnalyticsV2Settings", settings);
         try
         {

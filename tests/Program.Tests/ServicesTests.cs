@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 using com.adjust.sdk;
 using EpicToonFX;
@@ -236,7 +235,7 @@ public class ServicesTests : EngineTest
     public void ReceiptsGoToTheEndpointWhichRefusesThemAndASilentOneTimesOut()
     {
         Common.EndpointVerifier = ReceiptService.Start().EncodeToBase64();
-        string payload = Convert.ToBase64String(Encoding.UTF8.GetBytes("{\"signature\":\"sig\",\"json\":\"{\\\"orderId\\\":\\\"GPA.1\\\"}\"}"));
+        string payload = "{\"signature\":\"sig\",\"json\":\"{\\\"orderId\\\":\\\"GPA.1\\\"}\"}".EncodeToBase64();
         var results = new List<ReceiptVerifier.ECode>();
 
         new ReceiptVerifier().Verify(results.Add, "com.example.program", "noads", "", payload, "receipt");
