@@ -170,7 +170,7 @@ public class AnalyticsTests : EngineTest
             Seed(now, now.AddMinutes(-6));
             SessionTimeTracker.Initialize();
             Assert.Equal(4, SessionTimeTracker.GetSessionCount());
-            Assert.EndsWith(JsonUtility.FromJson<SessionData>(File.ReadAllText(path)).sessionId, _log.Last(l => l.Contains("Session Initialized")));
+            Assert.EndsWith(SessionFileManager.LoadSessionData().sessionId, _log.Last(l => l.Contains("Session Initialized")));
             Assert.InRange(SessionTimeTracker.GetTodayPlayTimeSeconds(), 240, 245);
             Assert.InRange(SessionTimeTracker.GetTotalPlayTimeSeconds(), 600, 605);
             SessionTimeTracker.Quit();
