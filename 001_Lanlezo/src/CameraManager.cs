@@ -107,7 +107,6 @@ public class CameraManager : Singleton<CameraManager>
         yield return new WaitForSeconds(delay);
 
         _firstNurseCam.Follow = follow;
-        _firstNurseCam.enabled = false;
 
         if (follow.GetComponent<UnlockZoneAnimControl>())
         {
@@ -116,6 +115,7 @@ public class CameraManager : Singleton<CameraManager>
 
         yield return new WaitForSeconds(duration);
 
+        _firstNurseCam.enabled = false;
         _mainCam.enabled = true;
         _controlLocked = false;
         callback?.Invoke();

@@ -165,6 +165,17 @@ public class GameTests : EngineTest
         Assert.Equal(GameScene.UnlockBAt + offset, camera.position);
         EngineLoop.Run(1f);
         Assert.Equal(player.position + offset, camera.position);
+        // The delay camera shows its target for the duration, then the player again.
+        var delayCam = new GameObject("CM Delay").AddComponent<Cinemachine.CinemachineVirtualCamera>();
+        delayCam.followOffset = offset;
+        delayCam.enabled = false;
+        var target = new GameObject("Target").transform;
+        target.position = GameScene.UnlockBAt;
+        CameraManager.Instance.Set("_firstNurseCam", delayCam).TriggerFirstSpawnDelayCam(target, 0.5f, 1f);
+        EngineLoop.Run(1f);
+        Assert.Equal(target.position + offset, camera.position);
+        EngineLoop.Run(1f);
+        Assert.Equal(player.position + offset, camera.position);
 
         Input.SetKey(KeyCode.M, true);
         Walk(1, 0, 0.6f);

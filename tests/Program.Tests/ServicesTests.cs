@@ -55,6 +55,14 @@ public class ServicesTests : EngineTest
         Assert.Null(GameObject.Find("hit-SFX"));
         BMUtils.PlaySFX("hit", true, 0.5f);
         Assert.NotNull(GameObject.Find("hit-SFX"));
+        // A newer sound object plays on when an older one goes.
+        using (EngineLoop.DeferAwake())
+            new GameObject("Sound2").AddComponent<BMSoundFX>().Set("clips", sound.clips);
+        UnityEngine.Object.Destroy(sound.gameObject);
+        EngineLoop.Step(1f / 60f);
+        BMUtils.PlaySFX("hit");
+        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<AudioSource>().Length);
+        Assert.Equal(0.218f, BMUtils.ConvertGammaToLinear(new Color(0.5f, 0.5f, 0.5f)).r, 3);
 
         Resources.Register("Effects/Spark", EngineLoop.Prefab("Spark"));
         var parent = new GameObject("Parent").transform;

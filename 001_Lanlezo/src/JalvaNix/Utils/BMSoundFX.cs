@@ -99,7 +99,7 @@ namespace JalvaNix.Utils
 
 		private void OnDestroy()
 		{
-			_api = null;
+			if (_api == this) _api = null;
 		}
 		#endregion
 	}

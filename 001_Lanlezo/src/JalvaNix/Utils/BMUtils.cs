@@ -26,9 +26,9 @@ namespace JalvaNix.Utils
 
 		public static Color ConvertGammaToLinear(Color color)
 		{
-			float a = (float)(1.0F - Math.Pow(1.0F - color.r, 0.45454545F));
-			float b = (float)(1.0F - Math.Pow(1.0F - color.g, 0.45454545F));
-			float c = (float)(1.0F - Math.Pow(1.0F - color.b, 0.45454545F));
+			float a = (float)Math.Pow(color.r, 2.2F);
+			float b = (float)Math.Pow(color.g, 2.2F);
+			float c = (float)Math.Pow(color.b, 2.2F);
 
 			return new Color(a, b, c);
 		}
