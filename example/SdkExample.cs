@@ -54,6 +54,7 @@ public static class SdkExample
         AdsHelper.Banner.Load(EBannerPosition.Bottom);
         AdManager.ShowMREC();
         EngineLoop.Run(1.5f);
+        Log($"banner loaded: on screen {MaxSdk.OnScreen.Contains("Banner")}");
         AdsHelper.Banner.Show();
         Log($"banner shown: visible {AdsHelper.Banner.IsVisibled}; MREC ready {AdManager.IsMRECReady()}, on screen {MaxSdk.OnScreen.Contains("MRec")}");
         AdsHelper.Banner.Hide();

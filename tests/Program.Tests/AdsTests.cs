@@ -108,6 +108,7 @@ public class AdsTests : EngineTest
         AdsHelper.Banner.Load(EBannerPosition.Bottom);
         EngineLoop.Run(2f);
         Assert.Contains(FirebaseAnalytics.Events, e => e.StartsWith("ad_banner action=loaded"));
+        Assert.DoesNotContain("Banner", MaxSdk.OnScreen); // loaded, not yet shown
         AdsHelper.Banner.Show();
         Assert.True(AdsHelper.Banner.IsVisibled);
         Assert.Contains("Banner", MaxSdk.OnScreen);

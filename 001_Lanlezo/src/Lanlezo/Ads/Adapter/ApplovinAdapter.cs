@@ -615,7 +615,10 @@ namespace Lanlezo.Ads.Adapter
             _bannerLoaded = true;
             _bannerReservedShow = false;
 
-            MaxSdk.ShowBanner(BannerAdUnitId);
+            if (_bannerShow == true)
+            {
+                MaxSdk.ShowBanner(BannerAdUnitId);
+            }
         }
 
         private void BannerAdLoadFailedEvent(string adUnitId, MaxSdkBase.ErrorInfo errorInfo)
