@@ -14,6 +14,7 @@ using Lanlezo.Core.ServerVerifier;
 using Lanlezo.LaunchOps.Util;
 using Lanlezo.Localize;
 using Lanlezo.Statics;
+using Lanlezo.UI;
 using ReceiptServer;
 using SimpleJSON;
 using TMPro;
@@ -188,6 +189,40 @@ public class ServicesTests : EngineTest
         Assert.Equal(("설정", "레벨 3"), (title.text, level.text));
         Assert.Equal(("NotoSansKR", "NotoSansKR_Outline", "NotoSansKR"), (level.font.name, title.fontSharedMaterial.name, level.fontSharedMaterial.name));
         Assert.Contains(title.font, TMP_Settings.fallbackFontAssets);
+    }
+
+    private class CoinHUD : CurrencyHUDBase_Long
+    {
+        public long Shown;
+        protected override void _OnDestroy() { }
+        protected override void _Start() { }
+        protected override void _OnAbsorbParticle() { }
+        protected override void PlayHaptic() { }
+        protected override void RegistEvent(Action<long> callback) { }
+        protected override void UnregistEvent(Action<long> callback) { }
+        protected override void _ApplyValue_ForUI(long value) => Shown = value;
+        protected override long GetCurrencyValue_FromUserData() => 0;
+    }
+
+    [Fact]
+    public void ACurrencyCounterFliesGainsInAndShowsASpendAtOnce()
+    {
+        var errors = new List<string>();
+        Application.logMessageReceived += (text, _, type) => { if (type == LogType.Exception) errors.Add(text); };
+        CoinHUD hud;
+        using (EngineLoop.DeferAwake())
+        {
+            hud = SceneTools.Add<CoinHUD>("CoinHUD");
+            hud.Set("_fx", SceneTools.Add<CurrencyEffector>("Fx", hud)).Set("_icon", SceneTools.Add<Image>("Icon", hud));
+        }
+        hud.Refresh(100, false);
+        EngineLoop.Run(0.3f);
+        Assert.Equal(0, hud.Shown); // the coins are still flying in
+        hud.Refresh(60, false); // spent before they land
+        Assert.Equal(60, hud.Shown);
+        EngineLoop.Run(2f);
+        Assert.Equal(60, hud.Shown);
+        Assert.Empty(errors);
     }
 
     /// <summary>Runs frames in real time too, so that a local server's answer comes back on the loop.</summary>

@@ -336,7 +336,9 @@ namespace Lanlezo.UI
             yield return new WaitForSeconds(node.Value.Current + 0.75f - Time.time);
             // Shows the full latest amount, including deltas of other obtains still in flight.
             _ApplyValue_ForUI(_value);
-            _obtainInfos.Remove(node);
+            // A drop or a skipped refresh may have cleared the list, and this node with it.
+            if (node.List != null)
+                _obtainInfos.Remove(node);
         }
 
         private void ApplyValue_ForUI()
