@@ -111,14 +111,15 @@ namespace Lanlezo.Analytics.DeviceInfo
         private static void SaveInfo()
         {
             // Fetches the stored record and overwrites every field from the statics, so each save
-            // writes all five values.
+            // writes all five values. The fetch path saves off the main thread, so no PlayerPrefs
+            // here.
             var deviceInfo = SoapUtils.GetOrCreateSaveData("device_info", new DeviceInfoData
             {
-                countryCode = PlayerPrefs.GetString("deviceinfo_country_code"),
-                userAcquisitionChannel = PlayerPrefs.GetString("deviceinfo_user_acquisition_channel"),
-                deviceId = PlayerPrefs.GetString("deviceinfo_device_id"),
-                operatingSystem = PlayerPrefs.GetString("deviceinfo_operating_system"),
-                buildVersion = PlayerPrefs.GetString("deviceinfo_build_version")
+                countryCode = _countryCode,
+                userAcquisitionChannel = _userAcquisitionChannel,
+                deviceId = _deviceId,
+                operatingSystem = _operatingSystem,
+                buildVersion = _buildVersion
             });
 
             deviceInfo.countryCode = _countryCode;
