@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -108,6 +109,10 @@ public class AnalyticsTests : EngineTest
         AnalyticsSender.CustomEvent.Send("shop_open", longParams: coins.ToList());
         Assert.Equal("shop_open coins=5 tier=platinum", FirebaseAnalytics.Events.Last());
         Assert.Equal("shop_open BB_custom_event_name=shop_open BB_custom_event_coins=5 tier=platinum", ByteBrew.Events.Last());
+        var all = new CustomEventParamGroup<CustomEventStringParam, string>();
+        all.Add("coins", "all"); // the same name in two lists
+        AnalyticsSender.CustomEvent.Send("shop_close", all.ToList(), coins.ToList());
+        Assert.Equal("shop_close BB_custom_event_name=shop_close BB_custom_event_coins=all tier=platinum", ByteBrew.Events.Last());
     }
 
     [Fact]
@@ -229,6 +234,27 @@ public class AnalyticsTests : EngineTest
         DeviceInstallationInfo.RecordAccessDate();
         Assert.Equal(3, DeviceInstallationInfo.GetDaysSinceInstallation());
         Assert.Equal(2, DeviceInstallationInfo.GetActiveDaysCount());
+
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // today's access is written in German
+            File.WriteAllText(file, "{\"installationDate\":\"" + DateTime.Now.AddDays(-3).ToString("s") + "\",\"accessedDates\":[\"2020-01-01\"]}");
+            Restart();
+            DeviceInstallationInfo.RecordAccessDate();
+            CultureInfo.CurrentCulture = new CultureInfo("en-US"); // then the region changes, and again
+            Restart();
+            Assert.Equal(3, DeviceInstallationInfo.GetDaysSinceInstallation());
+            CultureInfo.CurrentCulture = new CultureInfo("ar-SA");
+            Restart();
+            DeviceInstallationInfo.RecordAccessDate();
+            Assert.Equal(3, DeviceInstallationInfo.GetDaysSinceInstallation());
+            Assert.Equal(2, DeviceInstallationInfo.GetActiveDaysCount());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Lanlezo.Analytics.DeviceInfo
@@ -50,9 +51,11 @@ namespace Lanlezo.Analytics.DeviceInfo
                     string json = File.ReadAllText(FilePath);
                     DeviceInfoData data = JsonUtility.FromJson<DeviceInfoData>(json);
                     
-                    // The date is read with the current culture, the same way SaveInfo writes it
-                    // with ToString(). If this throws, nothing from the file has been added yet.
-                    InstallationDate = DateTime.Parse(data.installationDate);
+                    // SaveInfo writes the date in the round-trip format, which reads the same in
+                    // every culture; a file written before that holds it in the culture it was
+                    // written in. If this throws, nothing from the file has been added yet.
+                    InstallationDate = DateTime.TryParseExact(data.installationDate, "o", CultureInfo.InvariantCulture,
+                        DateTimeStyles.RoundtripKind, out var installed) ? installed : DateTime.Parse(data.installationDate);
                     
                     if (data.accessedDates != null)
                     {
@@ -85,7 +88,7 @@ namespace Lanlezo.Analytics.DeviceInfo
             {
                 DeviceInfoData data = new DeviceInfoData
                 {
-                    installationDate = InstallationDate.ToString(),
+                    installationDate = InstallationDate.ToString("o"),
                     accessedDates = new List<string>(AccessedDates)
                 };
                 
@@ -129,7 +132,7 @@ namespace Lanlezo.Analytics.DeviceInfo
         /// </summary>
         public static void RecordAccessDate()
         {
-            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            string today = DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             // Add returns false for a day already recorded, so repeat calls on the same day do not
             // write the file.
             if (AccessedDates.Add(today))

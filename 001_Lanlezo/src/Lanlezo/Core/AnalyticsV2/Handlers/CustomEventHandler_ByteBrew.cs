@@ -34,10 +34,10 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
             foreach (T param in paramList)
             {
                 // Params with a null or empty value are skipped. Keys get the BB_custom_event_
-                // prefix. Dictionary.Add throws on a duplicate key, e.g. two params with the same
-                // Param, or one named "name".
+                // prefix. A duplicate key, e.g. two params with the same Param, or one named
+                // "name", keeps the value already there.
                 if (!string.IsNullOrEmpty(param.StrValue))
-                    dest.Add($"BB_custom_event_{param.Param}", param.StrValue);
+                    dest.TryAdd($"BB_custom_event_{param.Param}", param.StrValue);
             }
         }
     }
