@@ -165,6 +165,7 @@ public class AnalyticsTests : EngineTest
             lastSessionEndTime = lastEnd.ToString("yyyy-MM-dd HH:mm:ss.fff"),
         }));
         DateTime now = DateTime.UtcNow;
+        CultureInfo culture = CultureInfo.CurrentCulture;
         try
         {
             SessionTimeTracker.Initialize(); // the first launch is session 1
@@ -192,9 +193,25 @@ public class AnalyticsTests : EngineTest
             Assert.Equal(4, SessionTimeTracker.GetSessionCount());
             Assert.InRange(SessionTimeTracker.GetTodayPlayTimeSeconds(), 0, 5);
             Assert.InRange(SessionTimeTracker.GetTotalPlayTimeSeconds(), 600, 605);
+            SessionTimeTracker.Quit();
+            Thread.Sleep(100);
+
+            CultureInfo.CurrentCulture = new CultureInfo("da-DK");
+            Seed(now, now.AddMinutes(-1)); // written in Danish, with dots between hours and minutes
+            foreach (string region in new[] { "da-DK", "ar-SA", "th-TH" }) // then the region changes: the same session goes on
+            {
+                CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo(region);
+                Restart();
+                SessionTimeTracker.Initialize();
+                Assert.Equal(3, SessionTimeTracker.GetSessionCount());
+                SessionTimeTracker.Quit();
+                Thread.Sleep(100);
+            }
         }
         finally
         {
+            CultureInfo.CurrentCulture = culture;
+            CultureInfo.DefaultThreadCurrentCulture = null;
             SessionTimeTracker.Quit();
         }
     }

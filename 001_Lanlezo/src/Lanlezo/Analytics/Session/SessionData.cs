@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Lanlezo.Analytics.Session
 {
@@ -21,9 +22,9 @@ namespace Lanlezo.Analytics.Session
         public DateTime SessionStartTimeDateTime
         {
             // The format must match every writer of this field, or ParseExact throws
-            // FormatException. A null provider means the current culture.
-            get => DateTime.ParseExact(sessionStartTime, "yyyy-MM-dd HH:mm:ss.fff", null);
-            set => sessionStartTime = value.ToString("yyyy-MM-dd HH:mm:ss.fff");
+            // FormatException. Every writer uses the invariant culture.
+            get => DateTime.ParseExact(sessionStartTime, "yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+            set => sessionStartTime = value.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
         }
 
         public TimeSpan ElapsedTimeSpan
@@ -50,8 +51,8 @@ namespace Lanlezo.Analytics.Session
 
         public DateTime LastSessionEndTimeDateTime
         {
-            get => DateTime.ParseExact(lastSessionEndTime, "yyyy-MM-dd HH:mm:ss.fff", null);
-            set => lastSessionEndTime = value.ToString("yyyy-MM-dd HH:mm:ss.fff");
+            get => DateTime.ParseExact(lastSessionEndTime, "yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+            set => lastSessionEndTime = value.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Obvious.Soap;
 
@@ -18,12 +19,12 @@ namespace Lanlezo.Analytics.Session
             var data = SoapUtils.GetOrCreateSaveData("session_data", new SessionData
             {
                 sessionId = Guid.NewGuid().ToString(),
-                sessionStartTime = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff"),
+                sessionStartTime = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture),
                 sessionCount = 0,
                 elapsedTime = TimeSpan.Zero.ToString(),
                 todayPlayTime = TimeSpan.Zero.ToString(),
                 totalPlayTime = TimeSpan.Zero.ToString(),
-                currentDate = DateTime.UtcNow.ToString("yyyy-MM-dd")
+                currentDate = DateTime.UtcNow.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)
             });
             return data;
         }
@@ -38,17 +39,17 @@ namespace Lanlezo.Analytics.Session
                     new SessionData
                     {
                         sessionId = Guid.NewGuid().ToString(),
-                        sessionStartTime = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff"),
+                        sessionStartTime = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture),
                         sessionCount = 0,
                         elapsedTime = TimeSpan.Zero.ToString(),
                         todayPlayTime = TimeSpan.Zero.ToString(),
                         totalPlayTime = TimeSpan.Zero.ToString(),
-                        currentDate = DateTime.UtcNow.ToString("yyyy-MM-dd"),
-                        lastSessionEndTime = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff")
+                        currentDate = DateTime.UtcNow.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
+                        lastSessionEndTime = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture)
                     });
             // This goes through the typed property, so an unparsable start time throws here before
             // anything is written.
-            data.sessionStartTime = sessionData.SessionStartTimeDateTime.ToString("yyyy-MM-dd HH:mm:ss.fff");
+            data.sessionStartTime = sessionData.SessionStartTimeDateTime.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
             data.sessionId = sessionData.sessionId;
             data.sessionCount = sessionData.sessionCount;
             data.elapsedTime = sessionData.ElapsedTimeSpan.ToString();
@@ -59,7 +60,7 @@ namespace Lanlezo.Analytics.Session
             data.currentDate = sessionData.currentDate;
             // Every save stamps the end time with the current time. Saving once a second keeps it
             // within about a second of when play stopped.
-            data.lastSessionEndTime = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff");
+            data.lastSessionEndTime = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
             SoapUtils.SetSaveData("session_data", data);
         }
     }

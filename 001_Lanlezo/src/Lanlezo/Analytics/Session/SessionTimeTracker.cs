@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Lanlezo.Util;
 
 namespace Lanlezo.Analytics.Session
@@ -24,23 +25,25 @@ namespace Lanlezo.Analytics.Session
             // carries over, and today's too unless the day has changed.
             if (TimeTracker.ShouldStartNewSession(loadedData, currentTime))
             {
-                if (loadedData.currentDate != currentTime.ToString("yyyy-MM-dd"))
+                if (loadedData.currentDate != currentTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture))
                 {
                     loadedData.todayPlayTime = TimeSpan.Zero.ToString();
                 }
 
                 loadedData.sessionId = Guid.NewGuid().ToString();
-                loadedData.sessionStartTime = currentTime.ToString("yyyy-MM-dd HH:mm:ss.fff");
+                loadedData.sessionStartTime = currentTime.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
                 loadedData.sessionCount++;
                 loadedData.elapsedTime = TimeSpan.Zero.ToString();
-                loadedData.currentDate = currentTime.ToString("yyyy-MM-dd");
+                loadedData.currentDate = currentTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             }
             else
             {
                 // A continued session keeps its id, and its start is moved to the previous end
-                // time. This uses culture-sensitive DateTime.Parse, not the exact format.
-                var lastEnd = DateTime.Parse(loadedData.lastSessionEndTime);
-                loadedData.sessionStartTime = lastEnd.ToString("yyyy-MM-dd HH:mm:ss.fff");
+                // time, read in the invariant culture it is saved in (or, for a record saved
+                // before that, in the current one), not with the exact format.
+                var lastEnd = DateTime.TryParse(loadedData.lastSessionEndTime, CultureInfo.InvariantCulture, DateTimeStyles.None, out var savedEnd)
+                    ? savedEnd : DateTime.Parse(loadedData.lastSessionEndTime);
+                loadedData.sessionStartTime = lastEnd.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
             }
 
             _instance._sessionData = loadedData;

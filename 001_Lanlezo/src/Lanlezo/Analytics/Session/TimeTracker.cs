@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading;
 using Obvious.Soap;
 using Lanlezo.Util;
@@ -88,9 +89,12 @@ namespace Lanlezo.Analytics.Session
                 return true;
             }
 
+            // Saved in the invariant culture; a record saved before that is read in the current one.
             var lastSessionEndTime = DateTime.Parse(
-                DateTime.Parse(lastSessionEndTimeValue).ToString("yyyy-MM-dd HH:mm:ss.fff"));
-            bool isNewDay = sessionData.currentDate != currentTime.ToString("yyyy-MM-dd");
+                (DateTime.TryParse(lastSessionEndTimeValue, CultureInfo.InvariantCulture, DateTimeStyles.None, out var savedEnd)
+                    ? savedEnd : DateTime.Parse(lastSessionEndTimeValue))
+                .ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+            bool isNewDay = sessionData.currentDate != currentTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             // Example: last end 10:00:00, now 10:05:01 gives 5.02 minutes, which is more than 5,
             // so a new session starts.
             bool sessionTimeout = (currentTime - lastSessionEndTime).TotalMinutes > SessionTimeoutMinutes;
