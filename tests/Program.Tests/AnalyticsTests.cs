@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -108,6 +109,10 @@ public class AnalyticsTests : EngineTest
         AnalyticsSender.CustomEvent.Send("shop_open", longParams: coins.ToList());
         Assert.Equal("shop_open coins=5 tier=platinum", FirebaseAnalytics.Events.Last());
         Assert.Equal("shop_open BB_custom_event_name=shop_open BB_custom_event_coins=5 tier=platinum", ByteBrew.Events.Last());
+        var all = new CustomEventParamGroup<CustomEventStringParam, string>();
+        all.Add("coins", "all"); // the same name in two lists
+        AnalyticsSender.CustomEvent.Send("shop_close", all.ToList(), coins.ToList());
+        Assert.Equal("shop_close BB_custom_event_name=shop_close BB_custom_event_coins=all tier=platinum", ByteBrew.Events.Last());
     }
 
     [Fact]
@@ -160,6 +165,7 @@ public class AnalyticsTests : EngineTest
             lastSessionEndTime = lastEnd.ToString("yyyy-MM-dd HH:mm:ss.fff"),
         }));
         DateTime now = DateTime.UtcNow;
+        CultureInfo culture = CultureInfo.CurrentCulture;
         try
         {
             SessionTimeTracker.Initialize(); // the first launch is session 1
@@ -187,9 +193,25 @@ public class AnalyticsTests : EngineTest
             Assert.Equal(4, SessionTimeTracker.GetSessionCount());
             Assert.InRange(SessionTimeTracker.GetTodayPlayTimeSeconds(), 0, 5);
             Assert.InRange(SessionTimeTracker.GetTotalPlayTimeSeconds(), 600, 605);
+            SessionTimeTracker.Quit();
+            Thread.Sleep(100);
+
+            CultureInfo.CurrentCulture = new CultureInfo("da-DK");
+            Seed(now, now.AddMinutes(-1)); // written in Danish, with dots between hours and minutes
+            foreach (string region in new[] { "da-DK", "ar-SA", "th-TH" }) // then the region changes: the same session goes on
+            {
+                CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo(region);
+                Restart();
+                SessionTimeTracker.Initialize();
+                Assert.Equal(3, SessionTimeTracker.GetSessionCount());
+                SessionTimeTracker.Quit();
+                Thread.Sleep(100);
+            }
         }
         finally
         {
+            CultureInfo.CurrentCulture = culture;
+            CultureInfo.DefaultThreadCurrentCulture = null;
             SessionTimeTracker.Quit();
         }
     }
@@ -229,6 +251,27 @@ public class AnalyticsTests : EngineTest
         DeviceInstallationInfo.RecordAccessDate();
         Assert.Equal(3, DeviceInstallationInfo.GetDaysSinceInstallation());
         Assert.Equal(2, DeviceInstallationInfo.GetActiveDaysCount());
+
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // today's access is written in German
+            File.WriteAllText(file, "{\"installationDate\":\"" + DateTime.Now.AddDays(-3).ToString("s") + "\",\"accessedDates\":[\"2020-01-01\"]}");
+            Restart();
+            DeviceInstallationInfo.RecordAccessDate();
+            CultureInfo.CurrentCulture = new CultureInfo("en-US"); // then the region changes, and again
+            Restart();
+            Assert.Equal(3, DeviceInstallationInfo.GetDaysSinceInstallation());
+            CultureInfo.CurrentCulture = new CultureInfo("ar-SA");
+            Restart();
+            DeviceInstallationInfo.RecordAccessDate();
+            Assert.Equal(3, DeviceInstallationInfo.GetDaysSinceInstallation());
+            Assert.Equal(2, DeviceInstallationInfo.GetActiveDaysCount());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
