@@ -41,12 +41,13 @@ public class AlertManager : Singleton<AlertManager>
             _critPatientWarning.TimeLeft = avPatient.DeathTimer.TimeLeft;
             return;
         }
-        // At 70% or more of patience (for example 7 of 10), the button shows in yellow only. The
-        // camera target is not changed.
+        // At 70% or more of patience (for example 7 of 10), the button shows in yellow, and
+        // this patient becomes the camera target too.
         if (avPatient.LyingTime/avPatient.MaxLyingTime >= 0.7f)
         {
             _critPatientButton.SetActive(true);
             _critPatientWarning.WarningText.color = Color.yellow;
+            _critPatient = avPatient;
         }
     }
 
@@ -55,8 +56,7 @@ public class AlertManager : Singleton<AlertManager>
         // Turning the camera off and on around the retarget makes it go live again on the new
         // target.
         DeactivateCam();
-        // _critPatient is only set by the red branch in Update, so this needs a patient who has
-        // already run out of patience.
+        // _critPatient is set by the yellow and red branches in Update, which show the button.
         _alertTarget = _critPatient.PatientArrivalTarget;
         _alertCam.Follow = _alertTarget;
         _alertCam.LookAt = _alertTarget;

@@ -24,6 +24,11 @@ public class ERAlertTests : EngineTest
         EngineLoop.Run(15f);
         Assert.True(button.activeSelf);
         Assert.Equal(Color.yellow, warning.WarningText.color);
+        // Tapped in yellow, the button already moves the camera to her.
+        Click("CritPatientButton");
+        EngineLoop.Step(1f / 60f);
+        Assert.Equal(bed.CurrentPatientER.transform.position.x, Camera.main.transform.position.x, 1);
+        Click("SideButtons/MedShelfButton");
         EngineLoop.Run(20f);
         Assert.True(bed.CurrentPatientER.IsCritical);
         Assert.Equal(Color.red, warning.WarningText.color);
