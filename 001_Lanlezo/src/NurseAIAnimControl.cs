@@ -58,9 +58,10 @@ public class NurseAIAnimControl : MonoBehaviour
         // transition under way the length reads 0 and the wait is about one frame.
         yield return new WaitForSeconds(_anim.GetNextAnimatorStateInfo(0).length * .1f);
         obj.SetParent(null);
-        while (Vector3.Distance(obj.position, _nurseAIControl.Bed.PatientStart.position) > 0)
+        while (Vector3.Distance(obj.position, _nurseAIControl.Bed.PatientStart.position) > 0.01f)
         {
-            // Each frame covers 15 * deltaTime of the remaining gap, which is 25% at 60 fps.
+            // Each frame covers 15 * deltaTime of the remaining gap, which is 25% at 60 fps. The
+            // lerp never closes the gap exactly, so within a centimetre it is snapped below.
             obj.position = Vector3.Lerp(obj.position, _nurseAIControl.Bed.PatientStart.position, 15f * Time.deltaTime);
             yield return null;
         }

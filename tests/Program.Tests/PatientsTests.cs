@@ -133,8 +133,12 @@ public class PatientsTests : EngineTest
         RunUntil(() => anim.GetBool("isTreating"), 6f);
         Assert.True(patient, "the first patient is still on her way out");
         UnityEngine.Object.Destroy(patient.gameObject);
+        // Her pill jumps onto the patient and comes back to her hand while she treats.
+        Transform pill = nurse.transform.Find("Mesh/PillHolder/Pill");
+        pill.parent.parent.SendMessage("PillJump");
         float treating = RunUntil(() => !anim.GetBool("isTreating"), 4f);
         Assert.InRange(treating, 2.3f, 2.5f);
+        Assert.Equal("PillHolder", pill.parent?.name);
         RunUntil(() => BedB.CurrentPatient == null, 2f);
         RunUntil(() => Vector3.Distance(nurse.transform.position, GameScene.PostAt) < 0.5f, 8f);
         Assert.Null(nurse.Bed);
