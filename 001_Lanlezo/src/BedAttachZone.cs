@@ -90,8 +90,8 @@ public class BedAttachZone : GaugeZone
 
     protected override bool CheckZoneCondition()
     {
-        // The nurse must also be idle, with its Action component not running.
-        return base.CheckZoneCondition() && _nurse.Person != null && !_nurse.Action.enabled;
+        // The nurse must also be assigned and idle, with its Action component not running.
+        return base.CheckZoneCondition() && _nurse != null && _nurse.Person != null && !_nurse.Action.enabled;
     }
 
     protected override bool CanProcessGauge()
