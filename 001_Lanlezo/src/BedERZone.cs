@@ -49,8 +49,8 @@ public class BedERZone : BedZone
             {
                 if (_bedER.canUseBed)
                 {
-                    // Nothing in this class clears the flag once it is set, so the nurse hand-off
-                    // starts at most once.
+                    // The flag is cleared while the bed is out, so the hand-off starts once per
+                    // patient on the bed.
                     if (_isNurseActive == false)
                     {
                         // The callback captures this local, so it uses the bed as it was when the
@@ -60,6 +60,7 @@ public class BedERZone : BedZone
                         _isNurseActive = true;
                     }
                 }
+                else _isNurseActive = false;
             }
         }
     }
