@@ -742,10 +742,12 @@ public class PatientControl : MonoBehaviour
                 if (_illness.SecondIllness is SchizophreniaIllness)
                 {
                     PatientTreatmentManager.Instance.PatientsOnBeds.Remove(this);
+                    // InitPatient's ReInit clears _bed, so the bed is kept here to be freed.
+                    Bed bed = _bed;
                     InitPatient(_illness.SecondIllness);
-                    _bed.StopBedCoroutine();
-                    _bed.BedClearing();
-                    _bed.PatientOnBed = false;
+                    bed.StopBedCoroutine();
+                    bed.BedClearing();
+                    bed.PatientOnBed = false;
                     _bed = null;
                     _navMeshAgent.stoppingDistance = 0.2f;
                     // This also stops the running coroutine, but the rest of this block still runs
