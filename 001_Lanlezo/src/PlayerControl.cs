@@ -109,8 +109,8 @@ public class PlayerControl : MonoBehaviour
     // Initializes movement direction vectors
     private void InitDirection()
     {
-        // Forward direction is set to the world's backward direction
-        _forward = Camera.main.transform.forward * -1;
+        // Forward direction is set to the camera's backward direction, flat on the ground
+        _forward = Vector3.Scale(Camera.main.transform.forward * -1, new Vector3(1, 0, 1)).normalized;
         // Right direction is set to the world's forward direction
         _right = Camera.main.transform.right;
     }
@@ -321,13 +321,13 @@ public class PlayerControl : MonoBehaviour
         //If it's a Refutil switch to player
         if (other.tag == "Zone" && !PlayerManager.Instance.IsCarryingStack && other.GetComponent<RefutilZone>() != null)
         {
-            // Only a RefutilZone entered with empty hands counts here. _isTreatingPatient then
-            // freezes Move until a Bed exit clears it.
+            // Only a RefutilZone entered with empty hands counts here. The player keeps control:
+            // Move runs, and standing still in it for STAND_TIME sets CanActivateZone.
             _standTimer = 0; // Reset timer for standing
             ResetStandTimer(); // Reset stand timer
 
             _isStandingInZone = true;
-            _isTreatingPatient = true;
+            _isTreatingPatient = false;
         }
       
     }

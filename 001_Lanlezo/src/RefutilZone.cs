@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Marks a zone that an empty-handed player entering stops in; PlayerControl tells it by its type.
+/// Marks a zone where an empty-handed player entering takes control back; PlayerControl tells it by its type.
 /// </summary>
 public class RefutilZone : MonoBehaviour
 {

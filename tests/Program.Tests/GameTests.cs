@@ -48,6 +48,27 @@ public class GameTests : EngineTest
         Vector3 stopped = player.position;
         EngineLoop.Run(0.5f);
         Assert.Equal(stopped, player.position);
+
+        // A refutil zone walked through with empty hands leaves the stick in charge: let go, the player stops there.
+        var refutil = new GameObject("RefutilZone");
+        refutil.tag = "Zone";
+        refutil.transform.position = player.position + new Vector3(0, 0, 3);
+        var box = refutil.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(2, 2, 2);
+        refutil.AddComponent<RefutilZone>();
+        Walk(0, -1, 0.6f);
+        stopped = player.position;
+        EngineLoop.Run(0.5f);
+        Assert.Equal(stopped, player.position);
+
+        // The camera tilted down at the floor: pushed up, the player walks on the ground, upright.
+        Camera.main.transform.rotation = Quaternion.Euler(45, 0, 0);
+        player.SendMessage("Awake");
+        Walk(0, 1, 1f);
+        Assert.Equal(0f, player.position.y, 3);
+        Assert.InRange(stopped.z - player.position.z, GameScene.PlayerSpeed * 0.95f, GameScene.PlayerSpeed * 1.05f);
+        Assert.True(Vector3.Angle(player.forward, -Vector3.forward) < 1f);
     }
 
     [Fact]
