@@ -419,7 +419,7 @@ public class PlayerManager : Singleton<PlayerManager>
     /// <summary>
     /// Requires a non-empty list. The collider is disabled first so the item in flight triggers
     /// nothing. The count is checked after removal: with items left this one is destroyed, and
-    /// after the last one treatment ends instead.
+    /// the last one stays at the target, no longer carried, and treatment ends.
     /// </summary>
     public void RemoveTopStack(Transform target, System.Action addDrugCallback)
     {
@@ -436,7 +436,11 @@ public class PlayerManager : Singleton<PlayerManager>
                 if (_stackList.Count >= 1)
                     RemoveStack(objToRemove);
                 else
+                {
+                    _stackIndex--;
+                    _player.SpeedMultiplier(1f);
                     PlayerFinishTreatment();
+                }
 
                 addDrugCallback();
             }
@@ -454,7 +458,7 @@ public class PlayerManager : Singleton<PlayerManager>
 
     /// <summary>
     /// Same landing offset as MoveStackObjToTarget, but interpolated in local space, moving both
-    /// parents, with no callback.
+    /// parents, with no callback; the item is removed once it has landed.
     /// </summary>
     private IEnumerator MoveBottomStackObjToTarget(GameObject stackObj, Transform target)
     {
@@ -492,6 +496,7 @@ public class PlayerManager : Singleton<PlayerManager>
 
         stackObj.transform.localRotation = stackAlignRot;
         stackObj.transform.localPosition = localOffset;
+        RemoveStack(stackObj);
     }
 
     /// <summary>
@@ -509,8 +514,6 @@ public class PlayerManager : Singleton<PlayerManager>
 
         if (_stackList.Count > 0)
             _stackList[0].GetComponent<BoxCollider>().enabled = true;
-
-        RemoveStack(objToRemove);
 
     }
 

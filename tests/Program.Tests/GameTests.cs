@@ -72,6 +72,37 @@ public class GameTests : EngineTest
     }
 
     [Fact]
+    public void CarriedItemsPutDownFlyToTheirTargetTheBottomOneIsGoneOnceLandedAndTheLastEndsTheCarry()
+    {
+        LoadGame();
+        PlayerManager manager = PlayerManager.Instance;
+        new GameObject("PatientHolder").AddComponent<PatientHolder>();
+        Transform target = new GameObject("Target").transform;
+        GameObject[] items = Enumerable.Range(0, 2).Select(_ => Object.Instantiate(Find("Stack"))).ToArray();
+        foreach (GameObject item in items)
+        {
+            item.AddComponent<BoxCollider>();
+            manager.GetStack(item);
+        }
+        EngineLoop.Run(1f);
+
+        manager.RemoveBottomStack(target);
+        EngineLoop.Run(0.1f);
+        Assert.True(items[0]);
+        Assert.Same(target, items[0].transform.parent);
+        EngineLoop.Run(0.2f);
+        Assert.False(items[0]);
+        Assert.True(manager.IsCarryingStack);
+
+        int added = 0;
+        manager.RemoveTopStack(target, () => added++);
+        EngineLoop.Run(0.3f);
+        Assert.Equal(1, added);
+        Assert.False(manager.IsCarryingStack);
+        Assert.Same(target, items[1].transform.parent);
+    }
+
+    [Fact]
     public void GaugeZoneFillsWhileThePlayerStandsInItFiresOnceAndStartsOverOnTheNextVisit()
     {
         LoadGame();
