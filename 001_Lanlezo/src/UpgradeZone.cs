@@ -22,8 +22,8 @@ public class UpgradeZone : GaugeZone
     #region Zone Processing
 
     /// <summary>
-    /// Replaces the base loop without calling it, and also starts or stops the gauge rise on the
-    /// same transitions.
+    /// Replaces the base loop without calling it, and also starts the gauge rise on the same
+    /// transitions; PlayerLeavesZone stops it.
     /// </summary>
     protected override void Update()
     {
@@ -43,7 +43,6 @@ public class UpgradeZone : GaugeZone
         if (_playerActivateZone)
         {
             _playerActivateZone = false;
-            upgradeSubject.Gauge.IsGaugeRisingUp = false;
             PlayerLeavesZone();
         }
     }
