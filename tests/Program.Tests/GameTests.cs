@@ -48,6 +48,58 @@ public class GameTests : EngineTest
         Vector3 stopped = player.position;
         EngineLoop.Run(0.5f);
         Assert.Equal(stopped, player.position);
+
+        // A refutil zone walked through with empty hands leaves the stick in charge: let go, the player stops there.
+        var refutil = new GameObject("RefutilZone");
+        refutil.tag = "Zone";
+        refutil.transform.position = player.position + new Vector3(0, 0, 3);
+        var box = refutil.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(2, 2, 2);
+        refutil.AddComponent<RefutilZone>();
+        Walk(0, -1, 0.6f);
+        stopped = player.position;
+        EngineLoop.Run(0.5f);
+        Assert.Equal(stopped, player.position);
+
+        // The camera tilted down at the floor: pushed up, the player walks on the ground, upright.
+        Camera.main.transform.rotation = Quaternion.Euler(45, 0, 0);
+        player.SendMessage("Awake");
+        Walk(0, 1, 1f);
+        Assert.Equal(0f, player.position.y, 3);
+        Assert.InRange(stopped.z - player.position.z, GameScene.PlayerSpeed * 0.95f, GameScene.PlayerSpeed * 1.05f);
+        Assert.True(Vector3.Angle(player.forward, -Vector3.forward) < 1f);
+    }
+
+    [Fact]
+    public void CarriedItemsPutDownFlyToTheirTargetTheBottomOneIsGoneOnceLandedAndTheLastEndsTheCarry()
+    {
+        LoadGame();
+        PlayerManager manager = PlayerManager.Instance;
+        new GameObject("PatientHolder").AddComponent<PatientHolder>();
+        Transform target = new GameObject("Target").transform;
+        GameObject[] items = Enumerable.Range(0, 2).Select(_ => Object.Instantiate(Find("Stack"))).ToArray();
+        foreach (GameObject item in items)
+        {
+            item.AddComponent<BoxCollider>();
+            manager.GetStack(item);
+        }
+        EngineLoop.Run(1f);
+
+        manager.RemoveBottomStack(target);
+        EngineLoop.Run(0.1f);
+        Assert.True(items[0]);
+        Assert.Same(target, items[0].transform.parent);
+        EngineLoop.Run(0.2f);
+        Assert.False(items[0]);
+        Assert.True(manager.IsCarryingStack);
+
+        int added = 0;
+        manager.RemoveTopStack(target, () => added++);
+        EngineLoop.Run(0.3f);
+        Assert.Equal(1, added);
+        Assert.False(manager.IsCarryingStack);
+        Assert.Same(target, items[1].transform.parent);
     }
 
     [Fact]
