@@ -164,21 +164,14 @@ public class AnalyticsTests : EngineTest
             todayPlayTime = "00:04:00", totalPlayTime = "00:10:00", currentDate = date.ToString("yyyy-MM-dd"),
             lastSessionEndTime = lastEnd.ToString("yyyy-MM-dd HH:mm:ss.fff"),
         }));
-        void Quit() // and wait for the tracker thread's last save, so that it lands before the next start reads the file
-        {
-            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-            object tracker = typeof(SessionTimeTracker).GetField("_timeTracker", flags)
-                .GetValue(typeof(SessionTimeTracker).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null));
-            SessionTimeTracker.Quit();
-            ((Thread)tracker.GetType().GetField("_trackingThread", flags).GetValue(tracker)).Join();
-        }
         DateTime now = DateTime.UtcNow;
         CultureInfo culture = CultureInfo.CurrentCulture;
         try
         {
             SessionTimeTracker.Initialize(); // the first launch is session 1
             Assert.Equal(1, SessionTimeTracker.GetSessionCount());
-            Quit();
+            SessionTimeTracker.Quit();
+            Thread.Sleep(100);
 
             Seed(now, now.AddMinutes(-6));
             SessionTimeTracker.Initialize();
@@ -186,20 +179,22 @@ public class AnalyticsTests : EngineTest
             Assert.EndsWith(SessionFileManager.LoadSessionData().sessionId, _log.Last(l => l.Contains("Session Initialized")));
             Assert.InRange(SessionTimeTracker.GetTodayPlayTimeSeconds(), 240, 245);
             Assert.InRange(SessionTimeTracker.GetTotalPlayTimeSeconds(), 600, 605);
-            Quit();
+            SessionTimeTracker.Quit();
 
             Restart(); // within the 5 minute gap: the same session goes on
             SessionTimeTracker.Initialize();
             Assert.Equal(4, SessionTimeTracker.GetSessionCount());
             Assert.InRange(SessionTimeTracker.GetTodayPlayTimeSeconds(), 240, 245);
-            Quit();
+            SessionTimeTracker.Quit();
+            Thread.Sleep(100); // the tracker thread's last save lands before the file is seeded
 
             Seed(now.AddDays(-1), now.AddMinutes(-1)); // a new day starts a session and today's time anew
             SessionTimeTracker.Initialize();
             Assert.Equal(4, SessionTimeTracker.GetSessionCount());
             Assert.InRange(SessionTimeTracker.GetTodayPlayTimeSeconds(), 0, 5);
             Assert.InRange(SessionTimeTracker.GetTotalPlayTimeSeconds(), 600, 605);
-            Quit();
+            SessionTimeTracker.Quit();
+            Thread.Sleep(100);
 
             CultureInfo.CurrentCulture = new CultureInfo("da-DK");
             Seed(now, now.AddMinutes(-1)); // written in Danish, with dots between hours and minutes
@@ -209,7 +204,8 @@ public class AnalyticsTests : EngineTest
                 Restart();
                 SessionTimeTracker.Initialize();
                 Assert.Equal(3, SessionTimeTracker.GetSessionCount());
-                Quit();
+                SessionTimeTracker.Quit();
+                Thread.Sleep(100);
             }
         }
         finally

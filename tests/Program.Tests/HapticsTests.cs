@@ -13,7 +13,7 @@ public class HapticsTests : EngineTest
         SceneManager.LoadScene(0);
         HapticFeedbackController api = HapticFeedbackController.Api;
         Assert.True(api);
-        SceneManager.LoadScene(0);
+        SceneManager.LoadScene("Game"); // the game scene's own controller gives way to the boot's
         EngineLoop.Step(0.1f);
         Assert.Same(api, HapticFeedbackController.Api);
         Assert.True(api);
