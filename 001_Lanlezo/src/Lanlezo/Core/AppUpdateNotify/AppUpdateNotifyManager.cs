@@ -1,29 +1,21 @@
 using System;
-using Il2CppDummyDll;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 namespace Lanlezo.Core.AppUpdateNotify
 {
-    [Token(Token = "0x20002F4")]
     public static class AppUpdateNotifyManager
     {
-        [Token(Token = "0x4000E99")]
         private const string VIEW_PREFAB_PATH = "AppUpdateNotify/AppUpdateNotifyPopupView";
 
-        [Token(Token = "0x4000E9A")]
-        [FieldOffset(Offset = "0x0")]
         private static AppUpdateNotifyPopupView _view;
 
-        [Token(Token = "0x4000E9B")]
-        [FieldOffset(Offset = "0x8")]
         private static bool _isVisiblePopup;
 
-        [Token(Token = "0x17000326")]
-        public static bool IsVisiblePopup { [Token(Token = "0x6001439")] [Address(RVA = "0x1C557EC", Offset = "0x1C547EC", VA = "0x1C557EC")] get
+        public static bool IsVisiblePopup { get
         {
             return _isVisiblePopup;
-        } [Token(Token = "0x600143A")] [Address(RVA = "0x1C55834", Offset = "0x1C54834", VA = "0x1C55834")] private set
+        } private set
         {
             _isVisiblePopup = value;
         } }
@@ -32,8 +24,6 @@ namespace Lanlezo.Core.AppUpdateNotify
         /// The callback receives a single EResult. When the result comes from a button, it arrives
         /// only after the view has finished hiding.
         /// </summary>
-        [Token(Token = "0x600143B")]
-        [Address(RVA = "0x1C55884", Offset = "0x1C54884", VA = "0x1C55884")]
         public static void ShowPopup(Action<AppUpdateNotifyManager.EResult> onHideCallback)
         {
             if (IsVisiblePopup)
@@ -65,8 +55,6 @@ namespace Lanlezo.Core.AppUpdateNotify
 
         private static int _skippedCount;
 
-        [Token(Token = "0x600143C")]
-        [Address(RVA = "0x1C55C04", Offset = "0x1C54C04", VA = "0x1C55C04")]
         public static void Hide()
         {
             if (_view != null)
@@ -74,8 +62,6 @@ namespace Lanlezo.Core.AppUpdateNotify
             IsVisiblePopup = false;
         }
 
-        [Token(Token = "0x600143D")]
-        [Address(RVA = "0x1C559E0", Offset = "0x1C549E0", VA = "0x1C559E0")]
         private static bool CreateView()
         {
             if (_view == null)
@@ -91,16 +77,11 @@ namespace Lanlezo.Core.AppUpdateNotify
         {
         }
 
-        [Token(Token = "0x20002F5")]
         public enum EResult
         {
-            [Token(Token = "0x4000E9D")]
             Update,
-            [Token(Token = "0x4000E9E")]
             NotNow,
-            [Token(Token = "0x4000E9F")]
             FailedToShow,
-            [Token(Token = "0x4000EA0")]
             AlreadyShowing,
             Close,
             Skip,
