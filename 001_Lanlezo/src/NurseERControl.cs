@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using Lanlezo.Core;
-using PathCreator = PathCreation;
 using UnityEngine;
 
 /// <summary>
@@ -70,7 +69,7 @@ public class NurseERControl : NurseAIControl
         // Names are compared character by character, so "Station10" sorts before "Station2".
         points.Sort((a,b) => a.name.CompareTo(b.name));
         // Throws if there are no stations or if the first has no child named RepairNursePath.
-        _movement.PathCreator = points[0].Find("RepairNursePath").GetComponent<PathCreator.PathCreator>();
+        _movement.PathCreator = points[0].Find("RepairNursePath").GetComponent<PathCreation.PathCreator>();
     }
     /// <summary>
     /// The agent stays disabled while the target position is chosen. It is re-enabled after 0.2 s,
@@ -193,7 +192,7 @@ public class NurseERControl : NurseAIControl
             _patientOnAttachBed.transform.parent = _attachBed.transform;
         // The path is enabled at 0.3 s, while the 0.5 s alignment tweens are still running.
         yield return YieldCache.WaitForSeconds(0.3f);
-        obj.GetComponentInChildren<PathCreator.PathCreator>().enabled = true;
+        obj.GetComponentInChildren<PathCreation.PathCreator>().enabled = true;
     }
 
     public void SetPatientOnAttachment(PatientControl patient)

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using PathCreator = PathCreation;
 using UnityEngine;
 
 /// <summary>
@@ -147,7 +146,7 @@ public class NurseMedControl : NurseAIControl
         _stackList.Add(stackObj);
         MobileHapticM.Haptic(EHapticType.Light);
         stackObj.transform.SetParent(slot);
-        stackObj.GetComponentInChildren<PathCreator.PathCreator>().enabled = true;
+        stackObj.GetComponentInChildren<PathCreation.PathCreator>().enabled = true;
         // Layer 0 while moving to the slot; FinishTakeStack switches it to layer 9.
         stackObj.layer = 0;
         yield return new WaitForSeconds(0.05f);

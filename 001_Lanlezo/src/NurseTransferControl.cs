@@ -1,7 +1,6 @@
 using System.Collections;
 using DG.Tweening;
 using Lanlezo.Core;
-using PathCreator = PathCreation;
 using UnityEngine;
 
 /// <summary>
@@ -112,7 +111,7 @@ public class NurseTransferControl : NurseAIControl
         obj.transform.DOLocalRotate(Vector3.zero, 0.5f).SetEase(Ease.Linear);
         // The path is enabled at 0.3 s, during the 0.5 s alignment tweens.
         yield return YieldCache.WaitForSeconds(0.3f);
-        obj.GetComponentInChildren<PathCreator.PathCreator>().enabled = true;
+        obj.GetComponentInChildren<PathCreation.PathCreator>().enabled = true;
     }
 
     public void SetPatientOnAttachment(PatientControl patient)

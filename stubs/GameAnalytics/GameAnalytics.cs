@@ -1,4 +1,4 @@
-// Stand-in for the GameAnalytics SDK's GameAnalytics class and the enums the first commit lacks: keeps each event, logs it.
+// Stand-in for the GameAnalytics SDK's GameAnalytics class and the enum the first commit lacks: keeps each event, logs it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -6,8 +6,6 @@ using UnityEngine;
 
 namespace GameAnalyticsSDK
 {
-    public enum EGAProgressionStatus { Undefined, Start, Complete, Fail }
-
     public enum GAAdError { Unknown, Offline, NoFill, InternalError, InvalidRequest, UnableToPrecache }
 
     public static class GameAnalytics

@@ -18,7 +18,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         public void CompleteStage(int stageId, int score)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Complete,
+                GAProgressionStatus.Complete,
                 GetProgressionStage(stageId),
                 (double)score);
         }
@@ -26,7 +26,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         public void CompleteStage(int worldId, int stageId, int score)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Complete,
+                GAProgressionStatus.Complete,
                 GetProgressionWorld(worldId),
                 (double)score);
         }
@@ -34,7 +34,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         public void CompleteStage(int worldId, int stageId, string stateName, int score)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Complete,
+                GAProgressionStatus.Complete,
                 GetProgressionWorld(worldId),
                 (double)score);
         }
@@ -42,7 +42,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         public void CompleteStage(string stageType, int stageId, int score)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Complete,
+                GAProgressionStatus.Complete,
                 GetProgressionStage(stageType, stageId),
                 (double)score);
         }
@@ -50,7 +50,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         public void CompleteStage(string worldType, int worldId, string stageType, int stageId, int score)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Complete,
+                GAProgressionStatus.Complete,
                 GetProgressionWorld(worldType, worldId),
                 (double)score);
         }
@@ -58,7 +58,7 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         public void CompleteStage(string worldType, int worldId, string stageType, int stageId, string stateName, int score)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Complete,
+                GAProgressionStatus.Complete,
                 GetProgressionWorld(worldType, worldId),
                 (double)score);
         }
@@ -66,84 +66,84 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         public void FailStage(int stageId)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Fail,
+                GAProgressionStatus.Fail,
                 GetProgressionStage(stageId));
         }
 
         public void FailStage(int worldId, int stageId)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Fail,
+                GAProgressionStatus.Fail,
                 GetProgressionWorld(worldId));
         }
 
         public void FailStage(int worldId, int stageId, string stateName)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Fail,
+                GAProgressionStatus.Fail,
                 GetProgressionWorld(worldId));
         }
 
         public void FailStage(string stageType, int stageId)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Fail,
+                GAProgressionStatus.Fail,
                 GetProgressionStage(stageType, stageId));
         }
 
         public void FailStage(string worldType, int worldId, string stageType, int stageId)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Fail,
+                GAProgressionStatus.Fail,
                 GetProgressionWorld(worldType, worldId));
         }
 
         public void FailStage(string worldType, int worldId, string stageType, int stageId, string stateName)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Fail,
+                GAProgressionStatus.Fail,
                 GetProgressionWorld(worldType, worldId));
         }
 
         public void StartStage(int stageId)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Start,
+                GAProgressionStatus.Start,
                 GetProgressionStage(stageId));
         }
 
         public void StartStage(int worldId, int stageId)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Start,
+                GAProgressionStatus.Start,
                 GetProgressionWorld(worldId));
         }
 
         public void StartStage(int worldId, int stageId, string stateName)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Start,
+                GAProgressionStatus.Start,
                 GetProgressionWorld(worldId));
         }
 
         public void StartStage(string stageType, int stageId)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Start,
+                GAProgressionStatus.Start,
                 GetProgressionStage(stageType, stageId));
         }
 
         public void StartStage(string worldType, int worldId, string stageType, int stageId)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Start,
+                GAProgressionStatus.Start,
                 GetProgressionWorld(worldType, worldId));
         }
 
         public void StartStage(string worldType, int worldId, string stageType, int stageId, string stateName)
         {
             GameAnalytics.NewProgressionEvent(
-                EGAProgressionStatus.Start,
+                GAProgressionStatus.Start,
                 GetProgressionWorld(worldType, worldId));
         }
 
