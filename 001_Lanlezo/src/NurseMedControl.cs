@@ -112,7 +112,6 @@ public class NurseMedControl : NurseAIControl
     {
         base.ReturnToPost();
 
-        // Her occupation (no part of this game) would place her at her movement points:
         // switch (_occupation)
         // {
         //     case Occupation.NONE: //if there are no patients yet.

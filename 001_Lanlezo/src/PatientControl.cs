@@ -465,7 +465,6 @@ public class PatientControl : MonoBehaviour
             (_chair == null || !_target.root.Equals(_chair.transform.root)))
         {
             // The agent is off after every stop (TurnToAlignWithTarget), so it is switched on to walk.
-            // No patient is tapped here (the schizophrenia ward's PatientBoxClick is not in this game).
             _navMeshAgent.enabled = true;
             _navMeshAgent.SetDestination(_target.position);
         }

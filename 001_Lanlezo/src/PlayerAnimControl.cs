@@ -258,7 +258,6 @@ public class PlayerAnimControl : MonoBehaviour
         }
         // Runs after the coins are added, for every illness type. FinishTreatment then clears
         // IsTreatmentAnimPlaying.
-        // The wider game's PatientManager.DataCheck has no counterpart here:
         // MainManager.Instance.PatientManager.DataCheck();
         // Finish the treatment session
         _playerControl.FinishTreatment();

@@ -231,8 +231,6 @@ public class ProgressionManager : Singleton<ProgressionManager>
     {
         // The count is incremented first, so the first nurse is spawned with 1.
         NursesUnlocked++;
-        // Spawning the nurse joins the patients' nurses (NurseAIControl) once they are in the build;
-        // MergeManager, which spawned them, is in no file of this project:
         // MergeManager.Instance.SpawnNurse(NursesUnlocked);
     }
 }

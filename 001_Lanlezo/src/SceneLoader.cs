@@ -25,7 +25,6 @@ public class SceneLoader : MonoBehaviour
     {
         PlayerManager.Instance.PlayerFinishTreatment();
 
-        // NavmeshControl, a list of a wider game, is in no file of this project:
         // NavmeshControl.Instance.UpdateList();
 
         UniversalCanvas.Instance.DoTransition();
