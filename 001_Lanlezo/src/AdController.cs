@@ -357,8 +357,7 @@ public partial class AdController : Singleton<AdController>
             nz = UnityEngine.Random.Range(_varMin, _varMax);
         }
         
-        Vector3 temp = new Vector3(nx, 0, nz);
-        return temp;
+        return new Vector3(nx, 0, nz);
     }
 
     #region for ad zone

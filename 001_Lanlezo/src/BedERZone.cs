@@ -86,8 +86,7 @@ public class BedERZone : BedZone
         {
             DOVirtual.DelayedCall(Constants.FinishBedProcessDelay, FinishTreatmentAnim);
 
-            int value = (int) _gaugeControl.GaugeValue;
-            if (value >= GameEventConfig.ERBedZoneStage)
+            if ((int) _gaugeControl.GaugeValue >= GameEventConfig.ERBedZoneStage)
             {
                 _bedAttachZone.EnableZone(true);
             }

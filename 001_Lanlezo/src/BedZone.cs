@@ -186,7 +186,7 @@ public class BedZone : GaugeZone
             _player.GetAnimator().transform.position = new Vector3(_bed.transform.position.x,
                 _player.GetAnimator().transform.position.y, _bed.transform.position.z);
             _player.GetAnimator().transform.rotation =
-                Quaternion.Euler(new Vector3(rotation.x, rotation.y, rotation.z));
+                Quaternion.Euler(rotation);
             _player.SetMoving(false);
             _player.GetAnimator().SetBool(Constants.InBedAnim, true);
             _player.localScale = GameEventConfig.BedProcessScale;

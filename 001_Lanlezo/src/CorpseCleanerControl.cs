@@ -82,13 +82,9 @@ public class CorpseCleanerControl : MonoBehaviour
         // Speed is reset to 3 for every new target.
         _navMeshAgent.speed = 3f;
         _target = target;
-        Vector3 targetPos;
-        targetPos.x = _target.position.x;
-        targetPos.z = _target.position.z;
-        targetPos.y = _target.position.y;
         // The destination is the target's position at this moment; later movement of the target is
         // not followed.
-        _navMeshAgent.SetDestination(targetPos);
+        _navMeshAgent.SetDestination(_target.position);
     }
 
     private void StopMove()

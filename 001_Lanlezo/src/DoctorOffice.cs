@@ -46,8 +46,7 @@ public class DoctorOffice : MonoBehaviour
     
     private IEnumerator SpawnRoutine(int amount)
     {
-        var amountExist = listNurses.FindAll(obj => obj.activeSelf);
-        var count = amountExist.Count;
+        var count = listNurses.FindAll(obj => obj.activeSelf).Count;
         
         for (int i = 0; i < listNurses.Count; i++)
         {

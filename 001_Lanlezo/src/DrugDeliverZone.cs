@@ -119,7 +119,6 @@ public class DrugDeliverZone : GaugeZone
 
         IEnumerator IEDSpawnDrugBox()
         {
-            var drugBoxList = _drugShelf.drugBoxList;
             var drugReadyList = _drugShelf.drugReadyList;
             var databaseCurMedAmount = _drugShelf.databaseCurMedAmount;
 

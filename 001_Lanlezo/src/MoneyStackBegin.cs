@@ -28,7 +28,7 @@ public class MoneyStackBegin : MoneyStack {
 		_sitTimer = 0;
 
 		// Begin Move money
-		float totalWealth = (float)GameStatus.Instance.WealthStat.ValueTotal;
+		float totalWealth = GameStatus.Instance.WealthStat.ValueTotal;
 		// E.g. wealth 4 at rate 2 gives 4 * 2 * 25 = 200, which becomes two bills (200 to 80 to
 		// 0).
 		totalWealth *= GameStatus.Instance.GlobalMoneyRate * 25f; // After checking with design, 25 secs is the standard I/O for a patient to buy the first bed.

@@ -187,8 +187,7 @@ public class NurseMedControl : NurseAIControl
         // Above world y 15, the stack jumps to local y = world y + 5 under the target, so 17 gives
         // 22. Otherwise it jumps to the target's origin.
         stackObj.transform.DOLocalJump(stackObj.transform.position.y > 15 ? pos : Vector3.zero, 2f, 1, 0.2f);
-        Vector3 targetRot = new Vector3(0, 0, 0);
-        stackObj.transform.DOLocalRotate(targetRot, 0.1f);
+        stackObj.transform.DOLocalRotate(Vector3.zero, 0.1f);
         yield return new WaitForSeconds(0.05f);
         MobileHapticM.Haptic(EHapticType.Light);
         _stackList.Remove(stackObj);

@@ -305,11 +305,9 @@ public class PatientControl : MonoBehaviour
     public virtual void DisablePatient()
     {
         GetPatientFromPool(false);
-        SchizophreniaIllness schizo;
         Transform daddy;
         if (_illness is SchizophreniaIllness)
         {
-            schizo = _illness as SchizophreniaIllness;
             if (_illness.TargetType == Target.Bed)
             {
                 daddy = GridManager.Instance.TransformList[_illness.TargetType];

@@ -462,16 +462,14 @@ public class PatientManager : Singleton<PatientManager>
 
     public bool CheckOccupiedBed(Bed bed)
     {
-        bool check = _occupiedBeds.Contains(bed);
-        return check;
+        return _occupiedBeds.Contains(bed);
     }
     //OCCUPIED------------------------------------------------------------------
 
     //FREEBED--------------------------------------------------------------------
     public bool CheckFreeBed(Bed bed)
     {
-        bool check = _freeBeds.Contains(bed);
-        return check;
+        return _freeBeds.Contains(bed);
     }
     //FREEBED--------------------------------------------------------------------
 

@@ -22,8 +22,7 @@ public class PharmacyZone : GaugeZone
         }
         else if (_canvasScaled && !_isPlayerHere)
         {
-            float targ = 0f;
-            StartCoroutine(ScaleCanvas(targ));
+            StartCoroutine(ScaleCanvas(0f));
             _canvasScaled = false;
         }
     }

@@ -443,9 +443,9 @@ public class PlayerControl : MonoBehaviour
                 gaugeZone.StopAllCoroutines();
                 if (gaugeZone is PopUpZone)
                 {
-                    if ((gaugeZone as PopUpZone)._gauge != null)
+                    if (gaugeZone._gauge != null)
                     {
-                        GameObject go = (gaugeZone as PopUpZone)._gauge.gameObject;
+                        GameObject go = gaugeZone._gauge.gameObject;
                         // The PopUpZone gauge is shrunk to zero and hidden so it does not stay on
                         // screen.
                         go.transform.localScale = Vector3.zero;

@@ -217,8 +217,7 @@ public partial class UpgradeTreeManager : Singleton<UpgradeTreeManager>
             return;
         }
 
-        // The cast drops any fractional part of the cost before formatting.
-        var formattedInt = Formatter.NumberWithCommas((int)_upgradeTreeValue.Nodes[_currentNode].UpgradeCost);
+        var formattedInt = Formatter.NumberWithCommas(_upgradeTreeValue.Nodes[_currentNode].UpgradeCost);
         _nodeCostText.SetText(formattedInt);
 
         _nodePriceText.gameObject.SetActive(true);
@@ -274,7 +273,7 @@ public partial class UpgradeTreeManager : Singleton<UpgradeTreeManager>
 
         var treatNode = _upgradeTreeValue.Nodes[_currentNode - 1];
         // The cost is taken from the money, and the node counts as bought.
-        PlayerManager.Instance.DecreaseMoney((int)treatNode.UpgradeCost);
+        PlayerManager.Instance.DecreaseMoney(treatNode.UpgradeCost);
         _upgradeTreeNodes[_currentNode - 1].Toggle(treatNode.NodeType);
 
         // Scale up curr Node

@@ -8,9 +8,8 @@ namespace JalvaNix.Utils
 		{
 			// With no parent the effect spawns at the world origin.
 			Vector3 pos = (parent == null) ? Vector3.zero : parent.transform.position;
-			Quaternion quaternion = Quaternion.identity;
 
-			return PlayAt(effectId, pos, quaternion, parent);
+			return PlayAt(effectId, pos, Quaternion.identity, parent);
 		}
 
 		public static GameObject PlayAt(string effectId, Vector3 pos, Transform parent = null)

@@ -88,7 +88,7 @@ namespace JalvaNix.Utils
 			}
 			
 			GameObject sfx = new GameObject(clip.name + "-SFX");
-			AudioSource sfxSource = sfx.AddComponent<AudioSource>() as AudioSource;
+			AudioSource sfxSource = sfx.AddComponent<AudioSource>();
 			sfxSource.clip = clip;
 			sfx.transform.position = pos;
 			sfxSource.volume = volume;

@@ -35,8 +35,7 @@ namespace JalvaNix.Utils
 
 		public static bool HasParameter(int paramHash, Animator animator)
 		{
-			bool parameterFound = default(bool);
-			return parameterFound;
+			return false;
 		}
 
 		public static T GetDataPram<T>(Dictionary<string, object> data, string key, bool logNull = false)

@@ -196,9 +196,7 @@ namespace Lanlezo.Ads
         {
             get
             {
-                bool result = false;
-                result = Enable && (DateTime.Now - _prvTime).TotalSeconds >= singleton.interstitialInterval;
-                return result;
+                return Enable && (DateTime.Now - _prvTime).TotalSeconds >= singleton.interstitialInterval;
             }
         }
 

@@ -42,8 +42,7 @@ namespace Lanlezo.Ads
         {
             get
             {
-                bool value = _adapter.IsShowingAd;
-                return value;
+                return _adapter.IsShowingAd;
             }
         }
 
@@ -54,8 +53,7 @@ namespace Lanlezo.Ads
         {
             get 
             {
-                bool value = _adapter.IsAdAvailable;
-                return value;
+                return _adapter.IsAdAvailable;
             }
         }
 

@@ -106,8 +106,7 @@ namespace Lanlezo.Core
                     case AppUpdateNotifyManager.EResult.Mandatory:
                         var url = "market://details?id=" + Application.identifier;
 #if UNITY_IOS && !UNITY_EDITOR
-                        var s = Application.identifier;
-                        url = "itms-apps://itunes.apple.com/app/id" + s;
+                        url = "itms-apps://itunes.apple.com/app/id" + Application.identifier;
 #endif                    
                         Application.OpenURL(url);
                         return;

@@ -116,9 +116,7 @@ namespace Lanlezo.Localize
 			if (IsInited == false || _supportedLanguageSet.Contains(language) == false)
 				return;
 
-			FontData targetFontData = Resources.Load<FontData>($"{_resourceFolder}/{_fontDataPrefix}{language}");
-
-			_currentFontData = targetFontData;
+			_currentFontData = Resources.Load<FontData>($"{_resourceFolder}/{_fontDataPrefix}{language}");
 
 			RefreshFontData();
 		}

@@ -259,13 +259,10 @@ namespace Lanlezo.Ads.Adapter
         {
             if (AdManager.Inst.useAmazon)
             {
-                bool result = _loadedAmazonInterstitial && _interstitialLoaded;
-                return result;
+                return _loadedAmazonInterstitial && _interstitialLoaded;
             }
 
-            var _result = MaxSdk.IsInterstitialReady(InterstitialAdUnitId) == false ? _interstitialLoaded : true;
-
-            return _result;
+            return MaxSdk.IsInterstitialReady(InterstitialAdUnitId) == false ? _interstitialLoaded : true;
         }
 
         public void ShowInterstitial(Action<bool> callback, string interstitialPlacement = "", bool waitUntilLoaded = true, float timeOut = 5f)

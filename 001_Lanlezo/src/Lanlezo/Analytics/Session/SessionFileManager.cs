@@ -16,7 +16,7 @@ namespace Lanlezo.Analytics.Session
         {
             // On first run this default is stored: count 0, zero durations, the start time and date
             // set to the current UTC time, and no end time, so the first run starts session 1.
-            var data = SoapUtils.GetOrCreateSaveData("session_data", new SessionData
+            return SoapUtils.GetOrCreateSaveData("session_data", new SessionData
             {
                 sessionId = Guid.NewGuid().ToString(),
                 sessionStartTime = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture),
@@ -26,7 +26,6 @@ namespace Lanlezo.Analytics.Session
                 totalPlayTime = TimeSpan.Zero.ToString(),
                 currentDate = DateTime.UtcNow.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)
             });
-            return data;
         }
 
         public static void SaveSessionData(SessionData sessionData, TimeSpan sessionDuration)

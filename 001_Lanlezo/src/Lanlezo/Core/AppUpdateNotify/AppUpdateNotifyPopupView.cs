@@ -68,10 +68,7 @@ namespace Lanlezo.Core.AppUpdateNotify
             {
                 // Read at completion time, so whatever callback is stored then is the one invoked.
                 // If none is stored, the result is dropped.
-                Action<AppUpdateNotifyManager.EResult> action = this._onHideCallback;
-                if (action == null)
-                    return;
-                action(result);
+                this._onHideCallback?.Invoke(result);
             });
 
         }

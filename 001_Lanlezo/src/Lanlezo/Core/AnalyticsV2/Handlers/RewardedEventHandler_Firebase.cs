@@ -88,8 +88,6 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         {
             try
             {
-                int code = errorInfo.ErrorCode;
-                string mediatedNetwork = errorInfo.ErrorFromType.ToString();
 #if LANLEZO_CORE_AN_FIREBASE
                 FirebaseAnalyticsWrapper.LogEvent("ad_rewarded_failed_to_load", new Dictionary<string, object>
                 {
@@ -99,11 +97,11 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
                     },
                     {
                         "errorcode",
-                        code
+                        errorInfo.ErrorCode
                     },
                     {
                         "adsource",
-                        mediatedNetwork
+                        errorInfo.ErrorFromType.ToString()
                     }
                 });
 #endif
