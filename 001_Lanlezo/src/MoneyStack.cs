@@ -100,8 +100,8 @@ public class MoneyStack : Stack {
 		_billLeft = _billToStack;
 
 		// Fill first value
-		if(_billLeft >= 120){
-			_billLeft -= 120;
+		if(_billLeft >= MAX_BILL){
+			_billLeft -= MAX_BILL;
 		}else{
 			_billLeft = 0;
 		}
@@ -119,8 +119,8 @@ public class MoneyStack : Stack {
 			MoveBillToStack(newMoneyBill);
 
 			// Travel to stack
-			if(_billLeft >= 120){
-				_billLeft -= 120;
+			if(_billLeft >= MAX_BILL){
+				_billLeft -= MAX_BILL;
 			}else{
 				_billLeft = 0;
 			}

@@ -209,27 +209,27 @@ public class StatController : Singleton<StatController>
 
     public int GetPlayerSpeedRemoteConfig()
     {
-        return "SPEED_PL".RemoteConfigToInt();
+        return Lanlezo.Statics.RemoteConfig.SPEED_PL.RemoteConfigToInt();
     }
     
     public int GetNurseSpeedRemoteConfig()
     {
-        return "SPEED_ST".RemoteConfigToInt();
+        return Lanlezo.Statics.RemoteConfig.SPEED_ST.RemoteConfigToInt();
     }
 
 
     public int GetRvSpeedIntervalRemoteConfig()
     {
-        return "RV_SPEED_INTERVAL".RemoteConfigToInt();
+        return Lanlezo.Statics.RemoteConfig.RV_SPEED_INTERVAL.RemoteConfigToInt();
     }
     public int GetRvMoneyIntervalRemoteConfig()
     {
-        return "RV_MONEY_INTERVAL".RemoteConfigToInt();
+        return Lanlezo.Statics.RemoteConfig.RV_MONEY_INTERVAL.RemoteConfigToInt();
     }
     
     public bool GetUpgradeEnabledRemoteConfig()
     {
-        return "UPGRADE_ENABLED".RemoteConfigToInt() != 0;
+        return Lanlezo.Statics.RemoteConfig.UPGRADE_ENABLED.RemoteConfigToInt() != 0;
     }
 
     #endregion

@@ -402,13 +402,12 @@ public partial class UpgradeTreeManager : Singleton<UpgradeTreeManager>
     }
 
     /// <summary>
-    /// These literals equal UPGRADE_KEY and FIRST_TIME_UPGRADE_KEY. Clearing the flag brings the
-    /// tutorial overlay back.
+    /// Clearing the flag brings the tutorial overlay back.
     /// </summary>
     [ContextMenu("ResetTree")]
     public void ResetTree()
     {
-        PlayerPrefs.SetInt("Node", 0);
-        PlayerPrefs.SetInt("UpgradeButton", 0);
+        PlayerPrefs.SetInt(UPGRADE_KEY, 0);
+        PlayerPrefs.SetInt(FIRST_TIME_UPGRADE_KEY, 0);
     }
 }

@@ -282,7 +282,7 @@ namespace Lanlezo.Statics
 			{
 				if (json[e].IsNull)
 				{ continue; }
-				SaveToLocal(ResourcesManager.STATICS_FOLDER + "/" + e, fileVersionSet[e], json[e].ToString());
+				SaveToLocal(ResourcesManager.STATICS_FOLDER + SEP + e, fileVersionSet[e], json[e].ToString());
 			}
 
 			// Replaces the whole index with the server's, including entries for files not
@@ -321,9 +321,9 @@ namespace Lanlezo.Statics
 			FileSaveUtil.Save(fileName, loadedString);
 			// The index is keyed by the last path segment, so "Folder/item" records its version
 			// under "item".
-			staticVersionSet[fileName.Split(new[] { "/" }, StringSplitOptions.RemoveEmptyEntries).Last()] = version;
+			staticVersionSet[fileName.Split(new[] { SEP }, StringSplitOptions.RemoveEmptyEntries).Last()] = version;
 			// The full index is rewritten after every saved file.
-			FileSaveUtil.Save(ResourcesManager.STATICS_FOLDER + "/" + "staticVersions", staticVersionSet.ToString(true));
+			FileSaveUtil.Save(ResourcesManager.STATICS_FOLDER + SEP + "staticVersions", staticVersionSet.ToString(true));
 		}
 	}
 

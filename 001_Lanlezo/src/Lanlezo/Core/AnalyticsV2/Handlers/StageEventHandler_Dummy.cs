@@ -35,126 +35,126 @@ namespace Lanlezo.Core.AnalyticsV2.Handlers
         public void CompleteStage(int stageId, int score)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[CompleteStage] stageId: " +  this.StageStr(stageId) + ", score: " + score.ToString());
+            Debug.Log(LOG_PRIFIX + "[CompleteStage] stageId: " +  this.StageStr(stageId) + ", score: " + score.ToString());
 #endif
         }
 
         public void CompleteStage(int worldId, int stageId, int score)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[CompleteStage] worldId: " + this.WorldStr(worldId) + ", stageId: " + this.StageStr(stageId) + ", score: " + score.ToString());
+            Debug.Log(LOG_PRIFIX + "[CompleteStage] worldId: " + this.WorldStr(worldId) + ", stageId: " + this.StageStr(stageId) + ", score: " + score.ToString());
 #endif
         }
 
         public void CompleteStage(int worldId, int stageId, string stateName, int score)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[CompleteStage] worldId: " + this.WorldStr(worldId) + ", stageId: " + this.StageStr(stageId) + ", stateName: " + stateName + ", score: " + score.ToString());
+            Debug.Log(LOG_PRIFIX + "[CompleteStage] worldId: " + this.WorldStr(worldId) + ", stageId: " + this.StageStr(stageId) + ", stateName: " + stateName + ", score: " + score.ToString());
 #endif
         }
 
         public void CompleteStage(string stageType, int stageId, int score)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[CompleteStage] stageType: " + stageType + ", stageId: " + this.StageStr(stageType, stageId) + ", score: " + score.ToString());
+            Debug.Log(LOG_PRIFIX + "[CompleteStage] stageType: " + stageType + ", stageId: " + this.StageStr(stageType, stageId) + ", score: " + score.ToString());
 #endif
         }
 
         public void CompleteStage(string worldType, int worldId, string stageType, int stageId, int score)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[CompleteStage] worldType: " + worldType + ", worldId: " + this.WorldStr(worldType, worldId) + ", stageType: " + stageType + ", stageId: " + this.StageStr(stageType, stageId) + ", score: " + score.ToString());
+            Debug.Log(LOG_PRIFIX + "[CompleteStage] worldType: " + worldType + ", worldId: " + this.WorldStr(worldType, worldId) + ", stageType: " + stageType + ", stageId: " + this.StageStr(stageType, stageId) + ", score: " + score.ToString());
 #endif
         }
 
         public void CompleteStage(string worldType, int worldId, string stageType, int stageId, string stateName, int score)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[CompleteStage] worldType: " + worldType + ", worldId: " + this.WorldStr(worldType, worldId) + ", stageType: " + stageType + ", stageId: " + this.StageStr(stageType, stageId) + ", stateName: " + stateName + ", score: " + score.ToString());
+            Debug.Log(LOG_PRIFIX + "[CompleteStage] worldType: " + worldType + ", worldId: " + this.WorldStr(worldType, worldId) + ", stageType: " + stageType + ", stageId: " + this.StageStr(stageType, stageId) + ", stateName: " + stateName + ", score: " + score.ToString());
 #endif
         }
 
         public void FailStage(int stageId)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[FailStage] stageId: " + this.StageStr(stageId));
+            Debug.Log(LOG_PRIFIX + "[FailStage] stageId: " + this.StageStr(stageId));
 #endif
         }
 
         public void FailStage(int worldId, int stageId)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[FailStage] worldId: " + this.WorldStr(worldId) + "/stageId: " + this.StageStr(stageId));
+            Debug.Log(LOG_PRIFIX + "[FailStage] worldId: " + this.WorldStr(worldId) + "/stageId: " + this.StageStr(stageId));
 #endif
         }
 
         public void FailStage(int worldId, int stageId, string stateName)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[FailStage] worldId: " + this.WorldStr(worldId) + "/stageId: " + this.StageStr(stageId) + "/stateName: " + stateName);
+            Debug.Log(LOG_PRIFIX + "[FailStage] worldId: " + this.WorldStr(worldId) + "/stageId: " + this.StageStr(stageId) + "/stateName: " + stateName);
 #endif
         }
 
         public void FailStage(string stageType, int stageId)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[FailStage] stageType: " + stageType + "/stageId: " + this.StageStr(stageType, stageId));
+            Debug.Log(LOG_PRIFIX + "[FailStage] stageType: " + stageType + "/stageId: " + this.StageStr(stageType, stageId));
 #endif
         }
 
         public void FailStage(string worldType, int worldId, string stageType, int stageId)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[FailStage] worldType: " + worldType + "/worldId: " + this.WorldStr(worldType, worldId) + "/stageType: " + stageType + "/stageId: " + this.StageStr(stageType, stageId));
+            Debug.Log(LOG_PRIFIX + "[FailStage] worldType: " + worldType + "/worldId: " + this.WorldStr(worldType, worldId) + "/stageType: " + stageType + "/stageId: " + this.StageStr(stageType, stageId));
 #endif
         }
 
         public void FailStage(string worldType, int worldId, string stageType, int stageId, string stateName)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[FailStage] worldType: " + worldType + "/worldId: " + this.WorldStr(worldType, worldId) + "/stageType: " + stageType + "/stageId: " + this.StageStr(stageType, stageId) + "/stateName: " + stateName);
+            Debug.Log(LOG_PRIFIX + "[FailStage] worldType: " + worldType + "/worldId: " + this.WorldStr(worldType, worldId) + "/stageType: " + stageType + "/stageId: " + this.StageStr(stageType, stageId) + "/stateName: " + stateName);
 #endif
         }
 
         public void StartStage(int stageId)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[Start] stageId: " + this.StageStr(stageId));
+            Debug.Log(LOG_PRIFIX + "[Start] stageId: " + this.StageStr(stageId));
 #endif
         }
 
         public void StartStage(int worldId, int stageId)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[StartStage] worldId: " + this.WorldStr(worldId) + "/stageId: " + this.StageStr(stageId));
+            Debug.Log(LOG_PRIFIX + "[StartStage] worldId: " + this.WorldStr(worldId) + "/stageId: " + this.StageStr(stageId));
 #endif
         }
 
         public void StartStage(int worldId, int stageId, string stateName)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[StartStage] worldId: " + this.WorldStr(worldId) + "/stageId: " + this.StageStr(stageId) + "/stateName: " + stateName);
+            Debug.Log(LOG_PRIFIX + "[StartStage] worldId: " + this.WorldStr(worldId) + "/stageId: " + this.StageStr(stageId) + "/stateName: " + stateName);
 #endif
         }
 
         public void StartStage(string stageType, int stageId)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[StartStage] stageType: " + stageType + "/stageId: " + this.StageStr(stageType, stageId));
+            Debug.Log(LOG_PRIFIX + "[StartStage] stageType: " + stageType + "/stageId: " + this.StageStr(stageType, stageId));
 #endif
         }
 
         public void StartStage(string worldType, int worldId, string stageType, int stageId)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[StartStage] worldType: " + worldType + "/worldId: " + this.WorldStr(worldType, worldId) + "/stageType: " + stageType + "/stgeId: " + this.StageStr(stageType, stageId));
+            Debug.Log(LOG_PRIFIX + "[StartStage] worldType: " + worldType + "/worldId: " + this.WorldStr(worldType, worldId) + "/stageType: " + stageType + "/stgeId: " + this.StageStr(stageType, stageId));
 #endif
         }
 
         public void StartStage(string worldType, int worldId, string stageType, int stageId, string stateName)
         {
 #if DEBUG
-            Debug.Log("<color=#ff8855>[AnalyticsV2]</color>" + "[StartStage] worldType: " + worldType + "/worldId: " + this.WorldStr(worldType, worldId) + "/stageType: " + stageType + "/stgeId: " + this.StageStr(stageType, stageId) + "/stateName: " + stateName);
+            Debug.Log(LOG_PRIFIX + "[StartStage] worldType: " + worldType + "/worldId: " + this.WorldStr(worldType, worldId) + "/stageType: " + stageType + "/stgeId: " + this.StageStr(stageType, stageId) + "/stateName: " + stateName);
 #endif
         }
 
