@@ -49,13 +49,13 @@ public class ArrowControl : MonoBehaviour
     /// </summary>
     private void RotateArrow()
     {
-        float xx;
+        float angle;
 
         int direction;
         
         if (_objScreenPos.x < _arrowScreenPoint.x)
         {
-            xx = Mathf.Atan(_direction.y / -_direction.x);
+            angle = Mathf.Atan(_direction.y / -_direction.x);
             
             direction = -1;
         }
@@ -63,12 +63,12 @@ public class ArrowControl : MonoBehaviour
         {
             // Example: direction (0.6, 0.8) gives atan(0.75), about 36.87 degrees, applied as
             // +36.87.
-            xx = Mathf.Atan(_direction.x / _direction.y);
+            angle = Mathf.Atan(_direction.x / _direction.y);
             
             direction = 1;
         }
         
-        _angleRad = Mathf.Abs(xx);
+        _angleRad = Mathf.Abs(angle);
         _angleDeg = _angleRad * Mathf.Rad2Deg * direction;
 
         _arrowImage.transform.localRotation = Quaternion.Euler(0, 0, _angleDeg);

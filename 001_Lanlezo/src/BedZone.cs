@@ -202,11 +202,11 @@ public class BedZone : GaugeZone
     {
         // A nonzero target shrinks from 1 down to the target. Zero grows from 0 up to 1. The step
         // is 0.05 every 0.02 s, so a full 0→1 takes about 0.4 s.
-        float status = target != 0 ? -1 : 1;
+        float direction = target != 0 ? -1 : 1;
         float t = target != 0 ? 1 : 0;
-        while (status > 0 ? t < 1 : t > target)
+        while (direction > 0 ? t < 1 : t > target)
         {
-            t += status * 0.05f;
+            t += direction * 0.05f;
             _zoneCanvas.transform.localScale = Vector3.one * t;
             yield return new WaitForSeconds(0.02f);
         }

@@ -53,16 +53,16 @@ public class DoctorOffice : MonoBehaviour
             var nurse = listNurses[i];
             // items[amount] is the target number of active nurses, so amount must be a valid index
             // into items.
-            bool value = i < staffAmountData.Value[amount];
+            bool shouldWork = i < staffAmountData.Value[amount];
             // A nurse already at work stays: count holds her already.
-            if (value && nurse.activeSelf)
+            if (shouldWork && nurse.activeSelf)
                 continue;
             
             // count tracks active nurses during the loop. Activation happens only while below the
             // target, and deactivation only while above it.
-            if ((value && count < staffAmountData.Value[amount]) || (!value && count > staffAmountData.Value[amount]))
+            if ((shouldWork && count < staffAmountData.Value[amount]) || (!shouldWork && count > staffAmountData.Value[amount]))
             {
-                if (value)
+                if (shouldWork)
                 {
                     // Each activation takes about 13 s (2 + 1 + 10), so nurses appear one at a
                     // time.

@@ -102,11 +102,11 @@ public class DrugDeliverZone : GaugeZone
 
     private IEnumerator ScaleCanvas(float target)
     {
-        float status = target != 0 ? 1 : -1;
+        float direction = target != 0 ? 1 : -1;
         float t = target != 0 ? 0 : 1;
-        while (status > 0 ? t < 1 : t > target)
+        while (direction > 0 ? t < 1 : t > target)
         {
-            t += status * 0.05f;
+            t += direction * 0.05f;
             _zoneCanvas.transform.localScale = Vector3.one * t;
             yield return new WaitForSeconds(0.02f);
         }
@@ -126,10 +126,10 @@ public class DrugDeliverZone : GaugeZone
             // removes the first ready drug and adds 1 to the stored medicine count.
             for (int i = 0; i < 5; i++)
             {
-                GameObject drugBoxPrefab = _drugShelf.GetDrugBox(0, nurse.transform);
+                GameObject drugBox = _drugShelf.GetDrugBox(0, nurse.transform);
                 yield return new WaitForSeconds(0.15f);
                 drugReadyList.Remove(drugReadyList.First);
-                Destroy(drugBoxPrefab);
+                Destroy(drugBox);
                 databaseCurMedAmount.Value = databaseCurMedAmount.Value + 1;
             }
         }

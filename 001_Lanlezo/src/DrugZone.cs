@@ -135,11 +135,11 @@ public class DrugZone : GaugeZone
 
     private IEnumerator ScaleCanvas(float target)
     {
-        float status = target != 0 ? 1 : -1;
+        float direction = target != 0 ? 1 : -1;
         float t = target != 0 ? 0 : 1;
-        while (status > 0 ? t < 1 : t > target)
+        while (direction > 0 ? t < 1 : t > target)
         {
-            t += status * 0.05f;
+            t += direction * 0.05f;
             _zoneCanvas.transform.localScale = Vector3.one * t;
             yield return new WaitForSeconds(0.02f);
         }

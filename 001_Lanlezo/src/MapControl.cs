@@ -151,14 +151,14 @@ public class MapControl : Singleton<MapControl>
         _isBuildingHit = false;
         Ray ray = _mapCamera.ScreenPointToRay(Input.mousePosition);
 
-        if (Physics.Raycast(ray, out RaycastHit _hitObject))
+        if (Physics.Raycast(ray, out RaycastHit hit))
         {
             // A hit on the building already opened does not reopen it.
-            if (_hitObject.transform != _buildingHit.transform)
+            if (hit.transform != _buildingHit.transform)
             {
-                _buildingHit = _hitObject;
+                _buildingHit = hit;
 
-                _levelInfo.SetLevelData(_hitObject.collider);
+                _levelInfo.SetLevelData(hit.collider);
                 _isBuildingHit = true;
 
                 OpenLevelInfo();

@@ -39,12 +39,12 @@ public class NurseERControl : NurseAIControl
 
     void OnEnable()
     {
-        TriggerUnlockController.OnErRockarsularUpgradeOneTime += OnErUpgrade;
+        TriggerUnlockController.OnErUpgradeOneTime += OnErUpgrade;
     }
 
     void OnDisable()
     {
-        TriggerUnlockController.OnErRockarsularUpgradeOneTime -= OnErUpgrade;
+        TriggerUnlockController.OnErUpgradeOneTime -= OnErUpgrade;
     }
 
     /// <summary>

@@ -104,10 +104,10 @@ public class PharmacyManager : Singleton<PharmacyManager>
 
             if (_patientsToQueue.Count > 0)
             {
-                PatientControl queue = _patientsToQueue[0];
+                PatientControl nextPatient = _patientsToQueue[0];
                 _patientsToQueue.RemoveAt(0);
-                queue.SetTarget(_pharmacyQueueSlots[_queueIndex]);
-                _patientsInQueue[_queueIndex] = queue;
+                nextPatient.SetTarget(_pharmacyQueueSlots[_queueIndex]);
+                _patientsInQueue[_queueIndex] = nextPatient;
                 _queueIndex++;
             }
         }

@@ -133,7 +133,7 @@ public class PlayerManager : Singleton<PlayerManager>
         // player movement
         _player.SpeedMultiplier(_player.CarrySpeedMultiplier);
 
-        // Ease the bed into the player's MoveParent1 pose over 0.2 s.
+        // Ease the bed into the player's attach slot pose over 0.2 s.
         StartCoroutine(AlignAttachmentToPlayer(attachment));
     }
 
@@ -200,24 +200,24 @@ public class PlayerManager : Singleton<PlayerManager>
     private IEnumerator AlignAttachmentToPlayer(GameObject obj)
     {
         float elapsedTime = 0f;
-        Transform moveParent1 = _player.AttachSlot;
+        Transform attachSlot = _player.AttachSlot;
 
         while (elapsedTime < 0.2f)
         {
             float t = elapsedTime / 0.2f;
             obj.transform.localPosition = Vector3.Lerp(
-                obj.transform.localPosition, moveParent1.localPosition, t
+                obj.transform.localPosition, attachSlot.localPosition, t
             );
             obj.transform.localRotation = Quaternion.Slerp(
-                obj.transform.localRotation, moveParent1.localRotation, t
+                obj.transform.localRotation, attachSlot.localRotation, t
             );
 
             elapsedTime += Time.deltaTime;
             yield return null;
         }
 
-        obj.transform.localPosition = moveParent1.localPosition;
-        obj.transform.localRotation = moveParent1.localRotation;
+        obj.transform.localPosition = attachSlot.localPosition;
+        obj.transform.localRotation = attachSlot.localRotation;
     }
 
     /// <summary>

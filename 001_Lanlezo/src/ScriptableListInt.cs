@@ -12,16 +12,16 @@ public class ScriptableListInt : ScriptableVariable<ListInt>
     [ContextMenu("Save")]
     public override void Save()
     {
-        StringBuilder mit = new StringBuilder("");
-        for (int it = 0; it < Value.Count; it++)
+        StringBuilder builder = new StringBuilder("");
+        for (int i = 0; i < Value.Count; i++)
         {
-            mit.Append($"{Value[it]}");
+            builder.Append($"{Value[i]}");
 
-            if (it < Value.Count - 1)
-                mit.Append(",");
+            if (i < Value.Count - 1)
+                builder.Append(",");
         }
 
-        string saveData = mit.ToString();
+        string saveData = builder.ToString();
         // The key joins the asset name and _persistentId, so renaming the asset loses its saved
         // data.
         PlayerPrefs.SetString($"{name}{_persistentId}", saveData);

@@ -44,9 +44,9 @@ public class StatController : Singleton<StatController>
     {
         // CurrentStepID is used as a 1-based index, so it must be at least 1. Step 3 reads
         // Steps[2].
-        var parentalSender = AmplitudeEventSender.GetInstance()
+        var eventSender = AmplitudeEventSender.GetInstance()
             .SendFunnelStart(stepName);
-        parentalSender.SetFromCache(OnboardingManager.Instance.Steps[OnboardingManager.Instance.CurrentStepID - 1].name)
+        eventSender.SetFromCache(OnboardingManager.Instance.Steps[OnboardingManager.Instance.CurrentStepID - 1].name)
             .SetTotalTutorialCompletion();
 
         FirebaseAnalytics.LogEvent("tutorial_funnel",
@@ -76,8 +76,8 @@ public class StatController : Singleton<StatController>
 
     public void SendStageStart(int stepId)
     {
-        var parentalSender = AmplitudeEventSender.GetInstance();
-        parentalSender.stepId = stepId;
+        var eventSender = AmplitudeEventSender.GetInstance();
+        eventSender.stepId = stepId;
 
         switch (stepId)
         {
@@ -99,8 +99,8 @@ public class StatController : Singleton<StatController>
         // Running total for this session only. It starts at 0 on every load.
         _totalUpgradeCost += upgradeCost;
 
-        var parentalSender = AmplitudeEventSender.GetInstance();
-        parentalSender.SendUpgradeEvent(upgradeType);
+        var eventSender = AmplitudeEventSender.GetInstance();
+        eventSender.SendUpgradeEvent(upgradeType);
 
         FirebaseAnalytics.LogEvent("in_game_purchase",
             new Parameter("Name", upgradeType),
@@ -136,9 +136,9 @@ public class StatController : Singleton<StatController>
         }
 
         TutorialFirstTimes.Instance.checkInTime = true;
-        var parentalSender = AmplitudeEventSender.GetInstance()
+        var eventSender = AmplitudeEventSender.GetInstance()
             .SetFromCache(OnboardingManager.Instance.Steps[4].name);
-        parentalSender.SetTutorialCompleted();
+        eventSender.SetTutorialCompleted();
         TutorialCustomEvent(5, OnboardingManager.Instance.Steps[4].name, 2);
     }
 
@@ -151,9 +151,9 @@ public class StatController : Singleton<StatController>
         }
 
         TutorialFirstTimes.Instance.treatedFirstTime = true;
-        var parentalSender = AmplitudeEventSender.GetInstance()
+        var eventSender = AmplitudeEventSender.GetInstance()
             .SetFromCache(OnboardingManager.Instance.Steps[5].name);
-        parentalSender.SetFirstTreated();
+        eventSender.SetFirstTreated();
         TutorialCustomEvent(6, OnboardingManager.Instance.Steps[5].name, 2);
     }
 
@@ -163,8 +163,8 @@ public class StatController : Singleton<StatController>
 
     public void PatientTreatedCustomEvent(string patientType)
     {
-        var parentalSender = AmplitudeEventSender.GetInstance();
-        parentalSender.PatientTreared();
+        var eventSender = AmplitudeEventSender.GetInstance();
+        eventSender.PatientTreared();
     }
 
     #endregion
@@ -174,15 +174,15 @@ public class StatController : Singleton<StatController>
 
     public void AdCustomEvent(float type, float location)
     {
-        var parentalSender = AmplitudeEventSender.GetInstance();
-        parentalSender.SendAdEvent();
+        var eventSender = AmplitudeEventSender.GetInstance();
+        eventSender.SendAdEvent();
 
     }
 
     public void AdShownRVCustomEvent(string placement, string completionStatus)
     {
-        var parentalSender = AmplitudeEventSender.GetInstance();
-        parentalSender.SendAdDisplayedEvent(placement, completionStatus);
+        var eventSender = AmplitudeEventSender.GetInstance();
+        eventSender.SendAdDisplayedEvent(placement, completionStatus);
 
     }
 
@@ -192,14 +192,14 @@ public class StatController : Singleton<StatController>
 
     public void SpendCustomEvent(int currentType, int spentAmount, string transactionSystem)
     {
-        var parentalSender = AmplitudeEventSender.GetInstance();
-        parentalSender.SendSpendEvent(currentType, spentAmount, transactionSystem);
+        var eventSender = AmplitudeEventSender.GetInstance();
+        eventSender.SendSpendEvent(currentType, spentAmount, transactionSystem);
     }
 
     public void EarnCustomEvent(int currentType, int earnAmount, string transactionSystem)
     {
-        var parentalSender = AmplitudeEventSender.GetInstance();
-        parentalSender.SendEarnEvent(currentType, earnAmount, transactionSystem);
+        var eventSender = AmplitudeEventSender.GetInstance();
+        eventSender.SendEarnEvent(currentType, earnAmount, transactionSystem);
 
     }
 

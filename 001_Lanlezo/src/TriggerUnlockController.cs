@@ -10,7 +10,7 @@ public static class TriggerUnlockController
     /// <summary>
     /// The one-time ER upgrade.
     /// </summary>
-    public static event System.Action OnErRockarsularUpgradeOneTime;
+    public static event System.Action OnErUpgradeOneTime;
 
-    public static void UpgradeErOneTime() => OnErRockarsularUpgradeOneTime?.Invoke();
+    public static void UpgradeErOneTime() => OnErUpgradeOneTime?.Invoke();
 }

@@ -271,10 +271,10 @@ public partial class UpgradeTreeManager : Singleton<UpgradeTreeManager>
         _currentNode++;
         PlayerPrefs.SetInt(UPGRADE_KEY, _currentNode);
 
-        var treatNode = _upgradeTreeValue.Nodes[_currentNode - 1];
+        var boughtNode = _upgradeTreeValue.Nodes[_currentNode - 1];
         // The cost is taken from the money, and the node counts as bought.
-        PlayerManager.Instance.DecreaseMoney(treatNode.UpgradeCost);
-        _upgradeTreeNodes[_currentNode - 1].Toggle(treatNode.NodeType);
+        PlayerManager.Instance.DecreaseMoney(boughtNode.UpgradeCost);
+        _upgradeTreeNodes[_currentNode - 1].Toggle(boughtNode.NodeType);
 
         // Scale up curr Node
         ScaleUp(_upgradeTreeNodes[_currentNode - 1].transform, 0.3f);
@@ -292,7 +292,7 @@ public partial class UpgradeTreeManager : Singleton<UpgradeTreeManager>
         _buttonUpgrade.enabled = false;
 
         // Update Bonus
-        UpdateBonusValues(_currentNode, treatNode.NodeType);
+        UpdateBonusValues(_currentNode, boughtNode.NodeType);
 
         if (_currentNode < _upgradeTreeValue.Nodes.Count)
             SnapToElement(_currentNode);

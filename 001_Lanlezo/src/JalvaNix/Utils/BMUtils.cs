@@ -26,11 +26,11 @@ namespace JalvaNix.Utils
 
 		public static Color ConvertGammaToLinear(Color color)
 		{
-			float a = (float)Math.Pow(color.r, 2.2F);
-			float b = (float)Math.Pow(color.g, 2.2F);
-			float c = (float)Math.Pow(color.b, 2.2F);
+			float red = (float)Math.Pow(color.r, 2.2F);
+			float green = (float)Math.Pow(color.g, 2.2F);
+			float blue = (float)Math.Pow(color.b, 2.2F);
 
-			return new Color(a, b, c);
+			return new Color(red, green, blue);
 		}
 
 		public static bool HasParameter(int paramHash, Animator animator)

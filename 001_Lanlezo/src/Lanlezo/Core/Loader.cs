@@ -69,7 +69,7 @@ namespace Lanlezo.Core
             var result = AppUpdateNotifyManager.EResult.Close;
 
 #if !GRM_BUSINESS_VERSION
-            AppUpdateNotifyManager.ShowPopup(_c => result = _c) ;
+            AppUpdateNotifyManager.ShowPopup(popupResult => result = popupResult) ;
 
             while (AppUpdateNotifyManager.IsVisiblePopup)
             {
@@ -97,7 +97,7 @@ namespace Lanlezo.Core
 
         private void AfterProc()
         {
-            void Action(AppUpdateNotifyManager.EResult result_)
+            void OnUpdateResult(AppUpdateNotifyManager.EResult result_)
             {
                 switch (result_)
                 {
@@ -120,7 +120,7 @@ namespace Lanlezo.Core
             {
                 Instantiate(Resources.Load<GameObject>("AppUpdateNotify/CanvasMixedAppUpdate"))
                     .GetComponent<IMXAppUpdateInfoCanvas>()
-                    ._Initialize(Action, System.Array.Empty<AppUpdateNotifyManager.ANResponse>());
+                    ._Initialize(OnUpdateResult, System.Array.Empty<AppUpdateNotifyManager.ANResponse>());
             }
         }
 

@@ -133,14 +133,14 @@ namespace Lanlezo.Statics
 		/// <summary>
 		/// LocalizeManager.Instance must be ready before calling this.
 		/// </summary>
-		public static string Locale(this string o)
+		public static string Locale(this string key)
 		{
-			return LocalizeManager.Instance.GetValue(o);
+			return LocalizeManager.Instance.GetValue(key);
 		}
 
-		public static string Locale(this string o, params object[] parameters)
+		public static string Locale(this string key, params object[] parameters)
 		{
-			return LocalizeManager.Instance.GetValue(o, parameters);
+			return LocalizeManager.Instance.GetValue(key, parameters);
 		}
 	}
 
@@ -258,8 +258,8 @@ namespace Lanlezo.Statics
 				.Select(x => x.Key)
 				.ToArray();
 
-			var partOfAnotherThreat = ServerConnector.singleton.currentPost == null;
-			if (!partOfAnotherThreat)
+			var standalone = ServerConnector.singleton.currentPost == null;
+			if (!standalone)
 			{ ServerConnector.singleton.PushFiles(targetFiles); }
 
 			// apply
@@ -271,7 +271,7 @@ namespace Lanlezo.Statics
 				_parser.ParseStatic(e, json[e].ToString());
 			}
 
-			if (!partOfAnotherThreat)
+			if (!standalone)
 			{
 				// PopFiles waits until the current post's checker returns false.
 				while (ServerConnector.singleton.currentPost.checker.Invoke()) { yield return null; }
@@ -304,11 +304,11 @@ namespace Lanlezo.Statics
 				}
 			}
 
-			var json2 = ResourcesManager.GetStaticJson(fileName);
-			if (!json2.IsNull)
+			var resourceJson = ResourcesManager.GetStaticJson(fileName);
+			if (!resourceJson.IsNull)
 			{
-				DebugEx.Log($"From Resources({fileName}) - {json2.GetHashCode()}");
-				loadedString = json2.ToString();
+				DebugEx.Log($"From Resources({fileName}) - {resourceJson.GetHashCode()}");
+				loadedString = resourceJson.ToString();
 				return true;
 			}
 

@@ -345,7 +345,7 @@ namespace Lanlezo.UI
         {
             var currentValue = Calc_CurrentValue();
             long targetValue = Calc_TargetValue();
-            bool playSound = targetValue != currentValue;
+            bool playIconAnim = targetValue != currentValue;
             _ApplyValue_ForUI(currentValue);
 
             // Both throttles use unscaled real time, so they still run when timeScale is zero.
@@ -356,7 +356,7 @@ namespace Lanlezo.UI
             }
 
             var time = Time.realtimeSinceStartup;
-            if (_lastAnimAt + Interval_Anim < time && playSound)
+            if (_lastAnimAt + Interval_Anim < time && playIconAnim)
             {
                 _lastAnimAt = time;
 
